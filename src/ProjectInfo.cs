@@ -28,6 +28,11 @@ namespace pledit
         //All workspaces which in this project are managed by the list
         public List<WorkspaceForm> workspaceList = new List<WorkspaceForm>();
         public string m_sCurrActivedTreeName = "";
+        /// <summary>
+        /// 工程的自定义数据类型，以及类型名到其生成代码类型名的对照表；都从空开始，不为 null。
+        /// </summary>
+        public List<YtDataTypeData> m_lSelfDefTypeList = new List<YtDataTypeData>();
+        public System.Collections.Hashtable m_htSelDefTypeMapList = new System.Collections.Hashtable();
 
         private static ProjectInfo instance;
         /// <summary>

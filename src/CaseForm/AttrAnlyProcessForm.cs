@@ -63,14 +63,11 @@ namespace pledit.CaseForm
 		#region 引用外部类
 
 		//引用发送消息函数的声明
-		[DllImport("User32.dll", EntryPoint="SendMessage")] 
-		private static extern IntPtr SendMessage(int hWnd, int msg, IntPtr wParam, IntPtr lParam); 
+		private static IntPtr SendMessage(int hWnd, int msg, IntPtr wParam, IntPtr lParam) => Win32Messages.User32.SendMessage(hWnd, msg, wParam, lParam);
 		
-		[DllImport("user32.dll", EntryPoint = "PostMessage")]
-		public static extern void PostMessage(IntPtr hWnd, int msg, int wParam, int lParam);
+		public static void PostMessage(IntPtr hWnd, int msg, int wParam, int lParam) => Win32Messages.User32.PostMessage(hWnd, msg, wParam, lParam);
   
-		[DllImport("User32.dll", EntryPoint="FindWindow")] 
-		private static extern int FindWindow(string lpClassName, string lpWindowName); 
+		private static int FindWindow(string lpClassName, string lpWindowName) => Win32Messages.User32.FindWindow(lpClassName, lpWindowName);
 
 		#endregion
 		private System.Windows.Forms.TextBox txInfo;

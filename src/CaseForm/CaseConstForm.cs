@@ -81,7 +81,7 @@ namespace pledit.CaseForm
                     rbEnum.Enabled = false;
                     if (nConstStrLen > 0)
                     {
-                        DataUtil.GetPureCharStr(m_sConstStr);
+                        m_sConstStr = DataUtil.GetPureCharStr(m_sConstStr);
                     }
 
                     lbEnumItemList.Visible = false;

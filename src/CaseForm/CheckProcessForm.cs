@@ -13,24 +13,21 @@ namespace pledit.CaseForm
     /// </summary>
     public class CheckProcessForm : Form
     {
-        [System.Runtime.InteropServices.DllImport("User32.dll")]
-        private static extern IntPtr SendMessage(
+        private static IntPtr SendMessage(
          int hWnd,                                // handle to destination window
          int msg,                                 // message
          IntPtr wParam,                           // first message parameter
          IntPtr lParam                            // second message parameter
-         );
+         ) => Win32Messages.User32.SendMessage(hWnd, msg, wParam, lParam);
 
-        [System.Runtime.InteropServices.DllImport("user32.dll")]
-        public static extern void PostMessage(
+        public static void PostMessage(
             IntPtr   hWnd,      // handle to destination window
             int      msg,       // message
             int   wParam,    // first message parameter
             int  lParam     // second message parameter
-        );
+        ) => Win32Messages.User32.PostMessage(hWnd, msg, wParam, lParam);
 
-        [System.Runtime.InteropServices.DllImport("User32.dll")]
-        private static extern int FindWindow(String lpClassName, String lpWindowName);
+        private static int FindWindow(String lpClassName, String lpWindowName) => Win32Messages.User32.FindWindow(lpClassName, lpWindowName);
 
         /// <summary>
         /// Send Msg To the Main Form

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using pledit.FormToolUtils;
-using pledit.Constants;
+using static pledit.Constants;
 
 namespace pledit.CaseForm
 {

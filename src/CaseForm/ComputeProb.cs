@@ -430,7 +430,7 @@ namespace pledit.CaseForm
         private Hashtable GetChainAlpahList(List<string> ltEventList, Hashtable htSpareList)
         {
             Hashtable htAlphaList = new Hashtable();
-            SparePartData tSparePartData = null;
+            SparePartData tSparePartData = new SparePartData();
             int nModel = -1;
             Hashtable ltMainPartList = null;
             double dSleepFactor = 0;
@@ -493,7 +493,7 @@ namespace pledit.CaseForm
             Hashtable htMainPartList = new Hashtable();
 
             Hashtable ltMainPartList = null;
-            SparePartData tSparePartData = null;
+            SparePartData tSparePartData = new SparePartData();
 
             bool bRetFlag = false;
             foreach (string s in ltEventList)
@@ -541,7 +541,7 @@ namespace pledit.CaseForm
             Hashtable htMainPartList = new Hashtable();
 
             Hashtable ltMainPartList = null;
-            SparePartData tSparePartData = null;
+            SparePartData tSparePartData = new SparePartData();
 
             bool bRetFlag = false;
 

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 
-using pledit.Constants;
+using static pledit.Constants;
 using pledit.FormToolUtils;
 using pledit.DialogForm;
 

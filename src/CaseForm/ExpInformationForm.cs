@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI;
 using WeifenLuo.WinFormsUI.Docking;
-using pledit.YtFlow;
-using pledit.YtUtility;
 
 namespace pledit.CaseForm
 {

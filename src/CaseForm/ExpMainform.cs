@@ -10,13 +10,11 @@ using System.Collections.Generic;
 using System.Xml;
 
 
-using Lassalle.Flow;
+using Alrerel.Graph;
 using WeifenLuo.WinFormsUI.Docking;
 using pledit.FormToolUtils;
-using pledit.ExpImpl;
 using pledit.ExpUtil;
 using System.Management;
-using pledit.CaseForm.Forms;
 using pledit.DialogForm;
 using pledit.ExplorerUtils;
 namespace pledit.CaseForm
@@ -70,7 +68,7 @@ namespace pledit.CaseForm
         private PropertyForm property;
         private string strProgName;
         private string strFileName;
-        private Lassalle.Flow.LineStyle m_lsLineType;
+        private Alrerel.Graph.LineStyle m_lsLineType;
         private int m_nProductState;
         public int m_nOperType;
         public string m_sCurrNodeName;
@@ -353,45 +351,45 @@ namespace pledit.CaseForm
 
 
         // 返回一个动作的名称
-        private string ActionName(Lassalle.Flow.Action code)
+        private string ActionName(Alrerel.Graph.Action code)
         {
             // Maps an undo action to a display label. Actions not listed give an empty string.
             switch (code)
             {
-                case Lassalle.Flow.Action.AddNode:
+                case Alrerel.Graph.Action.AddNode:
                     return "node creation";
-                case Lassalle.Flow.Action.CropNode:
+                case Alrerel.Graph.Action.CropNode:
                     return "node resize";
-                case Lassalle.Flow.Action.DeleteSelection:
+                case Alrerel.Graph.Action.DeleteSelection:
                     return "delete selection";
-                case Lassalle.Flow.Action.UpdatePlacements:
+                case Alrerel.Graph.Action.UpdatePlacements:
                     return "move items";
-                case Lassalle.Flow.Action.AddLink:
+                case Alrerel.Graph.Action.AddLink:
                     return "link creation";
-                case Lassalle.Flow.Action.ChangeLinkStretch:
+                case Alrerel.Graph.Action.ChangeLinkStretch:
                     return "link stretch";
-                case Lassalle.Flow.Action.ChangeLinkOrg:
+                case Alrerel.Graph.Action.ChangeLinkOrg:
                     return "link origin change";
-                case Lassalle.Flow.Action.ChangeLinkDst:
+                case Alrerel.Graph.Action.ChangeLinkDst:
                     return "link destination change";
-                case Lassalle.Flow.Action.ChangeNodeText:
+                case Alrerel.Graph.Action.ChangeNodeText:
                     return "node text change";
-                case Lassalle.Flow.Action.ChangeNodeProps:
+                case Alrerel.Graph.Action.ChangeNodeProps:
                     return "node properties change";
-                case Lassalle.Flow.Action.ChangeLinkProps:
+                case Alrerel.Graph.Action.ChangeLinkProps:
                     return "link properties change";
-                case Lassalle.Flow.Action.PasteItems:
+                case Alrerel.Graph.Action.PasteItems:
                     return "paste";
-                case Lassalle.Flow.Action.SendBackDelta:
+                case Alrerel.Graph.Action.SendBackDelta:
                     return "ZOrder";
                 case 
-                    Lassalle.Flow.Action.AddEvent://增加状态切换
+                    Alrerel.Graph.Action.AddEvent://增加状态切换
                     return "Add Event";
                 case 
-                    Lassalle.Flow.Action.DelEvent://删除状态切换
+                    Alrerel.Graph.Action.DelEvent://删除状态切换
                     return "Del Event";
                 case 
-                    Lassalle.Flow.Action.CreateFunUse://增加功能调用节点
+                    Alrerel.Graph.Action.CreateFunUse://增加功能调用节点
                     return "Add FunUse Node";
                 default:
                     return "";
@@ -928,7 +926,7 @@ namespace pledit.CaseForm
                             bIfDenyFuHao = wf.IfDenyFuHao();//检查当前是否允许添加符号
 
 
-                            Lassalle.Flow.Item itm = wf.WorkspaceCaseFlow.SelectedItem;
+                            Alrerel.Graph.Item itm = wf.WorkspaceCaseFlow.SelectedItem;
                             // The selection may be empty or a link. In that case only the buttons
                             // enabled above stay on.
                             if (!(itm is Node))
@@ -936,12 +934,12 @@ namespace pledit.CaseForm
                             Node nd = (Node)itm;
 
 
-                            Lassalle.Flow.Node.LinksCollection linkCollect = nd.OutLinks;
+                            Alrerel.Graph.Node.LinksCollection linkCollect = nd.OutLinks;
                             nOutLinkCount = linkCollect.Count;
 
                             if (nOutLinkCount > 0)
                             {
-                                Lassalle.Flow.Link lnkOne = nd.OutLinks[0];
+                                Alrerel.Graph.Link lnkOne = nd.OutLinks[0];
                                 Node ndOne = lnkOne.Dst;
                                 wf.m_htWholeVarList = this.m_htWholeVarList;
                                 sOperantDataType = wf.GetSpecNodeDataType(ndOne);
@@ -1071,7 +1069,7 @@ namespace pledit.CaseForm
         {
             this.menuItemViewLinkStyleLine.Checked = false;
             m_lsLineType = LineStyle.zhezian;
-            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Lassalle.Flow.LineStyle.zhezian);
+            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Alrerel.Graph.LineStyle.zhezian);
         }
 
         private void toolStripButtonOpenTree_Click(object sender, EventArgs e)
@@ -1083,21 +1081,21 @@ namespace pledit.CaseForm
         {
             this.menuItemViewLinkStyleLine.Checked = true;//连接线显示模式
             m_lsLineType = LineStyle.straight;
-            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Lassalle.Flow.LineStyle.straight);
+            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Alrerel.Graph.LineStyle.straight);
         }
 
         private void toolStripButtonZheXian_Click(object sender, EventArgs e)
         {
             this.menuItemViewLinkStyleLine.Checked = false;//连接线显示模式
             m_lsLineType = LineStyle.zhezian;
-            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Lassalle.Flow.LineStyle.zhezian);
+            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Alrerel.Graph.LineStyle.zhezian);
         }
 
         private void toolStripButtonCurve_Click(object sender, EventArgs e)
         {
             this.menuItemViewLinkStyleLine.Checked = false;//连接线显示模式
             m_lsLineType = LineStyle.curve;
-            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Lassalle.Flow.LineStyle.curve);
+            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Alrerel.Graph.LineStyle.curve);
         }
 
         private void toolStripButtonAddTree_Click(object sender, EventArgs e)
@@ -1201,7 +1199,7 @@ namespace pledit.CaseForm
         {
             menuItemViewLinkStyleLine.Checked = false;//连接线显示模式
             m_lsLineType = LineStyle.zhezian;
-            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Lassalle.Flow.LineStyle.zhezian);
+            ExpMenuStripAndToolbarUtils.SetActiveTreeLinkStyles(Alrerel.Graph.LineStyle.zhezian);
         }
 
         private void toolStripButtonExit_Click(object sender, EventArgs e)
@@ -1292,7 +1290,7 @@ namespace pledit.CaseForm
                     int nSelNodeType = Convert.ToInt32(ndParent.Properties["Type"].Value);
                     int nEnumIndex = Convert.ToInt32(ndParent.Properties["EnumIndex"].Value);
                     emOperatorType = (Constants.YtFuHaoType)nEnumIndex;
-                    Lassalle.Flow.Node.LinksCollection linkParentOutCollect = ndParent.OutLinks;
+                    Alrerel.Graph.Node.LinksCollection linkParentOutCollect = ndParent.OutLinks;
                     
                     nOitLinkCount = linkParentOutCollect.Count;
                     if (emOperatorType == Constants.YtFuHaoType.YT_ASSIGN_OPERATOR || emOperatorType == Constants.YtFuHaoType.YT_ELEM_OPERATOR)
@@ -1432,7 +1430,7 @@ namespace pledit.CaseForm
                 // comparison is exact and case-sensitive, so "a" against "A" passes.
                 if (emOperatorType == Constants.YtFuHaoType.YT_ASSIGN_OPERATOR && bRetIfCurrNodeIsOperatorLeftOperant == false)
                 {
-                    Lassalle.Flow.Node.LinksCollection linkCollect = ndParent.OutLinks;
+                    Alrerel.Graph.Node.LinksCollection linkCollect = ndParent.OutLinks;
                     ndOperatorLeftOperant = linkCollect[0].Dst;//评价赋值符号左操作数
                     String sLeftNodeText = ndOperatorLeftOperant.Text;
                     if (sLeftNodeText == sNewOperantStr)
@@ -1462,11 +1460,11 @@ namespace pledit.CaseForm
             {
                 if (wf.IsActivated || sCurrSelTreename == wf.Text)
                 {
-                    Lassalle.Flow.Item itm = wf.WorkspaceCaseFlow.SelectedItem;
+                    Alrerel.Graph.Item itm = wf.WorkspaceCaseFlow.SelectedItem;
                     if (itm == null)
                         break;
                     ndSelNode = (Node)itm;
-                    Lassalle.Flow.Node.LinksCollection linkCollect = ndSelNode.InLinks;
+                    Alrerel.Graph.Node.LinksCollection linkCollect = ndSelNode.InLinks;
                     if (linkCollect.Count > 0)
                     {
                         // The parent is taken from the first in-link.
@@ -1568,7 +1566,7 @@ namespace pledit.CaseForm
             }
         }
 
-        public void SetTreeLineType(Lassalle.Flow.LineStyle lsStyle)
+        public void SetTreeLineType(Alrerel.Graph.LineStyle lsStyle)
         {
             m_lsLineType = lsStyle;
             // The menu check mark stands for straight lines. The other two styles clear it, and an
@@ -1622,7 +1620,7 @@ namespace pledit.CaseForm
             else if (fhType == Constants.YtFuHaoType.YT_ELEM_OPERATOR && bVarOnly != false)
             {
                 //getParent
-                Lassalle.Flow.Node.LinksCollection inLinkSelNode = ndSelNode.InLinks;
+                Alrerel.Graph.Node.LinksCollection inLinkSelNode = ndSelNode.InLinks;
                 // The sibling position is worked out only when the element operator has exactly
                 // one in-link. Its place among the parent's children is found by comparing node
                 // Index values.
@@ -1631,7 +1629,7 @@ namespace pledit.CaseForm
                     Link lnkParent2Curr = inLinkSelNode[0];
                     Node ndParent = (Node)lnkParent2Curr.Org;
                     //getsiblingOrder
-                    Lassalle.Flow.Node.LinksCollection lnksParentOut = ndParent.OutLinks;
+                    Alrerel.Graph.Node.LinksCollection lnksParentOut = ndParent.OutLinks;
                     int nIndex = 0;
                     Node ndParentCp;
                     foreach (Link lnkParent2Child in lnksParentOut)
@@ -1812,7 +1810,7 @@ namespace pledit.CaseForm
                             // what the new operand is checked against.
                             if (nTreeFirstNodeChildCount > 0)
                             {
-                                Lassalle.Flow.Link lnkOne = nd.OutLinks[0];
+                                Alrerel.Graph.Link lnkOne = nd.OutLinks[0];
                                 Node ndOne = lnkOne.Dst;
                                 wf.m_htWholeVarList = this.m_htWholeVarList;
                                 sLeftOperantDataType = wf.GetSpecNodeDataType(ndOne);
@@ -1865,7 +1863,7 @@ namespace pledit.CaseForm
                     // linkCollect[0] exists.
                     if (emFuHaoType == Constants.YtFuHaoType.YT_ASSIGN_OPERATOR && bVarOnly == false)
                     {
-                        Lassalle.Flow.Node.LinksCollection linkCollect = ndSelNode.OutLinks;
+                        Alrerel.Graph.Node.LinksCollection linkCollect = ndSelNode.OutLinks;
                         ndOperantExpLeftOperantNode = linkCollect[0].Dst;
                         String sLeftNodeText = ndOperantExpLeftOperantNode.Text;
                         if (sLeftNodeText == sOperantStr)
@@ -2037,7 +2035,7 @@ namespace pledit.CaseForm
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanel.Skin = dockPanelSkin1;
+            this.dockPanel.Theme = new PlainDockTheme(dockPanelSkin1);
             this.dockPanel.TabIndex = 18;
             // 
             // toolStrip1

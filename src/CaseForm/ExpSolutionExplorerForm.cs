@@ -1,4 +1,4 @@
-using Lassalle.Flow;
+using Alrerel.Graph;
 using pledit.ExplorerUtils;
 using pledit.FormToolUtils;
 using pledit.Config;

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Lassalle.Flow;
+using Alrerel.Graph;
 namespace pledit.CaseForm
 {
     /// <summary>
@@ -37,7 +37,7 @@ namespace pledit.CaseForm
         public Hashtable m_htExpList = new Hashtable();
 
         private System.ComponentModel.IContainer components;
-        private Lassalle.Flow.AddFlow AddFlowExp;
+        private Alrerel.Graph.TalGraph AddFlowExp;
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Button button2;
         private ToolStrip toolStrip1;
@@ -67,7 +67,7 @@ namespace pledit.CaseForm
             this.AddFlowExp.AllowDrop = true;
             this.AddFlowExp.BackColor = Color.White;
             this.AddFlowExp.Grid.Draw = true;
-            this.AddFlowExp.Grid.Style = Lassalle.Flow.GridStyle.Line;
+            this.AddFlowExp.Grid.Style = Alrerel.Graph.GridStyle.Line;
             this.AddFlowExp.Grid.Snap = true;
             this.AddFlowExp.Grid.Color = System.Drawing.Color.Gray;
             // turn off basic stuff in the control
@@ -76,8 +76,8 @@ namespace pledit.CaseForm
             // With node drawing, moving and link dragging off, nodes and links only come from the
             // toolbar handlers, and only the layout code moves them.
             this.AddFlowExp.CanDrawNode = false;
-            this.AddFlowExp.LinkCreationMode = Lassalle.Flow.LinkCreationMode.None;	// Линки нельзя рисовать "тягая" концы за нужные ноды 
-            this.AddFlowExp.LinkHandleSize = Lassalle.Flow.HandleSize.Large;
+            this.AddFlowExp.LinkCreationMode = Alrerel.Graph.LinkCreationMode.None;	// Линки нельзя рисовать "тягая" концы за нужные ноды 
+            this.AddFlowExp.LinkHandleSize = Alrerel.Graph.HandleSize.Large;
             this.AddFlowExp.DoubleClick += new EventHandler(CaseFlow_DoubleClick);
             // Single selection keeps the parent chosen by the create handlers unambiguous.
             this.AddFlowExp.MultiSel = false;
@@ -138,18 +138,18 @@ namespace pledit.CaseForm
         /// </summary>
         /// <param name="ndCurr">本节点</param>
         /// <param name="nXGap">移动的水平间隙</param>
-        private void HorMoveSpecNodeAndSonNode(Lassalle.Flow.Node ndCurr, int nXGap)
+        private void HorMoveSpecNodeAndSonNode(Alrerel.Graph.Node ndCurr, int nXGap)
         {
-            Lassalle.Flow.Node.LinksCollection ltOutLinks;
+            Alrerel.Graph.Node.LinksCollection ltOutLinks;
             PointF pt = new PointF(100, 100);
-            Lassalle.Flow.Node ndNext = null;
+            Alrerel.Graph.Node ndNext = null;
             // If the move would put this node left of X 0, the whole tree under Nodes[0] is first
             // shifted right by the shortfall. For instance, a node at X 10 moved by -30 gives -20,
             // so the tree moves +20, the node sits at 30 and then lands at 0.
             int nChange = (int)(ndCurr.Location.X + nXGap);
             if (nChange < 0)
             {
-                Lassalle.Flow.Node ndRoot = AddFlowExp.Nodes[0];
+                Alrerel.Graph.Node ndRoot = AddFlowExp.Nodes[0];
                 this.HorMoveSpecNodeAndSonNode(ndRoot, -nChange);
             }
             // Location is read again here, after any whole-tree shift above, so that shift is kept
@@ -163,7 +163,7 @@ namespace pledit.CaseForm
                 // Descendants are reached through out-links, so the move carries the whole subtree
                 // with Y unchanged. The recursion relies on links forming a tree, and every link
                 // here is added from a parent to a new child.
-                foreach (Lassalle.Flow.Link LinkItem in ltOutLinks)
+                foreach (Alrerel.Graph.Link LinkItem in ltOutLinks)
                 {
                     ndNext = (Node)(LinkItem.Dst);
                     this.HorMoveSpecNodeAndSonNode(ndNext, nXGap);
@@ -177,7 +177,7 @@ namespace pledit.CaseForm
         /// <param name="xGap"></param>
         /// <param name="nType">0左侧移动1右侧移动</param>
         /// <returns></returns>
-        private int HorMoveBroInSameLevelForSpecNode(Lassalle.Flow.Node ndCurrNode, int xGap, int nType)
+        private int HorMoveBroInSameLevelForSpecNode(Alrerel.Graph.Node ndCurrNode, int xGap, int nType)
         {
             int nMoveCount = 0;
             int nLevel = 0;
@@ -190,7 +190,7 @@ namespace pledit.CaseForm
             // compared with the X taken here, before any move. Returns the number of nodes moved.
             nLevel = Convert.ToInt32(ndCurrNode.Properties["Level"].Value);
             nCurrNodeX = Convert.ToInt32(ndCurrNode.Location.X);
-            foreach (Lassalle.Flow.Node ndItem in this.AddFlowExp.Nodes)
+            foreach (Alrerel.Graph.Node ndItem in this.AddFlowExp.Nodes)
             {
                 // Nodes without a Level property are skipped.
                 if (ndItem.Properties["Level"] != null)
@@ -229,16 +229,16 @@ namespace pledit.CaseForm
         /// </summary>
         /// <param name="ndCurr"></param>
         /// <returns></returns>
-        private Lassalle.Flow.Node GetFatherNode(Lassalle.Flow.Node ndCurr)
+        private Alrerel.Graph.Node GetFatherNode(Alrerel.Graph.Node ndCurr)
         {
             // Returns the origin of the first in-link, stamped with Tag 1000. A node without a
             // parent gets a new detached Node with Tag -1 instead, so callers test Tag > 0 and
             // never receive null. Stamping overwrites the Tag the parent held, including the event
             // type set when it was created.
             Node ndRet = new Node();
-            Lassalle.Flow.Node.LinksCollection ltInLinks = ndCurr.InLinks;
+            Alrerel.Graph.Node.LinksCollection ltInLinks = ndCurr.InLinks;
             int iCount = 0;
-            Lassalle.Flow.Link LinkItem = new Link();
+            Alrerel.Graph.Link LinkItem = new Link();
             ndRet.Tag = -1;
             if (ltInLinks != null)
             {
@@ -261,7 +261,7 @@ namespace pledit.CaseForm
         /// <param name="ndBase"></param>
         /// <param name="ndNode"></param>
         /// <returns></returns>
-        private YtTopPartNode GetNodePart(Lassalle.Flow.Node ndBase, Lassalle.Flow.Node ndNode)
+        private YtTopPartNode GetNodePart(Alrerel.Graph.Node ndBase, Alrerel.Graph.Node ndNode)
         {
             // Climbs from ndBase and ndNode one parent at a time until both share a parent, so the
             // two must be at the same depth. nPart is 1 when ndBase's branch comes first in that
@@ -280,16 +280,16 @@ namespace pledit.CaseForm
                     ytRet.nPart = -1;
                     if (ndTop == ndNodeTop)
                     {
-                        Lassalle.Flow.Node.LinksCollection ltOutLinks = ndTop.OutLinks;
+                        Alrerel.Graph.Node.LinksCollection ltOutLinks = ndTop.OutLinks;
                         int nCount = ltOutLinks.Count;
                         int i = 0;
-                        Lassalle.Flow.Link LinkItem = new Link();
-                        Lassalle.Flow.Link LinkBaseIn = ndBase.InLinks[0];
-                        Lassalle.Flow.Link LinkNodeIn = ndNode.InLinks[0];
+                        Alrerel.Graph.Link LinkItem = new Link();
+                        Alrerel.Graph.Link LinkBaseIn = ndBase.InLinks[0];
+                        Alrerel.Graph.Link LinkNodeIn = ndNode.InLinks[0];
 
                         for (i = 0; i < nCount; i++)
                         {
-                            LinkItem = (Lassalle.Flow.Link)(ltOutLinks[i]);
+                            LinkItem = (Alrerel.Graph.Link)(ltOutLinks[i]);
                             // The first of the two in-links found decides the side. A branch
                             // earlier in OutLinks lies further left, because each new child is
                             // placed right of the last one.
@@ -328,7 +328,7 @@ namespace pledit.CaseForm
         /// </summary>
         /// <param name="ndCurr"></param>
         /// <returns></returns>
-        private NodePair GetNearestCousionNode(Lassalle.Flow.Node ndCurr)
+        private NodePair GetNearestCousionNode(Alrerel.Graph.Node ndCurr)
         {
             // Scans the nodes one level below ndCurr that hang from other parents. Among those
             // left of ndCurr (nPart 0) it keeps the one with the largest X as ndFirst. Among those
@@ -336,18 +336,18 @@ namespace pledit.CaseForm
             // and ndTopSecond are their branch ancestors. A side with no match keeps a placeholder
             // with Tag -1.
             NodePair npRetNode = new NodePair();
-            Lassalle.Flow.Node.LinksCollection ltInLinks = ndCurr.InLinks;
+            Alrerel.Graph.Node.LinksCollection ltInLinks = ndCurr.InLinks;
             int nCount = ltInLinks.Count;
 
             int nLevel = Convert.ToInt32(ndCurr.Properties["Level"].Value);
             int i = 0, nLocalX = 0, nLocalLevel = 0;
-            Lassalle.Flow.Link LinkItem = new Link();
-            Lassalle.Flow.Node ndFirst = new Node(), ndSecond = new Node(), ndTopNode = new Node();
+            Alrerel.Graph.Link LinkItem = new Link();
+            Alrerel.Graph.Node ndFirst = new Node(), ndSecond = new Node(), ndTopNode = new Node();
             ndFirst.Tag = -1;
             ndSecond.Tag = -1;
             npRetNode.ndFirst = ndFirst;
             npRetNode.ndSecond = ndSecond;
-            foreach (Lassalle.Flow.Node ndItem in this.AddFlowExp.Nodes)
+            foreach (Alrerel.Graph.Node ndItem in this.AddFlowExp.Nodes)
             {
                 if (ndItem.Properties["Level"] != null)
                 {
@@ -406,18 +406,18 @@ namespace pledit.CaseForm
         /// <param name="ndCurr"></param>
         /// <param name="emEventType"></param>
         /// <returns></returns>
-        private int AutoOrgnizeSonEventsForAppend(Lassalle.Flow.Node ndCurr, Constants.YtEventType emEventType)
+        private int AutoOrgnizeSonEventsForAppend(Alrerel.Graph.Node ndCurr, Constants.YtEventType emEventType)
         {
             // Returns the X for a new child of ndCurr. Before the child is added, it shifts the
             // existing children and the neighbouring branches to make room for it.
             int nNewEventX = 0;
-            Lassalle.Flow.Node.LinksCollection ltOutLinks = ndCurr.OutLinks;
+            Alrerel.Graph.Node.LinksCollection ltOutLinks = ndCurr.OutLinks;
             int nCount = 0, nMostLeft = 0, nMostRight = 0, nLocalGap = 0;
             nCount = ltOutLinks.Count;
             NodePair ndPlaceForOverLap = this.GetNearestCousionNode(ndCurr);
             int nLocalX = 0;
-            Lassalle.Flow.Node ndFirst = ndPlaceForOverLap.ndFirst;
-            Lassalle.Flow.Node ndSecond = ndPlaceForOverLap.ndSecond;
+            Alrerel.Graph.Node ndFirst = ndPlaceForOverLap.ndFirst;
+            Alrerel.Graph.Node ndSecond = ndPlaceForOverLap.ndSecond;
             // nOffSet is the pitch of one node plus the gap between siblings. nYGap splits that
             // pitch by the existing children plus the new one, using integer division. For
             // instance, a pitch of 120 with 2 children gives 40: children at 100 and 220 move to
@@ -425,7 +425,7 @@ namespace pledit.CaseForm
             int nOffSet = Constants.YT_EVENT_NODE_WIDTH + Constants.YT_BROTHER_EVENT_GAP;
             nCount = ltOutLinks.Count;
             int nYGap = nOffSet / (nCount + 1);
-            Lassalle.Flow.Node ndNewEvent = new Node();
+            Alrerel.Graph.Node ndNewEvent = new Node();
             int nLastChildX = 0;
             int nLoc = 0;
             if (nCount > 0)
@@ -436,7 +436,7 @@ namespace pledit.CaseForm
                 nLocalX = ltOutLinks.Count;
                 if (nLocalX > 0)
                 {
-                    Lassalle.Flow.Link ltNew = null;
+                    Alrerel.Graph.Link ltNew = null;
                     ltNew = (Link)(ltOutLinks[0]);
                     ndNewEvent = (Node)(ltNew.Dst);
                     // This is where the leftmost child will be after the shift below.
@@ -450,7 +450,7 @@ namespace pledit.CaseForm
                         nLoc = nLocalX + Constants.YT_EVENT_NODE_WIDTH + Constants.YT_BROTHER_EVENT_GAP - nLastChildX;
                         if (nLoc > 0)
                         {
-                            Lassalle.Flow.Node ndRel = ndPlaceForOverLap.ndTopFirst;
+                            Alrerel.Graph.Node ndRel = ndPlaceForOverLap.ndTopFirst;
                             if ((int)ndRel.Tag > 0)
                             {
                                 if (nLoc < nYGap)
@@ -469,7 +469,7 @@ namespace pledit.CaseForm
 
                     // After this loop ndNewEvent holds the last child, so the new X is one pitch
                     // right of it.
-                    foreach (Lassalle.Flow.Link LinkChildren in ltOutLinks)
+                    foreach (Alrerel.Graph.Link LinkChildren in ltOutLinks)
                     {
                         ndNewEvent = (Node)(LinkChildren.Dst);
                         this.HorMoveSpecNodeAndSonNode(ndNewEvent, -nYGap);
@@ -483,7 +483,7 @@ namespace pledit.CaseForm
                         nLoc = nLocalX - Constants.YT_EVENT_NODE_WIDTH - Constants.YT_BROTHER_EVENT_GAP - nNewEventX;
                         if (nLoc < 0)
                         {
-                            Lassalle.Flow.Node ndRel = ndPlaceForOverLap.ndTopSecond;
+                            Alrerel.Graph.Node ndRel = ndPlaceForOverLap.ndTopSecond;
                             if ((int)ndRel.Tag > 0)
                             {
                                 this.HorMoveSpecNodeAndSonNode(ndRel, nYGap);
@@ -501,7 +501,7 @@ namespace pledit.CaseForm
                         nLoc = nLocalX + Constants.YT_EVENT_NODE_WIDTH + Constants.YT_BROTHER_EVENT_GAP - nLastChildX;
                         if (nLoc > 0)
                         {
-                            Lassalle.Flow.Node ndRel = ndPlaceForOverLap.ndTopFirst;
+                            Alrerel.Graph.Node ndRel = ndPlaceForOverLap.ndTopFirst;
                             if ((int)ndRel.Tag > 0)
                             {
                                 if (nLoc < nYGap)
@@ -523,7 +523,7 @@ namespace pledit.CaseForm
                         nLoc = nLocalX - Constants.YT_EVENT_NODE_WIDTH - Constants.YT_BROTHER_EVENT_GAP - nNewEventX;
                         if (nLoc < 0)
                         {
-                            Lassalle.Flow.Node ndRel = ndPlaceForOverLap.ndTopSecond;
+                            Alrerel.Graph.Node ndRel = ndPlaceForOverLap.ndTopSecond;
                             if ((int)ndRel.Tag > 0)
                             {
                                 this.HorMoveSpecNodeAndSonNode(ndRel, nYGap);
@@ -551,7 +551,7 @@ namespace pledit.CaseForm
                     nLoc = nLocalX + Constants.YT_EVENT_NODE_WIDTH + Constants.YT_BROTHER_EVENT_GAP - nMostLeft;
                     if (nLoc > 0)
                     {
-                        Lassalle.Flow.Node ndRel = ndPlaceForOverLap.ndTopFirst;
+                        Alrerel.Graph.Node ndRel = ndPlaceForOverLap.ndTopFirst;
                         if ((int)ndRel.Tag > 0)
                         {
                             if (nLoc < nYGap)
@@ -573,7 +573,7 @@ namespace pledit.CaseForm
                     nLoc = nLocalX - Constants.YT_EVENT_NODE_WIDTH - Constants.YT_BROTHER_EVENT_GAP - nNewEventX;
                     if (nLoc < 0)
                     {
-                        Lassalle.Flow.Node ndRel = ndPlaceForOverLap.ndTopSecond;
+                        Alrerel.Graph.Node ndRel = ndPlaceForOverLap.ndTopSecond;
                         if ((int)ndRel.Tag > 0)
                         {
                             this.HorMoveSpecNodeAndSonNode(ndRel, nYGap);
@@ -591,27 +591,27 @@ namespace pledit.CaseForm
         /// </summary>
         /// <param name="ndParEventNode"></param>
         /// <returns></returns>
-        private int GetLocYForNewNode(Lassalle.Flow.Node ndParEventNode)
+        private int GetLocYForNewNode(Alrerel.Graph.Node ndParEventNode)
         {
             // The Y for a new child is taken from the last existing child. Failing that, it comes
             // from the nearest left cousin, then the nearest right one. Failing all three, it is
             // the parent's bottom edge plus YT_EXP_TREE_LEVELHEITH. A Y of 0 counts as not found.
             int nLocY = 0;
             int nLst = 0;
-            Lassalle.Flow.Node.LinksCollection ltInLinks = ndParEventNode.OutLinks;
+            Alrerel.Graph.Node.LinksCollection ltInLinks = ndParEventNode.OutLinks;
             nLst = ltInLinks.Count;
 
             if (nLst > 0)
             {
-                Lassalle.Flow.Link LinkItem = ltInLinks[nLst - 1];
-                Lassalle.Flow.Node ndLast = (Node)(LinkItem.Dst);
+                Alrerel.Graph.Link LinkItem = ltInLinks[nLst - 1];
+                Alrerel.Graph.Node ndLast = (Node)(LinkItem.Dst);
                 nLocY = (int)ndLast.Location.Y;
             }
             else
             {
                 NodePair npPair = this.GetNearestCousionNode(ndParEventNode);
-                Lassalle.Flow.Node ndLeft = npPair.ndFirst;
-                Lassalle.Flow.Node ndRight = npPair.ndSecond;
+                Alrerel.Graph.Node ndLeft = npPair.ndFirst;
+                Alrerel.Graph.Node ndRight = npPair.ndSecond;
                 if ((int)ndLeft.Tag > 0)
                 {
                     nLocY = (int)ndLeft.Location.Y;
@@ -635,17 +635,17 @@ namespace pledit.CaseForm
         /// </summary>
         /// <param name="ndCurrEvent"></param>
         /// <returns></returns>
-        private System.Collections.Generic.List<Lassalle.Flow.Node> GetSonList(Lassalle.Flow.Node ndCurrEvent)
+        private System.Collections.Generic.List<Alrerel.Graph.Node> GetSonList(Alrerel.Graph.Node ndCurrEvent)
         {
 
             // Children come back in OutLinks order, which is their left-to-right order on screen.
-            System.Collections.Generic.List<Lassalle.Flow.Node> ltSonList = new System.Collections.Generic.List<Lassalle.Flow.Node>();
-            Lassalle.Flow.Node.LinksCollection ltOutLinks = ndCurrEvent.OutLinks;
+            System.Collections.Generic.List<Alrerel.Graph.Node> ltSonList = new System.Collections.Generic.List<Alrerel.Graph.Node>();
+            Alrerel.Graph.Node.LinksCollection ltOutLinks = ndCurrEvent.OutLinks;
             if (ltOutLinks != null)
             {
-                Lassalle.Flow.Node ndTemp = null;
+                Alrerel.Graph.Node ndTemp = null;
                 int nLocalIndex = 0;
-                foreach (Lassalle.Flow.Link LinkItem in ltOutLinks)
+                foreach (Alrerel.Graph.Link LinkItem in ltOutLinks)
                 {
                     if (nLocalIndex == 0)
                     {
@@ -669,19 +669,19 @@ namespace pledit.CaseForm
         /// <param name="ndLeft"></param>
         /// <param name="ndRight"></param>
         /// <returns></returns>
-        private Lassalle.Flow.Node GetAnceYongBrother(Lassalle.Flow.Node ndLeft, Lassalle.Flow.Node ndRight)
+        private Alrerel.Graph.Node GetAnceYongBrother(Alrerel.Graph.Node ndLeft, Alrerel.Graph.Node ndRight)
         {
             // Returns null when the two nodes already share a parent; LayoutOneLevel then moves
             // the right node itself. Otherwise it climbs both sides and returns the right side's
             // ancestor found when the parents meet, so that branch moves as one.
-            Lassalle.Flow.Node ndRet = null;
-            Lassalle.Flow.Node ndLeftFather, ndRightFather, ndBro = null;
+            Alrerel.Graph.Node ndRet = null;
+            Alrerel.Graph.Node ndLeftFather, ndRightFather, ndBro = null;
 
             ndLeftFather = this.GetFatherNode(ndLeft);
             ndRightFather = this.GetFatherNode(ndRight);
             while (ndLeftFather.Index != ndRightFather.Index)
             {
-                Lassalle.Flow.Link LinkItem = ndLeftFather.InLinks[0];
+                Alrerel.Graph.Link LinkItem = ndLeftFather.InLinks[0];
                 ndLeft = (Node)(LinkItem.Org);
                 LinkItem = ndRightFather.InLinks[0];
                 ndBro = (Node)(LinkItem.Org);
@@ -705,22 +705,22 @@ namespace pledit.CaseForm
         /// <param name="nLevel"></param>
         /// <param name="ltCurrLevelNode"></param>
         /// <returns></returns>
-        private System.Collections.Generic.List<Lassalle.Flow.Node> LayoutOneLevel(int nLevel,
-            System.Collections.Generic.List<Lassalle.Flow.Node> ltCurrLevelNode)
+        private System.Collections.Generic.List<Alrerel.Graph.Node> LayoutOneLevel(int nLevel,
+            System.Collections.Generic.List<Alrerel.Graph.Node> ltCurrLevelNode)
         {
             // Walks one level from left to right. The level list is built by appending each
             // parent's children in order, so adjacent entries are neighbours on screen. Returns
             // the next level in the same order.
-            System.Collections.Generic.List<Lassalle.Flow.Node> ltNextSetList = new System.Collections.Generic.List<Lassalle.Flow.Node>();
-            Lassalle.Flow.Node ndCurrNodeBased = new Node();
+            System.Collections.Generic.List<Alrerel.Graph.Node> ltNextSetList = new System.Collections.Generic.List<Alrerel.Graph.Node>();
+            Alrerel.Graph.Node ndCurrNodeBased = new Node();
             int j = 0;
             int nListCount = 0;
-            System.Collections.Generic.List<Lassalle.Flow.Node> ltSonList;
+            System.Collections.Generic.List<Alrerel.Graph.Node> ltSonList;
             int nLocalIndex = 0;
             int nLeftX = 0, nRightX = 0, nLocalGap = 0, nBaseRight = 0;
             int nMoveSpace = 0;
-            Lassalle.Flow.Node ndCurrEventProc = new Node();
-            foreach (Lassalle.Flow.Node ndItem in ltCurrLevelNode)
+            Alrerel.Graph.Node ndCurrEventProc = new Node();
+            foreach (Alrerel.Graph.Node ndItem in ltCurrLevelNode)
             {
                 if (nLocalIndex > 0)
                 {
@@ -769,11 +769,11 @@ namespace pledit.CaseForm
         /// <param name="ndMostLeft"></param>
         /// <param name="ndMostRight"></param>
         /// <param name="nCurrLevel"></param>
-        private void ReLayoutMotherNode(int nSonCount, Lassalle.Flow.Node ndMostLeft,
-            Lassalle.Flow.Node ndMostRight, int nCurrLevel)
+        private void ReLayoutMotherNode(int nSonCount, Alrerel.Graph.Node ndMostLeft,
+            Alrerel.Graph.Node ndMostRight, int nCurrLevel)
         {
             //获取父节点
-            Lassalle.Flow.Node ndFather = this.GetFatherNode(ndMostLeft);
+            Alrerel.Graph.Node ndFather = this.GetFatherNode(ndMostLeft);
             // Centres the father of ndMostLeft over its nSonCount children at level nCurrLevel. It
             // then checks the father against its neighbours in the level above, which is stored
             // under nCurrLevel - 1.
@@ -782,15 +782,15 @@ namespace pledit.CaseForm
             PointF ptMostLeft = new PointF(100, 100);
             PointF ptMostRight = new PointF(100, 100);
             PointF pt = new PointF(100, 100);
-            System.Collections.Generic.List<Lassalle.Flow.Node> ltCurrLevelNode = (System.Collections.Generic.List<Lassalle.Flow.Node>)m_htLevelNodeList[nCurrLevel - 1];
-            Lassalle.Flow.Node ndLeft = null, ndRight = null;
+            System.Collections.Generic.List<Alrerel.Graph.Node> ltCurrLevelNode = (System.Collections.Generic.List<Alrerel.Graph.Node>)m_htLevelNodeList[nCurrLevel - 1];
+            Alrerel.Graph.Node ndLeft = null, ndRight = null;
             int nCount = ltCurrLevelNode.Count;
             int i = 0;
-            Lassalle.Flow.Node ndNew;
+            Alrerel.Graph.Node ndNew;
             bool bIsNoNearOtherBrother = false;
             int nSpared = 0;
             int nLocalLoc = -1;
-            ndFather = (Lassalle.Flow.Node)(AddFlowExp.Nodes[ndFather.Index]);
+            ndFather = (Alrerel.Graph.Node)(AddFlowExp.Nodes[ndFather.Index]);
             // i ends as the father's position in that level list, and the neighbour checks below
             // rely on it.
             for (i = 0; i < nCount; i++)
@@ -802,7 +802,7 @@ namespace pledit.CaseForm
                 }
             }
             nOldX = (int)ndFather.Location.X;
-            ndMostLeft = (Lassalle.Flow.Node)(AddFlowExp.Nodes[ndMostLeft.Index]);
+            ndMostLeft = (Alrerel.Graph.Node)(AddFlowExp.Nodes[ndMostLeft.Index]);
             if (nSonCount == 1)
             {
                 // With one child, the father is centred on it and kept at X 0 or more. A child at
@@ -812,7 +812,7 @@ namespace pledit.CaseForm
             }
             else
             {
-                ndMostRight = (Lassalle.Flow.Node)(AddFlowExp.Nodes[ndMostRight.Index]);
+                ndMostRight = (Alrerel.Graph.Node)(AddFlowExp.Nodes[ndMostRight.Index]);
                 // With several children, the father is centred on the span from the leftmost
                 // child's left edge to the rightmost child's right edge. A leftmost child at 0 and
                 // a rightmost at 240, all 80 wide, give (0 + 320) / 2 - 40 = 120.
@@ -883,9 +883,9 @@ namespace pledit.CaseForm
                     nMove = (int)(ptMostLeft.X) - nOldX;
                     // The father's Children are moved by the same delta so they keep their offset
                     // from it.
-                    Lassalle.Flow.Item.ChildrenCollection rcFather = ndFather.Children;
+                    Alrerel.Graph.Item.ChildrenCollection rcFather = ndFather.Children;
                     pt = new PointF(0, 0);
-                    foreach (Lassalle.Flow.Node ndChild in rcFather)
+                    foreach (Alrerel.Graph.Node ndChild in rcFather)
                     {
                         pt.X = ndChild.Location.X + nMove;
                         pt.Y = ndChild.Location.Y;
@@ -899,9 +899,9 @@ namespace pledit.CaseForm
                         ptMostLeft.Y = ndFather.Location.Y;
                         ndFather.Location = ptMostLeft;
                         nMove = (int)(ptMostLeft.X) - nOldX;
-                        Lassalle.Flow.Item.ChildrenCollection rcFather = ndFather.Children;
+                        Alrerel.Graph.Item.ChildrenCollection rcFather = ndFather.Children;
                         pt = new PointF(0, 0);
-                        foreach (Lassalle.Flow.Node ndChild in rcFather)
+                        foreach (Alrerel.Graph.Node ndChild in rcFather)
                         {
                             pt.X = ndChild.Location.X + nMove;
                             pt.Y = ndChild.Location.Y;
@@ -916,9 +916,9 @@ namespace pledit.CaseForm
                 ptMostLeft.Y = ndFather.Location.Y;
                 ndFather.Location = ptMostLeft;
                 nMove = (int)(ptMostLeft.X) - nOldX;
-                Lassalle.Flow.Item.ChildrenCollection rcFather = ndFather.Children;
+                Alrerel.Graph.Item.ChildrenCollection rcFather = ndFather.Children;
                 pt = new PointF(0, 0);
-                foreach (Lassalle.Flow.Node ndChild in rcFather)
+                foreach (Alrerel.Graph.Node ndChild in rcFather)
                 {
                     pt.X = ndChild.Location.X + nMove;
                     pt.Y = ndChild.Location.Y;
@@ -944,15 +944,15 @@ namespace pledit.CaseForm
             // the call for level 1.
             int nCount = 0;
             int i = 0;
-            Lassalle.Flow.Node ndItem = null;
-            Lassalle.Flow.Node ndLeft = null;
-            Lassalle.Flow.Node ndRight = null;
+            Alrerel.Graph.Node ndItem = null;
+            Alrerel.Graph.Node ndLeft = null;
+            Alrerel.Graph.Node ndRight = null;
             int nCounter = 0;
-            Lassalle.Flow.Node ndMotherNode = null;
-            Lassalle.Flow.Node ndFatherNode = null;
+            Alrerel.Graph.Node ndMotherNode = null;
+            Alrerel.Graph.Node ndFatherNode = null;
             PointF ptLeft = new PointF(100, 100);
             PointF ptRight = new PointF(100, 100);
-            System.Collections.Generic.List<Lassalle.Flow.Node> ltCurrNode = (System.Collections.Generic.List<Lassalle.Flow.Node>)m_htLevelNodeList[nCurrLevel];
+            System.Collections.Generic.List<Alrerel.Graph.Node> ltCurrNode = (System.Collections.Generic.List<Alrerel.Graph.Node>)m_htLevelNodeList[nCurrLevel];
             nCount = ltCurrNode.Count;
             for (i = 0; i < nCount; i++)
             {
@@ -1001,13 +1001,13 @@ namespace pledit.CaseForm
             int nRet = 0;
             int nLocalCount = 0;
             int nLevelResuit = 0;
-            System.Collections.Generic.List<Lassalle.Flow.Node> ltFirstLevel = new System.Collections.Generic.List<Lassalle.Flow.Node>();
+            System.Collections.Generic.List<Alrerel.Graph.Node> ltFirstLevel = new System.Collections.Generic.List<Alrerel.Graph.Node>();
             this.m_htLevelNodeList.Clear();
             this.m_htLevelNodeList.Add(0, ltFirstLevel);
             nLocalCount = this.AddFlowExp.Nodes.Count;
             if (nLocalCount > 1)
             {
-                Lassalle.Flow.Node ndFirst = AddFlowExp.Nodes[0];
+                Alrerel.Graph.Node ndFirst = AddFlowExp.Nodes[0];
                 ltFirstLevel.Add(ndFirst);
                 // The loop stops at the first empty level, which is still stored. A root with two
                 // leaf children gives levels 0, 1 and an empty 2. ReLayoutUpLevelNode then starts
@@ -1033,24 +1033,24 @@ namespace pledit.CaseForm
         /// <param name="sNodeName"></param>
         /// <param name="nType">0一般变量1表达式</param>
         /// <returns></returns>
-        private Lassalle.Flow.Node CreateBaseNode(int nLevel, System.Drawing.Point pt, string sNodeName, int nType, string sNote)
+        private Alrerel.Graph.Node CreateBaseNode(int nLevel, System.Drawing.Point pt, string sNodeName, int nType, string sNote)
         {
             // nType 0 gives a rounded rectangle, used for operators, and any other value an
             // ellipse, used for operands. Level is stored as a string and read back with
             // Convert.ToInt32 by the layout code. The node is already in the control when
             // returned.
-            Lassalle.Flow.Node ndBaseEvent = null;
-            ndBaseEvent = new Lassalle.Flow.Node((float)pt.X, (float)pt.Y, Constants.YT_EVENT_NODE_WIDTH,
+            Alrerel.Graph.Node ndBaseEvent = null;
+            ndBaseEvent = new Alrerel.Graph.Node((float)pt.X, (float)pt.Y, Constants.YT_EVENT_NODE_WIDTH,
                 Constants.YT_EVENT_NODE_HEIGHT, sNodeName);
-            Lassalle.Flow.Link baselLink = new Link();
-            baselLink.ArrowDst.Style = Lassalle.Flow.ArrowStyle.None;
+            Alrerel.Graph.Link baselLink = new Link();
+            baselLink.ArrowDst.Style = Alrerel.Graph.ArrowStyle.None;
             if (nType == 0)
             {
-                ndBaseEvent.Shape.Style = Lassalle.Flow.ShapeStyle.RoundRect;
+                ndBaseEvent.Shape.Style = Alrerel.Graph.ShapeStyle.RoundRect;
             }
             else
             {
-                ndBaseEvent.Shape.Style = Lassalle.Flow.ShapeStyle.Ellipse;
+                ndBaseEvent.Shape.Style = Alrerel.Graph.ShapeStyle.Ellipse;
             }
 
             baselLink.Selectable = false;
@@ -1071,8 +1071,8 @@ namespace pledit.CaseForm
             bool bIsSelected = false;
             System.Drawing.Point pt = new System.Drawing.Point(300, 300);
             int nVSize = 0;
-            Lassalle.Flow.Node ndMotherEvent = new Node();
-            Lassalle.Flow.Node ndBasicEvent = new Node();
+            Alrerel.Graph.Node ndMotherEvent = new Node();
+            Alrerel.Graph.Node ndBasicEvent = new Node();
             int nCount = 0;
             int nLevel = 0;
             int nLocXForNewEvent = 0;
@@ -1082,7 +1082,7 @@ namespace pledit.CaseForm
             string sFuHaoName = GetFuHaoNameByIndex(emFuHaoType);
             // Only the first selected node is used as the parent, and nothing is added when no
             // node is selected.
-            foreach (Lassalle.Flow.Node ndItem in AddFlowExp.Nodes)
+            foreach (Alrerel.Graph.Node ndItem in AddFlowExp.Nodes)
             {
                 if (ndItem.Selected)
                 {
@@ -1093,10 +1093,10 @@ namespace pledit.CaseForm
             }
             if (bIsSelected)
             {
-                Lassalle.Flow.Link lkNew = new Link();
+                Alrerel.Graph.Link lkNew = new Link();
                 nLevel = Convert.ToInt32(ndMotherEvent.Properties["Level"].Value);
 
-                lkNew.ArrowDst.Style = Lassalle.Flow.ArrowStyle.None;
+                lkNew.ArrowDst.Style = Alrerel.Graph.ArrowStyle.None;
                 lkNew.Selectable = false;
                 nVSize = AddFlowExp.Width / (Constants.YT_EVENT_NODE_WIDTH + Constants.YT_BROTHER_EVENT_GAP);
                 nLocXForNewEvent = (int)(ndMotherEvent.Location.X);
@@ -1130,8 +1130,8 @@ namespace pledit.CaseForm
             bool bIsSelected = false;
             System.Drawing.Point pt = new System.Drawing.Point(300, 300);
             int nVSize = 0;
-            Lassalle.Flow.Node ndMotherEvent = new Node();
-            Lassalle.Flow.Node ndBasicEvent = new Node();
+            Alrerel.Graph.Node ndMotherEvent = new Node();
+            Alrerel.Graph.Node ndBasicEvent = new Node();
             int nCount = 0;
             int nLevel = 0;
             int nLocXForNewEvent = 0;
@@ -1140,7 +1140,7 @@ namespace pledit.CaseForm
             int nLocYForNewEvent = 0;
             // Only the first selected node is used as the parent, and nothing is added when no
             // node is selected.
-            foreach (Lassalle.Flow.Node ndItem in AddFlowExp.Nodes)
+            foreach (Alrerel.Graph.Node ndItem in AddFlowExp.Nodes)
             {
                 if (ndItem.Selected)
                 {
@@ -1151,10 +1151,10 @@ namespace pledit.CaseForm
             }
             if (bIsSelected)
             {
-                Lassalle.Flow.Link lkNew = new Link();
+                Alrerel.Graph.Link lkNew = new Link();
                 nLevel = Convert.ToInt32(ndMotherEvent.Properties["Level"].Value);
 
-                lkNew.ArrowDst.Style = Lassalle.Flow.ArrowStyle.None;
+                lkNew.ArrowDst.Style = Alrerel.Graph.ArrowStyle.None;
                 lkNew.Selectable = false;
                 nVSize = AddFlowExp.Width / (Constants.YT_EVENT_NODE_WIDTH + Constants.YT_BROTHER_EVENT_GAP);
                 nLocXForNewEvent = (int)(ndMotherEvent.Location.X);
@@ -1195,30 +1195,30 @@ namespace pledit.CaseForm
                 CreateBaseFuHaoNode(emFuHaoType);
             }
         }
-        public void DelSubTree(Lassalle.Flow.Node ndCurrNode)
+        public void DelSubTree(Alrerel.Graph.Node ndCurrNode)
         {
             // Removes descendants depth first through out-links, then this node's Children, then
             // the node itself.
-            Lassalle.Flow.Node.LinksCollection ltOutls = ndCurrNode.OutLinks;
-            Lassalle.Flow.Node ndTem;
+            Alrerel.Graph.Node.LinksCollection ltOutls = ndCurrNode.OutLinks;
+            Alrerel.Graph.Node ndTem;
             int nCount = ltOutls.Count;
             int nSonCount = ndCurrNode.Children.Count;
-            Lassalle.Flow.Item.ChildrenCollection rcChildren = (Lassalle.Flow.Item.ChildrenCollection)ndCurrNode.Children;
-            System.Collections.Generic.List<Lassalle.Flow.Node> ltChildren = new System.Collections.Generic.List<Lassalle.Flow.Node>();
+            Alrerel.Graph.Item.ChildrenCollection rcChildren = (Alrerel.Graph.Item.ChildrenCollection)ndCurrNode.Children;
+            System.Collections.Generic.List<Alrerel.Graph.Node> ltChildren = new System.Collections.Generic.List<Alrerel.Graph.Node>();
             if (nCount > 0)
             {
-                foreach (Lassalle.Flow.Link LinkItem in ltOutls)
+                foreach (Alrerel.Graph.Link LinkItem in ltOutls)
                 {
                     ndTem = (Node)(LinkItem.Dst);
                     DelSubTree(ndTem);
                 }
                 // Children are copied to a list before removal so the collection is not changed
                 // while it is being enumerated.
-                foreach (Lassalle.Flow.Node item in rcChildren)
+                foreach (Alrerel.Graph.Node item in rcChildren)
                 {
                     ltChildren.Add(item);
                 }
-                foreach (Lassalle.Flow.Node ndChItem in ltChildren)
+                foreach (Alrerel.Graph.Node ndChItem in ltChildren)
                 {
                     this.AddFlowExp.Nodes.Remove(ndChItem);
                 }
@@ -1226,11 +1226,11 @@ namespace pledit.CaseForm
             }
             else//叶子节点
             {
-                foreach (Lassalle.Flow.Node item in rcChildren)
+                foreach (Alrerel.Graph.Node item in rcChildren)
                 {
                     ltChildren.Add(item);
                 }
-                foreach (Lassalle.Flow.Node ndChItem in ltChildren)
+                foreach (Alrerel.Graph.Node ndChItem in ltChildren)
                 {
                     this.AddFlowExp.Nodes.Remove(ndChItem);
                 }
@@ -1240,12 +1240,12 @@ namespace pledit.CaseForm
         private void toolStripButtonDel_Click(object sender, EventArgs e)
         {
             // Links are created with Selectable false, so the selected item is a node.
-            Lassalle.Flow.Node ndCurrNode = (Lassalle.Flow.Node)(AddFlowExp.SelectedItem);
+            Alrerel.Graph.Node ndCurrNode = (Alrerel.Graph.Node)(AddFlowExp.SelectedItem);
             if (ndCurrNode != null)
             {
                 if (MessageBox.Show("确认删除选择的节点吗？", "提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    Lassalle.Flow.Node.LinksCollection ltOutls = ndCurrNode.OutLinks;
+                    Alrerel.Graph.Node.LinksCollection ltOutls = ndCurrNode.OutLinks;
                     int nCount = ltOutls.Count;
                     if (nCount > 0)
                     {
@@ -1297,13 +1297,13 @@ namespace pledit.CaseForm
             // the node's left edge sits half a node width left of that.
             ptnewExpBase.X = nWidth / 2;
             ptnewExpBase.Y = 50;
-            Lassalle.Flow.Node ndBaseEvent = new Lassalle.Flow.Node((float)(ptnewExpBase.X - Constants.YT_EVENT_NODE_WIDTH / 2),
+            Alrerel.Graph.Node ndBaseEvent = new Alrerel.Graph.Node((float)(ptnewExpBase.X - Constants.YT_EVENT_NODE_WIDTH / 2),
                 (float)ptnewExpBase.Y, Constants.YT_EVENT_NODE_WIDTH,
                 Constants.YT_EVENT_NODE_HEIGHT, ("表达式1"));
-            Lassalle.Flow.Link baselLink = new Link();
-            baselLink.ArrowDst.Style = Lassalle.Flow.ArrowStyle.None;
+            Alrerel.Graph.Link baselLink = new Link();
+            baselLink.ArrowDst.Style = Alrerel.Graph.ArrowStyle.None;
             baselLink.Selectable = false;
-            ndBaseEvent.Shape.Style = Lassalle.Flow.ShapeStyle.RoundSquareTopArrow;
+            ndBaseEvent.Shape.Style = Alrerel.Graph.ShapeStyle.RoundSquareTopArrow;
             ndBaseEvent.Tag = Constants.YtEventType.TOPEVENT;
             ndBaseEvent.Tooltip = "";
             // Level 0 marks a root, and each child gets its parent's level plus one.
@@ -1347,7 +1347,7 @@ namespace pledit.CaseForm
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExpTreeForm));
-            this.AddFlowExp = new Lassalle.Flow.AddFlow();
+            this.AddFlowExp = new Alrerel.Graph.TalGraph();
             this.btnCancel = new System.Windows.Forms.Button();
             this.button2 = new System.Windows.Forms.Button();
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();

@@ -1,4 +1,4 @@
-using Lassalle.Flow;
+using Alrerel.Graph;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,17 +23,15 @@ namespace pledit.CaseForm
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        [DllImport("User32.dll", EntryPoint = "SendMessage")]
-        private static extern IntPtr SendMessage(
+        private static IntPtr SendMessage(
             int hWnd,                             // handle to destination window
             int Msg,                               // message
             IntPtr wParam,                       // first message parameter
             IntPtr lParam                        // second message parameter
-        );
+        ) => Win32Messages.User32.SendMessage(hWnd, Msg, wParam, lParam);
 
-        [DllImport("User32.dll", EntryPoint = "FindWindow")]
-        private static extern int FindWindow(string lpClassName, string
-                                                lpWindowName);
+        private static int FindWindow(string lpClassName, string
+                                                lpWindowName) => Win32Messages.User32.FindWindow(lpClassName, lpWindowName);
 
         /// <summary>
         /// Clean up any resources being used.
@@ -159,8 +157,8 @@ namespace pledit.CaseForm
             workspaceCaseFlow.CanUndoRedo = true;
             workspaceCaseFlow.DragEnter += new System.Windows.Forms.DragEventHandler(this.workspaceCaseFlow_DragEnter);
             workspaceCaseFlow.MouseDown += new System.Windows.Forms.MouseEventHandler(this.workspaceCaseFlow_MouseDown);
-            workspaceCaseFlow.AfterResize += new Lassalle.Flow.AddFlow.AfterResizeEventHandler(this.workspaceCaseFlow_AfterResize);
-            workspaceCaseFlow.AfterMove += new Lassalle.Flow.AddFlow.AfterMoveEventHandler(this.workspaceCaseFlow_AfterMove);
+            workspaceCaseFlow.AfterResize += new Alrerel.Graph.TalGraph.AfterResizeEventHandler(this.workspaceCaseFlow_AfterResize);
+            workspaceCaseFlow.AfterMove += new Alrerel.Graph.TalGraph.AfterMoveEventHandler(this.workspaceCaseFlow_AfterMove);
             this.Controls.Add(workspaceCaseFlow);
             workspaceCaseFlow.KeyDown += new System.Windows.Forms.KeyEventHandler(this.workspaceCaseFlow_KeyDown);
         }
@@ -947,7 +945,7 @@ namespace pledit.CaseForm
         /// <param name="dZoomRate"></param>
         public void Zoom(float dZoomRate)
         {
-            WorkspaceCaseFlow.Zoom = new Lassalle.Flow.Zoom(dZoomRate, dZoomRate);
+            WorkspaceCaseFlow.Zoom = new Alrerel.Graph.Zoom(dZoomRate, dZoomRate);
         }
         /// <summary>
         /// 判断节点关系，0：表示两个是同一个，1：目标的子节点，2：目标的父节点，-1：无关系

@@ -22,12 +22,9 @@ namespace pledit.CaseForm
 		public const int YT_SHOW_SPEC_GRAPH_BUG_INFO = 0x0000403;
 		// 模型检查操作完成
 		public const int YT_GRAPH_CHECK_COMPLETE = 1124;
-		[DllImport("User32.dll", EntryPoint="SendMessage")]
-		private static extern IntPtr SendMessage(int hWnd,int msg,IntPtr wParam,IntPtr lParam);
-		[DllImport("user32.dll", EntryPoint="PostMessage")]
-		public static extern void PostMessage(IntPtr hWnd, int msg, int wParam, int lParam);
-		[DllImport("User32.dll", EntryPoint="FindWindow")]
-		private static extern int FindWindow(string lpClassName,string lpWindowName);
+		private static IntPtr SendMessage(int hWnd,int msg,IntPtr wParam,IntPtr lParam) => Win32Messages.User32.SendMessage(hWnd, msg, wParam, lParam);
+		public static void PostMessage(IntPtr hWnd, int msg, int wParam, int lParam) => Win32Messages.User32.PostMessage(hWnd, msg, wParam, lParam);
+		private static int FindWindow(string lpClassName,string lpWindowName) => Win32Messages.User32.FindWindow(lpClassName, lpWindowName);
 		public static void SendMsgToMainForm(int MSG, int WParam, int LParam)
 		{
 			//得到窗体的指针

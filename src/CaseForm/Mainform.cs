@@ -1041,7 +1041,7 @@ namespace pledit.CaseForm
       dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
       dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
       skin.DockPaneStripSkin = dockPaneStripSkin1;
-      this.dockPanel.Skin = skin;
+      this.dockPanel.Theme = new PlainDockTheme(skin);
       this.dockPanel.TabIndex = 18;
 
 
@@ -3514,7 +3514,7 @@ namespace pledit.CaseForm
 
     }
     //update::2013-09-30 for:: talfta-V2.0 button active after add tree 
-    private int GetProductState()
+    internal int GetProductState()
     {
       int nRetVal = 0;
       string sRegFilePath;

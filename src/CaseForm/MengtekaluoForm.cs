@@ -10,7 +10,6 @@ using pledit.Xml;
 using pledit.FormToolUtils;
 
 using DynSetExpParser;
-using MarkovChainDeal;
 
 namespace pledit.CaseForm
 {
@@ -29,6 +28,10 @@ namespace pledit.CaseForm
         /// Set only by GetEventHappenTimeList, from the draw held in dProb.
         /// </summary>
         public double dHappenTime;                          //事件发生时间
+        /// <summary>
+        /// 事件状态（功能相关触发事件用，-1 表示未求状态）
+        /// </summary>
+        public int nHappenState;
     };
 
     /// <summary>

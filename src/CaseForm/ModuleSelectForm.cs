@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Lassalle.Flow;
+using Alrerel.Graph;
 using fmdev.Flow;
 using System.Xml;
 
@@ -14,7 +14,7 @@ namespace pledit.CaseForm
         private String m_prjPath;
         private Int32 m_nNodeType;
         private String m_strModuleIden;
-        private Lassalle.Flow.Node m_ndTobeUsed;
+        private Alrerel.Graph.Node m_ndTobeUsed;
         private TreeNode m_tndModule;
         private String m_strModuleName;
         private TreeNode m_tvRoot;
@@ -197,12 +197,12 @@ namespace pledit.CaseForm
         /// </summary>
         private void ResetColors()
         {
-            Lassalle.Flow.Node nd;
+            Alrerel.Graph.Node nd;
             foreach (object obj in this.moduleCaseFlow.Nodes)
             {
-                if (obj is Lassalle.Flow.Node)
+                if (obj is Alrerel.Graph.Node)
                 {
-                    nd = (Lassalle.Flow.Node)obj;
+                    nd = (Alrerel.Graph.Node)obj;
                     switch (nd.Tooltip)
                     {
                         case "Goal":
@@ -241,7 +241,7 @@ namespace pledit.CaseForm
             }
             this.Close();
         }
-        public Lassalle.Flow.Node GetUsefulNode()
+        public Alrerel.Graph.Node GetUsefulNode()
         {
             return this.m_ndTobeUsed;
         }

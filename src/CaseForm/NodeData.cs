@@ -13,7 +13,7 @@ namespace pledit.CaseForm
     {
         #region member variable defined
         
-        private Yutian.Graph.Node m_node;
+        private Alrerel.Graph.Node m_node;
 
         /// <summary>
         /// -1 marks a lifetime value that was never entered. btnOK_Click overwrites these fields
@@ -99,7 +99,7 @@ namespace pledit.CaseForm
         /// Must be set before the form is shown, because NodeData_Load dereferences m_node and its
         /// Properties without a null check.
         /// </summary>
-        internal Yutian.Graph.Node Node
+        internal Alrerel.Graph.Node Node
         {
             get
             {
@@ -125,8 +125,8 @@ namespace pledit.CaseForm
             // Pie and UpArrow nodes carry no failure data. Their probability and distribution
             // controls are hidden and neither radio button is checked, so btnOK_Click validates
             // only the name for them.
-            if (m_node.Shape.Style == Yutian.Graph.ShapeStyle.Pie ||
-                m_node.Shape.Style == Yutian.Graph.ShapeStyle.UpArrow)
+            if (m_node.Shape.Style == Alrerel.Graph.ShapeStyle.Pie ||
+                m_node.Shape.Style == Alrerel.Graph.ShapeStyle.UpArrow)
             {
                 tbProb.Visible = false;
                 label_prob.Visible = false;

@@ -123,17 +123,14 @@ namespace pledit.CaseForm
         /// <summary>
         ///FindWindow is used to get the window handle of our target window. 
         /// </summary>
-        [DllImport("User32.dll", EntryPoint = "FindWindow")]
-        private static extern int FindWindow(string lpClassName, string lpWindowName);
+        private static int FindWindow(string lpClassName, string lpWindowName) => Win32Messages.User32.FindWindow(lpClassName, lpWindowName);
 
         /// <summary>
         /// User the SendMessage API function 
         /// </summary>
-        [DllImport("User32.dll", EntryPoint = "SendMessage")]
-        private static extern IntPtr SendMessage(int hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+        private static IntPtr SendMessage(int hWnd, int Msg, IntPtr wParam, IntPtr lParam) => Win32Messages.User32.SendMessage(hWnd, Msg, wParam, lParam);
 
-        [DllImport("user32.dll", EntryPoint = "PostMessage")]
-        public static extern void PostMessage(IntPtr hWnd, Int32 Msg, Int32 wParam, Int32 lParam);
+        public static void PostMessage(IntPtr hWnd, Int32 Msg, Int32 wParam, Int32 lParam) => Win32Messages.User32.PostMessage(hWnd, Msg, wParam, lParam);
         #endregion
 
         public ParseTreeProcessForm()

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Yutian.Graph;
+using Alrerel.Graph;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace pledit.CaseForm

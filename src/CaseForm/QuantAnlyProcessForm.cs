@@ -20,7 +20,6 @@ using Alrerel;
 
 using DynSetExpParser;
 using MarkovChainDeal;
-using pledit.MarkovChainForm;
 
 namespace pledit.CaseForm
 {
@@ -52,18 +51,15 @@ namespace pledit.CaseForm
 
         public const int YT_COMPUTE_IMPORT_RATE_COMPLETE  = (0x0400 + 234);
         //消息发送方法 
-        [System.Runtime.InteropServices.DllImport("User32.dll")]
-        private static extern IntPtr SendMessage(Int32 hWnd, Int32 msg, IntPtr wParam, IntPtr lParam);
+        private static IntPtr SendMessage(Int32 hWnd, Int32 msg, IntPtr wParam, IntPtr lParam) => Win32Messages.User32.SendMessage(hWnd, msg, wParam, lParam);
         //发送消息
-        [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "PostMessage", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
-        public static extern void PostMessage(IntPtr hWnd, Int32 msg, Int32 wParam, Int32 lParam);
+        public static void PostMessage(IntPtr hWnd, Int32 msg, Int32 wParam, Int32 lParam) => Win32Messages.User32.PostMessage(hWnd, msg, wParam, lParam);
 
         /// <summary>
         /// FindWindow with no class name matches the first top-level window with the given caption,
         /// so that caption must be unique for messages to reach this form.
         /// </summary>
-        [System.Runtime.InteropServices.DllImport("User32.dll")]
-        private static extern Int32 FindWindow(String lpClassName, String lpWindowName);
+        private static Int32 FindWindow(String lpClassName, String lpWindowName) => Win32Messages.User32.FindWindow(lpClassName, lpWindowName);
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.TextBox txInfo;

@@ -43,7 +43,7 @@ namespace pledit.CaseForm
         public Hashtable m_htNameSet = new Hashtable();
         public List<SetEventSimpNameList> m_ltSimpNameCutSetList = new List<SetEventSimpNameList>();
         public Hashtable m_htEventTable = new Hashtable();
-        public YtAnlyProLevelNodeSet m_apnsWholeLevelCutSetList =null;
+        public YtAnlyProLevelNodeSet m_apnsWholeLevelCutSetList;
         public List<string> m_ltWholeNameList = new List<string>();
 
         private List<double> m_ltCutSeqProbList = new List<double>();
@@ -100,19 +100,16 @@ namespace pledit.CaseForm
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.TextBox txInfo;
 
-        [DllImport("User32.dll", EntryPoint = "SendMessage")]
-        private static extern IntPtr SendMessage(
+        private static IntPtr SendMessage(
                             int hWnd,      // handle to destination window    
                             int msg,      // message
                             IntPtr wParam,  // first message parameter    
                             IntPtr lParam   // second message parameter    
-                           );
+                           ) => Win32Messages.User32.SendMessage(hWnd, msg, wParam, lParam);
 
-        [System.Runtime.InteropServices.DllImport("user32.dll")]
-        public static extern void PostMessage(IntPtr hWnd, int msg, int wParam, int lParam);
+        public static void PostMessage(IntPtr hWnd, int msg, int wParam, int lParam) => Win32Messages.User32.PostMessage(hWnd, msg, wParam, lParam);
 
-        [DllImport("User32.dll", CharSet = CharSet.Auto)]
-        private static extern int FindWindow(String lpClassName, String lpWindowName);
+        private static int FindWindow(String lpClassName, String lpWindowName) => Win32Messages.User32.FindWindow(lpClassName, lpWindowName);
 
         //起始时间点
         public double m_dTimePoint = 1000;

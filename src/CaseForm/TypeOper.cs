@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using pledit;
 using System.Collections;
-using pledit.PLProject;
 using pledit.CaseForm;
-using pledit.MapForm;
 
 namespace pledit.CaseForm
 {

@@ -7,24 +7,16 @@ using System.Management;
 using WeifenLuo.WinFormsUI.Docking;
 
 using pledit.Flow;
-using pledit.Properties;
 
 using Alrerel.Graph;
 using WeifenLuo.WinFormsUI.Docking;
-using YtFTreeAlg;
 using pledit.CaseForm;
 
-using MarkovChainDeal;
-using xmFuncRout;
 
 using System.Resources;
-using TalGraph;
 using System.Drawing.Text;
 
-using pledit.CaseDynTree.Gate;
 
-using CommonOperation;
-using DynSetExp;
 
 namespace pledit.CaseForm
 {

@@ -5,15 +5,12 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using DynSetExpParser;
 
 using WeifenLuo.WinFormsUI.Docking;
 using Alrerel.Graph;
 using pledit.Flow;
 using pledit.CaseForm;
 
-using DataConverter;
-using MarkovChainDeal;
 
 namespace pledit.CaseForm
 {
@@ -214,7 +211,7 @@ namespace pledit.CaseForm
                 {
                     int nType = Convert.ToInt32(EventNode.Properties["NodeType"].Value);
 
-                    if (nType == (int)YTNodeType.YT_NODE_EVENT)//--事件
+                    if (nType == (int)Constants.YtNodeType.NODE_EVENT)//--事件
                     {
                         int nEventType = Convert.ToInt32(EventNode.Properties["EventType"].Value);
                         int nNodeIndex = EventNode.Index;
@@ -324,7 +321,7 @@ namespace pledit.CaseForm
                     // breaks on it either way.
                     int nType = Convert.ToInt32(ndSim.Properties["EventType"].Value);
 
-                    if (nType != (int)YTEventType.YT_EVENT_MIDDLE)
+                    if (nType != (int)Constants.YtEventType.BASICEVENT)
                     {
                         break;
                     }
@@ -333,13 +330,13 @@ namespace pledit.CaseForm
                         Node.LinksCollection ltOutLink = ndSim.OutLinks;
 
                         // A middle event's first out-link goes to its gate, so the event must have
-                        // at least one out-link. Gate types from YT_GATE_DYNSTART upward count as
-                        // dynamic.
+                        // at least one out-link. Gate types from YTDYNPRIANDGATE, the first dynamic
+                        // gate, upward count as dynamic.
                         Node ndTemp0 = (Node)ltOutLink[0].Dst;
 
                         int nGateType = Convert.ToInt32(ndTemp0.Properties["GateType"].Value);
 
-                        if (nGateType < (int)YTGateType.YT_GATE_DYNSTART)
+                        if (nGateType < (int)Constants.YtLogicGateType.YTDYNPRIANDGATE)
                         {
                             break;
                         }
@@ -365,7 +362,7 @@ namespace pledit.CaseForm
                 {
                     int nType = Convert.ToInt32(ndTemp.Properties["NodeType"].Value);
 
-                    if (nType == (int)YTNodeType.YT_NODE_EVENT)//--事件
+                    if (nType == (int)Constants.YtNodeType.NODE_EVENT)//--事件
                     {
                         int nEventType = Convert.ToInt32(ndTemp.Properties["EventType"].Value);
 
@@ -390,11 +387,11 @@ namespace pledit.CaseForm
                 {
                     int nType = Convert.ToInt32(ndTemp.Properties["NodeType"].Value);
 
-                    if (nType == (int)YTNodeType.YT_NODE_EVENT)//--事件
+                    if (nType == (int)Constants.YtNodeType.NODE_EVENT)//--事件
                     {
                         int nEventType = Convert.ToInt32(ndTemp.Properties["EventType"].Value);
 
-                        if (nEventType == (int)YTEventType.YT_EVENT_MIDDLE)
+                        if (nEventType == (int)Constants.YtEventType.BASICEVENT)
                         {
                             lsMiddleEvent.Add(ndTemp);
                         }
@@ -757,7 +754,7 @@ namespace pledit.CaseForm
                         {
                             nAlikeTransitFlag = Convert.ToInt32(ndTemp.Properties["AlikeTransitSign"].Value);
 
-                            if (nAlikeTransitFlag == (int)YTTransitSign.YT_TRANSIT_ALIKE_YES)
+                            if (nAlikeTransitFlag == (int)Constants.YtLogicAlikeTransitSign.YT_LOGIC_ALIKE_TRANSIFT_KS)
                             {
                                 ndAlikeTransit = ndTemp.Children[0];
 

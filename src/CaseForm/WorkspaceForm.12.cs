@@ -4,11 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
-using Alrerel.DS;
-using pledit.Algorithm;
-using pledit.MarkovChainAnalyser;
 using Alrerel.Graph;
-using pledit.GFont;
 using pledit.CaseObjects;
 using pledit.Flow;
 
@@ -21,7 +17,7 @@ namespace pledit.CaseForm
 	
 	public partial class WorkspaceForm : DockContent
 	{
-		private static Hashtable m_htLevelCutSet=new Hashtable();
+		private Hashtable m_htLevelCutSet=new Hashtable();
 		private static Hashtable m_htWholeNameListInCutSet=new Hashtable();
 
 

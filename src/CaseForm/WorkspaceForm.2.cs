@@ -4,21 +4,8 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Collections;
 using Alrerel.Graph;
-using Alrerel.Graph.Printing;
-using Alrerel.Graph.Line;
-using Alrerel.Graph.ObjectModel;
-using Alrerel.Graph.ObjectModel.Generic;
-using AlrerelResource;
-using PECase;
-using PEProject;
-using Miscellaneous;
-using TalGraph;
-using xmlParser;
 using WeifenLuo.WinFormsUI.Docking;
 using pledit.Flow;
-using PEEvent;
-using pledit.FileOperation;
-using HelpTool;
 
 namespace pledit.CaseForm
 {
@@ -359,7 +346,7 @@ namespace pledit.CaseForm
                 bool bIfCounteredOK = false;
 
                 //条件概率
-                if (nGateType == (int)Node.GateType.CondProb)
+                if (nGateType == (int)Constants.YtLogicGateType.YTTRANSITGATE)
                 {
                     string sNodeLabel = node.Text;
                     // The transit target is expanded in place of this node with the same position
@@ -401,19 +388,19 @@ namespace pledit.CaseForm
                         //1表示或门
                         switch (nGateType)
                         {
-                            case (int)Node.GateType.And:
+                            case (int)Constants.YtLogicGateType.YTANDGATE:
                                 lsProcessCutSetList = GetAndGateCutSet(lsProcessCutSetList,
                                                                         ptCurr, linkCollectionNext,
                                                                         ltPreSet, ltProcessNodeSet1,
                                                                         htNameCode);
                                 break;
-                            case (int)Node.GateType.Or:
+                            case (int)Constants.YtLogicGateType.YTORGATE:
                                 lsProcessCutSetList = GetOrGateCutSet(lsProcessCutSetList,
                                                                         ptCurr, linkCollectionNext,
                                                                         ltPreSet, ltProcessNodeSet1,
                                                                         htNameCode);
                                 break;
-                            case (int)Node.GateType.Inhibition:
+                            case (int)Constants.YtLogicGateType.YTFORBIDGATE:
                                 lsCutNodeSet = ltPreSet;
                                 // Only the first input of the inhibition gate joins the cut set,
                                 // and the new set is built in ltPreSet itself.
@@ -437,7 +424,7 @@ namespace pledit.CaseForm
                                 apSet.nSetIndex = lsProcessCutSetList.Count;
                                 lsProcessCutSetList.Add(apSet);
                                 break;
-                            case (int)Node.GateType.Priority:
+                            case (int)Constants.YtLogicGateType.YTXORGATE:
                                 List<Node> ltNodeList = new List<Node>();
                                 for (i = 0; i < nNodeOutLinkCount; i++)
                                 {
@@ -454,7 +441,7 @@ namespace pledit.CaseForm
                                 }
 
                                 nNodeOutLinkCount = ltNodeList.Count;
-                                // Priority gates are expanded only when they have exactly two
+                                // XOR gates are expanded only when they have exactly two
                                 // event inputs. Each input yields one set in which it has state 0
                                 // and the other input has state 1. With any other count no set is
                                 // added.
@@ -508,8 +495,8 @@ namespace pledit.CaseForm
                                     }
                                 }
                                 break;
-                            case (int)Node.GateType.NotImplemented:
-                            case (int)Node.GateType.Switching:
+                            case (int)Constants.YtLogicGateType.YTNOTGATE:
+                            case (int)Constants.YtLogicGateType.YTSEQANDGATE:
                                 // These gates are treated like AND: all new inputs go into one
                                 // set.
                                 lsCutNodeSet = ltPreSet;
@@ -536,7 +523,7 @@ namespace pledit.CaseForm
                                 apSet.nSetIndex = lsProcessCutSetList.Count;
                                 lsProcessCutSetList.Add(apSet);
                                 break;
-                            case (int)Node.GateType.KofN:
+                            case (int)Constants.YtLogicGateType.YTDECGATE:
                                 if (node.Properties["DecConst"].Value != null)
                                 {
                                     int nPassIndex = 0;
@@ -605,10 +592,11 @@ namespace pledit.CaseForm
                                     }
                                 }
                                 break;
-                            case (int)Node.GateType.SEQ:
-                            case (int)Node.GateType.PAND:
-                            case (int)Node.GateType.SPARE:
-                            case (int)Node.GateType.FDEP:
+                            case (int)Constants.YtLogicGateType.YTDYNPRIANDGATE:
+                            case (int)Constants.YtLogicGateType.YTDYNSEQANDGATE:
+                            case (int)Constants.YtLogicGateType.YTDYNCOLDREPOGATE:
+                            case (int)Constants.YtLogicGateType.YTDYNWARMREPOGATE:
+                            case (int)Constants.YtLogicGateType.YTDYNFUNCRELGATE:
                                 // Meeting a dynamic gate turns on condensing for the rest of the
                                 // analysis, unless actual cut sets are wanted.
                                 if (!m_bGetActualCutSet && !m_bNeedCondensed)
@@ -622,11 +610,11 @@ namespace pledit.CaseForm
                                     Node ndTop = lk.Dst;
                                     int nState = Convert.ToInt32(ndTop.Properties["GateType"].Value);
 
-                                    // This relies on every static gate type ordering below SEQ in
-                                    // Node.GateType. Only under a static top gate is an
-                                    // independent dynamic sub-tree condensed into one probability
-                                    // instead of being expanded.
-                                    if (nState < (int)Node.GateType.SEQ)
+                                    // Static gate types are those below YTDYNPRIANDGATE, the first
+                                    // dynamic gate. Only under a static top gate is an independent
+                                    // dynamic sub-tree condensed into one probability instead of being
+                                    // expanded.
+                                    if (nState < (int)Constants.YtLogicGateType.YTDYNPRIANDGATE)
                                     {
                                         if (!m_bGetActualCutSet)
                                         {
@@ -658,9 +646,9 @@ namespace pledit.CaseForm
                                 }
 
                                 break;
-                            case (int)Node.GateType.Seal:
-                                // Seal gates are multiplied out like AND gates but still mark the
-                                // tree dynamic.
+                            case (int)Constants.YtLogicGateType.YTDYNHOTREPOGATE:
+                                // Hot spare gates are multiplied out like AND gates but still mark
+                                // the tree dynamic.
                                 lsProcessCutSetList = GetAndGateCutSet(lsProcessCutSetList,
                                                                         ptCurr, linkCollectionNext,
                                                                         ltPreSet, ltProcessNodeSet1,
@@ -777,11 +765,11 @@ namespace pledit.CaseForm
             nDynGateType = Convert.ToInt32(ndGate.Properties["GateType"].Value);
 
             nEleSum = lcGateOut.Count;
-            // The path key is the current time text plus the sequence from GetPIndex; SPARE gates
-            // get the YT_WSP_ prefix.
+            // The path key is the current time text plus the sequence from GetPIndex; warm spare
+            // gates get the YT_WSP_ prefix.
             string sPIndex1 = System.DateTime.Now.ToString();
             int nPIndexSeq = GetPIndex();
-            if (nDynGateType != (int)Node.GateType.SPARE)
+            if (nDynGateType != (int)Constants.YtLogicGateType.YTDYNWARMREPOGATE)
                 sPIndexStr = sPIndex1 + "_" + Convert.ToString(nPIndexSeq);
             else
                 sPIndexStr = "YT_WSP_" + sPIndex1 + "_" + Convert.ToString(nPIndexSeq);
@@ -825,8 +813,8 @@ namespace pledit.CaseForm
                     {
                         int nEventType = Convert.ToInt32(pd.Properties["EventType"].Value);
                         //遍历此列表，将在此节点为故障触发，且出现过的时间加入
-                        if ((nEventType == (int)Node.EventType.Failure ||
-                            nEventType == (int)Node.EventType.Fdep))
+                        if ((nEventType == (int)Constants.YtEventType.BOTTOMEVENT ||
+                            nEventType == (int)Constants.YtEventType.UNKNOWNEVENT))
                         {
                             //只加在第一个路经中
                             if (i == 0)

@@ -1031,7 +1031,7 @@ namespace pledit.CaseForm {
 					Constants.YT_EVENT_NODE_HEIGHT, Constants.YT_EVENT_NODE_HEIGHT, sEventName);
 
 				WorkspaceCaseFlow.Nodes.Add(ndCurrNode);
-				ndCurrNode.Shape.Style = Constants.NodeConst.TRANSITSIGN_SHAPESTYLE;
+				ndCurrNode.Shape.Style = ShapeStyle.Transit;
 				ndCurrNode.Tag = Constants.YtLogicGateType.YTTRANSITGATE;
 				ndCurrNode.Tooltip = "转移门";
 				ndCurrNode.Properties["GateType"].Value = "7";

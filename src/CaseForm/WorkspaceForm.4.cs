@@ -5,10 +5,7 @@ using System.Drawing;
 using Alrerel.Graph;
 using pledit.CaseObjects;
 using pledit.Flow;
-using pledit.Common;
 using System.Windows.Forms;
-using DynSetExpParser;
-using pledit.Resource;
 using System.Collections;
 namespace pledit.CaseForm
 {

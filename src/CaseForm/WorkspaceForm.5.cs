@@ -6,10 +6,6 @@ using System.Collections.Generic;
 using Alrerel.Graph;
 
 using pledit.Flow;
-using pledit.Event;
-using pledit.Branch;
-using pledit.Gate;
-using pledit.TlGraph;
 
 namespace pledit.CaseForm
 {
@@ -18,8 +14,8 @@ namespace pledit.CaseForm
         /// <summary>
         /// Builds a table keyed by spare part name (node text). Each value holds the part's sleep
         /// factor and htMainPartList, which maps each main part name to the gate type that pairs
-        /// them. Only NodeType 0 events of type evNormalExp, evCancelExp or evFailureExp under a
-        /// PriorAND, primary spare or cold spare gate are considered.
+        /// them. Only NodeType 0 bottom, unknown or sub-tree events under a
+        /// priority-AND, cold spare or warm spare gate are considered.
         /// </summary>
         private Hashtable PassthrouthNodes()
         {
@@ -66,9 +62,9 @@ namespace pledit.CaseForm
                         nOrgEventType = Convert.ToInt32(node1.Properties["EventType"].Value);
                         // The first in link is taken as the parent, so these events must have at
                         // least one in link.
-                        if ( nOrgEventType == (int)EventNodeTypeCode.evNormalExp
-                        || nOrgEventType == (int)EventNodeTypeCode.evCancelExp
-                        || nOrgEventType == (int)EventNodeTypeCode.evFailureExp 
+                        if ( nOrgEventType == (int)Constants.YtEventType.BOTTOMEVENT
+                        || nOrgEventType == (int)Constants.YtEventType.UNKNOWNEVENT
+                        || nOrgEventType == (int)Constants.YtEventType.SONTREEEVENT 
                         )
                         {
                             //Get the InLink of the node
@@ -79,11 +75,11 @@ namespace pledit.CaseForm
                             //Get the NodeType of the org node
                             nOrgNodeType = Convert.ToInt32(OrgNode.Properties["NodeType"].Value);
                             //The org node must be gate form for main tree
-                            if ( nOrgNodeType == (int) NodeTypeCode.ndGate )   
+                            if ( nOrgNodeType == (int)Constants.YtNodeType.GATENODE )   
                             {
                                 //get GateType for main tree
                                 nGateType = Convert.ToInt32(OrgNode.Properties["GateType"].Value);
-                                if (nGateType == (int)GateTypeCode.PriorANDType )
+                                if (nGateType == (int)Constants.YtLogicGateType.YTDYNPRIANDGATE )
                                 {
                                     //Get the outlinks of org node
                                     OutLinks = OrgNode.OutLinks;
@@ -152,7 +148,7 @@ namespace pledit.CaseForm
                                     }
 
                                 }
-                                else if( nGateType == (int)GateTypeCode.PrimSpareType || nGateType == (int)GateTypeCode.ColdSpareType )
+                                else if( nGateType == (int)Constants.YtLogicGateType.YTDYNCOLDREPOGATE || nGateType == (int)Constants.YtLogicGateType.YTDYNWARMREPOGATE )
                                 {
                                     OutLinks = OrgNode.OutLinks;
                                     TarLink = OutLinks[0];
@@ -163,7 +159,7 @@ namespace pledit.CaseForm
                                         //Get the name of node
                                         sLinkName = node1.Text;
                                         TarPartData.sPartName = sLinkName;
-                                        if (nGateType == (int)GateTypeCode.PrimSpareType)
+                                        if (nGateType == (int)Constants.YtLogicGateType.YTDYNCOLDREPOGATE)
                                         {
                                             TarPartData.dSleepFactor = 0;
                                         }
@@ -407,13 +403,13 @@ namespace pledit.CaseForm
                             ltOutLinkState.Add(nState);
 
                         }
-                        else if (nOutLinkNum == 0 && nGateType == (int)GateTypeCode.FdepGateType)
+                        else if (nOutLinkNum == 0 && nGateType == (int)Constants.YtLogicGateType.YTDYNFUNCRELGATE)
                         {
                             dProb = Convert.ToDouble(SrcNode.Properties["Prob"].Value);
                             nState = GenAuxEventStateForStaTree(dProb);
                             ltOutLinkState.Add(nState);
                         }
-                        else if (nOutLinkNum == 0 && nGateType == (int)GateTypeCode.PandGateType)
+                        else if (nOutLinkNum == 0 && nGateType == (int)Constants.YtLogicGateType.YTSEQANDGATE)
                         {
                             dProb = Convert.ToDouble(SrcNode.Properties["Prob"].Value);
                             nState = GenAuxEventStateForStaTree(dProb);
@@ -437,43 +433,43 @@ namespace pledit.CaseForm
 
                     switch (nGateType)
                     {
-                        case (int)GateTypeCode.NullGateType:   //null gate
+                        case (int)Constants.YtLogicGateType.YTNULLGATE:   //null gate
                             #region
                             break;
                             #endregion
-                        case (int)GateTypeCode.AndGateType: //and gate
+                        case (int)Constants.YtLogicGateType.YTANDGATE: //and gate
                             #region
 
-                            // The state is 1 unless any input is evNGT. In a static run the FDEP
+                            // The state is 1 unless any input has not happened. In a static run the FDEP
                             // and PAND cases below give the same result.
                             nGateState = 1;
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evNGT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                 {
                                     nGateState = 0;
                                 }
                             }
                             break;
                             #endregion
-                        case (int)GateTypeCode.OrGateType://or gate
+                        case (int)Constants.YtLogicGateType.YTORGATE://or gate
                             #region
                             nGateState = 0;
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evHT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
                                 {
                                     nGateState = 1;
                                 }
                             }
                             break;
                             #endregion
-                        case (int)GateTypeCode.NotGateType://not gate
+                        case (int)Constants.YtLogicGateType.YTNOTGATE://not gate
                             #region
                             nState = ltOutLinkState[0];
-                            if (nState == (int)EventStateTypeCode.evHT)
+                            if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
                             {
                                 nGateState = 0;
                             }
@@ -483,7 +479,7 @@ namespace pledit.CaseForm
                             }
                             break;
                             #endregion
-                        case (int)GateTypeCode.XorGateType://xor gate
+                        case (int)Constants.YtLogicGateType.YTXORGATE://xor gate
                             #region
                             // Only the first two collected states count; fewer than two makes the
                             // List indexer throw.
@@ -500,13 +496,13 @@ namespace pledit.CaseForm
 
                             break;
                             #endregion
-                            case (int)GateTypeCode.FdepGateType://fdep gate
+                            case (int)Constants.YtLogicGateType.YTDYNFUNCRELGATE://fdep gate
                             #region
                             nGateState = 1;
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evNGT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                 {
                                     nGateState = 0;
                                     break;
@@ -514,14 +510,14 @@ namespace pledit.CaseForm
                             }
                             break;
                             #endregion
-                        case (int)GateTypeCode.PandGateType://pans/pand gate
+                        case (int)Constants.YtLogicGateType.YTSEQANDGATE://pans/pand gate
                             #region
 
                             nGateState = 1;
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evNGT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                 {
                                     nGateState = 0;
                                     break;
@@ -529,7 +525,7 @@ namespace pledit.CaseForm
                             }
                             break;
                             #endregion
-                        case (int)GateTypeCode.VotingGateType:
+                        case (int)Constants.YtLogicGateType.YTDECGATE:
                             #region
                             // DecConst is read as text and converted, so a non-numeric value
                             // throws FormatException.
@@ -540,12 +536,12 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evHT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
                                 {
                                     nHappenNum++;
                                 }
                             }
-                            // The state is 1 when at least DecConst inputs are evHT. Example:
+                            // The state is 1 when at least DecConst inputs have happened. Example:
                             // DecConst 2, states happened, not happened, happened: count 2, state
                             // 1.
                             if (nHappenNum < nDecConst)
@@ -554,7 +550,7 @@ namespace pledit.CaseForm
                             }
                             break;
                             #endregion
-                        case (int)GateTypeCode.TransitiveType:
+                        case (int)Constants.YtLogicGateType.YTTRANSITGATE:
                             #region
                             nTransitSign = Convert.ToUInt16(TargetNode.Properties["TransitSign"].Value);
                             if (nTransitSign == 1)
@@ -680,7 +676,7 @@ namespace pledit.CaseForm
                     // For an XOR gate the first out link is skipped entirely and adds no state,
                     // name or count. Indexes 0 and 1 in the XOR case are therefore the second and
                     // third links.
-                    if (bSetMainItemState && nGateType == (int)GateTypeCode.XorGateType)
+                    if (bSetMainItemState && nGateType == (int)Constants.YtLogicGateType.YTXORGATE)
                     {
 
                     }
@@ -710,7 +706,7 @@ namespace pledit.CaseForm
                                 if (m_htFdepTriggerEventHappenDataList.ContainsKey(sCurEventName))
                                 {
                                     FdepEventHappenTime = (YtEventHappenTime)m_htFdepTriggerEventHappenDataList[sCurEventName];
-                                    if (nState == (int)EventStateTypeCode.evNGT)
+                                    if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                     {
                                         nState = FdepEventHappenTime.nHappenState;
                                     }
@@ -734,7 +730,7 @@ namespace pledit.CaseForm
                             }
                             ltOutLinkState.Add(nState);
                         }
-                        else if (nOutLinkNum == 0 && nGateType == (int)GateTypeCode.FdepGateType)
+                        else if (nOutLinkNum == 0 && nGateType == (int)Constants.YtLogicGateType.YTDYNFUNCRELGATE)
                         {
 
                             if (m_htConTriggerEventHappenTimeList.ContainsKey(sInput))
@@ -761,7 +757,7 @@ namespace pledit.CaseForm
 
                             ltOutLinkState.Add(nState);
                         }
-                        else if (nOutLinkNum == 0 && nGateType == (int)GateTypeCode.PandGateType)
+                        else if (nOutLinkNum == 0 && nGateType == (int)Constants.YtLogicGateType.YTSEQANDGATE)
                         {
                             if (m_htConTriggerEventHappenTimeList.ContainsKey(sInput))
                             {
@@ -815,12 +811,12 @@ namespace pledit.CaseForm
 
                     switch (nGateType)
                     {
-                        case (int)GateTypeCode.NullGateType:	    //null gate 
+                        case (int)Constants.YtLogicGateType.YTNULLGATE:	    //null gate 
                             #region
                             break;
                             #endregion
 
-                        case (int)GateTypeCode.AndGateType:	    //and gate 
+                        case (int)Constants.YtLogicGateType.YTANDGATE:	    //and gate 
                             #region
                             nGateState = 1;
                             // The gate time is the latest input time, taken even from inputs that
@@ -829,7 +825,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evNGT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                 {
                                     nGateState = 0;
                                 }
@@ -851,13 +847,13 @@ namespace pledit.CaseForm
                             dGateHappenTime = dMaxEventHappenTime;
                             break;
                             #endregion
-                        case (int)GateTypeCode.OrGateType:	    //or gate 
+                        case (int)Constants.YtLogicGateType.YTORGATE:	    //or gate 
                             #region
                             nGateState = 0;
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evHT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
                                 {
                                     nGateState = 1;
                                     sInput = ltOrgInLinkNameList[I];
@@ -886,10 +882,10 @@ namespace pledit.CaseForm
                             dGateHappenTime = dMinEventHappenTime;
                             break;
                             #endregion
-                        case (int)GateTypeCode.NotGateType://not gate
+                        case (int)Constants.YtLogicGateType.YTNOTGATE://not gate
                             #region
                             nState = ltOutLinkState[0];
-                            if (nState == (int)EventStateTypeCode.evHT)
+                            if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
                             {
                                 nGateState = 0;
                             }
@@ -912,7 +908,7 @@ namespace pledit.CaseForm
                             }
                             break;
                             #endregion
-                        case (int)GateTypeCode.XorGateType://xor gate
+                        case (int)Constants.YtLogicGateType.YTXORGATE://xor gate
                             #region
                             int nXorInState1 = ltOutLinkState[0];
                             int nXorInState2 = ltOutLinkState[1];
@@ -958,7 +954,7 @@ namespace pledit.CaseForm
                             }
                             break;
                             #endregion
-                        case (int)GateTypeCode.FdepGateType:   //fdep gate 
+                        case (int)Constants.YtLogicGateType.YTDYNFUNCRELGATE:   //fdep gate 
                             #region
                             // When m_dTimePoint is 0, the trigger time is not checked at all.
                             if (m_dTimePoint == 0 || dConTriggerEventHappenTime < m_dTimePoint)
@@ -970,7 +966,7 @@ namespace pledit.CaseForm
                                 for (I = 0; I < nTotalOutLinkNum; I++)
                                 {
                                     nState = ltOutLinkState[I];
-                                    if (nState == (int)EventStateTypeCode.evNGT)
+                                    if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                     {
                                         nGateState = 0;
                                         break;
@@ -1018,7 +1014,7 @@ namespace pledit.CaseForm
                             }
                             break;
                             #endregion
-                        case (int)GateTypeCode.PandGateType:   //pans/pand gate 
+                        case (int)Constants.YtLogicGateType.YTSEQANDGATE:   //pans/pand gate 
                             #region
                             if (m_dTimePoint == 0 || dConTriggerEventHappenTime < m_dTimePoint)
                             {
@@ -1029,7 +1025,7 @@ namespace pledit.CaseForm
                                 for (I = 1; I < nTotalOutLinkNum; I++)
                                 {
                                     nState = ltOutLinkState[I];
-                                    if (nState == (int)EventStateTypeCode.evNGT)
+                                    if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                     {
                                         nGateState = 0;
                                         break;
@@ -1062,7 +1058,7 @@ namespace pledit.CaseForm
 
                             break;
                             #endregion
-                        case (int)GateTypeCode.VotingGateType:
+                        case (int)Constants.YtLogicGateType.YTDECGATE:
                             #region
                             sDecConst = Convert.ToString(TargetNode.Properties["DecConst"].Value);
                             nHappenNum = 0;
@@ -1072,7 +1068,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evHT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
                                 {
                                     nHappenNum++;
                                     sInput = ltOrgInLinkNameList[I];
@@ -1103,7 +1099,7 @@ namespace pledit.CaseForm
                             break;
                             #endregion
 
-                            case (int)GateTypeCode.TransitiveType:
+                            case (int)Constants.YtLogicGateType.YTTRANSITGATE:
                             #region
                             nTransitSign = Convert.ToUInt16(TargetNode.Properties["TransitSign"].Value);
                             if (nTransitSign == 1)
@@ -1125,7 +1121,7 @@ namespace pledit.CaseForm
                             break;
                             #endregion
 
-                            case (int)GateTypeCode.InhibitANDType:
+                            case (int)Constants.YtLogicGateType.YTFORBIDGATE:
                             #region
                             // The time of input 0 goes to dFirstTime and every later input
                             // overwrites dSecondTime, so with more than two inputs the last one
@@ -1136,7 +1132,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evNGT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                 {
                                     nGateState = 0;
                                     break;
@@ -1159,7 +1155,7 @@ namespace pledit.CaseForm
                                     dSecondTime = dEventHappenTime;
                                 }
                             }
-                            if (nGateState == (int)EventStateTypeCode.evHT)
+                            if (nGateState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
                             {
                                 // The order check applies only when both times are positive; the
                                 // state stays 1 only when the first input happened strictly
@@ -1182,13 +1178,13 @@ namespace pledit.CaseForm
                             break;
                             #endregion
 
-                            case (int)GateTypeCode.PriorANDType:
+                            case (int)Constants.YtLogicGateType.YTDYNPRIANDGATE:
                             #region
                             nGateState = 1;		//True
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evNGT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                 {
                                     nGateState = 0;		//False
                                     break;
@@ -1215,13 +1211,13 @@ namespace pledit.CaseForm
                             break;
                             #endregion
 
-                            case (int)GateTypeCode.PrimSpareType:
+                            case (int)Constants.YtLogicGateType.YTDYNCOLDREPOGATE:
                             #region
                             nGateState = 1;		//True
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evNGT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                 {
                                     // A failed main part (index 0) fails the gate at once. A spare
                                     // that has not happened still counts as lost to another main
@@ -1289,8 +1285,8 @@ namespace pledit.CaseForm
                             break;
                             #endregion
 
-                            case (int)GateTypeCode.ColdSpareType:
-                            case (int)GateTypeCode.CSHType:
+                            case (int)Constants.YtLogicGateType.YTDYNWARMREPOGATE:
+                            case (int)Constants.YtLogicGateType.YTDYNHOTREPOGATE:
                             #region
                             // This uses the same availability rule as the primary spare, but
                             // nothing is recorded as taken. The gate time is the latest of the
@@ -1303,7 +1299,7 @@ namespace pledit.CaseForm
                             {
                                 nState = ltOutLinkState[I];
                                 sTempPartName = ltDepandPartList[I];
-                                if (nState == (int)EventStateTypeCode.evNGT)
+                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
                                 {
                                     if (I == 0)
                                     {				//Main Part
@@ -1343,7 +1339,7 @@ namespace pledit.CaseForm
                                     }
                                 }
                                 else
-                                {				//nState == evHT
+                                {				//nState == YT_EVENT_HAPPEN
                                     dEventHappenTime = GetSpecEventHappenTime(htOriEventHappenTime, sTempPartName);
                                     if (I == 0)
                                     {
@@ -1379,7 +1375,7 @@ namespace pledit.CaseForm
                                     }
                                 }
                             }
-                            if (nGateState == (int)EventStateTypeCode.evHT)
+                            if (nGateState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
                             {
                                 dGateHappenTime = dMaxEventHappenTime;
                             }

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
-using Alrerel.Expression;
 using Alrerel.Graph;
 using pledit.Flow;
 using pledit.CaseObjects;
-using pledit.Tools;
-using pledit.MainForm;
 
 namespace pledit.CaseForm
 {

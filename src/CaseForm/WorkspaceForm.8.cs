@@ -9,14 +9,7 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using pledit.Flow;
 using Alrerel.Graph;
-using AlrerelUtility;
-using MarkovMatrix;
-using ReliaAssistEngine.Diag;
-using MarkovChainDeal;
-using DynSetExpParser;
-using Alrerel.Math;
 using WeifenLuo.WinFormsUI.Docking;
-using Cynovex.FailureAnylsis.FaultTree;
 
 namespace pledit.CaseForm
 {

@@ -96,7 +96,7 @@ namespace pledit.CaseForm
             int GateType = Convert.ToInt32(ndCurrGate.Properties["GateType"].Value);
             switch (GateType)
             {
-                case (int)GateRelaType.AND:
+                case (int)Constants.YtLogicGateType.YTANDGATE:
                     {
                         dProb = 1;
                         bIfAllChildNodeGetProb = true;
@@ -122,7 +122,7 @@ namespace pledit.CaseForm
                         }
                         break;
                     }
-                case (int)GateRelaType.OR:
+                case (int)Constants.YtLogicGateType.YTORGATE:
                     {
                         bIfAllChildNodeGetProb = true;
                         OutLinks = ndCurrGate.OutLinks;
@@ -152,7 +152,7 @@ namespace pledit.CaseForm
                         }
                         break;
                     }
-                case (int)GateRelaType.NOT:
+                case (int)Constants.YtLogicGateType.YTNOTGATE:
                     {
                         dProb = 1;
                         OutLinks = ndCurrGate.OutLinks;
@@ -164,7 +164,7 @@ namespace pledit.CaseForm
                         dProb = 1 - dTemp;
                         break;
                     }
-                case (int)GateRelaType.XOR:
+                case (int)Constants.YtLogicGateType.YTXORGATE:
                     {
                         bIfAllChildNodeGetProb = true;
                         OutLinks = ndCurrGate.OutLinks;
@@ -196,7 +196,7 @@ namespace pledit.CaseForm
                         }
                         break;
                     }
-                case (int)GateRelaType.INHIBIT:
+                case (int)Constants.YtLogicGateType.YTFORBIDGATE:
                     {
                         nState = 0;
                         dProb = 1;
@@ -231,7 +231,7 @@ namespace pledit.CaseForm
                         }
                         break;
                     }
-                case (int)GateRelaType.PRIORITYAND:
+                case (int)Constants.YtLogicGateType.YTSEQANDGATE:
                     {
                         nState = 0;
                         dProb = 1;
@@ -262,7 +262,7 @@ namespace pledit.CaseForm
                         }
                         break;
                     }
-                case (int)GateRelaType.VOT:
+                case (int)Constants.YtLogicGateType.YTDECGATE:
                     {
                         dProb = 1;
                         sNumber = Convert.ToString(ndCurrGate.Properties["DecConst"].Value);
@@ -349,11 +349,11 @@ namespace pledit.CaseForm
                         break;
                     }
                 // SEQDEPE and unknown gate types are never computed here and return -1.
-                case (int)GateRelaType.SEQDEPE:
+                case (int)Constants.YtLogicGateType.YTDYNSEQANDGATE:
                 default:
                     break;
-                case (int)GateRelaType.SPEDYNI:
-                case (int)GateRelaType.SPEDYNB:
+                case (int)Constants.YtLogicGateType.YTDYNPRIANDGATE:
+                case (int)Constants.YtLogicGateType.YTDYNHOTREPOGATE:
                     {
                         bIfStaticParent = IfStaticParentGate(ndParentEvent);
                         // Dynamic, spare and PROB gates are evaluated only when the gate's parent
@@ -372,8 +372,8 @@ namespace pledit.CaseForm
                         }
                         break;
                     }
-                case (int)GateRelaType.WSP:
-                case (int)GateRelaType.CSP:
+                case (int)Constants.YtLogicGateType.YTDYNWARMREPOGATE:
+                case (int)Constants.YtLogicGateType.YTDYNCOLDREPOGATE:
                     {
                         bIfStaticParent = IfStaticParentGate(ndParentEvent);
                         if (bIfStaticParent || (ndParentEvent.InLinks.Count == 0))
@@ -387,7 +387,7 @@ namespace pledit.CaseForm
                         }
                         break;
                     }
-                case (int)GateRelaType.PROB:
+                case (int)Constants.YtLogicGateType.YTDYNFUNCRELGATE:
                     {
                         bIfStaticParent = IfStaticParentGate(ndParentEvent);
                         if (bIfStaticParent || (ndParentEvent.InLinks.Count == 0))
@@ -562,8 +562,8 @@ namespace pledit.CaseForm
                 {
                     // For XOR, INHIBIT, PRIORITYAND and VOT gates the first child is left out of
                     // the son list. For all other gate types every child is included.
-                    if ((nGateType != (int)GateRelaType.XOR) && (nGateType != (int)GateRelaType.INHIBIT)
-                        && (nGateType != (int)GateRelaType.PRIORITYAND) && (nGateType != (int)GateRelaType.VOT))
+                    if ((nGateType != (int)Constants.YtLogicGateType.YTXORGATE) && (nGateType != (int)Constants.YtLogicGateType.YTFORBIDGATE)
+                        && (nGateType != (int)Constants.YtLogicGateType.YTSEQANDGATE) && (nGateType != (int)Constants.YtLogicGateType.YTDECGATE))
                     {
                         ndTemp = ndLink.Dst;
                         ltSonEventNodeList.Add(ndTemp);
@@ -665,7 +665,7 @@ namespace pledit.CaseForm
                     ndLink = ndCurrEvent.InLinks[0];
                     ndParentGateNode = ndLink.Org;
                     int nGateType = Convert.ToInt32(ndParentGateNode.Properties["GateType"].Value);
-                    if (nGateType != (int)GateRelaType.SEQDEPE)
+                    if (nGateType != (int)Constants.YtLogicGateType.YTDYNSEQANDGATE)
                     {
                         bCanDelare = true;
                     }
@@ -1027,14 +1027,14 @@ namespace pledit.CaseForm
                 if (ndEvent.Properties["NodeType"].Value != null)
                 {
                     nNodeType = Convert.ToInt32(ndEvent.Properties["NodeType"].Value);
-                    if (nNodeType == (int)TreeNodeType.Event_Node)
+                    if (nNodeType == (int)Constants.YtNodeType.EVENTNODE)
                     {
                         nEventType = Convert.ToInt32(ndEvent.Properties["EventType"].Value);
                         nEventIndex = ndEvent.Index;
                         sEventName = ndEvent.Text;
-                        if ((nEventType == (int)TreeNodeEventSubType.Bottom_Event)
-                                || (nEventType == (int)TreeNodeEventSubType.Comb_Event)
-                                || (nEventType == (int)TreeNodeEventSubType.EventConn_Node))
+                        if ((nEventType == (int)Constants.YtEventType.BOTTOMEVENT)
+                                || (nEventType == (int)Constants.YtEventType.UNKNOWNEVENT)
+                                || (nEventType == (int)Constants.YtEventType.SONTREEEVENT))
                         {
                             if (!htBottomEventNodeList.ContainsKey(nEventIndex))
                             {
@@ -1065,7 +1065,7 @@ namespace pledit.CaseForm
                                 }
                             }
                         }
-                        else if (nEventType == (int)TreeNodeEventSubType.Middle_Event)
+                        else if (nEventType == (int)Constants.YtEventType.BASICEVENT)
                         {
                             if (!htEventIndexList.ContainsKey(sEventName))
                             {
@@ -1156,12 +1156,12 @@ namespace pledit.CaseForm
                 if (ndEvent.Properties["NodeType"].Value != null)
                 {
                     nNodeType = Convert.ToInt32(ndEvent.Properties["NodeType"].Value);
-                    if (nNodeType == (int)TreeNodeType.Event_Node)
+                    if (nNodeType == (int)Constants.YtNodeType.EVENTNODE)
                     {
                         nEventType = Convert.ToInt32(ndEvent.Properties["EventType"].Value);
-                        if ((nEventType == (int)TreeNodeEventSubType.Bottom_Event)
-                                || (nEventType == (int)TreeNodeEventSubType.Comb_Event)
-                                || (nEventType == (int)TreeNodeEventSubType.EventConn_Node))
+                        if ((nEventType == (int)Constants.YtEventType.BOTTOMEVENT)
+                                || (nEventType == (int)Constants.YtEventType.UNKNOWNEVENT)
+                                || (nEventType == (int)Constants.YtEventType.SONTREEEVENT))
                         {
                             sEventName = ndEvent.Text;
                             nEventIndex = ndEvent.Index;
@@ -1184,7 +1184,7 @@ namespace pledit.CaseForm
                                 }
                             }
                         }
-                        else if (nEventType == (int)TreeNodeEventSubType.Middle_Event)
+                        else if (nEventType == (int)Constants.YtEventType.BASICEVENT)
                         {
                             sEventName = ndEvent.Text;
                             nEventIndex = ndEvent.Index;

@@ -8,18 +8,8 @@ using System.Data;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Alrerel.Graph;
-using MarkovChainDeal;
-using SmpPrjPara;
-using DGP = DynSetExpParser.Parse;
 using pledit.Flow;
-using pledit.resx;
-using YT.DynTreeBuildParamDlg;
-using YtErrLogEvent;
-using YT.FDYND;
-using YtFormStyle;
-using TreeParamProcess;
 using System.Runtime.InteropServices;
-using pledit.AdtForm;
 
 namespace pledit.CaseForm
 {
@@ -192,10 +182,8 @@ namespace pledit.CaseForm
         #endregion
 
         #region test send msg to main form, if find main form then send msg to it.
-        [DllImport("User32.dll", EntryPoint = "SendMessage")]
-        private static extern IntPtr SendMessage(int hWnd, int msg, IntPtr wParam, IntPtr lParam);
-        [DllImport("User32.dll", EntryPoint = "FindWindow")]
-        private static extern int FindWindow(string lpClassName, string lpWindowName);
+        private static IntPtr SendMessage(int hWnd, int msg, IntPtr wParam, IntPtr lParam) => Win32Messages.User32.SendMessage(hWnd, msg, wParam, lParam);
+        private static int FindWindow(string lpClassName, string lpWindowName) => Win32Messages.User32.FindWindow(lpClassName, lpWindowName);
         public void SendMsgToMainForm(int MSG, int WParam, int LParam)
         {
             // With a null class name, FindWindow matches any top-level window whose title is
@@ -349,17 +337,17 @@ namespace pledit.CaseForm
                     {
                         ndSiblingGate.Location = ptGateLtCorner;
                         // Symbol children are re-placed only when clamping changed the gate's
-                        // location. Their offsets from the gate's corner are fixed per gate type;
-                        // AND expects two children, NOT and OR expect one.
-                        switch ((Constants.GateTypeCode)Convert.ToInt32(ndSiblingGate.Properties["GateType"].Value))
+                        // location. Their offsets from the gate's corner are those CaseNodes gives
+                        // each gate's symbol: the AND dot, the OR plus sign (two bars), the NOT wave.
+                        switch ((Constants.YtLogicGateType)Convert.ToInt32(ndSiblingGate.Properties["GateType"].Value))
                         {
-                            case Constants.GateTypeCode.GATE_NOT:
+                            case Constants.YtLogicGateType.YTANDGATE:
                                 Node ndChild1 = ndSiblingGate.Children[0];
                                 ptTransitLtCorner.X = ptGateLtCorner.X + Constants.YT_GATE_NODE_WIDTH / 2 - 3;
                                 ptTransitLtCorner.Y = ptGateLtCorner.Y + Constants.YT_GATE_NODE_HEIGHT / 2 - 3;
                                 ndChild1.Location = ptTransitLtCorner;
                                 break;
-                            case Constants.GateTypeCode.GATE_AND:
+                            case Constants.YtLogicGateType.YTORGATE:
                                 Node ndChild2 = ndSiblingGate.Children[0];
                                 ptTransitLtCorner.X = ptGateLtCorner.X + Constants.YT_GATE_NODE_WIDTH / 2 - 3;
                                 ptTransitLtCorner.Y = ptGateLtCorner.Y + Constants.YT_GATE_NODE_HEIGHT / 3;
@@ -369,7 +357,7 @@ namespace pledit.CaseForm
                                 ptTransitLtCorner.Y = ptGateLtCorner.Y + Constants.YT_GATE_NODE_HEIGHT / 3 - 3;
                                 ndChild3.Location = ptTransitLtCorner;
                                 break;
-                            case Constants.GateTypeCode.GATE_OR:
+                            case Constants.YtLogicGateType.YTNOTGATE:
                                 Node ndChild4 = ndSiblingGate.Children[0];
                                 ptTransitLtCorner.X = ptGateLtCorner.X + Constants.YT_GATE_NODE_WIDTH / 2 - 18;
                                 ptTransitLtCorner.Y = ptGateLtCorner.Y + Constants.YT_GATE_NODE_HEIGHT / 2 - 3;

@@ -2,11 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Alrerel.Graph;
-using AlrerelPlTree.ErrorLogInfo;
 using pledit.CaseObjects;
 using pledit.Flow;
-using pledit.Behavior;
-using pledit.Commands;
 
 namespace pledit.CaseForm
 {

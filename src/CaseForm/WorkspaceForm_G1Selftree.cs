@@ -7,18 +7,12 @@ using System.Collections;
 
 using WeifenLuo.WinFormsUI.Docking;
 using WeifenLuo.WinFormsUI;
-using DockIndicatorStyle = WeifenLuo.WinFormsUI.Docking.DockIndicatorStyle;
 using DockState = WeifenLuo.WinFormsUI.Docking.DockState;
 using DockPanel = WeifenLuo.WinFormsUI.Docking.DockPanel;
 
 using Alrerel.Graph;
-using TaLib;
 
-using fts.Algorithm;
 
-using pledit.Navigation;
-using pledit.Tool.PLMngForm;
-using pledit.Data;
 
 namespace pledit.CaseForm
 {
@@ -60,8 +54,8 @@ namespace pledit.CaseForm
                         int nEventType = Convert.ToInt32(nd.Properties["EventType"].Value);
                         // Only bottom, undeveloped and intermediate events are gathered. They are
                         // keyed by nd.Index, so a repeated index is added only once.
-                        if (nEventType == (int)(EventType.Bottom) || nEventType == (int)(EventType.Undeveloped)
-                            || nEventType == (int)(EventType.Intermediate))
+                        if (nEventType == (int)(Constants.YtEventType.BOTTOMEVENT) || nEventType == (int)(Constants.YtEventType.UNKNOWNEVENT)
+                            || nEventType == (int)(Constants.YtEventType.BASICEVENT))
                         {
                             int nEventIndex = nd.Index;
 
@@ -89,49 +83,49 @@ namespace pledit.CaseForm
             int nIndex = nGateTypeIndex;
             switch (nIndex)
             {
-                case (int)(GateType.And):
+                case (int)(Constants.YtLogicGateType.YTANDGATE):
                     sKindName = "与门";
                     break;
-                case (int)(GateType.Or):
+                case (int)(Constants.YtLogicGateType.YTORGATE):
                     sKindName = "或门";
                     break;
-                case (int)(GateType.NOT):
+                case (int)(Constants.YtLogicGateType.YTNOTGATE):
                     sKindName = "非门";
                     break;
-                case (int)(GateType.Imm):
+                case (int)(Constants.YtLogicGateType.YTXORGATE):
                     sKindName = "异或门";
                     break;
-                case (int)(GateType.Inh):
+                case (int)(Constants.YtLogicGateType.YTFORBIDGATE):
                     sKindName = "禁门";
                     break;
-                case (int)(GateType.Seq):
+                case (int)(Constants.YtLogicGateType.YTSEQANDGATE):
                     sKindName = "顺序与门";
                     break;
-                case (int)(GateType.Vot):
+                case (int)(Constants.YtLogicGateType.YTDECGATE):
                     sKindName = "选举门";
                     break;
-                case (int)(GateType.SameTrans):
+                case (int)(Constants.YtLogicGateType.YTTRANSITGATE):
                     sKindName = "相同转移门";
                     break;
-                case (int)(GateType.SimilarTrans):
+                case (int)(Constants.YtLogicGateType.YTALIKETRANSITGATE):
                     sKindName = "相似转移门";
                     break;
-                case (int)(GateType.Pand):
+                case (int)(Constants.YtLogicGateType.YTDYNPRIANDGATE):
                     sKindName = "优先与门";
                     break;
-                case (int)(GateType.SeqRelate):
+                case (int)(Constants.YtLogicGateType.YTDYNSEQANDGATE):
                     sKindName = "顺序相关";
                     break;
-                case (int)(GateType.Cold):
+                case (int)(Constants.YtLogicGateType.YTDYNCOLDREPOGATE):
                     sKindName = "冷备件门";
                     break;
-                case (int)(GateType.Warm):
+                case (int)(Constants.YtLogicGateType.YTDYNWARMREPOGATE):
                     sKindName = "温备件门";
                     break;
-                case (int)(GateType.Hot):
+                case (int)(Constants.YtLogicGateType.YTDYNHOTREPOGATE):
                     sKindName = "热备件门";
                     break;
-                case (int)(GateType.FunRelate):
+                case (int)(Constants.YtLogicGateType.YTDYNFUNCRELGATE):
                     sKindName = "功能相关门";
                     break;
             }
@@ -191,7 +185,7 @@ namespace pledit.CaseForm
             Alrerel.Graph.Node.LinksCollection lkOutLinks;          // 出连接线集合信息
             Node ndDst = null;
 
-            SparePartData spData = null;
+            SparePartData spData = new SparePartData();
             Hashtable htMainPartList = new Hashtable();
 
             Hashtable htGateInfoList = GetSparePartInfoForActiveTree();
@@ -263,13 +257,13 @@ namespace pledit.CaseForm
                             // This relies on the GateType order. Every value from Pand upward
                             // counts as a dynamic gate, and every value above Or counts as a gate
                             // other than And and Or.
-                            if (nGateType >= (int)(GateType.Pand))
+                            if (nGateType >= (int)(Constants.YtLogicGateType.YTDYNPRIANDGATE))
                             {
                                 bHaveDynGate = true;
                                 m_bDynTree = true;
                                 nDynGateCount++;
                             }
-                            if (nGateType > (int)(GateType.Or))
+                            if (nGateType > (int)(Constants.YtLogicGateType.YTORGATE))
                             {
                                 m_bHaveGateNotAndOr = true;
                             }
@@ -289,7 +283,7 @@ namespace pledit.CaseForm
                             lkOutLinks = nd.OutLinks;
 
                             // 功能相关门：登记触发事件与相关事件
-                            if (nGateType == (int)(GateType.FunRelate))
+                            if (nGateType == (int)(Constants.YtLogicGateType.YTDYNFUNCRELGATE))
                             {
                                 string sTriggerName = "";
                                 List<string> ltNameList = new List<string>();
@@ -359,7 +353,7 @@ namespace pledit.CaseForm
                             // A gate with no out links has no inputs, so its parent event, taken
                             // from the first in link, is reported. Both transfer gate types are
                             // exempt.
-                            if (nOutLinkCount == 0 && nGateType != (int)(GateType.SameTrans) && nGateType != (int)(GateType.SimilarTrans))
+                            if (nOutLinkCount == 0 && nGateType != (int)(Constants.YtLogicGateType.YTTRANSITGATE) && nGateType != (int)(Constants.YtLogicGateType.YTALIKETRANSITGATE))
                             {
                                 lkCurr = nd.InLinks[0];
                                 ndOrigin = lkCurr.Org;
@@ -370,14 +364,14 @@ namespace pledit.CaseForm
                             {
                                 // With one out link, XOR and every dynamic gate are reported the
                                 // same way as an empty gate. Other gates accept a single input.
-                                if (nGateType == (int)(GateType.Imm))
+                                if (nGateType == (int)(Constants.YtLogicGateType.YTXORGATE))
                                 {
                                     lkCurr = nd.InLinks[0];
                                     ndOrigin = lkCurr.Org;
                                     sName = ndOrigin.Text;
                                     htFatherEventList.Add(sName, 1);
                                 }
-                                else if (nGateType >= (int)(GateType.Pand))
+                                else if (nGateType >= (int)(Constants.YtLogicGateType.YTDYNPRIANDGATE))
                                 {
                                     lkCurr = nd.InLinks[0];
                                     ndOrigin = lkCurr.Org;
@@ -390,14 +384,14 @@ namespace pledit.CaseForm
                                 // With two out links an XOR gate is reported as having a single
                                 // operand. GetSonEventList also treats the first out link of Imm,
                                 // Inh, Seq and Vot as not being an operand.
-                                if (nGateType == (int)(GateType.Imm))
+                                if (nGateType == (int)(Constants.YtLogicGateType.YTXORGATE))
                                 {
                                     lkCurr = nd.InLinks[0];
                                     ndOrigin = lkCurr.Org;
                                     sName = ndOrigin.Text;
                                     htXorExceptionList.Add(sName, 1);
                                 }
-                                else if (nGateType == (int)(GateType.Vot))
+                                else if (nGateType == (int)(Constants.YtLogicGateType.YTDECGATE))
                                 {
                                     // The vote constant is checked only for exactly two out links.
                                     // It must be present, non-empty and below the link count, so 1
@@ -428,8 +422,8 @@ namespace pledit.CaseForm
                                     }
                                 }
                             }
-                            else if (nGateType == (int)(GateType.Cold) || nGateType == (int)(GateType.Warm)
-                                || nGateType == (int)(GateType.Hot))
+                            else if (nGateType == (int)(Constants.YtLogicGateType.YTDYNCOLDREPOGATE) || nGateType == (int)(Constants.YtLogicGateType.YTDYNWARMREPOGATE)
+                                || nGateType == (int)(Constants.YtLogicGateType.YTDYNHOTREPOGATE))
                             {
                                 // 共享备件所在的门中不允许包含其它备件门
                                 nIndex = 0;
@@ -462,7 +456,7 @@ namespace pledit.CaseForm
                                 }
                             }
 
-                            if (nGateType == (int)(GateType.Seq))
+                            if (nGateType == (int)(Constants.YtLogicGateType.YTSEQANDGATE))
                             {
                                 bSeqAndGateExist = true;
                             }
@@ -471,9 +465,9 @@ namespace pledit.CaseForm
                             // m_bIfStaticDynTree only if each such gate heads an independent
                             // subtree. A dynamic top gate always clears it. The flag is never set
                             // true here.
-                            if (nGateType >= (int)(GateType.Pand) && nGateType <= (int)(GateType.Hot))
+                            if (nGateType >= (int)(Constants.YtLogicGateType.YTDYNPRIANDGATE) && nGateType <= (int)(Constants.YtLogicGateType.YTDYNHOTREPOGATE))
                             {
-                                if (nTopGateType < (int)(GateType.Pand))
+                                if (nTopGateType < (int)(Constants.YtLogicGateType.YTDYNPRIANDGATE))
                                 {
                                     bIndependent = IfIndependentSonTree(nd, htMultiAppearEventNodeList);
                                     if (!bIndependent)
@@ -494,7 +488,7 @@ namespace pledit.CaseForm
                             // Validation also writes StructLevel, as a string, onto every event
                             // node. Running this check therefore changes node properties.
                             nd.Properties["StructLevel"].Value = Convert.ToString(nStructLevel);
-                            if (nEventType == (int)(EventType.Bottom) || nEventType == (int)(EventType.Undeveloped))
+                            if (nEventType == (int)(Constants.YtEventType.BOTTOMEVENT) || nEventType == (int)(Constants.YtEventType.UNKNOWNEVENT))
                             {
                                 nBottomEventCount++;
                                 nDistFun = Convert.ToInt32(nd.Properties["DistributeFun"].Value);
@@ -617,7 +611,7 @@ namespace pledit.CaseForm
                                 // nGateType now holds the parent gate's type. The next gate node
                                 // reads its own type again, so the value does not carry over.
                                 nGateType = Convert.ToInt32(ndFatherGate.Properties["GateType"].Value);
-                                if (nGateType == (int)(GateType.Warm))
+                                if (nGateType == (int)(Constants.YtLogicGateType.YTDYNWARMREPOGATE))
                                 {
                                     lkFirstOut = ndFatherGate.OutLinks[0];
                                     // This is a reference comparison between Link objects. It is
@@ -661,7 +655,7 @@ namespace pledit.CaseForm
                                     }
                                 }
                             }
-                            else if (nEventType == (int)(EventType.Intermediate))
+                            else if (nEventType == (int)(Constants.YtEventType.BASICEVENT))
                             {
                                 // Only intermediate events mark a sub-tree. They are not counted
                                 // toward the 500 bottom event limit.
@@ -917,10 +911,10 @@ namespace pledit.CaseForm
                     {
                         // For Imm, Inh, Seq and Vot the gate's first out link is not a son event,
                         // so it is skipped. All later links are sons.
-                        if(nGateType!=(int)(GateType.Imm)
-                            && nGateType != (int)(GateType.Inh)
-                            && nGateType != (int)(GateType.Seq)
-                            && nGateType != (int)(GateType.Vot))
+                        if(nGateType!=(int)(Constants.YtLogicGateType.YTXORGATE)
+                            && nGateType != (int)(Constants.YtLogicGateType.YTFORBIDGATE)
+                            && nGateType != (int)(Constants.YtLogicGateType.YTSEQANDGATE)
+                            && nGateType != (int)(Constants.YtLogicGateType.YTDECGATE))
                         {
                             Node ndSon = cur.Dst;
                             lt.Add(ndSon);

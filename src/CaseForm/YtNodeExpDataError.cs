@@ -1,4 +1,4 @@
-using Lassalle.Flow;
+using Alrerel.Graph;
 
 namespace pledit.CaseForm
 {

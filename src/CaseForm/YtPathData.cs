@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Lassalle.Flow;
+using Alrerel.Graph;
 
 namespace pledit.CaseForm
 {

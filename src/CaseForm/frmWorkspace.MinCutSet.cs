@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Windows.Forms;
 
-using DynSetExpParser;
 using Alrerel.Graph;
 using pledit.Flow;
 

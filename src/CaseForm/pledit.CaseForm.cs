@@ -6,11 +6,8 @@ using System.Collections;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Alrerel.Graph;
-using pledit.Database;
 using pledit.Flow;
 
-using Alrerel.Common;
-using Alrerel.DynSetExpParser;
 
 using pledit.CaseObjects;
 

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Yutian.Graph;
+using Alrerel.Graph;
 using System.Windows.Forms;
 using pledit.Flow;
 using pledit.CaseForm;
-using YtEventType = Constants.YtEventType;
-using YtLogicGateType = Constants.YtLogicGateType;
-using YtDistributeFunc = Constants.YtDistributeFunc;
+using YtEventType = pledit.Constants.YtEventType;
+using YtLogicGateType = pledit.Constants.YtLogicGateType;
+using YtDistributeFunc = pledit.Constants.YtDistributeFunc;
 
 namespace pledit.CaseObjects
 {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-using Lassalle.Flow;
+using Alrerel.Graph;
 using pledit.Flow;
 
 namespace pledit.CaseObjects

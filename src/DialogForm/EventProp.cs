@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using pledit.CaseForm;
 
-using Constants;
+using static pledit.Constants;
 
 namespace pledit.DialogForm
 {

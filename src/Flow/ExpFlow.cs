@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Lassalle.Flow;
+using Alrerel.Graph;
 using pledit.CaseForm;
 using Constants = pledit.Constants;
 using System.Collections;
@@ -18,7 +18,7 @@ namespace pledit.Flow
     /// Expression diagram. Operator nodes have Type 0 and an EnumIndex of YtFuHaoType, and operand
     /// nodes carry a Style. Out links lead to the operands in left-to-right order.
     /// </summary>
-    public class ExpFlow : AddFlow
+    public class ExpFlow : TalGraph
     {
         private IContainer components;
         public LineStyle m_lsLineType;
@@ -40,13 +40,13 @@ namespace pledit.Flow
             this.LinkHandleSize = HandleSize.Large;
 
             //注册事件处理
-            this.AfterAddLink += new AddFlow.AfterAddLinkEventHandler(CaseFlow_AfterAddLink);
-            this.AfterStretch += new AddFlow.AfterStretchEventHandler(CaseFlow_AfterStretch);
+            this.AfterAddLink += new TalGraph.AfterAddLinkEventHandler(CaseFlow_AfterAddLink);
+            this.AfterStretch += new TalGraph.AfterStretchEventHandler(CaseFlow_AfterStretch);
 
-            this.LinkOwnerDraw += new AddFlow.LinkOwnerDrawEventHandler(CaseFlow_LinkOwnerDraw);
+            this.LinkOwnerDraw += new TalGraph.LinkOwnerDrawEventHandler(CaseFlow_LinkOwnerDraw);
             this.DoubleClick += new EventHandler(CaseFlow_DoubleClick);
-            this.ReadXMLNodeExtraData += new AddFlow.ReadXMLNodeExtraDataEventHandler(CaseFlow_ReadXMLNodeExtraData);
-            this.WriteXMLNodeExtraData += new AddFlow.WriteXMLNodeExtraDataEventHandler(CaseFlow_WriteXMLNodeExtraData);
+            this.ReadXMLNodeExtraData += new TalGraph.ReadXMLNodeExtraDataEventHandler(CaseFlow_ReadXMLNodeExtraData);
+            this.WriteXMLNodeExtraData += new TalGraph.WriteXMLNodeExtraDataEventHandler(CaseFlow_WriteXMLNodeExtraData);
             this.MouseClick += new MouseEventHandler(CaseFlow_MouseClick);
             // Single selection keeps SelectedItem as the one node that the double-click and click
             // handlers act on.
@@ -608,7 +608,7 @@ namespace pledit.Flow
             SuspendLayout();
             MultiSel = false;
             Name = "ExpFlow";
-            BeforeRemoveNode += new AddFlow.BeforeRemoveNodeEventHandler(ExpFlow_BeforRemoveNode);
+            BeforeRemoveNode += new TalGraph.BeforeRemoveNodeEventHandler(ExpFlow_BeforRemoveNode);
             ResumeLayout(false);
 
         }

@@ -1,5 +1,5 @@
 using System;
-using Yutian.Graph;
+using Alrerel.Graph;
 using pledit.CaseForm;
 
 namespace pledit.Flow
@@ -8,7 +8,7 @@ namespace pledit.Flow
 	/// Records every editable attribute of one node at construction; Undo swaps the stored values
 	/// with the node's current ones, so one object serves both directions.
 	/// </summary>
-	class MyTask : Yutian.Graph.Task
+	class MyTask : Alrerel.Graph.Task
 	{
 		private Node m_node = null;
 		private string m_oldName = null;
@@ -34,7 +34,7 @@ namespace pledit.Flow
 		{
 			int len = 0;
 			string val = "";
-			this.Code = Yutian.Graph.Action.AttributeChange;
+			this.Code = Alrerel.Graph.Action.AttributeChange;
 			m_node = node;
             m_oldName = Convert.ToString(node.Properties["Text"].Value);
 			m_oldComment = Convert.ToString(node.Properties["Tooltip"].Value);

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
-using pledit.Explorer;
 using pledit.CaseForm;
-using pledit.DrawUtils;
-using pledit.Method;
 using pledit.Config;
-using Lassalle.Flow;
+using Alrerel.Graph;
 using System.IO;
 using System.Text;
 using pledit.ExplorerUtils;
@@ -184,9 +181,9 @@ namespace pledit.FormToolUtils
         /// </summary>
         /// <param name="nFileIndex"></param>
         /// <returns></returns>
-        static public Lassalle.Flow.LineStyle GetLineStyleByFileIndex(int nFileIndex)
+        static public Alrerel.Graph.LineStyle GetLineStyleByFileIndex(int nFileIndex)
         {
-            Lassalle.Flow.LineStyle lineStyle=Lassalle.Flow.LineStyle.Polyline;
+            Alrerel.Graph.LineStyle lineStyle=Alrerel.Graph.LineStyle.Polyline;
             int nLinkStyle=0;
 
             XmlDocument xmldoc = new XmlDocument();
@@ -231,23 +228,23 @@ namespace pledit.FormToolUtils
                             switch (nLinkStyle)
                             {
                                 case 0:
-                                    lineStyle = Lassalle.Flow.LineStyle.Polyline;
+                                    lineStyle = Alrerel.Graph.LineStyle.Polyline;
                                     break;
                                 case 1:
-                                    lineStyle = Lassalle.Flow.LineStyle.VHV;
+                                    lineStyle = Alrerel.Graph.LineStyle.VHV;
                                     break;
                                 case 2:
-                                    lineStyle = Lassalle.Flow.LineStyle.Bezier;
+                                    lineStyle = Alrerel.Graph.LineStyle.Bezier;
                                     break;
                                 default:
-                                    lineStyle = Lassalle.Flow.LineStyle.Polyline;
+                                    lineStyle = Alrerel.Graph.LineStyle.Polyline;
                                     break;
                             }
                             return lineStyle;
                         }
                         else
                         {
-                            lineStyle = Lassalle.Flow.LineStyle.Polyline;
+                            lineStyle = Alrerel.Graph.LineStyle.Polyline;
                             return lineStyle;
                         }
                       
@@ -296,7 +293,7 @@ namespace pledit.FormToolUtils
                 // 读取从打开树的xml文档
                    if (File.Exists(filePath))
                    {
-                    Lassalle.Flow.LineStyle lsLineStyle=Lassalle.Flow.LineStyle.Polyline;
+                    Alrerel.Graph.LineStyle lsLineStyle=Alrerel.Graph.LineStyle.Polyline;
                        wfCase.m_strTreeFilePath = filePath;
                        wfCase.Name = filePath;
                        wfCase.m_nDataMode = ExpProjectInfo.Instance.m_nDataMode;
@@ -583,14 +580,14 @@ namespace pledit.FormToolUtils
                    // At least one item must be selected. Only the first selected item is
                    // considered, and only an event node can be copied.
                    Item curItem = wf.WorkspaceCaseFlow.SelectedItems[0];
-                   if (curItem is Lassalle.Flow.Node)
+                   if (curItem is Alrerel.Graph.Node)
                    {
-                       Node ndTempNode = (Lassalle.Flow.Node)curItem;
+                       Node ndTempNode = (Alrerel.Graph.Node)curItem;
                        // The NodeType property of the node must convert to an int.
                        nTypeTemp = Convert.ToInt32(ndTempNode.Properties["NodeType"].Value);
                        if (nTypeTemp == (int)Constants.YtNodeType.ndEvent)
                        {
-                           Node ndCurr = (Lassalle.Flow.Node)curItem;
+                           Node ndCurr = (Alrerel.Graph.Node)curItem;
                            // The node index, window name and window are kept for a later paste.
                            // GetCurrCopiedNodeIndex returns this index.
                            m_nCopiedNodeIndex = ndCurr.Index;
