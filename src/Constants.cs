@@ -431,7 +431,8 @@ namespace pledit
 
         /// <summary>
         /// Undo action codes of the expression editor, the same codes the tree editor passes to
-        /// BeginAction: 1001 node modify, 0x3eb paste, 1004 add, 0x3ed delete.
+        /// BeginAction and the diagram's Action names: 1001 node properties change, 0x3eb (1003)
+        /// paste, 1004 add event, 0x3ed (1005) delete event.
         /// </summary>
         public enum YtUndoType
         {

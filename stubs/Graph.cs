@@ -116,7 +116,7 @@ namespace Alrerel.Graph
 
         #region undo / redo
         /// <summary>Starts a step: every change until EndAction is undone at once.</summary>
-        public void BeginAction(int code) { if (CanUndoRedo) undo.Begin((Action)code); }
+        public void BeginAction(int code) { undo.Begin((Action)code); }
         public void EndAction() { undo.End(); }
         /// <summary>Records a task of the program (its state already saved) as part of the current step.</summary>
         public void SubmitTask(Task task)
@@ -230,12 +230,20 @@ namespace Alrerel.Graph
             link.graph = null;
         }
 
+        /// <summary>Removes the link and the nodes attached to it, as one undo step.</summary>
         internal void RemoveLink(Link link)
         {
             if (link.graph != this) return;
+            BeginAction((int)Action.NODE_DELETE);
+            foreach (Node c in new List<Node>(link.children))
+            {
+                c.Parent = null;
+                RemoveNode(c);
+            }
             Node org = link.Org, dst = link.Dst;
             TakeLink(link);
             ItemChanged(Action.NODE_DELETE, () => PutLink(link, org, dst), () => TakeLink(link));
+            EndAction();
         }
 
         /// <summary>Keeps the free ends of a moved node's links on the node.</summary>
@@ -647,7 +655,7 @@ namespace Alrerel.Graph
         {
             if (arrow.Style == ArrowStyle.None) return;
             double dir = Math.Atan2(tip.Y - from.Y, tip.X - from.X);
-            double half = arrow.Angle * Math.PI / 360;
+            double half = (int)arrow.Angle * Math.PI / 360;
             PointF[] head =
             {
                 tip,

@@ -39,6 +39,8 @@ namespace Alrerel.Graph
     }
 
     public enum ArrowStyle { None, NoArrow = None, Arrow }
+    /// <summary>Full opening angle of an arrowhead, in degrees.</summary>
+    public enum ArrowAngle { Close = 20, Open = 40 }
     public enum AttachmentStyle { Free, Child, Perimeter, Inside, Index }
     public enum GridStyle { Point, Doted2 = Point, Line }
     public enum LinkCreationMode { None, Manual, CLMARROW }
@@ -122,6 +124,8 @@ namespace Alrerel.Graph
         private Color textColor = Color.Black;
         private Font font;
         internal bool selected;
+        private Item parent;
+        internal readonly List<Node> children = new List<Node>();
 
         protected Item() { Properties = new PropertiesCollection(this); }
 
@@ -183,6 +187,47 @@ namespace Alrerel.Graph
         {
             if (graph != null) graph.ItemChanged(code, undo, redo);
         }
+
+        /// <summary>The node or link this node belongs to (an adornment of a gate, a marker on a link).</summary>
+        public Item Parent
+        {
+            get { return parent; }
+            set
+            {
+                if (value == parent || value == this) return;
+                if (!(this is Node)) throw new InvalidOperationException("Only a node has a parent.");
+                Item old = parent;
+                if (old != null) old.children.Remove((Node)this);
+                parent = value;
+                if (value != null) value.children.Add((Node)this);
+                Changed(PropCode, () => Parent = old, () => Parent = value);
+            }
+        }
+
+        public ChildrenCollection Children { get { return new ChildrenCollection(this); } }
+
+        /// <summary>An item's children (nodes). Clearing takes them out of the graph.</summary>
+        public class ChildrenCollection : IEnumerable<Node>
+        {
+            private readonly Item node;
+
+            internal ChildrenCollection(Item node) { this.node = node; }
+
+            public int Count { get { return node.children.Count; } }
+            public Node this[int index] { get { return node.children[index]; } }
+            public void Add(Node child) { child.Parent = node; }
+            public void Remove(Node child) { if (child.Parent == node) child.Parent = null; }
+            public void Clear()
+            {
+                foreach (Node c in new List<Node>(node.children))
+                {
+                    c.Parent = null;
+                    if (c.graph != null) c.graph.Nodes.Remove(c);
+                }
+            }
+            public IEnumerator<Node> GetEnumerator() { return new List<Node>(node.children).GetEnumerator(); }
+            IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+        }
     }
 
     public class Shape
@@ -223,10 +268,8 @@ namespace Alrerel.Graph
         private bool logical = true, transparent, xMoveable = true, yMoveable = true, xSizeable = true, ySizeable = true;
         private bool labelEdit = true, removeChildren = true;
         private AttachmentStyle attachmentStyle = AttachmentStyle.Free;
-        private Node parent;
         internal readonly List<Link> outLinks = new List<Link>();
         internal readonly List<Link> inLinks = new List<Link>();
-        internal readonly List<Node> children = new List<Node>();
 
         public Node() : this(0, 0, 80, 40, "") { }
         public Node(float x, float y, float width, float height) : this(x, y, width, height, "") { }
@@ -277,20 +320,6 @@ namespace Alrerel.Graph
             set { Set(ref autoSize, value, PropCode, v => AutoSize = v); ApplyAutoSize(); }
         }
 
-        public Node Parent
-        {
-            get { return parent; }
-            set
-            {
-                if (value == parent || value == this) return;
-                Node old = parent;
-                if (old != null) old.children.Remove(this);
-                parent = value;
-                if (value != null) value.children.Add(this);
-                Changed(Action.YT_PROP_NODE_CHANGE, () => Parent = old, () => Parent = value);
-            }
-        }
-
         public LinksCollection OutLinks { get { return new LinksCollection(this, outLinks); } }
         public LinksCollection InLinks { get { return new LinksCollection(this, inLinks); } }
         /// <summary>In-links then out-links.</summary>
@@ -303,8 +332,6 @@ namespace Alrerel.Graph
                 return new LinksCollection(this, all);
             }
         }
-        public ChildrenCollection Children { get { return new ChildrenCollection(this); } }
-
         /// <summary>Position in the graph's Nodes, or -1.</summary>
         public int Index { get { return graph == null ? -1 : graph.nodes.IndexOf(this); } }
 
@@ -365,29 +392,6 @@ namespace Alrerel.Graph
             public IEnumerator<Link> GetEnumerator() { return new List<Link>(list).GetEnumerator(); }
             IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
         }
-
-        /// <summary>A node's children. Clearing takes them out of the graph.</summary>
-        public class ChildrenCollection : IEnumerable<Node>
-        {
-            private readonly Node node;
-
-            internal ChildrenCollection(Node node) { this.node = node; }
-
-            public int Count { get { return node.children.Count; } }
-            public Node this[int index] { get { return node.children[index]; } }
-            public void Add(Node child) { child.Parent = node; }
-            public void Remove(Node child) { if (child.Parent == node) child.Parent = null; }
-            public void Clear()
-            {
-                foreach (Node c in new List<Node>(node.children))
-                {
-                    c.Parent = null;
-                    if (c.graph != null) c.graph.Nodes.Remove(c);
-                }
-            }
-            public IEnumerator<Node> GetEnumerator() { return new List<Node>(node.children).GetEnumerator(); }
-            IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
-        }
     }
 
     public class Arrow
@@ -395,15 +399,14 @@ namespace Alrerel.Graph
         private readonly Link owner;
         private ArrowStyle style = ArrowStyle.Arrow;
         private bool filled = true;
-        private int angle = 30;
+        private ArrowAngle angle = ArrowAngle.Open;
         private int size = 8;
 
         internal Arrow(Link owner) { this.owner = owner; }
 
         public ArrowStyle Style { get { return style; } set { owner.Set(ref style, value, Action.YT_PROP_LINK_CHANGE, v => Style = v); } }
         public bool Filled { get { return filled; } set { owner.Set(ref filled, value, Action.YT_PROP_LINK_CHANGE, v => Filled = v); } }
-        /// <summary>Full opening angle of the head, in degrees.</summary>
-        public int Angle { get { return angle; } set { owner.Set(ref angle, value, Action.YT_PROP_LINK_CHANGE, v => Angle = v); } }
+        public ArrowAngle Angle { get { return angle; } set { owner.Set(ref angle, value, Action.YT_PROP_LINK_CHANGE, v => Angle = v); } }
         public int Size { get { return size; } set { owner.Set(ref size, value, Action.YT_PROP_LINK_CHANGE, v => Size = v); } }
     }
 

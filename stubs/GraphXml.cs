@@ -24,16 +24,18 @@ namespace Alrerel.Graph
             List<Node> outNodes = new List<Node>();
             foreach (Node n in nodes)
                 if (!selectionOnly || n.Selected) AddAttached(outNodes, n);
-            Dictionary<Node, int> ids = new Dictionary<Node, int>();
+            Dictionary<Item, int> ids = new Dictionary<Item, int>();
             foreach (Node n in nodes)
                 if (outNodes.Contains(n)) ids[n] = ids.Count;
+            List<Link> outLinks = links.FindAll(l => ids.ContainsKey(l.Org) && ids.ContainsKey(l.Dst));
+            foreach (Link l in outLinks) ids[l] = ids.Count;
 
             bool document = writer.WriteState == WriteState.Start;
             if (document) writer.WriteStartDocument();
             writer.WriteStartElement("Graph");
-            foreach (KeyValuePair<Node, int> kv in ids) WriteNode(writer, kv.Key, kv.Value, ids);
-            foreach (Link l in links)
-                if (ids.ContainsKey(l.Org) && ids.ContainsKey(l.Dst)) WriteLink(writer, l, ids);
+            foreach (KeyValuePair<Item, int> kv in ids)
+                if (kv.Key is Node) WriteNode(writer, (Node)kv.Key, kv.Value, ids);
+            foreach (Link l in outLinks) WriteLink(writer, l, ids);
             writer.WriteEndElement();
             if (document) writer.WriteEndDocument();
             writer.Flush();
@@ -51,7 +53,7 @@ namespace Alrerel.Graph
                 if (c.AttachmentStyle != AttachmentStyle.Free) AddAttached(list, c);
         }
 
-        private void WriteNode(XmlWriter w, Node n, int id, Dictionary<Node, int> ids)
+        private void WriteNode(XmlWriter w, Node n, int id, Dictionary<Item, int> ids)
         {
             w.WriteStartElement("Node");
             w.WriteAttributeString("Id", Str(id));
@@ -96,16 +98,17 @@ namespace Alrerel.Graph
             w.WriteEndElement();
         }
 
-        private static void WriteLink(XmlWriter w, Link l, Dictionary<Node, int> ids)
+        private static void WriteLink(XmlWriter w, Link l, Dictionary<Item, int> ids)
         {
             w.WriteStartElement("Link");
+            w.WriteAttributeString("Id", Str(ids[l]));
             w.WriteAttributeString("Org", Str(ids[l.Org]));
             w.WriteAttributeString("Dst", Str(ids[l.Dst]));
             w.WriteAttributeString("Line", l.Line.Style.ToString());
             w.WriteAttributeString("Width", Str(l.Line.Width));
             w.WriteAttributeString("Arrow", l.ArrowDst.Style.ToString());
             w.WriteAttributeString("ArrowFilled", l.ArrowDst.Filled ? "1" : "0");
-            w.WriteAttributeString("ArrowAngle", Str(l.ArrowDst.Angle));
+            w.WriteAttributeString("ArrowAngle", l.ArrowDst.Angle.ToString());
             w.WriteAttributeString("ArrowSize", Str(l.ArrowDst.Size));
             w.WriteAttributeString("ArrowOrg", l.ArrowOrg.Style.ToString());
             w.WriteAttributeString("EndCap", l.EndCap.ToString());
@@ -164,7 +167,7 @@ namespace Alrerel.Graph
                 reader.MoveToContent();
                 if (reader.NodeType != XmlNodeType.Element || reader.Name != "Graph")
                     throw new XmlException("Not a diagram: the root element is not <Graph>.");
-                Dictionary<string, Node> ids = new Dictionary<string, Node>();
+                Dictionary<string, Item> ids = new Dictionary<string, Item>();
                 Dictionary<Node, string> parents = new Dictionary<Node, string>();
                 bool empty = reader.IsEmptyElement;
                 reader.Read();
@@ -184,7 +187,7 @@ namespace Alrerel.Graph
                 }
                 foreach (KeyValuePair<Node, string> kv in parents)
                 {
-                    Node p;
+                    Item p;
                     if (ids.TryGetValue(kv.Value, out p)) kv.Key.Parent = p;
                 }
             }
@@ -199,7 +202,7 @@ namespace Alrerel.Graph
             Invalidate();
         }
 
-        private Node ReadNode(XmlReader r, Dictionary<string, Node> ids, Dictionary<Node, string> parents)
+        private Node ReadNode(XmlReader r, Dictionary<string, Item> ids, Dictionary<Node, string> parents)
         {
             Node n = new Node(Num(r, "X"), Num(r, "Y"), Num(r, "Width"), Num(r, "Height"));
             ids[r.GetAttribute("Id") ?? ids.Count.ToString(Inv)] = n;
@@ -264,20 +267,23 @@ namespace Alrerel.Graph
             r.ReadEndElement();
         }
 
-        private Link ReadLink(XmlReader r, Dictionary<string, Node> ids)
+        private Link ReadLink(XmlReader r, Dictionary<string, Item> ids)
         {
-            Node org, dst;
-            if (!ids.TryGetValue(r.GetAttribute("Org") ?? "", out org) || !ids.TryGetValue(r.GetAttribute("Dst") ?? "", out dst))
+            Item org, dst;
+            if (!ids.TryGetValue(r.GetAttribute("Org") ?? "", out org) || !ids.TryGetValue(r.GetAttribute("Dst") ?? "", out dst)
+                || !(org is Node) || !(dst is Node))
             {
                 r.Skip();
                 return null;
             }
             Link l = new Link();
+            string id = r.GetAttribute("Id");
+            if (id != null) ids[id] = l;
             l.Line.Style = Enum<LineStyle>(r, "Line", l.Line.Style);
             l.Line.Width = r.GetAttribute("Width") != null ? Num(r, "Width") : 1;
             l.ArrowDst.Style = Enum<ArrowStyle>(r, "Arrow", l.ArrowDst.Style);
             l.ArrowDst.Filled = r.GetAttribute("ArrowFilled") != "0";
-            if (r.GetAttribute("ArrowAngle") != null) l.ArrowDst.Angle = (int)Num(r, "ArrowAngle");
+            l.ArrowDst.Angle = Enum(r, "ArrowAngle", l.ArrowDst.Angle);
             if (r.GetAttribute("ArrowSize") != null) l.ArrowDst.Size = (int)Num(r, "ArrowSize");
             l.ArrowOrg.Style = Enum<ArrowStyle>(r, "ArrowOrg", l.ArrowOrg.Style);
             l.EndCap = Enum<LineCap>(r, "EndCap", l.EndCap);
@@ -290,7 +296,7 @@ namespace Alrerel.Graph
                 if (r.Name == "Point") { pts.Add(new PointF(Num(r, "X"), Num(r, "Y"))); r.Skip(); }
                 else r.Skip();
             });
-            AddLink(l, org, dst);
+            AddLink(l, (Node)org, (Node)dst);
             if (pts.Count >= 2) l.Points.list = pts;
             return l;
         }

@@ -438,7 +438,7 @@ namespace pledit.CaseForm
 			int j=0;
 			int p=0;
 			string strCutSetStr="";
-			List<double> dsPropOneSetList=new List<double>();
+			Hashtable dsPropOneSetList=new Hashtable();
 			TreeAnlyUtil taUtilTree=new TreeAnlyUtil();
 			
 			// Dynamic analysis always uses entry 1 of m_htMinCurSet.

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-using Alrerel.Exceptions;
-using Alrerel.Utils;
-using Alrerel.Export;
 
 using System.Windows.Forms;
 using System.Collections;
 
-using Alrerel.dynCaseTree;
 
 using DynSetExpParser;
 

@@ -170,6 +170,7 @@ namespace pledit.CaseForm
 
             this.solutionExplorer = new ExpSolutionExplorerForm();
             this.solutionExplorer.m_sPrjFolder = m_sPrjFolder;
+            this.solutionExplorer.m_ntCurrNodeType = m_ntCurrNodeType;
             ExpProjectInfo.Instance.solutionExplorer = solutionExplorer;
             // The same list object is shared, so workspaces added through ExpProjectInfo appear in
             // workspaceList here.
@@ -902,8 +903,9 @@ namespace pledit.CaseForm
                     {
                         this.toolStripButtonAddTree.Enabled = true;
                     }
+                    // GetDataObject gives null for an empty clipboard under Mono.
                     IDataObject iClipData = Clipboard.GetDataObject();
-                    if (iClipData.GetDataPresent("AddFlow.XMLFormat"))
+                    if (iClipData != null && iClipData.GetDataPresent("AddFlow.XMLFormat"))
                     {
                         int nCopiedStartIndex = -1;
                         nCopiedStartIndex = ExpMenuStripAndToolbarUtils.GetCurrCopiedNodeIndex();
@@ -996,7 +998,7 @@ namespace pledit.CaseForm
                         this.toolStripSplitButtonZoomIn.Enabled = true;
                         this.toolStripSplitButtonZoomOut.Enabled = true;
                         IDataObject iClipData2 = Clipboard.GetDataObject();
-                        if (iClipData2.GetDataPresent("AddFlow.XMLFormat"))
+                        if (iClipData2 != null && iClipData2.GetDataPresent("AddFlow.XMLFormat"))
                         {
                             int nCopiedStartIndex = -1;
                             nCopiedStartIndex = ExpMenuStripAndToolbarUtils.GetCurrCopiedNodeIndex();
@@ -1230,9 +1232,9 @@ namespace pledit.CaseForm
 
                     if (saveFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        // The diagram is exported as a metafile first and then re-encoded in the
-                        // chosen format.
-                        System.Drawing.Imaging.Metafile mf = wf.WorkspaceCaseFlow.ExportMetafile(false, true, false);
+                        // The diagram is exported as an image (a metafile where GDI+ can record
+                        // one) and then re-encoded in the chosen format.
+                        System.Drawing.Image mf = wf.WorkspaceCaseFlow.ExportMetafile(false, true, false);
 
                         System.Drawing.Imaging.ImageFormat imf = System.Drawing.Imaging.ImageFormat.Bmp;
                         // FilterIndex is 1-based and follows the entry order in Filter. Any other

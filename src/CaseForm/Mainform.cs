@@ -10,17 +10,9 @@ using Alrerel.Graph;
 using pledit;
 using pledit.CommonUse;
 using pledit.Config;
-using pledit.cutset;
 using pledit.DialogForm;
-using pledit.DialogForm.ConfigPanel;
 using pledit.ExplorerUtils;
 using pledit.FormToolUtils;
-using pledit.fs;
-using pledit.MDILayout;
-using pledit.NodeProp;
-using pledit.RegUtil;
-using pledit.spq;
-using pledit.virtual_gate;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace pledit.CaseForm
@@ -3319,7 +3311,7 @@ namespace pledit.CaseForm
             sfd.Filter = "Bitmap format(*.bmp)|*.bmp|Enhanced Windows metafile format (*.emf)|*.emf|W3C Portable Network Graphics format (*png)|*png|Windows metafile format (*.wmf)|*.wmf";
             if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                System.Drawing.Imaging.Metafile metFile = wf.WorkspaceCaseFlow.ExportMetafile(false, true, true);
+                System.Drawing.Image metFile = wf.WorkspaceCaseFlow.ExportMetafile(false, true, true);
                 System.Drawing.Imaging.ImageFormat imgFormat = System.Drawing.Imaging.ImageFormat.Bmp;
                 switch (sfd.FilterIndex)
                 {

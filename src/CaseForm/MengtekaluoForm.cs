@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using pledit.CommonUse;
-using pledit.Xml;
 using pledit.FormToolUtils;
 
 using DynSetExpParser;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Windows.Forms;
-using YtAnlyDataInfo;
 using Microsoft.VisualBasic;
 using Alrerel.Graph;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Alrerel.Graph;
-using fmdev.Flow;
 using System.Xml;
 
 namespace pledit.CaseForm

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Alrerel.Graph;
-using BTDataModel;
 
 namespace pledit.CaseForm
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Collections;
 using pledit;
-using pledit.FormLineChart;
 using pledit.ExplorerUtils;
 
 using pledit.ExpOperUtils;
@@ -14,7 +13,6 @@ using Alrerel.Graph;
 using pledit.CommonUse;
 using pledit.FormToolUtils;
 
-using pledit.RadarUtils;
 
 using Alrerel;
 

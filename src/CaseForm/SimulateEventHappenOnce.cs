@@ -3,7 +3,6 @@ using System.Collections;
 using SCG = System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using FormStudy.DrawStatePic;
 namespace pledit.CaseForm
 {
     /// <summary>

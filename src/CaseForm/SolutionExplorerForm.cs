@@ -9,9 +9,7 @@ using pledit.FormToolUtils;
 using pledit.DialogForm;
 using WeifenLuo.WinFormsUI.Docking;
 using pledit.ExplorerUtils;
-using pledit.GraphToolUtils;
 using System.Xml;
-using pledit.Decorator;
 using pledit.Config;
 
 namespace pledit.CaseForm

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Alrerel.Graph;
-using BTDataModel;
 
 namespace pledit.CaseForm
 {

@@ -678,7 +678,7 @@ namespace pledit.CaseForm
 
             int nChildSize = ndCurrNode.Children.Count;
 
-            NodesCollection ndcChildNodes = ndCurrNode.Children;
+            Item.ChildrenCollection ndcChildNodes = ndCurrNode.Children;
 
             List<Node> lnTempList = new List<Node>();
 

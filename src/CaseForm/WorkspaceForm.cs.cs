@@ -652,7 +652,7 @@ namespace pledit.CaseForm
             if (bHas && !bHaveSameNodeName)
             {
                 Link linkNew = new Link();
-                LineStyle lsCurr = ndCurrNode.Shape.Style;
+                ShapeStyle lsCurr = ndCurrNode.Shape.Style;
                 int nCurrLev = Convert.ToInt32(ndCurrNode.Properties["Level"].Value);
 
                 int nCurEvtType = -1;
@@ -807,7 +807,7 @@ namespace pledit.CaseForm
             if (bHas && !bHaveSameNodeName)
             {
                 Link linkNew = new Link();
-                LineStyle lsCurr = ndCurrNode.Shape.Style;
+                ShapeStyle lsCurr = ndCurrNode.Shape.Style;
                 int nCurrLev = Convert.ToInt32(ndCurrNode.Properties["Level"].Value);
 
                 int nCurEvtType = -1;

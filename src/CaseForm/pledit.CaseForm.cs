@@ -40,7 +40,7 @@ namespace pledit.CaseForm
             if (bCanAdd)
             {
                 Alrerel.Graph.Link newLink = new Alrerel.Graph.Link();
-                Alrerel.Graph.NodeStyle sNodeStyle;
+                Alrerel.Graph.ShapeStyle sNodeStyle;
                 sNodeStyle = ndEventNode.Shape.Style;
                 //在此处取出节点存放的层次数
                 int nLevel = Convert.ToInt32(ndEventNode.Properties["Level"].Value);

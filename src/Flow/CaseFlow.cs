@@ -928,7 +928,7 @@ namespace pledit.Flow
                                         decOutLine.Logical = false;
                                         decOutLine.Selectable = false;
 
-                                        decOutLine.AutoSize = AutoSize.BestFit;
+                                        decOutLine.AutoSize = Alrerel.Graph.AutoSize.BestFit;
                                         decOutLine.AttachmentStyle = AttachmentStyle.Child;
                                         decOutLine.LabelEdit = true;
                                         decOutLine.Parent = node;
@@ -1021,7 +1021,7 @@ namespace pledit.Flow
                                         graghDstNode.Logical = false;
                                         graghDstNode.Selectable = false;
 
-                                        graghDstNode.AutoSize = AutoSize.BestFit;
+                                        graghDstNode.AutoSize = Alrerel.Graph.AutoSize.BestFit;
                                         graghDstNode.AttachmentStyle = AttachmentStyle.Child;
                                         break;
                                     case 9:

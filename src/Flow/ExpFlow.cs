@@ -820,7 +820,7 @@ namespace pledit.Flow
         {
             // The constructor snapshots Text, Tooltip, Level, Type, EnumIndex and Style. It must
             // run before the node is edited, because that snapshot is what Undo restores.
-            Code = (Action)ACTION_MODIFY_NODE;
+            Code = (Alrerel.Graph.Action)ACTION_MODIFY_NODE;
             m_node = node;
             m_oldName = (string)node.Properties["Text"].Value;
             m_oldComment = (string)node.Properties["Tooltip"].Value;

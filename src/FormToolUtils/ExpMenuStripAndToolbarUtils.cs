@@ -703,7 +703,7 @@ namespace pledit.FormToolUtils
            if (ndCurrNode.Children != null)
            {
                int nCount = ndCurrNode.Children.Count;
-               ItemCollection tempItems = ndCurrNode.Children;
+               Node.ChildrenCollection tempItems = ndCurrNode.Children;
            }
            List<Node> nodesToRemoveList = new List<Node>();
            List<Node> ltTemp = new List<Node>();

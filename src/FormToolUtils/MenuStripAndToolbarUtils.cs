@@ -6,13 +6,11 @@ using System.Text;
 using System.Xml;
 using System.Windows.Forms;
 using System.Drawing;
-using Alrerel.Global;
 using Alrerel.Graph;
 using WeifenLuo.WinFormsUI.Docking;
 using pledit.CaseForm;
 using pledit.ExplorerUtils;
 using pledit.Config;
-using pledit.XmlUtils;
 
 namespace pledit.FormToolUtils
 {
