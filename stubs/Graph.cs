@@ -67,6 +67,12 @@ namespace Alrerel.Graph
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) toolTip.Dispose();
+            base.Dispose(disposing);
+        }
+
         #region settings
         public NodesCollection Nodes { get; private set; }
         /// <summary>Nodes, then links.</summary>
@@ -335,14 +341,15 @@ namespace Alrerel.Graph
 
         #region geometry
         /// <summary>Where a link leaves org and meets dst: bottom to top when dst is below, and so on.</summary>
-        internal static void Anchors(RectangleF o, RectangleF d, out PointF a, out PointF b)
+        internal static bool Anchors(RectangleF o, RectangleF d, out PointF a, out PointF b)
         {
             PointF co = Center(o), cd = Center(d);
-            if (d.Top >= o.Bottom) { a = new PointF(co.X, o.Bottom); b = new PointF(cd.X, d.Top); }
-            else if (d.Bottom <= o.Top) { a = new PointF(co.X, o.Top); b = new PointF(cd.X, d.Bottom); }
-            else if (d.Left >= o.Right) { a = new PointF(o.Right, co.Y); b = new PointF(d.Left, cd.Y); }
-            else if (d.Right <= o.Left) { a = new PointF(o.Left, co.Y); b = new PointF(d.Right, cd.Y); }
-            else { a = co; b = cd; }
+            if (d.Top >= o.Bottom) { a = new PointF(co.X, o.Bottom); b = new PointF(cd.X, d.Top); return true; }
+            if (d.Bottom <= o.Top) { a = new PointF(co.X, o.Top); b = new PointF(cd.X, d.Bottom); return true; }
+            if (d.Left >= o.Right) { a = new PointF(o.Right, co.Y); b = new PointF(d.Left, cd.Y); return false; }
+            if (d.Right <= o.Left) { a = new PointF(o.Left, co.Y); b = new PointF(d.Right, cd.Y); return false; }
+            a = co; b = cd;
+            return true;
         }
 
         private static PointF Center(RectangleF r) { return new PointF(r.X + r.Width / 2, r.Y + r.Height / 2); }
@@ -351,11 +358,10 @@ namespace Alrerel.Graph
         internal static PointF[] Route(Link link)
         {
             PointF a, b;
-            Anchors(link.Org.Rect, link.Dst.Rect, out a, out b);
+            bool vertical = Anchors(link.Org.Rect, link.Dst.Rect, out a, out b);
             List<PointF> pts = link.Points.list;
             if (link.AdjustOrg && pts.Count > 0) a = pts[0];
             if (link.AdjustDst && pts.Count > 1) b = pts[pts.Count - 1];
-            bool vertical = Math.Abs(b.Y - a.Y) >= Math.Abs(b.X - a.X);
             float midX = (a.X + b.X) / 2, midY = (a.Y + b.Y) / 2;
             switch (link.Line.Style)
             {
@@ -392,8 +398,6 @@ namespace Alrerel.Graph
         internal static GraphicsPath ShapePath(Node node)
         {
             RectangleF r = node.Rect;
-            bool turned = node.Shape.Orientation == ShapeOrientation.East;
-            if (turned) r = new RectangleF(r.X + (r.Width - r.Height) / 2, r.Y + (r.Height - r.Width) / 2, r.Height, r.Width);
             float x = r.X, y = r.Y, w = Math.Max(r.Width, 0.5f), h = Math.Max(r.Height, 0.5f), cx = x + w / 2;
             GraphicsPath p = new GraphicsPath();
             switch (node.Shape.Style)
@@ -482,12 +486,12 @@ namespace Alrerel.Graph
                     p.AddRectangle(new RectangleF(x, y, w, h));
                     break;
             }
-            if (node.Shape.Orientation == ShapeOrientation.Invert || turned)
+            if (node.Shape.Orientation == ShapeOrientation.Invert)
             {
-                PointF c = Center(node.Rect);
+                PointF c = Center(r);
                 Matrix m = new Matrix();
                 m.Translate(c.X, c.Y);
-                if (turned) m.Rotate(90); else m.Scale(1, -1);
+                m.Scale(1, -1);
                 m.Translate(-c.X, -c.Y);
                 p.Transform(m);
             }

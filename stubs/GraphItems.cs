@@ -23,7 +23,9 @@ namespace Alrerel.Graph
         GraphicsPath, USER_DEFINED_CIRCLE
     }
 
-    public enum ShapeOrientation { Normal, North = Normal, Portrait = Normal, Invert, East, Right = East, Landscape = East }
+    /// <summary>Invert draws the shape upside down; the others draw it as it stands (the program
+    /// points every gate up, whichever of these it names).</summary>
+    public enum ShapeOrientation { Normal, North, East, Right, Portrait, Landscape, Invert }
 
     /// <summary>How a link runs: straight, with right-angle bends, curved, through its points,
     /// drawn dotted or with a shadow, or not drawn.</summary>
