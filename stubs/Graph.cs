@@ -115,8 +115,6 @@ namespace Alrerel.Graph
             }
         }
 
-        /// <summary>Whether the drawing changed since the flag was last cleared.</summary>
-        public bool Changed { get { return changed; } }
         public void SetChangedFlag(bool value) { changed = value; }
         #endregion
 
@@ -133,8 +131,6 @@ namespace Alrerel.Graph
         public void Undo() { if (undo.Undo()) AfterReplay(); }
         public void Redo() { if (undo.Redo()) AfterReplay(); }
         public void ResetUndoRedo() { undo.Clear(); }
-        public bool CanUndo { get { return undo.CanUndo; } }
-        public bool CanRedo { get { return undo.CanRedo; } }
 
         private void AfterReplay()
         {
@@ -150,7 +146,15 @@ namespace Alrerel.Graph
             if (CanUndoRedo && noRecord == 0 && !undo.Replaying)
                 undo.Add(new DelegateTask(code, undoIt, redoIt));
             changed = true;
-            Invalidate();
+            Redraw();
+        }
+
+        /// <summary>Invalidates from any thread (the analyses read the graph on worker threads).</summary>
+        private void Redraw()
+        {
+            if (!IsHandleCreated) return;
+            if (InvokeRequired) BeginInvoke(new MethodInvoker(Invalidate));
+            else Invalidate();
         }
 
         private void Silent(System.Action a)
@@ -173,15 +177,26 @@ namespace Alrerel.Graph
         private void InsertNode(Node node, int index)
         {
             node.graph = this;
-            nodes.Insert(Math.Min(index, nodes.Count), node);
+            index = Math.Min(index, nodes.Count);
+            nodes.Insert(index, node);
+            Renumber(index);
+            if (node.selected) { node.selected = false; node.Selected = true; }
             UpdateExtent();
         }
 
         private void TakeNode(Node node)
         {
             SelectedItems.Remove(node);
-            nodes.Remove(node);
+            int index = nodes.IndexOf(node);
+            nodes.RemoveAt(index);
             node.graph = null;
+            node.index = -1;
+            Renumber(index);
+        }
+
+        private void Renumber(int from)
+        {
+            for (int i = from; i < nodes.Count; i++) nodes[i].index = i;
         }
 
         /// <summary>Removes the node with its links, and its children when RemoveChildren is set,
@@ -216,16 +231,17 @@ namespace Alrerel.Graph
             PointF a, b;
             Anchors(org.Rect, dst.Rect, out a, out b);
             link.Points.list = new List<PointF> { a, b };
-            PutLink(link, org, dst);
-            ItemChanged(Action.LINK_CREATE, () => TakeLink(link), () => PutLink(link, org, dst));
+            PutLink(link, org, dst, -1, -1, -1);
+            ItemChanged(Action.LINK_CREATE, () => TakeLink(link), () => PutLink(link, org, dst, -1, -1, -1));
             return link;
         }
 
-        private void PutLink(Link link, Node org, Node dst)
+        private void PutLink(Link link, Node org, Node dst, int atOrg, int atDst, int at)
         {
             link.graph = this;
-            link.Attach(org, dst);
-            links.Add(link);
+            link.Attach(org, dst, atOrg, atDst);
+            links.Insert(at < 0 || at > links.Count ? links.Count : at, link);
+            if (link.selected) { link.selected = false; link.Selected = true; }
         }
 
         private void TakeLink(Link link)
@@ -247,8 +263,9 @@ namespace Alrerel.Graph
                 RemoveNode(c);
             }
             Node org = link.Org, dst = link.Dst;
+            int atOrg = org.outLinks.IndexOf(link), atDst = dst.inLinks.IndexOf(link), at = links.IndexOf(link);
             TakeLink(link);
-            ItemChanged(Action.NODE_DELETE, () => PutLink(link, org, dst), () => TakeLink(link));
+            ItemChanged(Action.NODE_DELETE, () => PutLink(link, org, dst, atOrg, atDst, at), () => TakeLink(link));
             EndAction();
         }
 
@@ -279,9 +296,6 @@ namespace Alrerel.Graph
             public Node this[int index] { get { return graph.nodes[index]; } }
             public Node Add(Node node) { graph.AddNode(node); return node; }
             public void Remove(Node node) { graph.RemoveNode(node); }
-            public void RemoveAt(int index) { graph.RemoveNode(graph.nodes[index]); }
-            public bool Contains(Node node) { return graph.nodes.Contains(node); }
-            public int IndexOf(Node node) { return graph.nodes.IndexOf(node); }
             public void Clear()
             {
                 graph.BeginAction((int)Action.NODE_DELETE);
@@ -317,7 +331,6 @@ namespace Alrerel.Graph
             internal SelectedItemsCollection(TalGraph graph) { this.graph = graph; }
 
             public Item this[int index] { get { return (Item)InnerList[index]; } }
-            public bool Contains(Item item) { return InnerList.Contains(item); }
             internal void Add(Item item) { if (!InnerList.Contains(item)) List.Add(item); }
             internal void Remove(Item item) { if (InnerList.Contains(item)) List.Remove(item); }
 
@@ -329,7 +342,7 @@ namespace Alrerel.Graph
 
         private void SelectionChanged()
         {
-            Invalidate();
+            Redraw();
             RaiseSelectionChange();
         }
 
@@ -545,23 +558,20 @@ namespace Alrerel.Graph
             DrawFeedback(g);
         }
 
+        /// <summary>Fills the area with one grid cell repeated: a dot, or the cell's top and left edges.</summary>
         private void DrawGrid(Graphics g, RectangleF area)
         {
             int sx = Grid.Size.Width, sy = Grid.Size.Height;
-            float x0 = (float)Math.Floor(area.Left / sx) * sx, y0 = (float)Math.Floor(area.Top / sy) * sy;
-            using (Pen pen = new Pen(Grid.Color))
-            using (Brush brush = new SolidBrush(Grid.Color))
+            using (Bitmap cell = new Bitmap(sx, sy))
             {
+                cell.SetPixel(0, 0, Grid.Color);
                 if (Grid.Style == GridStyle.Line)
                 {
-                    for (float x = x0; x <= area.Right; x += sx) g.DrawLine(pen, x, area.Top, x, area.Bottom);
-                    for (float y = y0; y <= area.Bottom; y += sy) g.DrawLine(pen, area.Left, y, area.Right, y);
+                    for (int x = 0; x < sx; x++) cell.SetPixel(x, 0, Grid.Color);
+                    for (int y = 0; y < sy; y++) cell.SetPixel(0, y, Grid.Color);
                 }
-                else
-                {
-                    for (float x = x0; x <= area.Right; x += sx)
-                        for (float y = y0; y <= area.Bottom; y += sy) g.FillRectangle(brush, x, y, 1, 1);
-                }
+                using (TextureBrush brush = new TextureBrush(cell, WrapMode.Tile))
+                    g.FillRectangle(brush, area);
             }
         }
 
@@ -586,10 +596,10 @@ namespace Alrerel.Graph
                 if (n.Shadow.Style != ShadowStyle.None && outline)
                 {
                     using (GraphicsPath sh = (GraphicsPath)path.Clone())
-                    using (Brush b = new SolidBrush(n.Shadow.Color))
+                    using (Brush b = new SolidBrush(Color.Gray))
                     using (Matrix m = new Matrix())
                     {
-                        m.Translate(n.Shadow.Size, n.Shadow.Size);
+                        m.Translate(3, 3);
                         sh.Transform(m);
                         g.FillPath(b, sh);
                     }
@@ -633,7 +643,7 @@ namespace Alrerel.Graph
             using (GraphicsPath path = LinkPath(l))
             {
                 if (l.Line.Style == LineStyle.ShadowLine)
-                    using (Pen sp = new Pen(Color.Gray, l.Line.Width + 1))
+                    using (Pen sp = new Pen(Color.Gray, 2))
                     using (Matrix m = new Matrix())
                     using (GraphicsPath sh = (GraphicsPath)path.Clone())
                     {
@@ -641,7 +651,7 @@ namespace Alrerel.Graph
                         sh.Transform(m);
                         g.DrawPath(sp, sh);
                     }
-                using (Pen p = new Pen(selected ? SystemColors.Highlight : l.DrawColor, l.Line.Width))
+                using (Pen p = new Pen(selected ? SystemColors.Highlight : l.DrawColor))
                 {
                     if (l.Line.Style == LineStyle.DotLine) p.DashStyle = DashStyle.Dot;
                     if (l.EndCap != LineCap.Flat) p.EndCap = l.EndCap;
@@ -649,7 +659,6 @@ namespace Alrerel.Graph
                 }
             }
             DrawArrow(g, l, l.ArrowDst, pts[pts.Length - 2], pts[pts.Length - 1]);
-            DrawArrow(g, l, l.ArrowOrg, pts[1], pts[0]);
             if (selected)
                 using (Brush b = new SolidBrush(SystemColors.Highlight))
                     foreach (PointF pt in pts) g.FillRectangle(b, HandleAt(pt));
@@ -659,12 +668,12 @@ namespace Alrerel.Graph
         {
             if (arrow.Style == ArrowStyle.None) return;
             double dir = Math.Atan2(tip.Y - from.Y, tip.X - from.X);
-            double half = (int)arrow.Angle * Math.PI / 360;
+            double half = (int)arrow.Angle * Math.PI / 360, size = 8;
             PointF[] head =
             {
                 tip,
-                new PointF(tip.X - (float)(arrow.Size * Math.Cos(dir - half)), tip.Y - (float)(arrow.Size * Math.Sin(dir - half))),
-                new PointF(tip.X - (float)(arrow.Size * Math.Cos(dir + half)), tip.Y - (float)(arrow.Size * Math.Sin(dir + half)))
+                new PointF(tip.X - (float)(size * Math.Cos(dir - half)), tip.Y - (float)(size * Math.Sin(dir - half))),
+                new PointF(tip.X - (float)(size * Math.Cos(dir + half)), tip.Y - (float)(size * Math.Sin(dir + half)))
             };
             if (arrow.Filled) using (Brush b = new SolidBrush(l.DrawColor)) g.FillPolygon(b, head);
             else using (Pen p = new Pen(l.DrawColor)) g.DrawPolygon(p, head);
@@ -733,7 +742,7 @@ namespace Alrerel.Graph
         private float Snap(float v, int step) { return Grid.Snap ? (float)Math.Round(v / step) * step : v; }
 
         /// <summary>The topmost visible, selectable node or link at the point.</summary>
-        public Item GetItemAt(PointF pt)
+        private Item GetItemAt(PointF pt)
         {
             for (int i = nodes.Count - 1; i >= 0; i--)
             {
@@ -755,6 +764,14 @@ namespace Alrerel.Graph
             for (int i = nodes.Count - 1; i >= 0; i--)
                 if (!nodes[i].Hidden && nodes[i].Logical && nodes[i].Rect.Contains(pt)) return nodes[i];
             return null;
+        }
+
+        /// <summary>Arrow keys (with or without Ctrl/Alt) reach KeyDown and the form's key preview
+        /// rather than moving the focus, as in the diagram control (the tree moves nodes with them).</summary>
+        protected override bool IsInputKey(Keys keyData)
+        {
+            Keys k = keyData & Keys.KeyCode;
+            return k == Keys.Left || k == Keys.Right || k == Keys.Up || k == Keys.Down || base.IsInputKey(keyData);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)

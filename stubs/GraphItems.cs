@@ -13,14 +13,16 @@ namespace Alrerel.Graph
     // Each version of the program named some members differently; aliases share a value.
     public enum ShapeStyle
     {
-        Rectangle, RectangleSolid, TextBox, Text, LABEL, YtEventShape, Gate_Annotation,
+        Rectangle, RectangleSolid, TextBox, Text, LABEL, YtEventShape,
         RoundRectangle, RoundRect, Capsule,
         Ellipse, EllipseTLPressed, EllipseShapeGradientTLPressed, Circle, CIRCLE, Dot, YtBottomEventShape,
         Diamond, IF, Parallelogram, PARALLELOGRAM, Pie, QuarterCircle,
         UpArrow, ArrowDown, ARROW_TRIANGLE, Vee, RoundSquareTopArrow, Transit, YtAliasTransitGateShape,
         ARROW_NEW, Constraint,
         And, GATE_AND_NEW, YtAndGateShape, ORShapeGradientLR, GATE_NOR_NEW,
-        GraphicsPath, USER_DEFINED_CIRCLE
+        GraphicsPath, USER_DEFINED_CIRCLE,
+        // 另一版本对顶事件、中间事件框的叫法（粘贴时据此认出事件框）
+        Gate_Annotation = TextBox
     }
 
     /// <summary>Invert draws the shape upside down; the others draw it as it stands (the program
@@ -53,62 +55,55 @@ namespace Alrerel.Graph
     #endregion
 
     #region properties by name
+    /// <summary>One named value of an item, as seen through the item's Properties.</summary>
     public class Property
     {
-        private readonly Item owner;
+        private readonly PropertiesCollection owner;
         private readonly string name;
-        private object value;
 
-        internal Property(Item owner, string name) { this.owner = owner; this.name = name; }
+        internal Property(PropertiesCollection owner, string name) { this.owner = owner; this.name = name; }
 
         public string Name { get { return name; } }
-
         /// <summary>"Text" and "Tooltip" stand for the item's own Text and Tooltip.</summary>
-        public object Value
-        {
-            get
-            {
-                if (name == "Text") return owner.Text;
-                if (name == "Tooltip") return owner.Tooltip;
-                return value;
-            }
-            set
-            {
-                if (name == "Text") { owner.Text = value == null ? null : Convert.ToString(value); return; }
-                if (name == "Tooltip") { owner.Tooltip = value == null ? null : Convert.ToString(value); return; }
-                if (Equals(this.value, value)) return;
-                object old = this.value;
-                this.value = value;
-                owner.Changed(owner is Link ? Action.YT_PROP_LINK_CHANGE : Action.YT_PROP_NODE_CHANGE,
-                    () => Value = old, () => Value = value);
-            }
-        }
+        public object Value { get { return owner.Get(name); } set { owner.Put(name, value); } }
     }
 
-    /// <summary>Named values of an item. Reading a name that was never set gives a property
-    /// whose Value is null.</summary>
+    /// <summary>Named values of an item. A name that was never set gives a property whose Value is
+    /// null; reading does not add it.</summary>
     public class PropertiesCollection : IEnumerable<Property>
     {
         private readonly Item owner;
-        private readonly List<Property> list = new List<Property>();
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         internal PropertiesCollection(Item owner) { this.owner = owner; }
 
-        public Property this[string name]
+        public Property this[string name] { get { return new Property(this, name); } }
+
+        public IEnumerator<Property> GetEnumerator()
         {
-            get
-            {
-                foreach (Property p in list)
-                    if (p.Name == name) return p;
-                Property np = new Property(owner, name);
-                list.Add(np);
-                return np;
-            }
+            List<Property> all = new List<Property>();
+            foreach (string name in new List<string>(values.Keys)) all.Add(new Property(this, name));
+            return all.GetEnumerator();
+        }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
+        internal object Get(string name)
+        {
+            if (name == "Text") return owner.Text;
+            if (name == "Tooltip") return owner.Tooltip;
+            object v;
+            return values.TryGetValue(name, out v) ? v : null;
         }
 
-        public int Count { get { return list.Count; } }
-        public IEnumerator<Property> GetEnumerator() { return new List<Property>(list).GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+        internal void Put(string name, object value)
+        {
+            if (name == "Text") { owner.Text = value == null ? null : Convert.ToString(value); return; }
+            if (name == "Tooltip") { owner.Tooltip = value == null ? null : Convert.ToString(value); return; }
+            object old = Get(name);
+            if (Equals(old, value)) return;
+            if (value == null) values.Remove(name); else values[name] = value;
+            owner.Changed(owner.PropCode, () => Put(name, old), () => Put(name, value));
+        }
     }
     #endregion
 
@@ -131,8 +126,6 @@ namespace Alrerel.Graph
 
         protected Item() { Properties = new PropertiesCollection(this); }
 
-        /// <summary>The graph the item is in, or null.</summary>
-        public TalGraph Flow { get { return graph; } }
         public PropertiesCollection Properties { get; private set; }
 
         public virtual string Text
@@ -194,16 +187,22 @@ namespace Alrerel.Graph
         public Item Parent
         {
             get { return parent; }
-            set
-            {
-                if (value == parent || value == this) return;
-                if (!(this is Node)) throw new InvalidOperationException("Only a node has a parent.");
-                Item old = parent;
-                if (old != null) old.children.Remove((Node)this);
-                parent = value;
-                if (value != null) value.children.Add((Node)this);
-                Changed(PropCode, () => Parent = old, () => Parent = value);
-            }
+            set { SetParent(value, -1); }
+        }
+
+        /// <summary>Undo puts a child back at its old place among its parent's children.</summary>
+        private void SetParent(Item value, int at)
+        {
+            if (value == parent || value == this) return;
+            Node me = this as Node;
+            if (me == null) throw new InvalidOperationException("Only a node has a parent.");
+            Item old = parent;
+            int oldAt = old != null ? old.children.IndexOf(me) : -1;
+            if (old != null) old.children.RemoveAt(oldAt);
+            parent = value;
+            if (value != null) value.children.Insert(at < 0 || at > value.children.Count ? value.children.Count : at, me);
+            int newAt = value != null ? value.children.IndexOf(me) : -1;
+            Changed(PropCode, () => SetParent(old, oldAt), () => SetParent(value, newAt));
         }
 
         public ChildrenCollection Children { get { return new ChildrenCollection(this); } }
@@ -217,8 +216,6 @@ namespace Alrerel.Graph
 
             public int Count { get { return node.children.Count; } }
             public Node this[int index] { get { return node.children[index]; } }
-            public void Add(Node child) { child.Parent = node; }
-            public void Remove(Node child) { if (child.Parent == node) child.Parent = null; }
             public void Clear()
             {
                 foreach (Node c in new List<Node>(node.children))
@@ -251,14 +248,11 @@ namespace Alrerel.Graph
     {
         private readonly Item owner;
         private ShadowStyle style = ShadowStyle.None;
-        private Color color = Color.Gray;
-        private int size = 3;
 
         internal Shadow(Item owner) { this.owner = owner; }
 
+        /// <summary>Se: a grey copy of the shape, 3 pixels to the lower right, under it.</summary>
         public ShadowStyle Style { get { return style; } set { owner.Set(ref style, value, owner.PropCode, v => Style = v); } }
-        public Color Color { get { return color; } set { owner.Set(ref color, value, owner.PropCode, v => Color = v); } }
-        public int Size { get { return size; } set { owner.Set(ref size, value, owner.PropCode, v => Size = v); } }
     }
 
     public class Node : Item
@@ -335,7 +329,8 @@ namespace Alrerel.Graph
             }
         }
         /// <summary>Position in the graph's Nodes, or -1.</summary>
-        public int Index { get { return graph == null ? -1 : graph.nodes.IndexOf(this); } }
+        public int Index { get { return graph == null ? -1 : index; } }
+        internal int index = -1;
 
         /// <summary>Moves this node alone by the offset (its children are not moved).</summary>
         public void MoveToSpecLoc(PointF offset)
@@ -382,7 +377,6 @@ namespace Alrerel.Graph
 
             public int Count { get { return list.Count; } }
             public Link this[int index] { get { return list[index]; } }
-            public bool Contains(Link link) { return list.Contains(link); }
             public void Remove(Link link)
             {
                 if (!list.Contains(link)) return;
@@ -402,26 +396,22 @@ namespace Alrerel.Graph
         private ArrowStyle style = ArrowStyle.Arrow;
         private bool filled = true;
         private ArrowAngle angle = ArrowAngle.Open;
-        private int size = 8;
 
         internal Arrow(Link owner) { this.owner = owner; }
 
         public ArrowStyle Style { get { return style; } set { owner.Set(ref style, value, Action.YT_PROP_LINK_CHANGE, v => Style = v); } }
         public bool Filled { get { return filled; } set { owner.Set(ref filled, value, Action.YT_PROP_LINK_CHANGE, v => Filled = v); } }
         public ArrowAngle Angle { get { return angle; } set { owner.Set(ref angle, value, Action.YT_PROP_LINK_CHANGE, v => Angle = v); } }
-        public int Size { get { return size; } set { owner.Set(ref size, value, Action.YT_PROP_LINK_CHANGE, v => Size = v); } }
     }
 
     public class LineProps
     {
         private readonly Link owner;
         private LineStyle style = LineStyle.Straight;
-        private float width = 1;
 
         internal LineProps(Link owner) { this.owner = owner; }
 
         public LineStyle Style { get { return style; } set { owner.Set(ref style, value, Action.YT_PROP_LINK_CHANGE, v => Style = v); } }
-        public float Width { get { return width; } set { owner.Set(ref width, value, Action.YT_PROP_LINK_CHANGE, v => Width = v); } }
     }
 
     /// <summary>The points of a link: first the origin end, then the bends, then the destination end.</summary>
@@ -438,9 +428,6 @@ namespace Alrerel.Graph
             get { return list[index]; }
             set { Change(() => list[index] = value); }
         }
-        public void Add(PointF pt) { Change(() => list.Add(pt)); }
-        public void Insert(int index, PointF pt) { Change(() => list.Insert(index, pt)); }
-        public void RemoveAt(int index) { Change(() => list.RemoveAt(index)); }
         public void Clear() { if (list.Count > 0) Change(() => list.Clear()); }
         public IEnumerator<PointF> GetEnumerator() { return new List<PointF>(list).GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
@@ -470,8 +457,6 @@ namespace Alrerel.Graph
         public Link()
         {
             ArrowDst = new Arrow(this);
-            ArrowOrg = new Arrow(this);
-            ArrowOrg.Style = ArrowStyle.None;
             Line = new LineProps(this);
             Points = new PointsCollection(this);
         }
@@ -479,7 +464,6 @@ namespace Alrerel.Graph
         public Node Org { get { return org; } }
         public Node Dst { get { return dst; } }
         public Arrow ArrowDst { get; private set; }
-        public Arrow ArrowOrg { get; private set; }
         public LineProps Line { get; private set; }
         public PointsCollection Points { get; private set; }
         /// <summary>When set, the origin end stays at Points[0] instead of following the node.</summary>
@@ -488,16 +472,12 @@ namespace Alrerel.Graph
         public bool AdjustDst { get { return adjustDst; } set { Set(ref adjustDst, value, PropCode, v => AdjustDst = v); } }
         public LineCap EndCap { get { return endCap; } set { Set(ref endCap, value, PropCode, v => EndCap = v); } }
 
-        /// <summary>Position in the graph's links, or -1.</summary>
-        public int Index { get { return graph == null ? -1 : graph.links.IndexOf(this); } }
-
-        public void Remove() { if (graph != null) graph.RemoveLink(this); }
-
-        internal void Attach(Node o, Node d)
+        /// <summary>Puts the link in o's out-links and d's in-links, at the given places (-1: last).</summary>
+        internal void Attach(Node o, Node d, int atOrg, int atDst)
         {
             org = o; dst = d;
-            o.outLinks.Add(this);
-            d.inLinks.Add(this);
+            o.outLinks.Insert(atOrg < 0 || atOrg > o.outLinks.Count ? o.outLinks.Count : atOrg, this);
+            d.inLinks.Insert(atDst < 0 || atDst > d.inLinks.Count ? d.inLinks.Count : atDst, this);
         }
 
         internal void Detach()
@@ -510,12 +490,9 @@ namespace Alrerel.Graph
         internal void CopyLook(Link from)
         {
             Line.Style = from.Line.Style;
-            Line.Width = from.Line.Width;
             ArrowDst.Style = from.ArrowDst.Style;
             ArrowDst.Filled = from.ArrowDst.Filled;
             ArrowDst.Angle = from.ArrowDst.Angle;
-            ArrowDst.Size = from.ArrowDst.Size;
-            ArrowOrg.Style = from.ArrowOrg.Style;
             DrawColor = from.DrawColor;
         }
     }
@@ -524,9 +501,7 @@ namespace Alrerel.Graph
     #region settings
     public class Zoom
     {
-        public Zoom() : this(1, 1) { }
         public Zoom(float x, float y) { X = x; Y = y; }
-        public Zoom(double x, double y) : this((float)x, (float)y) { }
         public float X { get; set; }
         public float Y { get; set; }
     }

@@ -68,9 +68,6 @@ namespace Alrerel.Graph
 
         /// <summary>True while a step is being undone or redone; changes made then are not recorded.</summary>
         public bool Replaying { get; private set; }
-        public bool CanUndo { get { return done.Count > 0 || open.Count > 0; } }
-        public bool CanRedo { get { return undone.Count > 0; } }
-        public Task LastDone { get { return done.Count > 0 ? done[done.Count - 1] : null; } }
 
         public void Begin(Action code) { open.Push(new GroupTask(code)); }
 

@@ -105,12 +105,9 @@ namespace Alrerel.Graph
             w.WriteAttributeString("Org", Str(ids[l.Org]));
             w.WriteAttributeString("Dst", Str(ids[l.Dst]));
             w.WriteAttributeString("Line", l.Line.Style.ToString());
-            w.WriteAttributeString("Width", Str(l.Line.Width));
             w.WriteAttributeString("Arrow", l.ArrowDst.Style.ToString());
             w.WriteAttributeString("ArrowFilled", l.ArrowDst.Filled ? "1" : "0");
             w.WriteAttributeString("ArrowAngle", l.ArrowDst.Angle.ToString());
-            w.WriteAttributeString("ArrowSize", Str(l.ArrowDst.Size));
-            w.WriteAttributeString("ArrowOrg", l.ArrowOrg.Style.ToString());
             w.WriteAttributeString("EndCap", l.EndCap.ToString());
             w.WriteAttributeString("DrawColor", Str(l.DrawColor.ToArgb()));
             w.WriteAttributeString("Flags", Flags(l.Hidden, l.Selectable, l.AdjustOrg, l.AdjustDst));
@@ -280,12 +277,9 @@ namespace Alrerel.Graph
             string id = r.GetAttribute("Id");
             if (id != null) ids[id] = l;
             l.Line.Style = Enum<LineStyle>(r, "Line", l.Line.Style);
-            l.Line.Width = r.GetAttribute("Width") != null ? Num(r, "Width") : 1;
             l.ArrowDst.Style = Enum<ArrowStyle>(r, "Arrow", l.ArrowDst.Style);
             l.ArrowDst.Filled = r.GetAttribute("ArrowFilled") != "0";
             l.ArrowDst.Angle = Enum(r, "ArrowAngle", l.ArrowDst.Angle);
-            if (r.GetAttribute("ArrowSize") != null) l.ArrowDst.Size = (int)Num(r, "ArrowSize");
-            l.ArrowOrg.Style = Enum<ArrowStyle>(r, "ArrowOrg", l.ArrowOrg.Style);
             l.EndCap = Enum<LineCap>(r, "EndCap", l.EndCap);
             l.DrawColor = Col(r, "DrawColor", l.DrawColor);
             bool[] f = ReadFlags(r, 4);

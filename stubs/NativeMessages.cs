@@ -20,11 +20,22 @@ namespace Win32Messages
         /// <summary>首个标题为 lpWindowName 的已打开窗体的句柄；找不到时为 0（类名不比较）。</summary>
         public static int FindWindow(string lpClassName, string lpWindowName)
         {
-            for (int i = 0; i < Application.OpenForms.Count; i++)
+            // Mono lists a form in OpenForms only once it is shown, after its Load has started the
+            // worker that calls this; the window exists already, so a moment is allowed for it.
+            for (int tries = 0; tries < 200; tries++)
             {
-                Form f = Application.OpenForms[i];
-                if (f != null && f.IsHandleCreated && !f.IsDisposed && (lpWindowName == null || f.Text == lpWindowName))
-                    return f.Handle.ToInt32();
+                try
+                {
+                    for (int i = 0; i < Application.OpenForms.Count; i++)
+                    {
+                        Form f = Application.OpenForms[i];
+                        if (f != null && f.IsHandleCreated && !f.IsDisposed && (lpWindowName == null || f.Text == lpWindowName))
+                            return f.Handle.ToInt32();
+                    }
+                }
+                catch (ArgumentOutOfRangeException) { }
+                catch (InvalidOperationException) { }
+                System.Threading.Thread.Sleep(10);
             }
             return 0;
         }

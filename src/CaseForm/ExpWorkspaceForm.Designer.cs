@@ -100,6 +100,14 @@ namespace pledit.CaseForm
         public int m_nDataMode;
         public bool m_bHaveNoExopDistFun;
         public int m_nFileIndex;
+        /// <summary>
+        /// 是否为当前活动的表达式。停靠库靠 Windows 的焦点钩子置 IsActivated，Mono 下没有这个钩子，
+        /// 所以文档区里当前显示的表达式（所在窗格的 ActiveContent）也算活动。
+        /// </summary>
+        public new bool IsActivated
+        {
+            get { return base.IsActivated || (DockState == DockState.Document && Pane != null && Pane.ActiveContent == this); }
+        }
 
         public const int YT_PARSE_CUTSET_LEVEL_MESSAGE = 1045;
         public const int YT_PARSE_CUTSET_SEQ_MESSAGE = 1046;

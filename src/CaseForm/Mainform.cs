@@ -914,7 +914,7 @@ namespace pledit.CaseForm
        );
       this.menuItem2.Text = "设置";
       //this.menuItemConfigBasic
-      this.menuItemConfigBasic.Enabled = false;
+      this.menuItemConfigBasic.Enabled = true;
       this.menuItemConfigBasic.Index = 0;
       this.menuItemConfigBasic.Text = "基础设置";
       this.menuItemConfigBasic.Click += new EventHandler(this.menuItemConfigBasic_Click);
@@ -2053,11 +2053,14 @@ namespace pledit.CaseForm
           {
             pledit.FormToolUtils.MenuStripAndToolbarUtils.CloseProject();
           }
-          ProjectConfig projectConfig = pledit.Config.ConfigUtils.ParseConfigFile(ofd.FileName);
+          // The program splits the project folder from the file name at the last backslash
+          // (ParseConfigFile, renaming); Mono's file dialog gives a path with forward slashes.
+          string sPrjFilePath = System.IO.Path.GetDirectoryName(ofd.FileName) + "\\" + System.IO.Path.GetFileName(ofd.FileName);
+          ProjectConfig projectConfig = pledit.Config.ConfigUtils.ParseConfigFile(sPrjFilePath);
           // The product state is passed to the loader, so loading can depend on registration.
-          pledit.FormToolUtils.MenuStripAndToolbarUtils.LoadProjectFromPath(projectConfig, ofd.FileName, this.m_nProductState);
+          pledit.FormToolUtils.MenuStripAndToolbarUtils.LoadProjectFromPath(projectConfig, sPrjFilePath, this.m_nProductState);
           SetMenuState(Constants.YtOperation.YTOPENPROJECT, 1);
-          this.solutionExplorer.m_sPrjXmlPath = ofd.FileName;
+          this.solutionExplorer.m_sPrjXmlPath = sPrjFilePath;
           solutionExplorer.Show(this.dockPanel, DockState.DockRight);
           this.solutionExplorer.DockPanel.DockRightPortion = 1 / 6.0;
 
@@ -2714,7 +2717,7 @@ namespace pledit.CaseForm
           // Paste turns on only when the clipboard holds the AddFlow XML format and the copied
           // node index is 0 or more.
           iData = System.Windows.Forms.Clipboard.GetDataObject();
-          if (iData.GetDataPresent("AddFlow.XMLFormat"))
+          if (iData != null && iData.GetDataPresent("AddFlow.XMLFormat"))
           {
             nCopiedNodeIndex = pledit.FormToolUtils.MenuStripAndToolbarUtils.GetCurrCopiedNodeIndex();
             if (nCopiedNodeIndex >= 0)
@@ -2792,7 +2795,7 @@ namespace pledit.CaseForm
             this.toolStripSplitButtonZoomOut.Enabled = true;
             //复制粘贴
             iData = System.Windows.Forms.Clipboard.GetDataObject();
-            if (iData.GetDataPresent("AddFlow.XMLFormat"))
+            if (iData != null && iData.GetDataPresent("AddFlow.XMLFormat"))
             {
               nCopiedNodeIndex = pledit.FormToolUtils.MenuStripAndToolbarUtils.GetCurrCopiedNodeIndex();
               if (nCopiedNodeIndex >= 0)
@@ -3192,7 +3195,7 @@ namespace pledit.CaseForm
           QuantityAnlyForm quantityForm = new QuantityAnlyForm();
           topNode = wf.WorkspaceCaseFlow.Nodes[0];
           quantityForm.m_sTopEventName = topNode.Text;
-          quantityForm.m_sCurrTreeName = targetTreeName;
+          quantityForm.m_sCurrTreeName = wf.Text;
           quantityForm.m_nProductState = m_nProductState;
           quantityForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
           //update::2012-01-30
@@ -3253,7 +3256,7 @@ namespace pledit.CaseForm
 
                 // An empty cut set table is passed to the simulation form.
                 mengtekaluoForm.m_htMinCurSet = htMinCurSet;
-                mengtekaluoForm.m_sCurrTreeName = targetTreeName;
+                mengtekaluoForm.m_sCurrTreeName = wf.Text;
                 //update::
                 if (bIfDynTree)
                 {
@@ -3704,7 +3707,7 @@ namespace pledit.CaseForm
             Node topNode;
             topNode = wf.WorkspaceCaseFlow.Nodes[0];
             simuForm.m_sTopEventName = topNode.Text;
-            simuForm.m_sCurrTreeName = targetTreeName;
+            simuForm.m_sCurrTreeName = wf.Text;
             simuForm.m_htSparePartList = htSparePartList;
             simuForm.m_nProductState = m_nProductState;
             simuForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
@@ -3743,8 +3746,8 @@ namespace pledit.CaseForm
     private void toolStripMenuItemVertice_Click(object sender, EventArgs e)
     {
         this.menuItemViewLinkStyleLine.Checked = false;
-        this.menuItemViewLinkStyleCurve.Checked = true;
-        this.menuItemViewLinkStyleOrthLine.Checked = false;
+        this.menuItemViewLinkStyleCurve.Checked = false;
+        this.menuItemViewLinkStyleOrthLine.Checked = true;
         this.m_lsLineType = LineStyle.Orth;
         MenuStripAndToolbarUtils.SetActiveTreeLinkStyles(LineStyle.Orth);
     }
@@ -3752,8 +3755,8 @@ namespace pledit.CaseForm
     private void toolStripMenuItemCurve_Click(object sender, EventArgs e)
     {
         this.menuItemViewLinkStyleLine.Checked = false;
-        this.menuItemViewLinkStyleCurve.Checked = false;
-        this.menuItemViewLinkStyleOrthLine.Checked = true;
+        this.menuItemViewLinkStyleCurve.Checked = true;
+        this.menuItemViewLinkStyleOrthLine.Checked = false;
         this.m_lsLineType = LineStyle.Curve;
         MenuStripAndToolbarUtils.SetActiveTreeLinkStyles(LineStyle.Curve);
     }
@@ -3995,7 +3998,7 @@ namespace pledit.CaseForm
               structimpoForm.m_nCutSetType = 0;
             }
             structimpoForm.m_htCurrWsFdepTable = wf.m_htFdepTable;
-            structimpoForm.m_sCurrTreeName = targetTreeName;
+            structimpoForm.m_sCurrTreeName = wf.Text;
             structimpoForm.m_nProductState = m_nProductState;
             structimpoForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
             structimpoForm.ShowDialog();

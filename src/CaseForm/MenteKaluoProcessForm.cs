@@ -9,8 +9,9 @@ using Alrerel.Graph;
 namespace pledit.CaseForm
 {
     /// <summary>
-    /// 蒙特卡罗仿真进度窗体。打开后在工作线程中对 m_sCurrTreeName 所指的故障树仿真 m_nSimulateCount 次，
+    /// 蒙特卡罗仿真进度窗体。显示后对 m_sCurrTreeName 所指的故障树仿真 m_nSimulateCount 次，
     /// 完成后置 m_bComplete 并关闭；“停止”或关闭窗体则中止仿真，m_bComplete 保持 false。
+    /// 仿真在界面线程上进行（故障树图形对象只在界面线程上访问），每完成约 1% 更新进度并处理界面消息。
     /// 每次仿真按底事件的寿命分布抽取发生时间，由 WorkspaceForm.GetTopEnventState 求顶事件和中间事件的状态。
     /// 概率仿真（缺省）：在时间点 m_dTimePoint 统计顶事件、中间事件发生概率和底事件的各项重要度。
     /// 寿命仿真（m_smSimuType 为 YTSIMUTOPEVENTHAPPENTIME）：统计顶事件、中间事件的平均发生时间，
@@ -89,7 +90,8 @@ namespace pledit.CaseForm
         /// </summary>
         private const double YT_LIFE_TIME_POINT = 1.0e30;
 
-        private BackgroundWorker m_bwSimulate;
+        private bool m_bRunning = false;
+        private bool m_bCancelPending = false;
         private bool m_bCloseAfterStop = false;
         private string m_sFailInfo = "";
         private Random m_rand;
@@ -142,39 +144,28 @@ namespace pledit.CaseForm
             pbSimulate.Minimum = 0;
             pbSimulate.Maximum = 100;
             lblInfo.Text = "开始仿真......";
-            m_bwSimulate = new BackgroundWorker();
-            m_bwSimulate.WorkerReportsProgress = true;
-            m_bwSimulate.WorkerSupportsCancellation = true;
-            m_bwSimulate.DoWork += new DoWorkEventHandler(this.bwSimulate_DoWork);
-            m_bwSimulate.ProgressChanged += new ProgressChangedEventHandler(this.bwSimulate_ProgressChanged);
-            m_bwSimulate.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.bwSimulate_RunWorkerCompleted);
-            m_bwSimulate.RunWorkerAsync();
+            // 先让窗体画出来，再开始仿真。
+            this.BeginInvoke(new MethodInvoker(this.RunSimulation));
         }
 
-        private void bwSimulate_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        private void RunSimulation()
         {
-            pbSimulate.Value = Math.Max(0, Math.Min(100, e.ProgressPercentage));
-            lblInfo.Text = Convert.ToString(e.UserState);
-        }
-
-        private void bwSimulate_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            if (e.Error != null)
+            m_bRunning = true;
+            bool bDone = false;
+            try
             {
-                m_bComplete = false;
-                MessageBox.Show("仿真出错：" + e.Error.Message);
+                bDone = Simulate();
             }
-            else if (e.Cancelled)
+            catch (Exception ex)
             {
-                m_bComplete = false;
+                bDone = false;
+                m_sFailInfo = "仿真出错：" + ex.Message;
             }
-            else
+            m_bRunning = false;
+            m_bComplete = bDone && !m_bCancelPending;
+            if (!m_bComplete && !m_bCancelPending && m_sFailInfo.Length > 0)
             {
-                m_bComplete = (bool)e.Result;
-                if (!m_bComplete && m_sFailInfo.Length > 0)
-                {
-                    MessageBox.Show(m_sFailInfo);
-                }
+                MessageBox.Show(m_sFailInfo);
             }
             m_bCloseAfterStop = true;
             this.Close();
@@ -182,11 +173,11 @@ namespace pledit.CaseForm
 
         private void btnStop_Click(object sender, EventArgs e)
         {
-            if (m_bwSimulate != null && m_bwSimulate.IsBusy)
+            if (m_bRunning)
             {
                 btnStop.Enabled = false;
                 lblInfo.Text = "正在停止仿真......";
-                m_bwSimulate.CancelAsync();
+                m_bCancelPending = true;
             }
             else
             {
@@ -195,15 +186,15 @@ namespace pledit.CaseForm
         }
 
         /// <summary>
-        /// 仿真进行中关闭窗体时先停止仿真，工作线程结束后再关闭。
+        /// 仿真进行中关闭窗体时先停止仿真，仿真循环退出后再关闭。
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (!m_bCloseAfterStop && m_bwSimulate != null && m_bwSimulate.IsBusy)
+            if (!m_bCloseAfterStop && m_bRunning)
             {
                 e.Cancel = true;
                 btnStop.Enabled = false;
-                m_bwSimulate.CancelAsync();
+                m_bCancelPending = true;
                 return;
             }
             base.OnFormClosing(e);
@@ -474,28 +465,26 @@ namespace pledit.CaseForm
         }
 
         /// <summary>
-        /// 工作线程：按仿真类型仿真并统计结果，成功返回 true。
+        /// 按仿真类型仿真并统计结果，成功返回 true。
         /// </summary>
-        private void bwSimulate_DoWork(object sender, DoWorkEventArgs e)
+        private bool Simulate()
         {
-            BackgroundWorker bw = (BackgroundWorker)sender;
-            e.Result = false;
             WorkspaceForm wf = GetTreeWorkspace();
             if (wf == null)
             {
                 m_sFailInfo = "没有找到故障树《" + m_sCurrTreeName + "》！";
-                return;
+                return false;
             }
             if (m_nSimulateCount <= 0)
             {
                 m_sFailInfo = "仿真次数必须大于0！";
-                return;
+                return false;
             }
             ArrayList alEventList = wf.GetCurrFtaBaseEventArray();
             if (alEventList.Count == 0)
             {
                 m_sFailInfo = "故障树中没有底事件，无法仿真！";
-                return;
+                return false;
             }
             List<string> ltMiddleEventNames = new List<string>();
             foreach (Node ndMiddle in wf.GetAllMiddleEventList())
@@ -506,32 +495,32 @@ namespace pledit.CaseForm
                 }
             }
 
-            bool bDone;
             if (m_bLifeTimeSimu)
             {
-                bDone = SimulateLifeTime(bw, e, wf, alEventList, ltMiddleEventNames);
+                return SimulateLifeTime(wf, alEventList, ltMiddleEventNames);
             }
-            else
-            {
-                bDone = SimulateProb(bw, e, wf, alEventList, ltMiddleEventNames);
-            }
-            e.Result = bDone;
+            return SimulateProb(wf, alEventList, ltMiddleEventNames);
         }
 
-        private void ReportSimuProgress(BackgroundWorker bw, int i)
+        /// <summary>
+        /// 每完成约 1% 更新进度并处理界面消息（“停止”按钮在此时生效）。
+        /// </summary>
+        private void ReportSimuProgress(int i)
         {
             int nStep = Math.Max(1, m_nSimulateCount / 100);
             if ((i + 1) % nStep == 0 || i + 1 == m_nSimulateCount)
             {
                 int nPercent = (int)((long)(i + 1) * 100 / m_nSimulateCount);
-                bw.ReportProgress(nPercent, "正在仿真：第" + (i + 1) + "次（共" + m_nSimulateCount + "次）......");
+                pbSimulate.Value = Math.Max(0, Math.Min(100, nPercent));
+                lblInfo.Text = "正在仿真：第" + (i + 1) + "次（共" + m_nSimulateCount + "次）......";
+                Application.DoEvents();
             }
         }
 
         /// <summary>
         /// 概率仿真：每次仿真在时间点求状态，统计顶事件、中间事件发生频率和底事件重要度。
         /// </summary>
-        private bool SimulateProb(BackgroundWorker bw, DoWorkEventArgs e, WorkspaceForm wf, ArrayList alEventList, List<string> ltMiddleEventNames)
+        private bool SimulateProb(WorkspaceForm wf, ArrayList alEventList, List<string> ltMiddleEventNames)
         {
             // 失效概率模式的静态树没有时间点时，以 1 作为概率对应的时刻，状态即“随机数小于概率”。
             double dTimePoint = (m_dTimePoint > 0) ? m_dTimePoint : 1.0;
@@ -559,9 +548,8 @@ namespace pledit.CaseForm
             char[] acPattern = new char[nEventCount];
             for (int i = 0; i < m_nSimulateCount; i++)
             {
-                if (bw.CancellationPending)
+                if (m_bCancelPending)
                 {
-                    e.Cancel = true;
                     return false;
                 }
                 Hashtable htOwnTime = DrawEventHappenTimes(alEventList, dTimePoint, dTimePoint);
@@ -612,7 +600,7 @@ namespace pledit.CaseForm
                         dtMiddleCount[sName]++;
                     }
                 }
-                ReportSimuProgress(bw, i);
+                ReportSimuProgress(i);
             }
 
             if (nValidCount == 0)
@@ -669,7 +657,7 @@ namespace pledit.CaseForm
         /// 动态树由工作空间直接给出发生时间；静态树按底事件发生时间从早到晚逐个求状态，
         /// 事件第一次变为发生的时刻即其发生时间。
         /// </summary>
-        private bool SimulateLifeTime(BackgroundWorker bw, DoWorkEventArgs e, WorkspaceForm wf, ArrayList alEventList, List<string> ltMiddleEventNames)
+        private bool SimulateLifeTime(WorkspaceForm wf, ArrayList alEventList, List<string> ltMiddleEventNames)
         {
             // 失效概率模式下，底事件概率对应概率时点 m_dTimePoint。
             double dProbTimePoint = (m_dTimePoint > 0) ? m_dTimePoint : 1.0;
@@ -689,9 +677,8 @@ namespace pledit.CaseForm
 
             for (int i = 0; i < m_nSimulateCount; i++)
             {
-                if (bw.CancellationPending)
+                if (m_bCancelPending)
                 {
-                    e.Cancel = true;
                     return false;
                 }
                 Hashtable htOwnTime = DrawEventHappenTimes(alEventList, dProbTimePoint, YT_LIFE_TIME_POINT);
@@ -758,7 +745,7 @@ namespace pledit.CaseForm
                     dtMiddleTimeSum[kv.Key] += kv.Value;
                     dtMiddleTimeCount[kv.Key]++;
                 }
-                ReportSimuProgress(bw, i);
+                ReportSimuProgress(i);
             }
 
             if (nTopTimeCount == 0)

@@ -1447,7 +1447,7 @@ namespace pledit.CaseForm
                         dVal = 0;
                         for (i = nCount + 1 - nPreLevel; i < nCount; i++)
                         {
-                            strPreName = ltEventList[i-1];
+                            strPreName = ltEventList[i];
                             nLen = strPreName.Length;
                             ch = strPreName[nLen - 1];
                             if (ch == '@' || ch == '$')
@@ -1473,7 +1473,7 @@ namespace pledit.CaseForm
                         dVal = 0;
                         for (i = nCount + 1 - nPreLevel; i < nCount; i++)
                         {
-                            strPreName = ltEventList[i-1];
+                            strPreName = ltEventList[i];
                             nLen = strPreName.Length;
                             ch = strPreName[nLen-1];
                             if (ch == '@' || ch == '$')

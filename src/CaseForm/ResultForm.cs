@@ -1418,7 +1418,32 @@ namespace pledit.CaseForm
             }
             #endregion
             buffer.Append("}");
-            rtResultInfo.SelectedRtf = buffer.ToString();
+            rtResultInfo.SelectedRtf = ToUnicodeRtf(buffer.ToString());
+        }
+        /// <summary>
+        /// 汉字写成 RTF 的 \uN? 形式（文档头已有 \uc1）：直接写入的汉字只在按代码页 936 转换的
+        /// 系统上能读出，Mono 的 RichTextBox 显示为“?”。紧跟在汉字前的单个“\”换成空格，作控制字的分隔。
+        /// </summary>
+        private static string ToUnicodeRtf(string sRtf)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char ch in sRtf)
+            {
+                if (ch > 127)
+                {
+                    int n = sb.Length;
+                    if (n > 0 && sb[n - 1] == '\\' && (n < 2 || sb[n - 2] != '\\'))
+                    {
+                        sb[n - 1] = ' ';
+                    }
+                    sb.Append("\\u" + (int)(short)ch + "?");
+                }
+                else
+                {
+                    sb.Append(ch);
+                }
+            }
+            return sb.ToString();
         }
         /// <summary>
         /// 关闭

@@ -51,7 +51,7 @@ namespace pledit.CaseForm
             private TabControl tabTimRelSimu;
             private TabPage tabNoFaultTimePage;
             private TabPage tabFaultProbCurvePage;
-            private System.Windows.Forms.DataVisualization.Charting.Chart chartProbCurve;
+            private Charting.Chart chartProbCurve;
             private Label lbSimuNote;
             private TextBox txtTopEventName;
             private Label label2;
@@ -400,8 +400,8 @@ namespace pledit.CaseForm
                                 // curves.
                                 chartProbCurve.Series[0].Points.Clear();
 
-                                System.Windows.Forms.DataVisualization.Charting.Series aChartSeries = chartProbCurve.Series[0];
-                                aChartSeries.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Spline;
+                                Charting.Series aChartSeries = chartProbCurve.Series[0];
+                                aChartSeries.ChartType = Charting.SeriesChartType.Spline;
 
                                 aChartSeries.BorderWidth = 2;
                                 aChartSeries.Color = Color.Red;
@@ -429,7 +429,7 @@ namespace pledit.CaseForm
 
                                 }
 
-                                System.Windows.Forms.DataVisualization.Charting.ChartArea chartArea = chartProbCurve.ChartAreas[0];
+                                Charting.ChartArea chartArea = chartProbCurve.ChartAreas[0];
 
                                 chartArea.AxisX.Minimum = 0;
                                chartArea.AxisX.Maximum = nListPointCount;
@@ -698,9 +698,9 @@ namespace pledit.CaseForm
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SimuLifeTimeForm));
-            System.Windows.Forms.DataVisualization.Charting.ChartArea chartArea1 = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
-            System.Windows.Forms.DataVisualization.Charting.Legend legend1 = new System.Windows.Forms.DataVisualization.Charting.Legend();
-            System.Windows.Forms.DataVisualization.Charting.Series series1 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            Charting.ChartArea chartArea1 = new Charting.ChartArea();
+            Charting.Legend legend1 = new Charting.Legend();
+            Charting.Series series1 = new Charting.Series();
             this.cmdStartSimulate = new System.Windows.Forms.Button();
             this.txSimuCount = new System.Windows.Forms.TextBox();
             this.label3 = new System.Windows.Forms.Label();
@@ -715,7 +715,7 @@ namespace pledit.CaseForm
             this.txtTopEventName = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
             this.tabFaultProbCurvePage = new System.Windows.Forms.TabPage();
-            this.chartProbCurve = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartProbCurve = new Charting.Chart();
             this.tabMiddleEventMTBFPage = new System.Windows.Forms.TabPage();
             this.lvMiddleEventHappenTimeList = new System.Windows.Forms.ListView();
             this.columnHeader5 = new System.Windows.Forms.ColumnHeader();
@@ -876,7 +876,7 @@ namespace pledit.CaseForm
             // 
             // chartProbCurve
             // 
-            chartArea1.AxisX.Enabled = System.Windows.Forms.DataVisualization.Charting.AxisEnabled.True;
+            chartArea1.AxisX.Enabled = Charting.AxisEnabled.True;
             chartArea1.Name = "ChartArea1";
             this.chartProbCurve.ChartAreas.Add(chartArea1);
             legend1.Name = "Legend1";

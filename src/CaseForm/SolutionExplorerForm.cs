@@ -446,7 +446,6 @@ namespace pledit.CaseForm
             TreeNode editTn = e.Node;
 
             int nLength = 0;
-            editTn.Name = e.Label;
 
             string sNewLabel = "";
             // Tag holds the level. It is 0 for the project root, and otherwise it is the tree's

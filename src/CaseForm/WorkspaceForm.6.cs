@@ -63,11 +63,15 @@ namespace pledit.CaseForm
 					bThroughGoahead = this.IfPostOfSpecNode(ndCurrEventNode,this.m_ndTargetNode);
 					
 				}
+				else if (ndCurrEventNode.InLinks.Count == 0)
+				{
+					// The top event has no in-link: it goes on to the root branch below.
+					bThroughGoahead = true;
+				}
 				else
 				{
-					// Without a target node, every entry must have at least one in-link. Events
-					// whose first parent is a functional-dependency gate are skipped here, because
-					// they are dependents rather than inputs of the main tree.
+					// Events whose first parent is a functional-dependency gate are skipped here,
+					// because they are dependents rather than inputs of the main tree.
 					lkCurr = ndCurrEventNode.InLinks[0];
 					ndCurrAnceNode = lkCurr.Org;
 					nGateType = Convert.ToInt32(ndCurrAnceNode.Properties["GateType"].Value);

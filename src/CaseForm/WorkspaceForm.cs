@@ -84,6 +84,24 @@ namespace pledit.CaseForm
         public bool m_bHaveNoExopDistFun = false;
         //文件的索引，第几个文件
         public int m_nFileIndex = 0;
+        /// <summary>
+        /// 是否为当前活动的故障树。停靠库靠 Windows 的焦点钩子置 IsActivated，Mono 下没有这个钩子，
+        /// 所以文档区里当前显示的故障树（所在窗格的 ActiveContent）也算活动，除非焦点在别的停靠窗
+        /// （如工程浏览器）里，与焦点钩子的结果相同。
+        /// </summary>
+        public new bool IsActivated
+        {
+            get
+            {
+                if (base.IsActivated) return true;
+                if (DockState != DockState.Document || Pane == null || Pane.ActiveContent != this) return false;
+                foreach (IDockContent content in DockPanel.Contents)
+                {
+                    if (content != this && content.DockHandler.Form.ContainsFocus) return false;
+                }
+                return true;
+            }
+        }
         //是否在点击启真求出所有的最小割集后就求出实际割集
         public bool m_bGetActualCutSet = false;
         //存放所有中间事件列表

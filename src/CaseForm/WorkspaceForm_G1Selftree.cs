@@ -55,7 +55,7 @@ namespace pledit.CaseForm
                         // Only bottom, undeveloped and intermediate events are gathered. They are
                         // keyed by nd.Index, so a repeated index is added only once.
                         if (nEventType == (int)(Constants.YtEventType.BOTTOMEVENT) || nEventType == (int)(Constants.YtEventType.UNKNOWNEVENT)
-                            || nEventType == (int)(Constants.YtEventType.BASICEVENT))
+                            || nEventType == (int)(Constants.YtEventType.SONTREEEVENT))
                         {
                             int nEventIndex = nd.Index;
 
@@ -655,7 +655,7 @@ namespace pledit.CaseForm
                                     }
                                 }
                             }
-                            else if (nEventType == (int)(Constants.YtEventType.BASICEVENT))
+                            else if (nEventType == (int)(Constants.YtEventType.SONTREEEVENT))
                             {
                                 // Only intermediate events mark a sub-tree. They are not counted
                                 // toward the 500 bottom event limit.

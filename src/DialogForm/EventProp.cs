@@ -375,6 +375,8 @@ namespace pledit.DialogForm
                     iRet = 6;
                     break;
                 }
+                // 各项检查均通过：名称可用
+                iRet = 0;
             }
             while (false);
 

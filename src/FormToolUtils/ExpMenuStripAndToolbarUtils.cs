@@ -1622,8 +1622,8 @@ namespace pledit.FormToolUtils
                         }
                         item.Selected = true;
                     }
-                    //复制整个表达式树
-                    wf.WorkspaceCaseFlow.WriteXml(writer, true, false);
+                    //复制整个表达式树：写出全图而不只是选中项，功能调用的参数节点不可选中，否则会丢掉
+                    wf.WorkspaceCaseFlow.WriteXml(writer, false, false);
 
                     DataObject tempDataObject = new DataObject();
                     tempDataObject.SetData("AddFlow.XMLFormat", currentMemoryStream);

@@ -282,9 +282,10 @@ namespace pledit.FormToolUtils
 		{
 			TreeNode selNode = ProjectInfo.Instance.solutionExplorer.getSolutionExplorerTreeView().SelectedNode;
 			int nFileIndex = ProjectInfo.Instance.solutionExplorer.GetCurrFileIndex();
-			// The selected explorer node must not be null. When it is a file node, its parent is
-			// used, so the new file sits beside it.
-			if(selNode.Tag.Equals(Constants.SolutionLevel.FILE))
+			// The selected explorer node must not be null. When it is a file node (its Tag is the
+			// file index; only the root's Tag is SolutionLevel.ROOT), its parent is used, so the new
+			// file sits beside it.
+			if(!selNode.Tag.Equals(Constants.SolutionLevel.ROOT))
 			{
 				selNode = selNode.Parent;
 			}
@@ -309,7 +310,7 @@ namespace pledit.FormToolUtils
 		{
 			TreeNode selNode = ProjectInfo.Instance.solutionExplorer.getSolutionExplorerTreeView().SelectedNode;
 			int nFileIndex = ProjectInfo.Instance.solutionExplorer.GetCurrFileIndex();
-			if(selNode.Tag.Equals(Constants.SolutionLevel.FILE))
+			if(!selNode.Tag.Equals(Constants.SolutionLevel.ROOT))
 			{
 				selNode = selNode.Parent;
 			}
@@ -516,7 +517,7 @@ namespace pledit.FormToolUtils
 				if (activeForm.IsActivated)
 				{
 					IDataObject dataObject = Clipboard.GetDataObject();
-					if (dataObject.GetDataPresent("AddFlow.XMLFormat"))
+					if (dataObject != null && dataObject.GetDataPresent("AddFlow.XMLFormat"))
 					{
 						activeForm.WorkspaceCaseFlow.SelectedItems.Clear();
 						MemoryStream streamxml = (MemoryStream)dataObject.GetData("AddFlow.XMLFormat");
@@ -777,7 +778,7 @@ namespace pledit.FormToolUtils
 						bIfHaveWffs = true;
 						sNdNameInfo = activeForm.Name;
 						IDataObject dataObject = Clipboard.GetDataObject();
-						if (dataObject.GetDataPresent("AddFlow.XMLFormat"))
+						if (dataObject != null && dataObject.GetDataPresent("AddFlow.XMLFormat"))
 						{
 							item=(Item)(activeForm.WorkspaceCaseFlow.SelectedItems[0]);
 							if(item is Alrerel.Graph.Node)

@@ -127,9 +127,18 @@ namespace pledit.FormToolUtils
             return path;
         }
 
+        private static readonly bool OnMono = Type.GetType("Mono.Runtime") != null;
+        private IDockContent activated;
+
         protected override void OnRefreshChanges()
         {
             Invalidate();
+            // Mono 下停靠库不跟踪焦点，文档窗从不触发 Activated：文档换到前面（显示、点击标签）时由这里发出
+            if (OnMono && IsDocument && DockPane.ActiveContent != null && DockPane.ActiveContent != activated)
+            {
+                activated = DockPane.ActiveContent;
+                activated.OnActivated(EventArgs.Empty);
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Alrerel.Graph;
 using pledit.CaseForm;
+using pledit.DialogForm;
 using Xunit;
 
 namespace pledit.Tests
@@ -38,9 +39,9 @@ namespace pledit.Tests
         // Selects the event named parent (none for the top event) and adds an event under it
         // through Mainform.AddEvent and the EventProp dialog. gate: the gate list index; for a
         // bottom event gate < 0 and prob is typed into the probability box.
-        private static void Add(Mainform main, string parent, string name, int gate, string prob = null, string dormProb = null)
+        private static void Add(Mainform main, string parent, string name, int gate, string prob = null, string dormProb = null, string decConst = null)
         {
-            foreach (Node nd in Tree().WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == parent;
+            Select(parent);
             Ui.Answer<EventProp>(f =>
             {
                 Ui.Field<TextBox>(f, "tbName").Text = name;
@@ -50,27 +51,257 @@ namespace pledit.Tests
                 if (gate >= 0) Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = gate;
                 if (prob != null) f.txHappenProb.Text = prob;
                 if (dormProb != null) f.txDormProb.Text = dormProb;
+                if (decConst != null) Ui.Field<TextBox>(f, "tbDecConst").Text = decConst;
                 Ui.Field<Button>(f, "btnOK").PerformClick();
             });
             Ui.Call(main, "AddEvent");
             Ui.Pump();
         }
 
+        private static void Select(string name)
+        {
+            foreach (Node nd in Tree().WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == name;
+        }
+
         // Runs the qualitative analysis from its menu handler; returns the rows of MinCurSetForm.
         private static List<string> CutSets(Mainform main)
         {
             List<string> rows = new List<string>();
-            Ui.Answer<MinCurSetForm>(f =>
+            Ui.AnswerShown<MinCurSetForm>(f =>
             {
-                foreach (ListViewItem it in Ui.Field<ListView>(f, "lvCutResult").Items) rows.Add(it.SubItems[1].Text);
+                foreach (ListViewItem it in Ui.Field<ListView>(f, "lvCutResult").Items) rows.Add(it.SubItems[1].Text + "=" + it.SubItems[2].Text);
                 f.Close();
             });
             Ui.Call(main, "menuItemAttrAnly_Click", null, EventArgs.Empty);
             return rows;
         }
 
+        // Rows "name=value" of a result list, in ordinal name order.
+        private static List<string> Rows(Form f, string list) =>
+            Ui.Field<ListView>(f, list).Items.Cast<ListViewItem>().Select(it => it.SubItems[1].Text + "=" + it.SubItems[2].Text).OrderBy(x => x, StringComparer.Ordinal).ToList();
+
+        // T = OR(M, C), M = AND(A, B), p(A) = 0.1, p(B) = 0.2, p(C) = 0.5.
+        private static void AndOrTree(Mainform main)
+        {
+            Add(main, null, "T", 1);
+            Add(main, "T", "M", 0);
+            Add(main, "M", "A", -1, "0.1");
+            Add(main, "M", "B", -1, "0.2");
+            Add(main, "T", "C", -1, "0.5");
+        }
+
+        // What Mainform.AttrAnly runs once the tree has passed its check: the cut-set parse and
+        // the cut-set list, with the fields it hands on.
+        private static List<string> CutSetsBehindCheck(WorkspaceForm wf)
+        {
+            ParseTreeProcessForm parse = new ParseTreeProcessForm();
+            parse.m_bGetAcutalCutSet = true;
+            parse.m_htCurrWsFdepTable = wf.m_htFdepTable;
+            parse.m_wfCurrSpace = wf;
+            parse.ShowDialog();
+            Assert.True(parse.m_bComplete);
+            MinCurSetForm show = new MinCurSetForm(wf.m_strTreeFilePath);
+            show.m_htMinCurSet = parse.m_htCutSetList;
+            show.SetAuxCutSeqDataList(parse.m_htDynGateDataIndex);
+            if (parse.m_bIfDynTree)
+            {
+                show.m_nCutSetType = 1;
+                show.m_htSparePartList = parse.m_htSparePartList;
+                show.m_bIfStaDynTree = parse.m_bIfStaticDynTree;
+            }
+            show.m_nFileIndex = wf.m_nFileIndex;
+            show.m_htCondensedEventNodeProbList = parse.m_htCondensedEventNodeProbList;
+            show.m_apnsWholeLevelCutSetList = parse.m_apnsWholeLevelCutSetList;
+            show.m_bHaveMiddleEventInCutSet = parse.m_bHaveMiddleEventInCutSet;
+            List<string> rows = new List<string>();
+            Ui.AnswerShown<MinCurSetForm>(f =>
+            {
+                foreach (ListViewItem it in Ui.Field<ListView>(f, "lvCutResult").Items) rows.Add(it.SubItems[1].Text + "=" + it.SubItems[2].Text);
+                f.Close();
+            });
+            show.ShowDialog();
+            return rows;
+        }
+
+        // What QuantityCompute opens for a dynamic tree once the check is passed; returns the top
+        // event probability at time t.
+        private static string TopProbBehindCheck(string t)
+        {
+            WorkspaceForm wf = Tree();
+            QuantityAnlyForm q = new QuantityAnlyForm();
+            q.m_sTopEventName = "T";
+            q.m_sCurrTreeName = wf.Text;
+            q.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
+            q.m_htCurrWsFdepTable = wf.m_htFdepTable;
+            q.m_nCutSetType = 1;
+            q.m_htSpareList = wf.GetSparePartInfoForActiveTree();
+            string top = null;
+            Ui.Answer<QuantityAnlyForm>(f => f.BeginInvoke((MethodInvoker)delegate
+            {
+                Ui.Field<TextBox>(f, "txTimePoint").Text = t;
+                Ui.Field<Button>(f, "btnCompute").PerformClick();
+                top = Ui.Field<TextBox>(f, "txTopProb").Text;
+                f.Close();
+            }));
+            q.ShowDialog();
+            return top;
+        }
+
         [Fact]
-        public void QualitativeAnalysisOfAnAndTreeGivesOneCutSet()
+        public void QualitativeAnalysisListsTheMinimalCutSets()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    AndOrTree(main);
+                    Assert.Equal(new[] { "A;B=0.02", "C=0.5" }, CutSets(main).OrderBy(x => x).ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void QuantitativeAnalysisGivesTopMiddleAndImportances()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    AndOrTree(main);
+                    string top = null;
+                    List<string> middle = null, impo = null, rel = null;
+                    Ui.Answer<QuantityAnlyForm>(f => f.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Ui.Field<Button>(f, "btnCompute").PerformClick();
+                        top = Ui.Field<TextBox>(f, "txTopProb").Text;
+                        middle = Rows(f, "lvMiddleEventProb");
+                        impo = Rows(f, "lvProbImpo");
+                        rel = Rows(f, "lvRelProbImpo");
+                        f.Close();
+                    }));
+                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
+                    // 1 - (1 - 0.02)(1 - 0.5); dT/dA = 0.5 * 0.2, dT/dB = 0.5 * 0.1, dT/dC = 1 - 0.02,
+                    // dT/dM = 0.5; relative = p * dT/dp / 0.51 (shown cut, not rounded).
+                    Assert.Equal("0.51", top);
+                    Assert.Equal(new[] { "M=0.02" }, middle.ToArray());
+                    Assert.Equal(new[] { "A=0.1", "B=0.05", "C=0.98", "{M}=0.5" }, impo.ToArray());
+                    Assert.Equal(new[] { "A=0.019607", "B=0.019607", "C=0.960784", "{M}=0.019607" }, rel.ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void StructuralImportanceOfTwoOutOfThree()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = 2-out-of-3 voting gate over A, B, C: each event decides the top event in
+                    // 2 of the 4 states of the other two, so each has structural importance 0.5.
+                    Add(main, null, "T", 6, decConst: "2");
+                    Add(main, "T", "A", -1, "0.1");
+                    Add(main, "T", "B", -1, "0.2");
+                    Add(main, "T", "C", -1, "0.3");
+                    List<string> rows = null;
+                    Ui.AnswerShown<StructImpoRateListForm>(f => { rows = Rows(f, "lvStruImpo"); f.Close(); });
+                    Ui.Call(main, "menuItemStructImpo_Click_1", null, EventArgs.Empty);
+                    Assert.Equal(new[] { "A=0.5", "B=0.5", "C=0.5" }, rows.ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void RepeatedEventInADynamicTreeGivesItsCutSequences()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    // T = priority AND(A, M), M = AND(A, B); A is pasted under M as the same event.
+                    // M is done when the later of A and B is, so only A<B puts A strictly first.
+                    Add(main, null, "T", 9);
+                    Add(main, "T", "A", -1, "0.001");
+                    Add(main, "T", "M", 0);
+                    Select("A");
+                    Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                    Select("M");
+                    Ui.Call(main, "PastEvent");
+                    Add(main, "M", "B", -1, "0.002");
+                    Ui.Messages.Clear();
+                    Ui.Call(main, "menuItemAttrAnly_Click", null, EventArgs.Empty);
+                    // The trial refuses the tree (dynamic gates, repeated event); the analysis
+                    // behind the check gives the cut sequences.
+                    Assert.Contains(Ui.Messages, m => m.Contains("试用版不能对包含有<重复底事件>的故障树进行分析"));
+                    Assert.Equal(new[] { "A<B=" }, CutSetsBehindCheck(Tree()).ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void PriorityAndAtTimeTMatchesItsClosedForm()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    // T = priority AND(A, B), failure rates 0.001 and 0.002, t = 1000:
+                    // P = la/(la+lb)(1 - e^-(la+lb)t) - e^-lb t (1 - e^-la t).
+                    Add(main, null, "T", 9);
+                    Add(main, "T", "A", -1, "0.001");
+                    Add(main, "T", "B", -1, "0.002");
+                    Ui.Messages.Clear();
+                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
+                    Assert.Contains(Ui.Messages, m => m.Contains("试用版不能对动态门进行定量分析"));
+                    Assert.Equal(new[] { "A<B=" }, CutSetsBehindCheck(Tree()).ToArray());
+                    double la = 0.001, lb = 0.002, t = 1000;
+                    double p = la / (la + lb) * (1 - Math.Exp(-(la + lb) * t)) - Math.Exp(-lb * t) * (1 - Math.Exp(-la * t));
+                    Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - p, -2e-6, 2e-6);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void WarmSpareWithTwoSparesMatchesItsClosedForm()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    // T = warm spare gate: main A (rate 0.002), spares S1 (rate 0.001, dormant
+                    // 0.0005) and S2 (rate 0.0015, dormant 0.0003); the one cut sequence A<S1<S2.
+                    Add(main, null, "T", 12);
+                    Add(main, "T", "A", -1, "0.002");
+                    Add(main, "T", "S1", -1, "0.001", dormProb: "0.0005");
+                    Add(main, "T", "S2", -1, "0.0015", dormProb: "0.0003");
+                    Assert.Equal(new[] { "A<S1<S2=" }, CutSetsBehindCheck(Tree()).ToArray());
+                    // A fails at x (both spares dormant till then), S1 at x + u (S2 still
+                    // dormant), then S2 by t: the inner integral in closed form, the outer by Simpson.
+                    double la = 0.002, l1 = 0.001, d1 = 0.0005, l2 = 0.0015, d2 = 0.0003, t = 1000, b = l1 + d2;
+                    Func<double, double> inner = r => l1 / b * (1 - Math.Exp(-b * r)) - l1 * Math.Exp(-l2 * r) * (Math.Exp((l2 - b) * r) - 1) / (l2 - b);
+                    int n = 2000;
+                    double h = t / n, p = 0;
+                    for (int i = 0; i <= n; i++)
+                        p += (i == 0 || i == n ? 1 : (i % 2 == 1 ? 4 : 2)) * la * Math.Exp(-(la + d1 + d2) * i * h) * inner(t - i * h);
+                    Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - p * h / 3, -2e-6, 2e-6);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void BottomEventWithoutProbabilityIsRefused()
         {
             Ui.Run(() =>
             {
@@ -79,9 +310,35 @@ namespace pledit.Tests
                 {
                     Add(main, null, "T", 0);
                     Add(main, "T", "A", -1, "0.1");
-                    Add(main, "T", "B", -1, "0.2");
-                    List<string> rows = CutSets(main);
-                    Assert.Equal(new[] { "A;B" }, rows.ToArray());
+                    Add(main, "T", "B", -1);
+                    bool opened = false;
+                    Ui.Answer<QuantityAnlyForm>(f => { opened = true; f.Close(); });
+                    Ui.Messages.Clear();
+                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
+                    Assert.False(opened);
+                    Assert.Contains(Ui.Messages, m => m.Contains("存在缺少概率数据的底事件") && m.Contains("B"));
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void AnalysesAreOffUntilTheTreeHasEvents()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // The open tree is empty: the analysis menus and buttons stay disabled; the
+                    // buttons come on once it has events.
+                    string[] items = { "menuItemAttrAnly", "menuItemQuantity" };
+                    string[] buttons = { "toolStripButtonAttrAnly", "toolStripButtonQuantityAnly", "toolStripButtonStructImpoRate" };
+                    Assert.All(items, m => Assert.False(Ui.Field<MenuItem>(main, m).Enabled));
+                    Assert.All(buttons, b => Assert.False(Ui.Field<ToolStripButton>(main, b).Enabled));
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.1");
+                    Assert.All(buttons, b => Assert.True(Ui.Field<ToolStripButton>(main, b).Enabled));
                 }
                 finally { main.Close(); }
             });

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -15,36 +16,66 @@ namespace pledit.Tests
     /// </summary>
     public static class Ui
     {
-        private static readonly BlockingCollection<System.Action> queue = new BlockingCollection<System.Action>();
+        private static BlockingCollection<System.Action> queue;
         private static readonly System.Collections.Generic.List<Func<Form, bool>> answers = new System.Collections.Generic.List<Func<Form, bool>>();
         private static System.Windows.Forms.Timer driver;
 
         static Ui()
         {
+            StartUiThread();
+        }
+
+        /// <summary>A body that hangs leaves its thread behind; the next test gets a new one.</summary>
+        private static void StartUiThread()
+        {
+            BlockingCollection<System.Action> own = queue = new BlockingCollection<System.Action>();
             Thread t = new Thread(() =>
             {
+                // An exception in the message loop ends the test instead of waiting on its dialog.
+                Application.ThreadException += (s, e) =>
+                {
+                    loopError = loopError ?? e.Exception;
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f.Modal) f.Close();
+                };
                 driver = new System.Windows.Forms.Timer { Interval = 50 };
                 driver.Tick += (s, e) => AnswerOpenDialogs();
                 driver.Start();
-                foreach (System.Action a in queue.GetConsumingEnumerable()) a();
+                foreach (System.Action a in own.GetConsumingEnumerable()) a();
             });
             t.SetApartmentState(ApartmentState.STA);
             t.IsBackground = true;
             t.Start();
         }
 
+        private static Exception loopError;
+
         /// <summary>Runs body on the UI thread and rethrows what it throws.</summary>
         public static void Run(System.Action body)
         {
             Exception error = null;
+            loopError = null;
             using (ManualResetEventSlim done = new ManualResetEventSlim())
             {
                 queue.Add(() =>
                 {
                     try { body(); } catch (Exception ex) { error = ex; }
-                    finally { lock (answers) answers.Clear(); done.Set(); }
+                    finally
+                    {
+                        error = loopError ?? error;
+                        lock (answers) answers.Clear();
+                        // Forms a test left open would be taken for the next test's dialogs.
+                        foreach (Form f in new System.Collections.Generic.List<Form>(Application.OpenForms.Cast<Form>()))
+                        {
+                            try { f.Dispose(); } catch (Exception) { }
+                        }
+                        done.Set();
+                    }
                 });
-                if (!done.Wait(TimeSpan.FromMinutes(3))) throw new TimeoutException("UI body did not finish");
+                if (!done.Wait(TimeSpan.FromMinutes(3)))
+                {
+                    StartUiThread();
+                    throw new TimeoutException("UI body did not finish");
+                }
             }
             if (error != null) throw new Exception(error.Message, error);
         }
@@ -56,6 +87,41 @@ namespace pledit.Tests
         public static void Answer<T>(Action<T> fill) where T : Form
         {
             lock (answers) answers.Add(f => { if (!(f is T) || !f.Visible) return false; fill((T)f); return true; });
+        }
+
+        /// <summary>
+        /// The next message box the program shows is answered with reply (e.g. Yes to a Yes/No
+        /// question) instead of OK; its text goes to Messages as well.
+        /// </summary>
+        public static void Reply(DialogResult reply)
+        {
+            lock (answers) answers.Add(f =>
+            {
+                if (f.GetType().FullName != "System.Windows.Forms.MessageBox+MessageBoxForm" || !f.Visible) return false;
+                Messages.Add(Field<string>(f, "msgbox_text") ?? f.Text);
+                f.DialogResult = reply;
+                f.Close();
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// Like Answer, for the framework's own dialog forms that a test cannot name as a type
+        /// (e.g. Mono's file dialog form): the next open form whose type name is typeName.
+        /// </summary>
+        public static void AnswerNamed(string typeName, Action<Form> fill)
+        {
+            lock (answers) answers.Add(f => { if (f.GetType().Name != typeName || !f.Visible) return false; fill(f); return true; });
+        }
+
+        /// <summary>
+        /// As Answer, for a form whose Load runs the work (and may open its own progress dialog):
+        /// fill is handed the form only once Load is over and the form is shown (Mono's
+        /// shown_raised), since a close during Load is lost.
+        /// </summary>
+        public static void AnswerShown<T>(Action<T> fill) where T : Form
+        {
+            lock (answers) answers.Add(f => { if (!(f is T) || !f.Visible || !Field<bool>(f, "shown_raised")) return false; fill((T)f); return true; });
         }
 
         /// <summary>Message boxes the program showed, answered with OK.</summary>

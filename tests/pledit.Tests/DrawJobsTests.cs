@@ -1,0 +1,292 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Alrerel.Graph;
+using pledit.CaseForm;
+using pledit.DialogForm;
+using Xunit;
+
+namespace pledit.Tests
+{
+    // Drawing a fault tree: add events and a functional-dependency gate, modify nodes through their
+    // property dialogs, delete, copy / paste, undo / redo, move, link style, zoom, font and colour,
+    // through Mainform's own handlers and dialogs.
+    public class DrawJobsTests
+    {
+        // A new project with its first tree open, activated as a click on it does.
+        private static Mainform NewProject()
+        {
+            Mainform main = new Mainform();
+            main.Show();
+            Ui.Pump();
+            string dir = Path.Combine(Path.GetTempPath(), "jobsdraw-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Ui.Answer<NewSolutionDialogForm>(f =>
+            {
+                Ui.Field<TextBox>(f, "txName").Text = "prj";
+                Ui.Field<TextBox>(f, "txPath").Text = dir;
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "NewProject");
+            Ui.Pump();
+            Ui.Call(Tree(), "WorkspaceForm_Activated", null, EventArgs.Empty);
+            Ui.Messages.Clear();
+            return main;
+        }
+
+        private static WorkspaceForm Tree() => ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().First();
+
+        private static Node[] Nodes() => Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().ToArray();
+
+        private static Node Find(string name) => Nodes().First(n => n.Text == name);
+
+        private static void Select(string name)
+        {
+            foreach (Node nd in Nodes()) nd.Selected = nd.Text == name;
+        }
+
+        // The gate under an event, and the events under a gate.
+        private static Node Gate(string ev) => Find(ev).OutLinks[0].Dst;
+
+        private static string[] Children(string ev) => Gate(ev).OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray();
+
+        private static string Prop(Node n, string name) => Convert.ToString(n.Properties[name].Value);
+
+        // Selects parent and adds an event under it through Mainform.AddEvent and EventProp.
+        // gate: the gate list index (0 AND, 1 OR); gate < 0 makes a bottom event with probability prob.
+        private static void Add(Mainform main, string parent, string name, int gate, string prob = null)
+        {
+            Select(parent);
+            Ui.Answer<EventProp>(f =>
+            {
+                Ui.Field<TextBox>(f, "tbName").Text = name;
+                if (parent != null)
+                    Ui.Field<RadioButton>(f, gate >= 0 ? "radioBaseEvent" : "radioBottomEvent").Checked = true;
+                if (gate >= 0) Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = gate;
+                if (prob != null) f.txHappenProb.Text = prob;
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "AddEvent");
+            Ui.Pump();
+        }
+
+        // TOP (OR) over M1 (AND) and A (0.1); M1 over B (0.2) and C (0.3).
+        private static void DrawTree(Mainform main)
+        {
+            Add(main, null, "TOP", 1);
+            Add(main, "TOP", "M1", 0);
+            Add(main, "TOP", "A", -1, "0.1");
+            Add(main, "M1", "B", -1, "0.2");
+            Add(main, "M1", "C", -1, "0.3");
+        }
+
+        private static void Run(System.Action<Mainform> body)
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject();
+                try { body(main); }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void AddEventDrawsTopMiddleAndBottomEventsUnderTheirGates()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                Assert.Equal("0", Prop(Find("TOP"), "EventType"));
+                Assert.Equal("1", Prop(Find("M1"), "EventType"));
+                Assert.Equal("2", Prop(Find("A"), "EventType"));
+                Assert.Equal("1", Prop(Gate("TOP"), "GateType"));
+                Assert.Equal("0", Prop(Gate("M1"), "GateType"));
+                Assert.Equal(new[] { "M1", "A" }, Children("TOP"));
+                Assert.Equal(new[] { "B", "C" }, Children("M1"));
+                Assert.Equal("0.3", Prop(Find("C"), "Prob"));
+                Assert.Empty(Ui.Messages);
+            });
+        }
+
+        [Fact]
+        public void ModifyNodeChangesAnEventAndAGateThroughTheirDialogs()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                Select("B");
+                Ui.Answer<NodeData>(f => { f.textBoxName.Text = "B2"; f.tbProb.Text = "0.25"; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                Assert.Equal("0.25", Prop(Find("B2"), "Prob"));
+
+                Node gate = Gate("M1");
+                Select(null);
+                gate.Selected = true;
+                Ui.Answer<GateNodeProp>(f => { Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 1; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                Assert.Equal("1", Prop(gate, "GateType"));
+                Assert.Equal(new[] { "B2", "C" }, Children("M1"));
+            });
+        }
+
+        [Fact]
+        public void FunctionalDependencyGateJoinsTheTriggerToTheTriggeredEvent()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                // The trigger and the triggered event as the dialog's pickers fill them in.
+                Ui.Answer<FuncRelGateForm>(f =>
+                {
+                    Ui.Field<TextBox>(f, "txConNodeName").Text = "A";
+                    f.m_nTriggerNodeIndex = Find("A").Index;
+                    f.m_bLeafTrigerNode = true;
+                    ListViewItem row = new ListViewItem("1");
+                    row.SubItems.Add("C");
+                    row.Tag = Find("C").Index;
+                    Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                    Ui.Field<Button>(f, "buttonOK").PerformClick();
+                });
+                Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+                Node fdep = Nodes().Single(n => Prop(n, "GateType") == "14");
+                Assert.Equal(new[] { "A", "C" }, fdep.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
+            });
+        }
+
+        [Fact]
+        public void DeleteAsksAndRemovesTheEventThenUndoAndRedo()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                int count = Nodes().Length;
+                Select("A");
+                Ui.Reply(DialogResult.Yes);
+                Ui.Call(main, "toolStripButtonDelete_Click", null, EventArgs.Empty);
+                Assert.Contains("确认删除《A》节点吗？", Ui.Messages.Single());
+                Assert.Equal(new[] { "M1" }, Children("TOP"));
+
+                Ui.Call(main, "toolStripButton1Undo_Click", null, EventArgs.Empty);
+                Assert.Equal(count, Nodes().Length);
+                Assert.Equal(new[] { "M1", "A" }, Children("TOP"));
+                Ui.Call(main, "toolStripButton1Redo_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "M1" }, Children("TOP"));
+            });
+        }
+
+        [Fact]
+        public void CopyAndPasteAddsTheEventUnderAnotherMiddleEvent()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                Add(main, "TOP", "M2", 0);
+                Add(main, "M2", "D", -1, "0.4");
+                Select("B");
+                Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                Select("M2");
+                Ui.Call(main, "toolStripButtonPaste_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "D", "B" }, Children("M2"));
+                Assert.Equal(new[] { "B", "C" }, Children("M1"));
+                Assert.Empty(Ui.Messages);
+            });
+        }
+
+        [Fact]
+        public void MoveNodeByMenuAndSubtreeByCtrlArrow()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                Select("A");
+                PointF a = Find("A").Location;
+                Ui.Call(main, "menuItemMoveDown_Click", null, EventArgs.Empty);
+                Assert.Equal(new PointF(a.X, a.Y + 1), Find("A").Location);
+
+                Select("M1");
+                PointF m1 = Find("M1").Location, c = Find("C").Location, top = Find("TOP").Location;
+                Ui.Call(main, "Mainform_OnKeyDown", main, new KeyEventArgs(Keys.Control | Keys.Left));
+                Assert.Equal(new PointF(m1.X - 1, m1.Y), Find("M1").Location);
+                Assert.Equal(new PointF(c.X - 1, c.Y), Find("C").Location);
+                Assert.Equal(top, Find("TOP").Location);
+            });
+        }
+
+        [Fact]
+        public void LinkStyleZoomFontAndColour()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                // The tool bar's curve item: the links and the view menu's check follow it.
+                Ui.Call(main, "toolStripMenuItemCurve_Click", null, EventArgs.Empty);
+                Assert.All(Gate("M1").OutLinks.Cast<Link>(), l => Assert.Equal(LineStyle.Curve, l.Line.Style));
+                Assert.True(Ui.Field<MenuItem>(main, "menuItemViewLinkStyleCurve").Checked);
+                Assert.False(Ui.Field<MenuItem>(main, "menuItemViewLinkStyleOrthLine").Checked);
+                Ui.Call(main, "mnuZoomIn150_Click", null, EventArgs.Empty);
+                Assert.Equal(1.4f, Tree().WorkspaceCaseFlow.Zoom.X);
+                Ui.Call(main, "mnuZoomOut50_Click", null, EventArgs.Empty);
+                Assert.Equal(0.6f, Tree().WorkspaceCaseFlow.Zoom.X);
+
+                // What the font and colour dialogs hand back, with nothing selected: every node.
+                Select(null);
+                Font bold = new Font("Arial", 11f, FontStyle.Bold);
+                FormToolUtils.MenuStripAndToolbarUtils.SetFont(bold);
+                FormToolUtils.MenuStripAndToolbarUtils.SetTextColor(Color.Red);
+                Assert.True(Find("B").Font.Bold);
+                Assert.Equal(Color.Red, Find("TOP").TextColor);
+
+            });
+        }
+
+        [Fact]
+        public void ABottomEventCannotTakeAChild()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                int count = Nodes().Length;
+                Select("A");
+                Ui.Call(main, "AddEvent");
+                Assert.Equal("顶事件或者中间事件才能添加前导事件！", Ui.Messages.Single());
+                Assert.Equal(count, Nodes().Length);
+            });
+        }
+
+        [Fact]
+        public void AddingWithNothingSelectedInANonEmptyTreeIsRefused()
+        {
+            Run(main =>
+            {
+                Add(main, null, "TOP", 0);
+                Select(null);
+                Ui.Call(main, "AddEvent");
+                Assert.StartsWith("添加前导事件需要有明确的结果事件", Ui.Messages.Single());
+                Assert.Single(Nodes(), n => n.Text == "TOP");
+            });
+        }
+
+        [Fact]
+        public void AnEmptyEventNameIsRefusedAndNothingIsAdded()
+        {
+            Run(main =>
+            {
+                Ui.Answer<EventProp>(f =>
+                {
+                    Ui.Field<TextBox>(f, "tbName").Text = "";
+                    // Clicked once the answer returns, so the program's message box can be answered.
+                    f.BeginInvoke(new System.Action(() =>
+                    {
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                        Ui.Field<Button>(f, "btnCancel").PerformClick();
+                    }));
+                });
+                Ui.Call(main, "AddEvent");
+                Assert.Equal("事件名称不能为空！", Ui.Messages.Single());
+                Assert.Empty(Nodes());
+            });
+        }
+    }
+}

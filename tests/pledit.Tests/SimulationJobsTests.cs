@@ -1,0 +1,283 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Alrerel.Graph;
+using pledit.CaseForm;
+using pledit.DialogForm;
+using Xunit;
+
+namespace pledit.Tests
+{
+    // Monte Carlo and life-time simulation, synthesis analysis and image export, run from
+    // Mainform's own handlers on trees drawn with its own add-event code and property dialog.
+    // Simulated numbers are random: each is checked against the value known by hand with a
+    // tolerance of about four standard deviations for the run count.
+    public class SimulationJobsTests
+    {
+        // A new project (data mode 0: probabilities, 1: failure rates) with its first tree open.
+        private static Mainform NewProject(int dataMode)
+        {
+            Mainform main = new Mainform();
+            main.Show();
+            Ui.Pump();
+            string dir = Path.Combine(Path.GetTempPath(), "jobssim-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Ui.Answer<NewSolutionDialogForm>(f =>
+            {
+                Ui.Field<TextBox>(f, "txName").Text = "prj";
+                Ui.Field<TextBox>(f, "txPath").Text = dir;
+                if (dataMode == 1) Ui.Field<RadioButton>(f, "rbExpoRate").Checked = true;
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "NewProject");
+            Ui.Pump();
+            return main;
+        }
+
+        private static WorkspaceForm Tree() => ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().First();
+
+        // Selects the event named parent (none for the top event) and adds an event under it
+        // through Mainform.AddEvent and the EventProp dialog. gate: the gate list index (0 AND,
+        // 1 OR); a bottom event has gate < 0 and value typed into the probability / rate box.
+        private static void Add(Mainform main, string parent, string name, int gate, string value = null)
+        {
+            foreach (Node nd in Tree().WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == parent;
+            Ui.Answer<EventProp>(f =>
+            {
+                Ui.Field<TextBox>(f, "tbName").Text = name;
+                if (parent == null) Ui.Field<RadioButton>(f, "radioTopEvent").Checked = true;
+                else if (gate >= 0) Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
+                else Ui.Field<RadioButton>(f, "radioBottomEvent").Checked = true;
+                if (gate >= 0) Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = gate;
+                if (value != null) f.txHappenProb.Text = value;
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "AddEvent");
+            Ui.Pump();
+        }
+
+        // Runs step on the dialog's own modal loop, out of the answering timer's tick, so the
+        // dialogs step opens in turn (progress form, message boxes) are answered as well.
+        // What step throws closes the dialog and is thrown again by Done.
+        private static void Later(Form f, System.Action step) => f.BeginInvoke((System.Action)(() =>
+        {
+            try { step(); } catch (Exception ex) { laterError = ex; f.Close(); }
+        }));
+
+        private static Exception laterError;
+
+        private static void Done()
+        {
+            Exception ex = laterError;
+            laterError = null;
+            if (ex != null) throw new Exception(ex.Message, ex);
+        }
+
+        private static object Prop(object o, string name) => o.GetType().GetProperty(name).GetValue(o);
+
+        private static double Cell(ListView lv, string eventName) =>
+            Convert.ToDouble(lv.Items.Cast<ListViewItem>().First(it => it.SubItems[1].Text == eventName).SubItems[2].Text);
+
+        [Fact]
+        public void MonteCarloOfAnAndTreeGivesTopProbabilityAndImportance()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Messages.Clear();
+                Mainform main = NewProject(0);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.1");
+                    Add(main, "T", "B", -1, "0.2");
+                    double top = -1, impoA = -1, impoB = -1, critA = -1;
+                    Ui.Answer<MengtekaluoForm>(f => Later(f, () =>
+                    {
+                        Ui.Field<TextBox>(f, "txSimuCount").Text = "2000";
+                        Ui.Field<Button>(f, "cmdStartSimulate").PerformClick();
+                        top = Convert.ToDouble(Ui.Field<TextBox>(f, "txtProb").Text);
+                        impoA = Cell(Ui.Field<ListView>(f, "lvStruImpo"), "A");
+                        impoB = Cell(Ui.Field<ListView>(f, "lvStruImpo"), "B");
+                        critA = Cell(Ui.Field<ListView>(f, "lvProbImpo"), "A");
+                        f.Close();
+                    }));
+                    Ui.Call(main, "mnuSimulation_Click", null, EventArgs.Empty);
+                    Done();
+                    File.AppendAllText("/tmp/jobssim-dbg.txt", "DBG top=" + top + " msgs=" + string.Join("|", Ui.Messages) + "\n");
+                    Assert.Contains("仿真完成！", Ui.Messages);
+                    // 0.1 × 0.2 = 0.02, σ ≈ 0.003 for 2000 runs.
+                    Assert.InRange(top, 0.008, 0.032);
+                    // Probability importance: P(B) = 0.2 for A, P(A) = 0.1 for B.
+                    Assert.InRange(impoA, 0.08, 0.32);
+                    Assert.InRange(impoB, 0.04, 0.16);
+                    // Relative probability importance of an AND input: 0.2 × 0.1 / 0.02 = 1.
+                    Assert.InRange(critA, 0.5, 1.5);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void MonteCarloRunCountIsHeldToTheTrialLimit()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Messages.Clear();
+                Mainform main = NewProject(0);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.1");
+                    string prob = null;
+                    Ui.Answer<MengtekaluoForm>(f => Later(f, () =>
+                    {
+                        foreach (string count in new[] { "", "400", "2500" })
+                        {
+                            Ui.Field<TextBox>(f, "txSimuCount").Text = count;
+                            Ui.Field<Button>(f, "cmdStartSimulate").PerformClick();
+                        }
+                        prob = Ui.Field<TextBox>(f, "txtProb").Text;
+                        f.Close();
+                    }));
+                    Ui.Call(main, "mnuSimulation_Click", null, EventArgs.Empty);
+                    Done();
+                    Assert.Equal(new[] { "仿真次数不能为空！", "当前版本的仿真次数范围限定在[500，200000000]!,其它范围请联系开发方！",
+                        "《试用版》仿真次数不超过2000，欢迎使用正式版或者《自助服务》！" }, Ui.Messages.ToArray());
+                    Assert.Equal("", prob);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void LifeTimeSimulationIsRefusedInTheTrial()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Messages.Clear();
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "A", -1, "0.001");
+                    Ui.Call(main, "mnuSimuLifeTime_Click", null, EventArgs.Empty);
+                    Assert.Equal(new[] { "试用版不能使用<无故障时间仿真/不可靠度曲线仿真>功能！\r\n欢迎使用正式版或《自助服务》功能！" }, Ui.Messages.ToArray());
+                    Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is SimuLifeTimeForm);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // Behind the licence check: SimuLifeTimeForm opened as SimulateHappenTime's registered
+        // branch opens it. OR of two exponential lives, λ = 0.001 and 0.002: the top event's life
+        // is exponential with λ = 0.003, mean 333.3, unreliability 1 - e^(-0.003 t).
+        [Fact]
+        public void LifeTimeOfAnOrTreeGivesMeanTimeCurveAndFailureRate()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Messages.Clear();
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "A", -1, "0.001");
+                    Add(main, "T", "B", -1, "0.002");
+                    WorkspaceForm wf = Tree();
+                    Assert.True((bool)Ui.Call(main, "ValidateTreeModel", wf, 3));
+                    SimuLifeTimeForm simuForm = new SimuLifeTimeForm();
+                    simuForm.m_sTopEventName = wf.WorkspaceCaseFlow.Nodes[0].Text;
+                    simuForm.m_sCurrTreeName = wf.Text;
+                    simuForm.m_htSparePartList = wf.GetSparePartInfoForActiveTree();
+                    simuForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
+                    string life = null, rate = null;
+                    double[] curve = null;
+                    Ui.Answer<SimuLifeTimeForm>(f => Later(f, () =>
+                    {
+                        Ui.Field<TextBox>(f, "txSimuCount").Text = "5000";
+                        Ui.Field<RadioButton>(f, "rbSimuFaultRateYes").Checked = true;
+                        Ui.Field<TextBox>(f, "tbFaultRateTimePoint").Text = "200";
+                        Ui.Field<Button>(f, "cmdStartSimulate").PerformClick();
+                        life = Ui.Field<TextBox>(f, "txLifeTime").Text;
+                        rate = Ui.Field<TextBox>(f, "tbFaultRate").Text;
+                        // The chart's series 0, read by name (the tests do not reference the charting assembly).
+                        object series = ((System.Collections.IList)Prop(Ui.Field<object>(f, "chartProbCurve"), "Series"))[0];
+                        curve = ((System.Collections.IEnumerable)Prop(series, "Points")).Cast<object>()
+                            .Select(p => ((double[])Prop(p, "YValues"))[0]).ToArray();
+                        f.Close();
+                    }));
+                    simuForm.ShowDialog();
+                    Done();
+                    Assert.Equal(new[] { "仿真完成！" }, Ui.Messages.ToArray());
+                    // Mean 333.3, σ of the mean ≈ 4.7 for 5000 runs.
+                    Assert.InRange(Convert.ToDouble(life), 313, 353);
+                    // Curve points every 60 (2 × 333 / 10, rounded down to 60): F(300) = 0.593,
+                    // F(600) = 0.835.
+                    Assert.Equal(11, curve.Length);
+                    Assert.InRange(curve[5], 0.56, 0.63);
+                    Assert.InRange(curve[10], 0.81, 0.86);
+                    Assert.InRange(Convert.ToDouble(rate), 0.002, 0.004);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void SynthesisAndImageExportAreRefusedInTheTrial()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Messages.Clear();
+                Mainform main = NewProject(0);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.1");
+                    // Synthesis: the analyses are chosen first, then the trial is refused.
+                    Ui.Answer<ServiceFrom>(f => Ui.Field<Button>(f, "btStartAnly").PerformClick());
+                    Ui.Call(main, "mnuRepoSyn_Click", null, EventArgs.Empty);
+                    Ui.Call(main, "MenuFileSafeAsImage_Click", null, EventArgs.Empty);
+                    Assert.Equal(new[] { "试用版不提供此功能，欢迎使用正式版或者《自助服务》！", "正式版才能使用该功能！" }, Ui.Messages.ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // Behind the licence check: ExportToImg's export of the tree's drawing, saved as PNG.
+        [Fact]
+        public void ImageExportDrawsTheTree()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.1");
+                    Add(main, "T", "B", -1, "0.2");
+                    string file = Path.Combine(Path.GetTempPath(), "jobssim-" + Guid.NewGuid().ToString("N") + ".png");
+                    System.Drawing.Image metFile = Tree().WorkspaceCaseFlow.ExportMetafile(false, true, true);
+                    metFile.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+                    using (System.Drawing.Bitmap png = new System.Drawing.Bitmap(file))
+                    {
+                        // Fitted to the items: the two bottom events side by side under T.
+                        System.Drawing.RectangleF ext = RectangleF(Tree().WorkspaceCaseFlow.Nodes.Cast<Node>());
+                        Assert.InRange(png.Width, ext.Width, ext.Width + 30);
+                        Assert.InRange(png.Height, ext.Height, ext.Height + 30);
+                        int dark = 0;
+                        for (int x = 0; x < png.Width; x++)
+                            for (int y = 0; y < png.Height; y++)
+                                if (png.GetPixel(x, y).GetBrightness() < 0.3) dark++;
+                        Assert.True(dark > 100, "the drawing has lines: " + dark);
+                    }
+                    File.Delete(file);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        private static System.Drawing.RectangleF RectangleF(System.Collections.Generic.IEnumerable<Node> nodes) =>
+            nodes.Select(n => n.Rect).Aggregate(System.Drawing.RectangleF.Union);
+    }
+}
