@@ -7,6 +7,7 @@ using Alrerel.Graph;
 using pledit.CaseForm;
 using pledit.DialogForm;
 using Xunit;
+using static pledit.Tests.Trees;
 
 namespace pledit.Tests
 {
@@ -18,34 +19,15 @@ namespace pledit.Tests
         // A new project with its first tree open, activated as a click on it does.
         private static Mainform NewProject()
         {
-            Mainform main = new Mainform();
-            main.Show();
-            Ui.Pump();
-            string dir = Path.Combine(Path.GetTempPath(), "jobsdraw-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Ui.Answer<NewSolutionDialogForm>(f =>
-            {
-                Ui.Field<TextBox>(f, "txName").Text = "prj";
-                Ui.Field<TextBox>(f, "txPath").Text = dir;
-                Ui.Field<Button>(f, "btnOK").PerformClick();
-            });
-            Ui.Call(main, "NewProject");
-            Ui.Pump();
+            Mainform main = Trees.NewProject();
             Ui.Call(Tree(), "WorkspaceForm_Activated", null, EventArgs.Empty);
             Ui.Messages.Clear();
             return main;
         }
 
-        private static WorkspaceForm Tree() => ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().First();
-
         private static Node[] Nodes() => Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().ToArray();
 
         private static Node Find(string name) => Nodes().First(n => n.Text == name);
-
-        private static void Select(string name)
-        {
-            foreach (Node nd in Nodes()) nd.Selected = nd.Text == name;
-        }
 
         // The gate under an event, and the events under a gate.
         private static Node Gate(string ev) => Find(ev).OutLinks[0].Dst;
@@ -53,24 +35,6 @@ namespace pledit.Tests
         private static string[] Children(string ev) => Gate(ev).OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray();
 
         private static string Prop(Node n, string name) => Convert.ToString(n.Properties[name].Value);
-
-        // Selects parent and adds an event under it through Mainform.AddEvent and EventProp.
-        // gate: the gate list index (0 AND, 1 OR); gate < 0 makes a bottom event with probability prob.
-        private static void Add(Mainform main, string parent, string name, int gate, string prob = null)
-        {
-            Select(parent);
-            Ui.Answer<EventProp>(f =>
-            {
-                Ui.Field<TextBox>(f, "tbName").Text = name;
-                if (parent != null)
-                    Ui.Field<RadioButton>(f, gate >= 0 ? "radioBaseEvent" : "radioBottomEvent").Checked = true;
-                if (gate >= 0) Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = gate;
-                if (prob != null) f.txHappenProb.Text = prob;
-                Ui.Field<Button>(f, "btnOK").PerformClick();
-            });
-            Ui.Call(main, "AddEvent");
-            Ui.Pump();
-        }
 
         // TOP (OR) over M1 (AND) and A (0.1); M1 over B (0.2) and C (0.3).
         private static void DrawTree(Mainform main)

@@ -7,6 +7,7 @@ using pledit.CaseForm;
 using pledit.DialogForm;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
+using static pledit.Tests.Trees;
 
 namespace pledit.Tests
 {
@@ -20,43 +21,6 @@ namespace pledit.Tests
             main.Show();
             Ui.Pump();
             return main;
-        }
-
-        // A new project in a fresh temp folder, with its first tree open.
-        private static Mainform NewProject()
-        {
-            Mainform main = Start();
-            string dir = Path.Combine(Path.GetTempPath(), "jobsmisc-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Ui.Answer<NewSolutionDialogForm>(f =>
-            {
-                Ui.Field<TextBox>(f, "txName").Text = "prj";
-                Ui.Field<TextBox>(f, "txPath").Text = dir;
-                Ui.Field<Button>(f, "btnOK").PerformClick();
-            });
-            Ui.Call(main, "NewProject");
-            Ui.Pump();
-            return main;
-        }
-
-        // Adds an event under the event named parent (none: the top event) through Mainform.AddEvent
-        // and EventProp; gate >= 0 makes a gate event, otherwise a bottom event with probability prob.
-        private static void Add(Mainform main, string parent, string name, int gate, string prob = null)
-        {
-            WorkspaceForm wf = ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().First();
-            foreach (Node nd in wf.WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == parent;
-            Ui.Answer<EventProp>(f =>
-            {
-                Ui.Field<TextBox>(f, "tbName").Text = name;
-                if (parent == null) Ui.Field<RadioButton>(f, "radioTopEvent").Checked = true;
-                else if (gate >= 0) Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
-                else Ui.Field<RadioButton>(f, "radioBottomEvent").Checked = true;
-                if (gate >= 0) Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = gate;
-                if (prob != null) f.txHappenProb.Text = prob;
-                Ui.Field<Button>(f, "btnOK").PerformClick();
-            });
-            Ui.Call(main, "AddEvent");
-            Ui.Pump();
         }
 
         private static string RegFile => Application.StartupPath + "\\order.shl";

@@ -6,6 +6,7 @@ using Alrerel.Graph;
 using pledit.CaseForm;
 using pledit.DialogForm;
 using Xunit;
+using static pledit.Tests.Trees;
 
 namespace pledit.Tests
 {
@@ -15,48 +16,6 @@ namespace pledit.Tests
     // tolerance of about four standard deviations for the run count.
     public class SimulationJobsTests
     {
-        // A new project (data mode 0: probabilities, 1: failure rates) with its first tree open.
-        private static Mainform NewProject(int dataMode)
-        {
-            Mainform main = new Mainform();
-            main.Show();
-            Ui.Pump();
-            string dir = Path.Combine(Path.GetTempPath(), "jobssim-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Ui.Answer<NewSolutionDialogForm>(f =>
-            {
-                Ui.Field<TextBox>(f, "txName").Text = "prj";
-                Ui.Field<TextBox>(f, "txPath").Text = dir;
-                if (dataMode == 1) Ui.Field<RadioButton>(f, "rbExpoRate").Checked = true;
-                Ui.Field<Button>(f, "btnOK").PerformClick();
-            });
-            Ui.Call(main, "NewProject");
-            Ui.Pump();
-            return main;
-        }
-
-        private static WorkspaceForm Tree() => ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().First();
-
-        // Selects the event named parent (none for the top event) and adds an event under it
-        // through Mainform.AddEvent and the EventProp dialog. gate: the gate list index (0 AND,
-        // 1 OR); a bottom event has gate < 0 and value typed into the probability / rate box.
-        private static void Add(Mainform main, string parent, string name, int gate, string value = null)
-        {
-            foreach (Node nd in Tree().WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == parent;
-            Ui.Answer<EventProp>(f =>
-            {
-                Ui.Field<TextBox>(f, "tbName").Text = name;
-                if (parent == null) Ui.Field<RadioButton>(f, "radioTopEvent").Checked = true;
-                else if (gate >= 0) Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
-                else Ui.Field<RadioButton>(f, "radioBottomEvent").Checked = true;
-                if (gate >= 0) Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = gate;
-                if (value != null) f.txHappenProb.Text = value;
-                Ui.Field<Button>(f, "btnOK").PerformClick();
-            });
-            Ui.Call(main, "AddEvent");
-            Ui.Pump();
-        }
-
         // Runs step on the dialog's own modal loop, out of the answering timer's tick, so the
         // dialogs step opens in turn (progress form, message boxes) are answered as well.
         // What step throws closes the dialog and is thrown again by Done.

@@ -25,7 +25,6 @@ namespace pledit.Tests
             StartUiThread();
         }
 
-        /// <summary>A body that hangs leaves its thread behind; the next test gets a new one.</summary>
         private static void StartUiThread()
         {
             BlockingCollection<System.Action> own = queue = new BlockingCollection<System.Action>();
@@ -48,10 +47,13 @@ namespace pledit.Tests
         }
 
         private static Exception loopError;
+        private static bool hung;
 
         /// <summary>Runs body on the UI thread and rethrows what it throws.</summary>
         public static void Run(System.Action body)
         {
+            // A body that hung keeps its forms on the old thread; the tests after it fail at once.
+            if (hung) throw new TimeoutException("an earlier test's UI body did not finish");
             Exception error = null;
             loopError = null;
             using (ManualResetEventSlim done = new ManualResetEventSlim())
@@ -73,7 +75,7 @@ namespace pledit.Tests
                 });
                 if (!done.Wait(TimeSpan.FromMinutes(3)))
                 {
-                    StartUiThread();
+                    hung = true;
                     throw new TimeoutException("UI body did not finish");
                 }
             }

@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Alrerel.Graph;
+using pledit.CaseForm;
+using pledit.DialogForm;
+
+namespace pledit.Tests
+{
+    // Builds projects and trees the way a user does: Mainform's own new-project and add-event
+    // handlers, their dialogs answered through Ui.
+    internal static class Trees
+    {
+        // A new project (data mode 0: probabilities, 1: failure rates) with its first tree open.
+        internal static Mainform NewProject(int dataMode = 0)
+        {
+            Mainform main = new Mainform();
+            main.Show();
+            Ui.Pump();
+            string dir = Path.Combine(Path.GetTempPath(), "pledit-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Ui.Answer<NewSolutionDialogForm>(f =>
+            {
+                Ui.Field<TextBox>(f, "txName").Text = "prj";
+                Ui.Field<TextBox>(f, "txPath").Text = dir;
+                if (dataMode == 1) Ui.Field<RadioButton>(f, "rbExpoRate").Checked = true;
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "NewProject");
+            Ui.Pump();
+            return main;
+        }
+
+        internal static WorkspaceForm Tree() => ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().First();
+
+        // Selects the event named parent (none for the top event) and adds an event under it
+        // through Mainform.AddEvent and the EventProp dialog. gate: the gate list index; for a
+        // bottom event gate < 0 and prob is typed into the probability box.
+        internal static void Add(Mainform main, string parent, string name, int gate, string prob = null, string dormProb = null, string decConst = null)
+        {
+            Select(parent);
+            Ui.Answer<EventProp>(f =>
+            {
+                Ui.Field<TextBox>(f, "tbName").Text = name;
+                if (parent == null) Ui.Field<RadioButton>(f, "radioTopEvent").Checked = true;
+                else if (gate >= 0) Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
+                else Ui.Field<RadioButton>(f, "radioBottomEvent").Checked = true;
+                if (gate >= 0) Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = gate;
+                if (prob != null) f.txHappenProb.Text = prob;
+                if (dormProb != null) f.txDormProb.Text = dormProb;
+                if (decConst != null) Ui.Field<TextBox>(f, "tbDecConst").Text = decConst;
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "AddEvent");
+            Ui.Pump();
+        }
+
+        internal static void Select(string name)
+        {
+            foreach (Node nd in Tree().WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == name;
+        }
+    }
+}
