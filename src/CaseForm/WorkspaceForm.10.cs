@@ -1134,7 +1134,9 @@ namespace pledit.CaseForm
             qtComForm.m_bGetAcutalImpoRate = true;
             qtComForm.m_bStructureAux = bStructureAux;
 
-            qtComForm.ShowDialog();
+            // Shown on the UI thread: this runs on ParseTreeProcessForm's worker, and Mono can show a
+            // form only on the thread that runs the windows.
+            this.Invoke((MethodInvoker)delegate { qtComForm.ShowDialog(); });
             bApprove = qtComForm.m_bComplete;
 
             if (bApprove)

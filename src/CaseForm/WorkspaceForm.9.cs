@@ -34,7 +34,9 @@ namespace pledit.CaseForm
 
             // ShowDialog blocks until the progress dialog closes. Its result fields are read only
             // after that.
-            quantAnylyPro.ShowDialog();
+            // Shown on the UI thread: this runs on ParseTreeProcessForm's worker, and Mono can show a
+            // form only on the thread that runs the windows.
+            this.Invoke((MethodInvoker)delegate { quantAnylyPro.ShowDialog(); });
             bComplete = quantAnylyPro.m_bComplete;
             // If the analysis did not complete, -1 is returned. Callers treat any non-positive
             // value as "no probability".
@@ -513,7 +515,9 @@ namespace pledit.CaseForm
                 quantAnylyPro.m_dTimePoint = dTimePoint;
             }
             quantAnylyPro.m_ProbEventName = sSonTreeName;
-            quantAnylyPro.ShowDialog();
+            // Shown on the UI thread: this runs on ParseTreeProcessForm's worker, and Mono can show a
+            // form only on the thread that runs the windows.
+            this.Invoke((MethodInvoker)delegate { quantAnylyPro.ShowDialog(); });
             bComplete = quantAnylyPro.m_bComplete;
             // A dialog closed without completing leaves the result at -1.
             if (bComplete)
