@@ -46,8 +46,14 @@ namespace Win32Messages
             Control c = Target(new IntPtr(hWnd));
             if (c == null) return IntPtr.Zero;
             Func<IntPtr> call = () => Deliver(c, Message.Create(c.Handle, msg, wParam, lParam));
-            return c.InvokeRequired ? (IntPtr)c.Invoke(call) : call();
+            return OnOwnThread(c) ? call() : (IntPtr)c.EndInvoke(c.BeginInvoke(call));
         }
+
+        // Mono records the thread that owns a window a moment after the window is made, and the
+        // form's Load may start the worker before that; till then InvokeRequired (and Invoke) take
+        // any thread for the owner.
+        static readonly FieldInfo s_ownerThread = typeof(Control).GetField("creator_thread", BindingFlags.Instance | BindingFlags.NonPublic);
+        static bool OnOwnThread(Control c) => !c.InvokeRequired && (s_ownerThread == null || s_ownerThread.GetValue(c) != null);
 
         /// <summary>把消息排入窗体界面线程后立即返回。</summary>
         public static void PostMessage(IntPtr hWnd, int msg, int wParam, int lParam)

@@ -261,7 +261,6 @@ namespace pledit.CaseForm
         }
 
         /// <summary>
-        /// The log box is written before the worker starts, since the worker's messages write it too.
         /// Picks the worker: importance when m_bGetAcutalImpoRate is set, otherwise static or
         /// dynamic by m_nCutSetType. Rate data and dynamic trees need a positive time point;
         /// without one the form closes at once and m_bComplete is not set. The thread is a
@@ -273,10 +272,10 @@ namespace pledit.CaseForm
 
             if (m_bGetAcutalImpoRate)//进行平衡率求解
             {
-                txInfo.Text = "开始计算......";
                  
                 workThread = new Thread(new ThreadStart(ComputeStaticTreeActImpoRate));
                 workThread.Start();
+                txInfo.Text = "开始计算......";
             }
             else
             {
@@ -285,9 +284,9 @@ namespace pledit.CaseForm
                 {
                     if (m_nDataMode == 0 || (m_nDataMode == 1 && m_dTimePoint > 0))
                     {
-                        txInfo.Text = "开始计算......";
                         workThread = new Thread(new ThreadStart(ComputeStaticTreeTopEvetnProb));
                         workThread.Start();
+                        txInfo.Text = "开始计算......";
                     }
                     else
                     {
@@ -298,9 +297,9 @@ namespace pledit.CaseForm
                 {
                     if (m_dTimePoint > 0)
                     {
-                        txInfo.Text = "开始计算......";
                         workThread = new Thread(new ThreadStart(ComputeDynTreeTopEventProb));
                         workThread.Start();
+                        txInfo.Text = "开始计算......";
                     }
                     else
                     {
