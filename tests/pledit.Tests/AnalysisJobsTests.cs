@@ -15,8 +15,8 @@ namespace pledit.Tests
     // handlers on trees drawn with its own add-event code and property dialog.
     public class AnalysisJobsTests
     {
-        // Runs the qualitative analysis from its menu handler; returns the rows of MinCurSetForm.
-        private static List<string> CutSets(Mainform main)
+        // Answers the next MinCurSetForm shown: its rows "cut set=probability", in list order.
+        private static List<string> AnswerCutSetList()
         {
             List<string> rows = new List<string>();
             Ui.AnswerShown<MinCurSetForm>(f =>
@@ -24,6 +24,13 @@ namespace pledit.Tests
                 foreach (ListViewItem it in Ui.Field<ListView>(f, "lvCutResult").Items) rows.Add(it.SubItems[1].Text + "=" + it.SubItems[2].Text);
                 f.Close();
             });
+            return rows;
+        }
+
+        // Runs the qualitative analysis from its menu handler; returns the rows of MinCurSetForm.
+        private static List<string> CutSets(Mainform main)
+        {
+            List<string> rows = AnswerCutSetList();
             Ui.Call(main, "menuItemAttrAnly_Click", null, EventArgs.Empty);
             return rows;
         }
@@ -65,12 +72,7 @@ namespace pledit.Tests
             show.m_htCondensedEventNodeProbList = parse.m_htCondensedEventNodeProbList;
             show.m_apnsWholeLevelCutSetList = parse.m_apnsWholeLevelCutSetList;
             show.m_bHaveMiddleEventInCutSet = parse.m_bHaveMiddleEventInCutSet;
-            List<string> rows = new List<string>();
-            Ui.AnswerShown<MinCurSetForm>(f =>
-            {
-                foreach (ListViewItem it in Ui.Field<ListView>(f, "lvCutResult").Items) rows.Add(it.SubItems[1].Text + "=" + it.SubItems[2].Text);
-                f.Close();
-            });
+            List<string> rows = AnswerCutSetList();
             show.ShowDialog();
             return rows;
         }

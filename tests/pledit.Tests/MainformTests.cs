@@ -11,9 +11,7 @@ namespace pledit.Tests
         {
             Ui.Run(() =>
             {
-                Mainform main = new Mainform();
-                main.Show();
-                Ui.Pump();
+                Mainform main = Trees.Start();
                 Assert.Same(main, ProjectInfo.Instance.mainForm);
                 Assert.NotNull(ProjectInfo.Instance.solutionExplorer);
                 Assert.NotNull(ProjectInfo.Instance.info);

@@ -8,6 +8,7 @@ using Alrerel.Graph;
 using pledit.CaseForm;
 using pledit.DialogForm;
 using Xunit;
+using static pledit.Tests.Trees;
 
 namespace pledit.Tests
 {
@@ -15,21 +16,6 @@ namespace pledit.Tests
     // handlers and the solution explorer's menus.
     public class ProjectJobsTests
     {
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "jobsprj-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        private static Mainform Start()
-        {
-            Mainform main = new Mainform();
-            main.Show();
-            Ui.Pump();
-            return main;
-        }
-
         // File > New project, answered with name and folder.
         private static void NewProject(Mainform main, string dir, string name)
         {

@@ -15,14 +15,6 @@ namespace pledit.Tests
     // from Mainform's own menu handlers with their dialogs answered as a user would.
     public class SettingsJobsTests
     {
-        private static Mainform Start()
-        {
-            Mainform main = new Mainform();
-            main.Show();
-            Ui.Pump();
-            return main;
-        }
-
         private static string RegFile => Application.StartupPath + "\\order.shl";
 
         [Fact]
@@ -78,7 +70,7 @@ namespace pledit.Tests
                     Ui.Call(main, "menuItemInfoPanel_Click", null, EventArgs.Empty);
                     Ui.Pump();
                     // Docked below the tree's pane, in the document area.
-                    WorkspaceForm wf = ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().First();
+                    WorkspaceForm wf = Tree();
                     Assert.False(info.IsHidden);
                     Assert.NotSame(wf.Pane, info.Pane);
                     Assert.True(info.Pane.Top > wf.Pane.Top);

@@ -63,7 +63,6 @@ namespace pledit.Tests
                     }));
                     Ui.Call(main, "mnuSimulation_Click", null, EventArgs.Empty);
                     Done();
-                    File.AppendAllText("/tmp/jobssim-dbg.txt", "DBG top=" + top + " msgs=" + string.Join("|", Ui.Messages) + "\n");
                     Assert.Contains("仿真完成！", Ui.Messages);
                     // 0.1 × 0.2 = 0.02, σ ≈ 0.003 for 2000 runs.
                     Assert.InRange(top, 0.008, 0.032);

@@ -12,14 +12,28 @@ namespace pledit.Tests
     // handlers, their dialogs answered through Ui.
     internal static class Trees
     {
-        // A new project (data mode 0: probabilities, 1: failure rates) with its first tree open.
-        internal static Mainform NewProject(int dataMode = 0)
+        // The main window, shown and loaded.
+        internal static Mainform Start()
         {
             Mainform main = new Mainform();
             main.Show();
             Ui.Pump();
+            return main;
+        }
+
+        // An empty folder of its own under the temp folder.
+        internal static string NewFolder()
+        {
             string dir = Path.Combine(Path.GetTempPath(), "pledit-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        // A new project (data mode 0: probabilities, 1: failure rates) with its first tree open.
+        internal static Mainform NewProject(int dataMode = 0)
+        {
+            Mainform main = Start();
+            string dir = NewFolder();
             Ui.Answer<NewSolutionDialogForm>(f =>
             {
                 Ui.Field<TextBox>(f, "txName").Text = "prj";
