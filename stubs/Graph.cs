@@ -44,7 +44,6 @@ namespace Alrerel.Graph
         private readonly ToolTip toolTip = new ToolTip();
         private Zoom zoom = new Zoom(1, 1);
         private int noRecord;
-        private bool changed;
 
         public TalGraph()
         {
@@ -115,7 +114,8 @@ namespace Alrerel.Graph
             }
         }
 
-        public void SetChangedFlag(bool value) { changed = value; }
+        /// <summary>The program keeps its own unsaved-changes state; nothing here reads the flag.</summary>
+        public void SetChangedFlag(bool value) { }
         #endregion
 
         #region undo / redo
@@ -126,7 +126,6 @@ namespace Alrerel.Graph
         public void SubmitTask(Task task)
         {
             if (CanUndoRedo && noRecord == 0) undo.Add(task);
-            changed = true;
         }
         public void Undo() { if (undo.Undo()) AfterReplay(); }
         public void Redo() { if (undo.Redo()) AfterReplay(); }
@@ -134,7 +133,6 @@ namespace Alrerel.Graph
 
         private void AfterReplay()
         {
-            changed = true;
             UpdateExtent();
             Invalidate();
             RaiseSelectionChange();
@@ -145,7 +143,6 @@ namespace Alrerel.Graph
         {
             if (CanUndoRedo && noRecord == 0 && !undo.Replaying)
                 undo.Add(new DelegateTask(code, undoIt, redoIt));
-            changed = true;
             Redraw();
         }
 
@@ -378,12 +375,9 @@ namespace Alrerel.Graph
             float midX = (a.X + b.X) / 2, midY = (a.Y + b.Y) / 2;
             switch (link.Line.Style)
             {
-                case LineStyle.Orth:
-                    return vertical
-                        ? new[] { a, new PointF(a.X, midY), new PointF(b.X, midY), b }
-                        : new[] { a, new PointF(midX, a.Y), new PointF(midX, b.Y), b };
                 case LineStyle.VH:
                     return new[] { a, new PointF(a.X, b.Y), b };
+                case LineStyle.Orth:
                 case LineStyle.Curve:
                     return vertical
                         ? new[] { a, new PointF(a.X, midY), new PointF(b.X, midY), b }
@@ -398,9 +392,8 @@ namespace Alrerel.Graph
             }
         }
 
-        private static GraphicsPath LinkPath(Link link)
+        private static GraphicsPath LinkPath(Link link, PointF[] pts)
         {
-            PointF[] pts = Route(link);
             GraphicsPath p = new GraphicsPath();
             if (link.Line.Style == LineStyle.Curve) p.AddBezier(pts[0], pts[1], pts[2], pts[3]);
             else p.AddLines(pts);
@@ -640,7 +633,7 @@ namespace Alrerel.Graph
         private void DrawLink(Graphics g, Link l, bool selected)
         {
             PointF[] pts = Route(l);
-            using (GraphicsPath path = LinkPath(l))
+            using (GraphicsPath path = LinkPath(l, pts))
             {
                 if (l.Line.Style == LineStyle.ShadowLine)
                     using (Pen sp = new Pen(Color.Gray, 2))
@@ -753,7 +746,7 @@ namespace Alrerel.Graph
                 foreach (Link l in links)
                 {
                     if (l.Hidden || !l.Selectable || l.Line.Style == LineStyle.None) continue;
-                    using (GraphicsPath p = LinkPath(l))
+                    using (GraphicsPath p = LinkPath(l, Route(l)))
                         if (p.IsOutlineVisible(pt, wide)) return l;
                 }
             return null;

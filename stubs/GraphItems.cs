@@ -82,7 +82,7 @@ namespace Alrerel.Graph
         public IEnumerator<Property> GetEnumerator()
         {
             List<Property> all = new List<Property>();
-            foreach (string name in new List<string>(values.Keys)) all.Add(new Property(this, name));
+            foreach (string name in values.Keys) all.Add(new Property(this, name));
             return all.GetEnumerator();
         }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -21,7 +21,7 @@ namespace Alrerel.Graph
         /// and the links between them.</summary>
         public void WriteXml(XmlWriter writer, bool selectionOnly, bool closeWriter)
         {
-            List<Node> outNodes = new List<Node>();
+            HashSet<Node> outNodes = new HashSet<Node>();
             foreach (Node n in nodes)
                 if (!selectionOnly || n.Selected) AddAttached(outNodes, n);
             Dictionary<Item, int> ids = new Dictionary<Item, int>();
@@ -33,8 +33,8 @@ namespace Alrerel.Graph
             bool document = writer.WriteState == WriteState.Start;
             if (document) writer.WriteStartDocument();
             writer.WriteStartElement("Graph");
-            foreach (KeyValuePair<Item, int> kv in ids)
-                if (kv.Key is Node) WriteNode(writer, (Node)kv.Key, kv.Value, ids);
+            foreach (Node n in nodes)
+                if (ids.ContainsKey(n)) WriteNode(writer, n, ids[n], ids);
             foreach (Link l in outLinks) WriteLink(writer, l, ids);
             writer.WriteEndElement();
             if (document) writer.WriteEndDocument();
@@ -45,10 +45,9 @@ namespace Alrerel.Graph
             if (closeWriter) writer.Close();
         }
 
-        private static void AddAttached(List<Node> list, Node n)
+        private static void AddAttached(HashSet<Node> list, Node n)
         {
-            if (list.Contains(n)) return;
-            list.Add(n);
+            if (!list.Add(n)) return;
             foreach (Node c in n.children)
                 if (c.AttachmentStyle != AttachmentStyle.Free) AddAttached(list, c);
         }
@@ -137,7 +136,6 @@ namespace Alrerel.Graph
             }
             foreach (Property p in item.Properties)
             {
-                if (p.Value == null || p.Name == "Text" || p.Name == "Tooltip") continue;
                 w.WriteStartElement("Property");
                 w.WriteAttributeString("Name", p.Name);
                 w.WriteString(Convert.ToString(p.Value, Inv));
