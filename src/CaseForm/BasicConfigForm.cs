@@ -29,12 +29,11 @@ namespace pledit.CaseForm
         }
 
         /// <summary>
-        /// 与主窗体 GetAnlyAbilityData 读取的是同一个文件。
+        /// 与主窗体 GetAnlyAbilityData 读取的是同一个文件夹中的同一个文件。
         /// </summary>
-        private static string GetAbilityFilePath()
+        private static string AuxFilesFolderPath
         {
-            string sAuxFilesFolderPath = Application.StartupPath + "\\examples\\poweroff\\auxfiles";
-            return sAuxFilesFolderPath + "\\ability.data";
+            get { return Application.StartupPath + "\\examples\\poweroff\\auxfiles"; }
         }
 
         private void BasicConfigForm_Load(object sender, EventArgs e)
@@ -58,9 +57,7 @@ namespace pledit.CaseForm
         /// </summary>
         private void SaveAbilityData(int nProbRateEventCount)
         {
-            // 路径按本机分隔符书写，在非 Windows 系统上也能直接创建文件夹和文件。
-            string sFilePath = GetAbilityFilePath().Replace('\\', Path.DirectorySeparatorChar);
-            string sFolder = Path.GetDirectoryName(sFilePath);
+            string sFilePath = AuxFilesFolderPath + "\\ability.data";
             XmlDocument myDoc = new XmlDocument();
             myDoc.XmlResolver = null;
             XmlElement abilityElement = null;
@@ -80,9 +77,9 @@ namespace pledit.CaseForm
                     abilityElement = null;
                 }
             }
-            else if (!Directory.Exists(sFolder))
+            else if (!Directory.Exists(AuxFilesFolderPath))
             {
-                Directory.CreateDirectory(sFolder);
+                Directory.CreateDirectory(AuxFilesFolderPath);
             }
 
             if (abilityElement == null)

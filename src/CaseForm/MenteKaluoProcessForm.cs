@@ -92,7 +92,6 @@ namespace pledit.CaseForm
 
         private bool m_bRunning = false;
         private bool m_bCancelPending = false;
-        private bool m_bCloseAfterStop = false;
         private string m_sFailInfo = "";
         private Random m_rand;
 
@@ -167,7 +166,6 @@ namespace pledit.CaseForm
             {
                 MessageBox.Show(m_sFailInfo);
             }
-            m_bCloseAfterStop = true;
             this.Close();
         }
 
@@ -190,7 +188,7 @@ namespace pledit.CaseForm
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (!m_bCloseAfterStop && m_bRunning)
+            if (m_bRunning)
             {
                 e.Cancel = true;
                 btnStop.Enabled = false;
@@ -202,18 +200,6 @@ namespace pledit.CaseForm
         #endregion
 
         #region 仿真
-        private WorkspaceForm GetTreeWorkspace()
-        {
-            foreach (WorkspaceForm wf in ProjectInfo.Instance.workspaceList)
-            {
-                if (m_sCurrTreeName == wf.Text)
-                {
-                    return wf;
-                }
-            }
-            return null;
-        }
-
         private double NextUniform()
         {
             double u = m_rand.NextDouble();
@@ -469,7 +455,7 @@ namespace pledit.CaseForm
         /// </summary>
         private bool Simulate()
         {
-            WorkspaceForm wf = GetTreeWorkspace();
+            WorkspaceForm wf = FormToolUtils.FormUtils.GetWorkspaceByTreeName(m_sCurrTreeName);
             if (wf == null)
             {
                 m_sFailInfo = "没有找到故障树《" + m_sCurrTreeName + "》！";
@@ -487,12 +473,9 @@ namespace pledit.CaseForm
                 return false;
             }
             List<string> ltMiddleEventNames = new List<string>();
-            foreach (Node ndMiddle in wf.GetAllMiddleEventList())
+            foreach (string sName in wf.GetMiddleEventList().Keys)
             {
-                if (!ltMiddleEventNames.Contains(ndMiddle.Text))
-                {
-                    ltMiddleEventNames.Add(ndMiddle.Text);
-                }
+                ltMiddleEventNames.Add(sName);
             }
 
             if (m_bLifeTimeSimu)
@@ -615,10 +598,7 @@ namespace pledit.CaseForm
             m_htMiddleEventProbList.Clear();
             foreach (string sName in ltMiddleEventNames)
             {
-                if (!m_htMiddleEventProbList.ContainsKey(sName))
-                {
-                    m_htMiddleEventProbList.Add(sName, dtMiddleCount[sName] / dN);
-                }
+                m_htMiddleEventProbList.Add(sName, dtMiddleCount[sName] / dN);
             }
 
             m_ltProbImpoRateList.Clear();
@@ -759,7 +739,7 @@ namespace pledit.CaseForm
             m_htMiddleEventHappenTimeList.Clear();
             foreach (string sName in ltMiddleEventNames)
             {
-                if (dtMiddleTimeCount[sName] > 0 && !m_htMiddleEventHappenTimeList.ContainsKey(sName))
+                if (dtMiddleTimeCount[sName] > 0)
                 {
                     m_htMiddleEventHappenTimeList.Add(sName, dtMiddleTimeSum[sName] / dtMiddleTimeCount[sName]);
                 }

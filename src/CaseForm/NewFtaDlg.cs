@@ -73,27 +73,8 @@ namespace pledit.CaseForm
         private void btnOK_Click(object sender, EventArgs e)
         {
             string sName = txName.Text.Trim();
-            if (sName.Length == 0)
+            if (!FormToolUtils.FormUtils.IfValidName(sName, "故障树"))
             {
-                MessageBox.Show("故障树名称不能为空！");
-                return;
-            }
-            // 名称规则与工程浏览器中重命名相同。
-            if (sName.IndexOf(' ') >= 0)
-            {
-                MessageBox.Show("故障树名称中不能含有空格！");
-                return;
-            }
-            if (sName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0
-                || sName.IndexOfAny(Path.GetInvalidPathChars()) >= 0
-                || sName.IndexOf('\\') >= 0 || sName.IndexOf('/') >= 0)
-            {
-                MessageBox.Show("名称含有非法字符，请重新输入!");
-                return;
-            }
-            if (sName.Length > 30)
-            {
-                MessageBox.Show("名称不能过长!");
                 return;
             }
             if (IfNameInPrjFile(sName) || IfTreeFileExists(sName))

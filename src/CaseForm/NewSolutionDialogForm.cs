@@ -59,42 +59,12 @@ namespace pledit.CaseForm
             }
         }
 
-        /// <summary>
-        /// 名称规则与工程浏览器中重命名相同：不含空格和非法字符，不超过 30 个字符。
-        /// </summary>
-        private bool IfValidName(string sName)
-        {
-            if (sName.Length == 0)
-            {
-                MessageBox.Show("工程名称不能为空！");
-                return false;
-            }
-            if (sName.IndexOf(' ') >= 0)
-            {
-                MessageBox.Show("工程名称中不能含有空格！");
-                return false;
-            }
-            if (sName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0
-                || sName.IndexOfAny(Path.GetInvalidPathChars()) >= 0
-                || sName.IndexOf('\\') >= 0 || sName.IndexOf('/') >= 0)
-            {
-                MessageBox.Show("名称含有非法字符，请重新输入!");
-                return false;
-            }
-            if (sName.Length > 30)
-            {
-                MessageBox.Show("名称不能过长!");
-                return false;
-            }
-            return true;
-        }
-
         private void btnOK_Click(object sender, EventArgs e)
         {
             string sName = txName.Text.Trim();
             string sPath = txPath.Text.Trim();
 
-            if (!IfValidName(sName))
+            if (!FormToolUtils.FormUtils.IfValidName(sName, "工程"))
             {
                 return;
             }

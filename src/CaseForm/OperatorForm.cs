@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using pledit.ExpUtil;
 
 namespace pledit.CaseForm
 {
@@ -57,6 +58,9 @@ namespace pledit.CaseForm
         }
 
         #region 符号分类
+        /// <summary>
+        /// 结果为逻辑值的符号：比较符号和逻辑运算符。
+        /// </summary>
         private static bool IfLogicResultOperator(Constants.YtFuHaoType fh)
         {
             switch (fh)
@@ -67,31 +71,18 @@ namespace pledit.CaseForm
                 case Constants.YtFuHaoType.YT_EUQUAL_OR_SMALLER_OPERATOR:
                 case Constants.YtFuHaoType.YT_EQUAL_OPERATOR:
                 case Constants.YtFuHaoType.YT_NOT_EQUAL_OPERATOR:
-                case Constants.YtFuHaoType.YT_AND_OPERATOR:
-                case Constants.YtFuHaoType.YT_OR_OPERATOR:
-                case Constants.YtFuHaoType.YT_CONTRA_OPERATOR:
                     return true;
                 default:
-                    return false;
+                    return DataUtil.IfLogicOperator(fh);
             }
         }
 
+        /// <summary>
+        /// 结果为数值的符号：算术运算符和位运算符。
+        /// </summary>
         private static bool IfNumberResultOperator(Constants.YtFuHaoType fh)
         {
-            switch (fh)
-            {
-                case Constants.YtFuHaoType.YT_MUL_OPERATOR:
-                case Constants.YtFuHaoType.YT_DIV_OPERATOR:
-                case Constants.YtFuHaoType.YT_MOD_OPERATOR:
-                case Constants.YtFuHaoType.YT_ADD_OPERATOR:
-                case Constants.YtFuHaoType.YT_SUB_OPERATOR:
-                case Constants.YtFuHaoType.YT_BIT_AND_OPERATOR:
-                case Constants.YtFuHaoType.YT_BIT_OR_OPERATOR:
-                case Constants.YtFuHaoType.YT_BIT_CONTRA_OPERATOR:
-                    return true;
-                default:
-                    return false;
-            }
+            return DataUtil.IfArithOperator(fh) || DataUtil.IfBitOperator(fh);
         }
 
         /// <summary>
@@ -137,35 +128,30 @@ namespace pledit.CaseForm
                 return false;
             }
 
-            switch (m_emFatherOperator)
+            if (m_emFatherOperator == Constants.YtFuHaoType.YT_ASSIGN_OPERATOR)
             {
-                case Constants.YtFuHaoType.YT_ASSIGN_OPERATOR:
-                    if (m_nOldBrotherCount == 0)
-                    {
-                        // 赋值的左边必须是数据，只能是取元素。
-                        return fh == Constants.YtFuHaoType.YT_ELEM_OPERATOR;
-                    }
-                    return IfMatchLeftType(fh);
-                case Constants.YtFuHaoType.YT_ELEM_OPERATOR:
-                    // 取元素的第一个操作数是集合数据。
+                if (m_nOldBrotherCount == 0)
+                {
+                    // 赋值的左边必须是数据，只能是取元素。
                     return fh == Constants.YtFuHaoType.YT_ELEM_OPERATOR;
-                case Constants.YtFuHaoType.YT_AND_OPERATOR:
-                case Constants.YtFuHaoType.YT_OR_OPERATOR:
-                case Constants.YtFuHaoType.YT_CONTRA_OPERATOR:
-                    return IfLogicResultOperator(fh) || IfAnyResultOperator(fh);
-                case Constants.YtFuHaoType.YT_MUL_OPERATOR:
-                case Constants.YtFuHaoType.YT_DIV_OPERATOR:
-                case Constants.YtFuHaoType.YT_MOD_OPERATOR:
-                case Constants.YtFuHaoType.YT_ADD_OPERATOR:
-                case Constants.YtFuHaoType.YT_SUB_OPERATOR:
-                case Constants.YtFuHaoType.YT_BIT_AND_OPERATOR:
-                case Constants.YtFuHaoType.YT_BIT_OR_OPERATOR:
-                case Constants.YtFuHaoType.YT_BIT_CONTRA_OPERATOR:
-                    return IfNumberResultOperator(fh) || IfAnyResultOperator(fh);
-                default:
-                    // 比较符号等：按已有左操作数的类型选择。
-                    return IfMatchLeftType(fh);
+                }
+                return IfMatchLeftType(fh);
             }
+            if (m_emFatherOperator == Constants.YtFuHaoType.YT_ELEM_OPERATOR)
+            {
+                // 取元素的第一个操作数是集合数据。
+                return fh == Constants.YtFuHaoType.YT_ELEM_OPERATOR;
+            }
+            if (DataUtil.IfLogicOperator(m_emFatherOperator))
+            {
+                return IfLogicResultOperator(fh) || IfAnyResultOperator(fh);
+            }
+            if (IfNumberResultOperator(m_emFatherOperator))
+            {
+                return IfNumberResultOperator(fh) || IfAnyResultOperator(fh);
+            }
+            // 比较符号等：按已有左操作数的类型选择。
+            return IfMatchLeftType(fh);
         }
 
         private bool IfMatchLeftType(Constants.YtFuHaoType fh)

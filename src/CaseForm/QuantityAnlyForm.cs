@@ -80,18 +80,6 @@ namespace pledit.CaseForm
             tcQuantity.Visible = false;
         }
 
-        private WorkspaceForm GetTreeWorkspace()
-        {
-            foreach (WorkspaceForm wf in ProjectInfo.Instance.workspaceList)
-            {
-                if (m_sCurrTreeName == wf.Text)
-                {
-                    return wf;
-                }
-            }
-            return null;
-        }
-
         /// <summary>
         /// 读取时间点，不合法时提示并返回 false。
         /// </summary>
@@ -123,15 +111,6 @@ namespace pledit.CaseForm
             return false;
         }
 
-        private static string GetValueStr(object oValue)
-        {
-            if (oValue is double)
-            {
-                return StrOper.GetNormalizedValStr((double)oValue);
-            }
-            return Convert.ToString(oValue);
-        }
-
         /// <summary>
         /// 把“名称-值”表填入列表。中间事件以 {名称} 显示，虚事件不显示。
         /// </summary>
@@ -157,7 +136,7 @@ namespace pledit.CaseForm
                 ListViewItem lvItem = new ListViewItem();
                 lvItem.Text = Convert.ToString(nCount + 1);
                 lvItem.SubItems.Add(sShowName);
-                lvItem.SubItems.Add(GetValueStr(htValueList[sName]));
+                lvItem.SubItems.Add(StrOper.GetNormalizedValStr(htValueList[sName]));
                 lvList.Items.Add(lvItem);
                 nCount++;
             }
@@ -170,7 +149,7 @@ namespace pledit.CaseForm
             {
                 return;
             }
-            WorkspaceForm wf = GetTreeWorkspace();
+            WorkspaceForm wf = FormToolUtils.FormUtils.GetWorkspaceByTreeName(m_sCurrTreeName);
             if (wf == null)
             {
                 MessageBox.Show("没有找到故障树《" + m_sCurrTreeName + "》！");
@@ -198,14 +177,7 @@ namespace pledit.CaseForm
             txTopProb.Text = StrOper.GetNormalizedValStr(computeForm.m_dTopEvnetProp);
 
             // 中间事件：工作空间在计算顶事件概率时记录了每个中间事件的概率。
-            Hashtable htMiddleEventList = new Hashtable();
-            foreach (Alrerel.Graph.Node ndEvent in wf.GetAllMiddleEventList())
-            {
-                if (!htMiddleEventList.ContainsKey(ndEvent.Text))
-                {
-                    htMiddleEventList.Add(ndEvent.Text, 1);
-                }
-            }
+            Hashtable htMiddleEventList = wf.GetMiddleEventList();
             lvMiddleEventProb.Items.Clear();
             int nCount = 0;
             foreach (string sName in wf.m_htMiddleEventProbList.Keys)
@@ -217,7 +189,7 @@ namespace pledit.CaseForm
                 ListViewItem lvItem = new ListViewItem();
                 lvItem.Text = Convert.ToString(nCount + 1);
                 lvItem.SubItems.Add(sName);
-                lvItem.SubItems.Add(GetValueStr(wf.m_htMiddleEventProbList[sName]));
+                lvItem.SubItems.Add(StrOper.GetNormalizedValStr(wf.m_htMiddleEventProbList[sName]));
                 lvMiddleEventProb.Items.Add(lvItem);
                 nCount++;
             }

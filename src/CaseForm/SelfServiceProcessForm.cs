@@ -141,15 +141,6 @@ namespace pledit.CaseForm
             return null;
         }
 
-        private static string GetValueStr(object oValue)
-        {
-            if (oValue is double)
-            {
-                return StrOper.GetNormalizedValStr((double)oValue);
-            }
-            return Convert.ToString(oValue);
-        }
-
         private static string GetSimuValueStr(double dValue)
         {
             if (dValue == -1)
@@ -266,11 +257,11 @@ namespace pledit.CaseForm
                 m_htRelProbImpoList = new Hashtable();
                 foreach (string sName in computeForm.m_htProbImpoRateList.Keys)
                 {
-                    m_htProbImpoList.Add(sName, GetValueStr(computeForm.m_htProbImpoRateList[sName]));
+                    m_htProbImpoList.Add(sName, StrOper.GetNormalizedValStr(computeForm.m_htProbImpoRateList[sName]));
                     string sRel = "";
                     if (computeForm.m_htRelProbImpoRateList.ContainsKey(sName))
                     {
-                        sRel = GetValueStr(computeForm.m_htRelProbImpoRateList[sName]);
+                        sRel = StrOper.GetNormalizedValStr(computeForm.m_htRelProbImpoRateList[sName]);
                     }
                     m_htRelProbImpoList.Add(sName, sRel);
                 }
@@ -280,14 +271,13 @@ namespace pledit.CaseForm
         }
 
         /// <summary>
-        /// 概率仿真：顶事件、中间事件发生概率及各项重要度。
+        /// 对当前故障树做 nCount 次仿真的进度窗（概率仿真与寿命仿真共用的设置）。
         /// </summary>
-        private bool SimulateProb(WorkspaceForm wf)
+        private MenteKaluoProcessForm NewSimuForm(WorkspaceForm wf, int nCount)
         {
-            AddInfo("开始概率仿真（" + m_nSimuProbCount + "次）......");
             MenteKaluoProcessForm simuForm = new MenteKaluoProcessForm();
             simuForm.m_nCutSetType = m_bIfDynTree ? 1 : 0;
-            simuForm.m_nSimulateCount = m_nSimuProbCount;
+            simuForm.m_nSimulateCount = nCount;
             simuForm.m_htSparePartList = m_bIfDynTree ? wf.GetSparePartInfoForActiveTree() : new Hashtable();
             simuForm.m_sCurrTreeName = m_sTreeName;
             if (m_dTimePoint > 0)
@@ -296,6 +286,16 @@ namespace pledit.CaseForm
             }
             simuForm.m_nDataMode = m_nDataMode;
             simuForm.m_nFileIndex = m_nFileIndex;
+            return simuForm;
+        }
+
+        /// <summary>
+        /// 概率仿真：顶事件、中间事件发生概率及各项重要度。
+        /// </summary>
+        private bool SimulateProb(WorkspaceForm wf)
+        {
+            AddInfo("开始概率仿真（" + m_nSimuProbCount + "次）......");
+            MenteKaluoProcessForm simuForm = NewSimuForm(wf, m_nSimuProbCount);
             simuForm.ShowDialog();
             if (!simuForm.m_bComplete)
             {
@@ -303,12 +303,8 @@ namespace pledit.CaseForm
                 return false;
             }
             double dProb = simuForm.GetTopEventProb();
-            m_sSimuTopEventProbStr = (dProb == 0) ? "0" : StrOper.GetNormalizedValStr(dProb);
-            m_htSimuMiddleEventProbList = new Hashtable();
-            foreach (string sName in simuForm.m_htMiddleEventProbList.Keys)
-            {
-                m_htSimuMiddleEventProbList.Add(sName, Convert.ToDouble(simuForm.m_htMiddleEventProbList[sName]));
-            }
+            m_sSimuTopEventProbStr = StrOper.GetNormalizedValStr(dProb);
+            m_htSimuMiddleEventProbList = simuForm.m_htMiddleEventProbList;
             m_htSimuProbImpoList = new Hashtable();
             m_htSimuRelProbImpoList = new Hashtable();
             m_htSimuUnitImpoList = new Hashtable();
@@ -334,22 +330,12 @@ namespace pledit.CaseForm
         private bool SimulateLifeTime(WorkspaceForm wf)
         {
             AddInfo("开始寿命仿真（" + m_nSimuMTBFCount + "次）......");
-            MenteKaluoProcessForm simuForm = new MenteKaluoProcessForm();
-            simuForm.m_nCutSetType = m_bIfDynTree ? 1 : 0;
-            simuForm.m_nSimulateCount = m_nSimuMTBFCount;
-            simuForm.m_htSparePartList = m_bIfDynTree ? wf.GetSparePartInfoForActiveTree() : new Hashtable();
-            simuForm.m_sCurrTreeName = m_sTreeName;
-            if (m_dTimePoint > 0)
-            {
-                simuForm.m_dTimePoint = m_dTimePoint;
-            }
+            MenteKaluoProcessForm simuForm = NewSimuForm(wf, m_nSimuMTBFCount);
             if (m_bSimuSystemFaultRate && m_dFaultRateTimePoint > 0)
             {
                 simuForm.m_dFalutRateTimePoint = m_dFaultRateTimePoint;
             }
             simuForm.m_smSimuType = Constants.YtSimuType.YTSIMUTOPEVENTHAPPENTIME;
-            simuForm.m_nDataMode = m_nDataMode;
-            simuForm.m_nFileIndex = m_nFileIndex;
             simuForm.ShowDialog();
             if (!simuForm.m_bComplete)
             {
@@ -386,11 +372,7 @@ namespace pledit.CaseForm
             {
                 m_dSystemFaultRate = simuForm.m_dFaultRate;
             }
-            m_htSimuMiddleEventHappenTimeList = new Hashtable();
-            foreach (string sName in simuForm.m_htMiddleEventHappenTimeList.Keys)
-            {
-                m_htSimuMiddleEventHappenTimeList.Add(sName, Convert.ToDouble(simuForm.m_htMiddleEventHappenTimeList[sName]));
-            }
+            m_htSimuMiddleEventHappenTimeList = simuForm.m_htMiddleEventHappenTimeList;
             AddInfo("寿命仿真完成，顶事件平均发生时间：" + StrOper.GetNormalizedValStr(dMTTF));
             return true;
         }
@@ -410,13 +392,7 @@ namespace pledit.CaseForm
             m_sTreeName = wf.Text;
             m_sTopEventName = wf.WorkspaceCaseFlow.Nodes[0].Text;
             m_bStaDynTree = wf.m_bIfStaticDynTree;
-            foreach (Node ndMiddle in wf.GetAllMiddleEventList())
-            {
-                if (!m_htMiddleEventNameList.ContainsKey(ndMiddle.Text))
-                {
-                    m_htMiddleEventNameList.Add(ndMiddle.Text, 1);
-                }
-            }
+            m_htMiddleEventNameList = wf.GetMiddleEventList();
 
             AddInfo("模型：" + m_sTreeName + "，顶事件：" + m_sTopEventName);
             AddInfo((m_nModelType == 1 ? "动态故障树" : "静态故障树") + "：底事件" + m_nBottomEventCount + "个，动态门" + m_nDynLogicGateCount

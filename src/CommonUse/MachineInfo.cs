@@ -166,10 +166,11 @@ namespace pledit.CommonUse
                 {
                     return "";
                 }
+                string[] lines = File.ReadAllLines("/proc/cpuinfo");
                 StringBuilder sb = new StringBuilder();
                 foreach (string key in keys)
                 {
-                    foreach (string line in File.ReadAllLines("/proc/cpuinfo"))
+                    foreach (string line in lines)
                     {
                         int nColon = line.IndexOf(':');
                         if (nColon > 0 && line.Substring(0, nColon).Trim() == key)

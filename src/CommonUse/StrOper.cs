@@ -278,6 +278,15 @@ namespace pledit.CommonUse
         }
 
         /// <summary>
+        /// A value of a result table: a double as GetNormalizedValStr(double) shows it, anything
+        /// else (such as a "no data" note) as its text.
+        /// </summary>
+        public static String GetNormalizedValStr(object oVal)
+        {
+            return oVal is double ? GetNormalizedValStr((double)oVal) : Convert.ToString(oVal);
+        }
+
+        /// <summary>
         /// Same truncation as GetValStr, but a negative value keeps its sign inside the 8
         /// characters.
         /// </summary>

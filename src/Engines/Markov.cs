@@ -24,16 +24,14 @@ namespace MarkovChainDeal
         public Hashtable m_htFactorList;
 
         private Hashtable m_htLamdaList = new Hashtable();
-        private Hashtable m_htAlphaList = new Hashtable();
 
         /// <summary>
-        /// 事件名 -> 失效率，事件名 -> 休眠因子 α（非备件为 1）；两表以不带 '@'、'$' 标记的事件名为键，
-        /// α 表可以为 null。
+        /// 事件名 -> 失效率，以不带 '@'、'$' 标记的事件名为键。休眠因子 α 已含在调用者给出的
+        /// m_htFactorList 与 m_ltSSEventList 中，htAlphaList 不再另用。
         /// </summary>
         public void InitLamdaList(Hashtable htLamdaList, Hashtable htAlphaList)
         {
             m_htLamdaList = htLamdaList == null ? new Hashtable() : new Hashtable(htLamdaList);
-            m_htAlphaList = htAlphaList == null ? new Hashtable() : new Hashtable(htAlphaList);
         }
 
         /// <summary>
@@ -59,19 +57,7 @@ namespace MarkovChainDeal
                 adRate[k] = dLamda;
             }
             for (int k = 0; k < n; k++)
-            {
-                if (m_htFactorList != null)
-                {
-                    adExit[k] = Convert.ToDouble(m_htFactorList[ltEventList[k]]);
-                }
-                else
-                {
-                    //没有给出因子时：本步前进率加上其后各事件的 α·λ
-                    adExit[k] = adRate[k];
-                    for (int j = k + 1; j < n; j++)
-                        adExit[k] += GetAlpha(ltEventList[j]) * Convert.ToDouble(m_htLamdaList[GetBaseName(ltEventList[j])]);
-                }
-            }
+                adExit[k] = Convert.ToDouble(m_htFactorList[ltEventList[k]]);
 
             return GetAbsorbProb(adRate, adExit, m_dTimePoint);
         }
@@ -82,12 +68,6 @@ namespace MarkovChainDeal
             if (nLen > 0 && (sEvent[nLen - 1] == '@' || sEvent[nLen - 1] == '$'))
                 return sEvent.Substring(0, nLen - 1);
             return sEvent;
-        }
-
-        private double GetAlpha(string sEvent)
-        {
-            string sBase = GetBaseName(sEvent);
-            return m_htAlphaList.ContainsKey(sBase) ? Convert.ToDouble(m_htAlphaList[sBase]) : 1;
         }
 
         /// <summary>

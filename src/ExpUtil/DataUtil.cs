@@ -44,27 +44,7 @@ namespace pledit.ExpUtil
         /// </summary>
         public static bool IfValidIntegerStr(string sStr)
         {
-            if (string.IsNullOrEmpty(sStr))
-            {
-                return false;
-            }
-            int i = 0;
-            if (sStr[0] == '+' || sStr[0] == '-')
-            {
-                i = 1;
-            }
-            if (i >= sStr.Length)
-            {
-                return false;
-            }
-            for (; i < sStr.Length; i++)
-            {
-                if (sStr[i] < '0' || sStr[i] > '9')
-                {
-                    return false;
-                }
-            }
-            return true;
+            return IfValidDecimal(sStr) && sStr.IndexOf('.') < 0;
         }
 
         /// <summary>

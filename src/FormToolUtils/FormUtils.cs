@@ -1,3 +1,4 @@
+using System.IO;
 using System.Windows.Forms;
 using pledit.CaseForm;
 
@@ -17,6 +18,52 @@ namespace pledit.FormToolUtils
 			}
 
 			return false;
+        }
+
+        /// <summary>
+        /// 新建工程或故障树的名称（sKind 为“工程”或“故障树”）：规则与工程浏览器中重命名相同，
+        /// 不含空格和非法字符，不超过 30 个字符；不合规时提示并返回 false。
+        /// </summary>
+        public static bool IfValidName(string sName, string sKind)
+        {
+            if (sName.Length == 0)
+            {
+                MessageBox.Show(sKind + "名称不能为空！");
+                return false;
+            }
+            if (sName.IndexOf(' ') >= 0)
+            {
+                MessageBox.Show(sKind + "名称中不能含有空格！");
+                return false;
+            }
+            if (sName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0
+                || sName.IndexOfAny(Path.GetInvalidPathChars()) >= 0
+                || sName.IndexOf('\\') >= 0 || sName.IndexOf('/') >= 0)
+            {
+                MessageBox.Show("名称含有非法字符，请重新输入!");
+                return false;
+            }
+            if (sName.Length > 30)
+            {
+                MessageBox.Show("名称不能过长!");
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 打开的故障树中名为 sTreeName 的工作空间；没有时为 null。
+        /// </summary>
+        public static WorkspaceForm GetWorkspaceByTreeName(string sTreeName)
+        {
+            foreach (WorkspaceForm wf in ProjectInfo.Instance.workspaceList)
+            {
+                if (sTreeName == wf.Text)
+                {
+                    return wf;
+                }
+            }
+            return null;
         }
 
         /// <summary>
