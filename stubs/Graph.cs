@@ -568,7 +568,9 @@ namespace Alrerel.Graph
             }
         }
 
-        private void DrawItems(Graphics g, bool withSelection)
+        /// <summary>Draws the links and nodes; selectedNodesOnly leaves the unselected nodes out
+        /// (the links are drawn all the same).</summary>
+        private void DrawItems(Graphics g, bool withSelection, bool selectedNodesOnly = false)
         {
             g.SmoothingMode = SmoothingMode.AntiAlias;
             foreach (Link l in links)
@@ -578,7 +580,7 @@ namespace Alrerel.Graph
                 else DrawLink(g, l, withSelection && l.Selected);
             }
             foreach (Node n in nodes)
-                if (!n.Hidden) DrawNode(g, n, withSelection && n.Selected);
+                if (!n.Hidden && (!selectedNodesOnly || n.Selected)) DrawNode(g, n, withSelection && n.Selected);
         }
 
         private void DrawNode(Graphics g, Node n, bool selected)
@@ -705,12 +707,7 @@ namespace Alrerel.Graph
                 g.Clear(BackColor);
                 g.TranslateTransform(-area.X, -area.Y);
                 if (withGrid && Grid.Draw) DrawGrid(g, area);
-                List<Node> hiddenNodes = new List<Node>();
-                if (selectionOnly)
-                    foreach (Node n in nodes) if (!n.Selected && !n.Hidden) hiddenNodes.Add(n);
-                Silent(() => { foreach (Node n in hiddenNodes) n.Hidden = true; });
-                try { DrawItems(g, false); }
-                finally { Silent(() => { foreach (Node n in hiddenNodes) n.Hidden = false; }); }
+                DrawItems(g, false, selectionOnly);
             }
             return img;
         }
