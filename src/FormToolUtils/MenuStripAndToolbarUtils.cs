@@ -1017,7 +1017,8 @@ namespace pledit.FormToolUtils
 							Node ndMsgNode = null;					
 							// A node with an EventType is the event itself, and its gate type
 							// comes from its first successor. A gate node is reported through its
-							// parent at InLinks[0], so a selected gate must have an in-link.
+							// parent at InLinks[0]; a functional-dependency gate has no parent and
+							// is removed by itself, with the copies of its events.
 							if (nEventType >= 0)
 							{
 								ndMsgNode = node;
@@ -1038,11 +1039,10 @@ namespace pledit.FormToolUtils
 							{
 								nGateType = Convert.ToInt32(node.Properties["GateType"].Value);
 								Node.LinksCollection colInLinks = node.InLinks;
-								Link linkTmp = (Link)colInLinks[0];
-								ndMsgNode = linkTmp.Org;
+								ndMsgNode = colInLinks.Count > 0 ? ((Link)colInLinks[0]).Org : node;
 							}
 							sDeletedNode = ndMsgNode.Text;
-							if (nGateType != (int)Constants.YtLogicGateType.GT_TRANSIT)
+							if (nGateType != (int)Constants.YtLogicGateType.GT_TRANSIT && nGateType != (int)Constants.YtLogicGateType.YTDYNFUNCRELGATE)
 							{
 								sWarningMessage = "确认删除《" + sDeletedNode + "》节点吗？\r\n《提示：如果存在同名节点，也将一并删除！》";
 							}
@@ -1057,8 +1057,8 @@ namespace pledit.FormToolUtils
 							List <Node> ndRtnLst = new List<Node>();
 							bool bIfInFuncRelGate = false;
 							// A non-transit deletion removes every node with the same name, as the
-							// warning says; a transit deletion removes only that one node.
-							if (nGateType != (int)Constants.YtLogicGateType.GT_TRANSIT)
+							// warning says; a transit or FDEP deletion removes only that one node.
+							if (nGateType != (int)Constants.YtLogicGateType.GT_TRANSIT && nGateType != (int)Constants.YtLogicGateType.YTDYNFUNCRELGATE)
 							{
 								ndRtnLst = wf.GetNodeListWithSameName(ndMsgNode.Text);
 							}

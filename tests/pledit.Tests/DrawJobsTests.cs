@@ -95,27 +95,53 @@ namespace pledit.Tests
             });
         }
 
+        // An FDEP gate with trigger A and triggered event C, as the dialog's pickers fill them in.
+        private static Node AddFdep(Mainform main)
+        {
+            Ui.Answer<FuncRelGateForm>(f =>
+            {
+                Ui.Field<TextBox>(f, "txConNodeName").Text = "A";
+                f.m_nTriggerNodeIndex = Find("A").Index;
+                f.m_bLeafTrigerNode = true;
+                ListViewItem row = new ListViewItem("1");
+                row.SubItems.Add("C");
+                row.Tag = Find("C").Index;
+                Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                Ui.Field<Button>(f, "buttonOK").PerformClick();
+            });
+            Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+            return Nodes().Single(n => Prop(n, "GateType") == "14");
+        }
+
         [Fact]
         public void FunctionalDependencyGateJoinsTheTriggerToTheTriggeredEvent()
         {
             Run(main =>
             {
                 DrawTree(main);
-                // The trigger and the triggered event as the dialog's pickers fill them in.
-                Ui.Answer<FuncRelGateForm>(f =>
-                {
-                    Ui.Field<TextBox>(f, "txConNodeName").Text = "A";
-                    f.m_nTriggerNodeIndex = Find("A").Index;
-                    f.m_bLeafTrigerNode = true;
-                    ListViewItem row = new ListViewItem("1");
-                    row.SubItems.Add("C");
-                    row.Tag = Find("C").Index;
-                    Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
-                    Ui.Field<Button>(f, "buttonOK").PerformClick();
-                });
-                Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
-                Node fdep = Nodes().Single(n => Prop(n, "GateType") == "14");
+                Node fdep = AddFdep(main);
                 Assert.Equal(new[] { "A", "C" }, fdep.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
+            });
+        }
+
+        [Fact]
+        public void DeletingAFunctionalDependencyGateRemovesItWithItsCopiesUntilUndo()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                int count = Nodes().Length;
+                AddFdep(main);
+                Select("FDEP");
+                Ui.Reply(DialogResult.Yes);
+                Ui.Call(main, "MenuItemEditDelete_Click", null, EventArgs.Empty);
+                Assert.Equal("确认删除《FDEP》节点吗？", Ui.Messages.Single());
+                Assert.Equal(count, Nodes().Length);
+                Assert.Equal(new[] { "B", "C" }, Children("M1"));
+
+                Ui.Call(main, "toolStripButton1Undo_Click", null, EventArgs.Empty);
+                Assert.Single(Nodes(), n => Prop(n, "GateType") == "14");
+                Assert.Same(Tree(), ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().Single());
             });
         }
 
