@@ -241,23 +241,23 @@ namespace pledit.CaseForm
                         switch (nGateType)
                         {
                             case 0:
-                                Node ndSigle = ndCurr.Children[0];
+                                Node ndSigle = ((Item)ndCurr).Children[0];
                                 newPointForSon.X = newPoint.X + Constants.YT_GATE_NODE_WIDTH / 2 - 3;
                                 newPointForSon.Y = newPoint.Y + Constants.YT_GATE_NODE_HEIGHT / 2 - 3;
                                 ndSigle.Location = newPointForSon;
                                 break;
                             case 1:
-                                Node ndDouble = ndCurr.Children[0];//门的第一个子节点
+                                Node ndDouble = ((Item)ndCurr).Children[0];//门的第一个子节点
                                 newPointForSon.X = newPoint.X + Constants.YT_GATE_NODE_WIDTH / 2 - 3;//X坐标_门的宽度/2-3
                                 newPointForSon.Y = newPoint.Y + Constants.YT_GATE_NODE_HEIGHT / 3;//Y坐标 _为门的高度/3
                                 ndDouble.Location = newPointForSon;
-                                Node ndDouble1 = ndCurr.Children[1];//门的第二个子节点
+                                Node ndDouble1 = ((Item)ndCurr).Children[1];//门的第二个子节点
                                 newPointForSon.X = newPoint.X + Constants.YT_GATE_NODE_WIDTH / 2;// X坐标 _为门的宽度/2
                                 newPointForSon.Y = newPoint.Y + Constants.YT_GATE_NODE_HEIGHT / 3 - 3;// Y坐标 _为门的高度/3-3
                                 ndDouble1.Location = newPointForSon;
                                 break;
                             case 2:
-                                Node ndTriple = ndCurr.Children[0];
+                                Node ndTriple = ((Item)ndCurr).Children[0];
                                 newPointForSon.X = newPoint.X + Constants.YT_GATE_NODE_WIDTH / 2 - 18;
                                 newPointForSon.Y = newPoint.Y + Constants.YT_GATE_NODE_HEIGHT / 2 - 3;
                                 ndTriple.Location = newPointForSon;

@@ -2991,8 +2991,8 @@ namespace pledit.CaseForm
     private void toolStripButtonZheXian_Click(object sender, EventArgs e)
     {
       this.menuItemViewLinkStyleLine.Checked = false;
-      this.menuItemViewLinkStyleCurve.Checked = true;
-      this.menuItemViewLinkStyleOrthLine.Checked = false;
+      this.menuItemViewLinkStyleCurve.Checked = false;
+      this.menuItemViewLinkStyleOrthLine.Checked = true;
       this.m_lsLineType = LineStyle.Orth;
       MenuStripAndToolbarUtils.SetActiveTreeLinkStyles(LineStyle.Orth);
     }
@@ -3000,8 +3000,8 @@ namespace pledit.CaseForm
     private void toolStripButtonCurve_Click(object sender, EventArgs e)
     {
       this.menuItemViewLinkStyleLine.Checked = false;
-      this.menuItemViewLinkStyleCurve.Checked = false;
-      this.menuItemViewLinkStyleOrthLine.Checked = true;
+      this.menuItemViewLinkStyleCurve.Checked = true;
+      this.menuItemViewLinkStyleOrthLine.Checked = false;
       this.m_lsLineType = LineStyle.Curve;
       MenuStripAndToolbarUtils.SetActiveTreeLinkStyles(LineStyle.Curve);
     }
@@ -3084,8 +3084,8 @@ namespace pledit.CaseForm
     private void ToolStripMenuItemLineTypeZheZian_Click(object sender, EventArgs e)
     {
         this.menuItemViewLinkStyleLine.Checked = false;
-        this.menuItemViewLinkStyleCurve.Checked = true;
-        this.menuItemViewLinkStyleOrthLine.Checked = false;
+        this.menuItemViewLinkStyleCurve.Checked = false;
+        this.menuItemViewLinkStyleOrthLine.Checked = true;
         this.m_lsLineType = LineStyle.Orth;
         MenuStripAndToolbarUtils.SetActiveTreeLinkStyles(LineStyle.Orth);
     }
@@ -3195,7 +3195,7 @@ namespace pledit.CaseForm
           QuantityAnlyForm quantityForm = new QuantityAnlyForm();
           topNode = wf.WorkspaceCaseFlow.Nodes[0];
           quantityForm.m_sTopEventName = topNode.Text;
-          quantityForm.m_sCurrTreeName = wf.Text;
+          quantityForm.m_sCurrTreeName = targetTreeName;
           quantityForm.m_nProductState = m_nProductState;
           quantityForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
           //update::2012-01-30
@@ -3256,7 +3256,7 @@ namespace pledit.CaseForm
 
                 // An empty cut set table is passed to the simulation form.
                 mengtekaluoForm.m_htMinCurSet = htMinCurSet;
-                mengtekaluoForm.m_sCurrTreeName = wf.Text;
+                mengtekaluoForm.m_sCurrTreeName = targetTreeName;
                 //update::
                 if (bIfDynTree)
                 {
@@ -3707,7 +3707,7 @@ namespace pledit.CaseForm
             Node topNode;
             topNode = wf.WorkspaceCaseFlow.Nodes[0];
             simuForm.m_sTopEventName = topNode.Text;
-            simuForm.m_sCurrTreeName = wf.Text;
+            simuForm.m_sCurrTreeName = targetTreeName;
             simuForm.m_htSparePartList = htSparePartList;
             simuForm.m_nProductState = m_nProductState;
             simuForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
@@ -3998,7 +3998,7 @@ namespace pledit.CaseForm
               structimpoForm.m_nCutSetType = 0;
             }
             structimpoForm.m_htCurrWsFdepTable = wf.m_htFdepTable;
-            structimpoForm.m_sCurrTreeName = wf.Text;
+            structimpoForm.m_sCurrTreeName = targetTreeName;
             structimpoForm.m_nProductState = m_nProductState;
             structimpoForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
             structimpoForm.ShowDialog();

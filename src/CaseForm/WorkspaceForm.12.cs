@@ -92,8 +92,6 @@ namespace pledit.CaseForm
 			this.Name = "WorkspaceForm";
 			this.Text = "Workspace";
 			this.Activated += new System.EventHandler(this.WorkspaceForm_Activated);
-			// Mono 下停靠的文档窗从不触发 Activated：焦点进入本窗（点击画布）时同样记为当前树
-			this.Enter += new System.EventHandler(this.WorkspaceForm_Activated);
 			this.Load += new System.EventHandler(this.WorkspaceForm_Load);
 			this.ResumeLayout(false);
 
