@@ -36,7 +36,6 @@ namespace Alrerel.Graph
         public event BeforeRemoveNodeEventHandler BeforeRemoveNode;
         public event ReadXMLNodeExtraDataEventHandler ReadXMLNodeExtraData;
         public event WriteXMLNodeExtraDataEventHandler WriteXMLNodeExtraData;
-        public event EventHandler SelectionChange;
 
         internal readonly List<Node> nodes = new List<Node>();
         internal readonly List<Link> links = new List<Link>();
@@ -60,9 +59,7 @@ namespace Alrerel.Graph
             CanDrawNode = true;
             MultiSel = true;
             CanMultiLink = true;
-            SendSelectionChangeEvent = true;
             LinkCreationMode = LinkCreationMode.Manual;
-            LinkHandleSize = HandleSize.Medium;
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
         }
 
@@ -135,7 +132,6 @@ namespace Alrerel.Graph
         {
             UpdateExtent();
             Invalidate();
-            RaiseSelectionChange();
         }
 
         /// <summary>Called by items when they change.</summary>
@@ -331,22 +327,12 @@ namespace Alrerel.Graph
             internal void Add(Item item) { if (!InnerList.Contains(item)) List.Add(item); }
             internal void Remove(Item item) { if (InnerList.Contains(item)) List.Remove(item); }
 
-            protected override void OnInsertComplete(int index, object value) { ((Item)value).selected = true; graph.SelectionChanged(); }
-            protected override void OnRemoveComplete(int index, object value) { ((Item)value).selected = false; graph.SelectionChanged(); }
+            protected override void OnInsertComplete(int index, object value) { ((Item)value).selected = true; graph.Redraw(); }
+            protected override void OnRemoveComplete(int index, object value) { ((Item)value).selected = false; graph.Redraw(); }
             protected override void OnClear() { foreach (Item i in InnerList) i.selected = false; }
-            protected override void OnClearComplete() { graph.SelectionChanged(); }
+            protected override void OnClearComplete() { graph.Redraw(); }
         }
 
-        private void SelectionChanged()
-        {
-            Redraw();
-            RaiseSelectionChange();
-        }
-
-        private void RaiseSelectionChange()
-        {
-            if (SendSelectionChangeEvent && SelectionChange != null) SelectionChange(this, EventArgs.Empty);
-        }
         #endregion
 
         #region geometry

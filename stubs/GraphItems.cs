@@ -48,10 +48,11 @@ namespace Alrerel.Graph
     public enum AttachmentStyle { Free, Child, Perimeter, Inside, Index }
     public enum GridStyle { Point, Doted2 = Point, Line }
     public enum LinkCreationMode { None, Manual, CLMARROW }
-    public enum HandleSize { Small = 2, Size3 = 3, Medium = 4, Large = 6 }
+    public enum HandleSize { Size3 = 3, Large = 6 }
     public enum ShadowStyle { None, Se }
     public enum AutoSize { None, BestFit, MinimizeSize, Grow, Width }
-    public enum Alignment { TopLeft, TopCenter, TopRight, CenterLeft, CenterCenter, CenterRight, BottomLeft, BottomCenter, BottomRight }
+    /// <summary>Row and column of a 3 x 3 grid: value = row * 3 + column.</summary>
+    public enum Alignment { CenterCenter = 4, BottomLeft = 6, BottomCenter = 7 }
     #endregion
 
     #region properties by name
