@@ -1274,18 +1274,15 @@ namespace pledit.CaseForm
 
         }
         /// <summary>
-        /// Collects the spare parts in the chain whose main parts do not appear earlier in the
-        /// chain, with their sleep factors. Each event is recorded only after its own check, so it
-        /// is compared with earlier events alone.
+        /// Collects the spare parts in the chain that fail while not yet in use (see
+        /// IfSparePartInUse), with their sleep factors: they fail at the dormant rate.
         /// </summary>
         private Hashtable GetSSEventList(List<string> ltEventList, Hashtable htSpareList)
         {
             Hashtable htSSList = new Hashtable();
             Hashtable htMianPartList = new Hashtable();
-            Hashtable htMainState = null;
            
             SparePartData yStcSpareData;
-            bool bExit = false;
 
             foreach (string strEventName in ltEventList)
             {
@@ -1293,17 +1290,7 @@ namespace pledit.CaseForm
                 if (m_htSpareList.ContainsKey(strEventName))
                 {
                     yStcSpareData = (SparePartData)htSpareList[strEventName];
-                    htMainState = yStcSpareData.htMainPartList;
-                    foreach (string sName in htMainState.Keys)
-                    {
-                        int nState = (int)htMainState[sName];
-                        if (htMianPartList.ContainsKey(sName))
-                        {
-                            bExit = true;
-                            break;
-                        }
-                    }
-                    if (bExit == false)
+                    if (!IfSparePartInUse(strEventName, ltEventList, htMianPartList.Count))
                     {
                         htSSList.Add(strEventName, yStcSpareData.dSleepFactor);
                     }
@@ -1312,6 +1299,29 @@ namespace pledit.CaseForm
                 htMianPartList.Add(strEventName, 1);
             }
             return htSSList;
+        }
+
+        /// <summary>
+        /// Whether spare part sName is in use once the first nPos events of the chain have failed:
+        /// one of its main parts has failed, and a main part that is itself a spare part would be
+        /// in use too. In a warm spare gate (A, S1, S2) S1 takes over when A has failed and S2
+        /// when A and S1 have, in either order. An event that is no spare part is not one in use.
+        /// </summary>
+        private bool IfSparePartInUse(string sName, List<string> ltEventList, int nPos)
+        {
+            if (!m_htSpareList.ContainsKey(sName))
+            {
+                return false;
+            }
+            foreach (string sMain in ((SparePartData)m_htSpareList[sName]).htMainPartList.Keys)
+            {
+                int nIndex = ltEventList.IndexOf(sMain);
+                if (nIndex >= 0 && nIndex < nPos && (!m_htSpareList.ContainsKey(sMain) || IfSparePartInUse(sMain, ltEventList, nPos)))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
         /// <summary>
         /// 获取马尔科夫中的基本事件要素列表
@@ -1330,9 +1340,7 @@ namespace pledit.CaseForm
             Hashtable htStandAloneList = new Hashtable();
 
             Hashtable htMianPartList = new Hashtable();
-            Hashtable htMainState = null;
            
-            SparePartData yStcSpareData;
             bool bExit = false;
 
             int nPreLevel = 1;
@@ -1351,19 +1359,8 @@ namespace pledit.CaseForm
             int nPreLevel1 = 0;
             string strPreName1 = "";
 
-            Hashtable htNameIndex=new Hashtable();
-            int index = 0;
-            // Position of each event in the chain, used to tell whether a spare part's main part
-            // comes earlier.
-            foreach (string sName1 in ltEventList)
-            {
-                htNameIndex.Add(sName1, index);
-                index++;
-            }
-            
             string strCur = "";
             int n;
-            int nMinIndex = 100000;
 
             char ch = 'a';
             int nLen = 0;
@@ -1409,7 +1406,7 @@ namespace pledit.CaseForm
                         }
                         if (htAlphaList.ContainsKey(base2))
                         {
-                            dAlpah = Convert.ToDouble(htAlphaList[base2]);
+                            dAlpah = IfSparePartInUse(base2, ltEventList, nPreLevel1 - 1) ? 1 : Convert.ToDouble(htAlphaList[base2]);
                             dBeta = Convert.ToDouble(htEventLamdaList[base2]);
 
                             dVal += dAlpah * dBeta;
@@ -1420,28 +1417,9 @@ namespace pledit.CaseForm
                 }
                 else
                 {
-                    // For a spare part, the spare's rate enters in full when one of its main parts
-                    // lies at or before the current position; otherwise it is scaled by the
-                    // spare's alpha (dAlphaCom).
-                    yStcSpareData = (SparePartData)htSpareList[base1];
-                    htMainState = yStcSpareData.htMainPartList;
-                    nMinIndex = 1000000;
-                    foreach (string sName2 in htMainState.Keys)
-                    {
-                        if (htNameIndex.ContainsKey(sName2))
-                        {
-                            index = Convert.ToInt16(htNameIndex[sName2]);
-                            if (index < nMinIndex)
-                            {
-                                nMinIndex = index;
-                                if (nMinIndex < nPreLevel1)
-                                {
-                                    bExit = true;
-                                    break;
-                                }
-                            }
-                        }
-                    }
+                    // For a spare part, the spare's rate enters in full when it is in use by the
+                    // current position; otherwise it is scaled by the spare's alpha (dAlphaCom).
+                    bExit = IfSparePartInUse(base1, ltEventList, nPreLevel1 - 1);
                     if (bExit)
                     {
                         dVal = 0;
@@ -1460,7 +1438,7 @@ namespace pledit.CaseForm
                             }
                             if (htAlphaList.ContainsKey(base2))
                             {
-                                dAlpah = Convert.ToDouble(htAlphaList[base2]);
+                                dAlpah = IfSparePartInUse(base2, ltEventList, nPreLevel1 - 1) ? 1 : Convert.ToDouble(htAlphaList[base2]);
                                 dBeta = Convert.ToDouble(htEventLamdaList[base2]);
                                 dVal += dAlpah * dBeta;
                             }
@@ -1486,7 +1464,7 @@ namespace pledit.CaseForm
                             }
                             if (htAlphaList.ContainsKey(base2))
                             {
-                                dAlpah = Convert.ToDouble(htAlphaList[base2]);
+                                dAlpah = IfSparePartInUse(base2, ltEventList, nPreLevel1 - 1) ? 1 : Convert.ToDouble(htAlphaList[base2]);
                                 dBeta = Convert.ToDouble(htEventLamdaList[base2]);
                                 dVal += dAlpah * dBeta;
                             }

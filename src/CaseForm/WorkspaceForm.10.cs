@@ -371,9 +371,13 @@ namespace pledit.CaseForm
                         // Two spares with the same text make Hashtable.Add throw
                         // ArgumentException.
                         htSpareList.Add(sPartName, spa);
+                        // The next spare takes over from this one: its main part is this spare.
+                        htMainPartList = new Hashtable();
+                        htMainPartList.Add(sPartName, nGateType);
+                        spa.htMainPartList = htMainPartList;
                     }
-                    // From here on nCount stays 1, so only the first link is taken as the main
-                    // part.
+                    // From here on nCount stays 1, so only the first link is taken as the gate's
+                    // main part.
                     nCount = nCount = 1;
                 }
             }

@@ -11,7 +11,7 @@ namespace DynSetExpParser
     /// <summary>
     /// 把 TreeAnlyUtil.GetOneCutSetStr 生成的一个割集表达式（事件代码形式）展开为最小割序列。
     /// 表达式：';' 连接无序的部分（与），'&lt;' 连接有先后的部分，"[ ]" 为动态门的一组，
-    /// "{ }" 为备件门的一组（主件在前，备件在后），"(code)" 为状态 1 的事件。
+    /// "{ }" 为温备件门的一组（主件在前，备件在后；备件休眠中也会失效，组内不限先后），"(code)" 为状态 1 的事件。
     /// 一部分的发生时刻是其中最后一个事件的发生时刻；"X&lt;Y" 要求 X 先于 Y 发生。
     /// 每个割序列是满足全部先后约束的一个事件全排列，事件名以 '&lt;' 连接，如 "A&lt;B&lt;C"；
     /// 同一事件在表达式中出现多次只算一个事件。
@@ -393,7 +393,7 @@ namespace DynSetExpParser
         {
             if (nd.sName != null)
                 return;
-            if (nd.bSeq)
+            if (nd.bSeq && !nd.bSpareGroup)
             {
                 List<int[]> ltSons = new List<int[]>();
                 foreach (ExpNode ndSon in nd.ltSons)

@@ -234,21 +234,21 @@ namespace pledit.Tests
                 try
                 {
                     // T = warm spare gate: main A (rate 0.002), spares S1 (rate 0.001, dormant
-                    // 0.0005) and S2 (rate 0.0015, dormant 0.0003); the one cut sequence A<S1<S2.
+                    // 0.0005) and S2 (rate 0.0015, dormant 0.0003). A dormant spare can fail
+                    // first, so the three fail in any order: six cut sequences.
                     Add(main, null, "T", 12);
                     Add(main, "T", "A", -1, "0.002");
                     Add(main, "T", "S1", -1, "0.001", dormProb: "0.0005");
                     Add(main, "T", "S2", -1, "0.0015", dormProb: "0.0003");
-                    Assert.Equal(new[] { "A<S1<S2=" }, CutSetsBehindCheck(Tree()).ToArray());
-                    // A fails at x (both spares dormant till then), S1 at x + u (S2 still
-                    // dormant), then S2 by t: the inner integral in closed form, the outer by Simpson.
-                    double la = 0.002, l1 = 0.001, d1 = 0.0005, l2 = 0.0015, d2 = 0.0003, t = 1000, b = l1 + d2;
-                    Func<double, double> inner = r => l1 / b * (1 - Math.Exp(-b * r)) - l1 * Math.Exp(-l2 * r) * (Math.Exp((l2 - b) * r) - 1) / (l2 - b);
-                    int n = 2000;
-                    double h = t / n, p = 0;
-                    for (int i = 0; i <= n; i++)
-                        p += (i == 0 || i == n ? 1 : (i % 2 == 1 ? 4 : 2)) * la * Math.Exp(-(la + d1 + d2) * i * h) * inner(t - i * h);
-                    Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - p * h / 3, -2e-6, 2e-6);
+                    Assert.Equal(new[] { "A<S1<S2=", "A<S2<S1=", "S1<A<S2=", "S1<S2<A=", "S2<A<S1=", "S2<S1<A=" }, CutSetsBehindCheck(Tree()).OrderBy(x => x, StringComparer.Ordinal).ToArray());
+                    // S1 takes over when A fails; X, the time both A and S1 have failed, has
+                    // F(x) = 1 - e^-la x - la/c (e^-l1 x - e^-(la+d1) x), c = la + d1 - l1. S2 is
+                    // dormant till X, then active: P = F(t) - e^-l2 t * integral of f(x) e^(l2-d2) x.
+                    double la = 0.002, l1 = 0.001, d1 = 0.0005, l2 = 0.0015, d2 = 0.0003, t = 1000, c = la + d1 - l1, m = l2 - d2;
+                    Func<double, double> I = k => (1 - Math.Exp(-(k - m) * t)) / (k - m);
+                    double p = 1 - Math.Exp(-la * t) - la / c * (Math.Exp(-l1 * t) - Math.Exp(-(la + d1) * t))
+                        - Math.Exp(-l2 * t) * (la * I(la) + la / c * (l1 * I(l1) - (la + d1) * I(la + d1)));
+                    Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - p, -2e-6, 2e-6);
                 }
                 finally { main.Close(); }
             });
