@@ -1960,6 +1960,9 @@ namespace pledit.CaseForm
                         dLamda = Convert.ToDouble(-Math.Log(1 - dProb) / m_dTimePoint);
                     }
                 }
+                // A triggered event fails at the earlier of its own failure and its FDEP
+                // trigger's, so the trigger's rate adds to its own.
+                dLamda -= Math.Log(1 - FormUtils.GetWorkspaceByTreeName(ProjectInfo.Instance.m_sCurrActivedTreeName).GetFdepTriggerProb(strName)) / m_dTimePoint;
                 lmMalist.Add(strName, dLamda);
             }
             return lmMalist;

@@ -1116,6 +1116,20 @@ namespace pledit.CaseForm
 			return dEvenValue;
 		}
 
+		/// <summary>
+		/// Probability that the trigger of the FDEP gate forcing sEventName has failed by the time
+		/// point (m_htFdepEventList, as GetFdepEventList last filled it); 0 for an event no FDEP
+		/// gate forces, or a trigger without a probability yet.
+		/// </summary>
+		public double GetFdepTriggerProb(string sEventName)
+		{
+			if(!m_htFdepEventList.ContainsKey(sEventName))
+			{
+				return 0;
+			}
+			return Math.Max(GetNodeProb(GetFirstNodeWithSpecName(Convert.ToString(m_htFdepEventList[sEventName])), false), 0);
+		}
+
 
 		private bool IfStaticParentGate(Node ndCurrEvent)
 		{

@@ -49,6 +49,18 @@ namespace pledit.Tests
             Add(main, "T", "C", -1, "0.5");
         }
 
+        // T = priority AND(A, B), failure rates 0.001 and 0.002.
+        private static void PriorityAndTree(Mainform main)
+        {
+            Add(main, null, "T", 9);
+            Add(main, "T", "A", -1, "0.001");
+            Add(main, "T", "B", -1, "0.002");
+        }
+
+        // A fails before B, both by t: la/(la+lb)(1 - e^-(la+lb)t) - e^-lb t (1 - e^-la t).
+        private static double PriorityAnd(double la, double lb, double t) =>
+            la / (la + lb) * (1 - Math.Exp(-(la + lb) * t)) - Math.Exp(-lb * t) * (1 - Math.Exp(-la * t));
+
         // What Mainform.AttrAnly runs once the tree has passed its check: the cut-set parse and
         // the cut-set list, with the fields it hands on.
         private static List<string> CutSetsBehindCheck(WorkspaceForm wf)
@@ -208,18 +220,12 @@ namespace pledit.Tests
                 Mainform main = NewProject(1);
                 try
                 {
-                    // T = priority AND(A, B), failure rates 0.001 and 0.002, t = 1000:
-                    // P = la/(la+lb)(1 - e^-(la+lb)t) - e^-lb t (1 - e^-la t).
-                    Add(main, null, "T", 9);
-                    Add(main, "T", "A", -1, "0.001");
-                    Add(main, "T", "B", -1, "0.002");
+                    PriorityAndTree(main);
                     Ui.Messages.Clear();
                     Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
                     Assert.Contains(Ui.Messages, m => m.Contains("试用版不能对动态门进行定量分析"));
                     Assert.Equal(new[] { "A<B=" }, CutSetsBehindCheck(Tree()).ToArray());
-                    double la = 0.001, lb = 0.002, t = 1000;
-                    double p = la / (la + lb) * (1 - Math.Exp(-(la + lb) * t)) - Math.Exp(-lb * t) * (1 - Math.Exp(-la * t));
-                    Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - p, -2e-6, 2e-6);
+                    Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - PriorityAnd(0.001, 0.002, 1000), -2e-6, 2e-6);
                 }
                 finally { main.Close(); }
             });
@@ -293,6 +299,39 @@ namespace pledit.Tests
                     Add(main, null, "T", 0);
                     Add(main, "T", "A", -1, "0.1");
                     Assert.All(buttons, b => Assert.True(Ui.Field<ToolStripButton>(main, b).Enabled));
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void FunctionalDependencyTriggerForcesItsEventInTheTopProbability()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    // T = priority AND(A, B) and an FDEP gate whose new trigger E (rate 0.0005)
+                    // forces B: the dialog as its new-trigger button and its picker fill it in,
+                    // then E's rate set by modifying the node.
+                    PriorityAndTree(main);
+                    Ui.Answer<FuncRelGateForm>(f =>
+                    {
+                        f.m_bLeafTrigerNode = false;
+                        Ui.Field<TextBox>(f, "txConNodeName").Text = "E";
+                        ListViewItem row = new ListViewItem("1");
+                        row.SubItems.Add("B");
+                        row.Tag = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "B").Index;
+                        Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                        Ui.Field<Button>(f, "buttonOK").PerformClick();
+                    });
+                    Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+                    Select("E");
+                    Ui.Answer<NodeData>(f => { f.tbProb.Text = "0.0005"; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                    Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                    // B fails at the earlier of B and E, at rate 0.002 + 0.0005.
+                    Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - PriorityAnd(0.001, 0.0025, 1000), -2e-6, 2e-6);
                 }
                 finally { main.Close(); }
             });
