@@ -3788,42 +3788,11 @@ namespace pledit.CaseForm
             int nServiceType = serviceForm.GetServiceType();
             if (nServiceType > 0)
             {
-              int nProbSimuCount = serviceForm.GetProbSimuCount();
-              int nBottomEventCount = serviceForm.GetBottomEventCount();
-              int nDynGateCount = serviceForm.GetDynGateCount();
-              int nFileIndex = serviceForm.m_nFileIndex;
-
-              SelfServiceProcessForm processForm = new SelfServiceProcessForm();
-              processForm.m_htCurrWsFdepTable = m_htCurrWsFdepTable;
-
-              processForm.m_nServiceType = nServiceType;
-              processForm.m_nSimuProbCount = nProbSimuCount;
-              processForm.m_bIfComputeTopProb = serviceForm.m_bComputeTopProb;
-              //update::
-              processForm.m_bExtractMinCutSet = serviceForm.m_bGetMinCutSet;
-              processForm.SetBottomEventCount(nBottomEventCount);
-              processForm.SetDynLogicGateCount(nDynGateCount);
-              processForm.m_dTimePoint = serviceForm.m_dTimePoint;
-              processForm.m_bSimuMTBF = serviceForm.m_bSimuMTBF;
-              //update::
-              processForm.m_bSimuTopEventProb = serviceForm.m_bSimuTopEventProb;
-              if (serviceForm.m_bDynTree)
-              {
-                processForm.m_nModelType = 1;
-              }
-              processForm.m_nDataMode = nDataMode;
-              processForm.m_nFileIndex = nFileIndex;
-              //update::
-              processForm.m_bIfDynTree = serviceForm.m_bDynTree;
-
-              processForm.m_bComputeStrcutImpo = serviceForm.m_bGetStructImpoRate;
-              //add::2013-1-6 for ref  if have gate type which not and ,or
-              processForm.m_bHaveGateNotAndOr = serviceForm.m_bHaveGateNotAndOr;
+              SelfServiceProcessForm processForm = NewServiceProcessForm(serviceForm, nDataMode, nServiceType);
               //announce the state
               processForm.m_nState = this.m_nProductState;
               //add::v5.5.4
               processForm.m_nAnlyProcStyle = 1;
-              processForm.m_nSimuMTBFCount = serviceForm.GetMTBFSimuCount();
               
               processForm.ShowDialog();
 
@@ -3872,60 +3841,66 @@ namespace pledit.CaseForm
           int nServiceType = serviceForm.GetServiceType();
           if (nServiceType > 0)
           {
-            int nProbSimuCount = serviceForm.GetProbSimuCount();
-            int nMTBFSimuCount = serviceForm.GetMTBFSimuCount();
-            int nBottomEventCount = serviceForm.GetBottomEventCount();
-            int nDynGateCount = serviceForm.GetDynGateCount();
-            int nFileIndex = serviceForm.m_nFileIndex;
-            int nMultiCaseEventAppearCount = serviceForm.m_nMultiCaseEventAppearCount;
-
-            SelfServiceProcessForm processForm = new SelfServiceProcessForm();
-            processForm.m_htCurrWsFdepTable = m_htCurrWsFdepTable;
-
-            processForm.m_nServiceType = nServiceType;
-            processForm.m_nSimuProbCount = nProbSimuCount;
-            processForm.m_bIfComputeTopProb = serviceForm.m_bComputeTopProb;
-            //update::
-            processForm.m_bExtractMinCutSet = serviceForm.m_bGetMinCutSet;
-            processForm.SetBottomEventCount(nBottomEventCount);
-            processForm.SetDynLogicGateCount(nDynGateCount);
-            processForm.m_dTimePoint = serviceForm.m_dTimePoint;
-            processForm.m_bSimuMTBF = serviceForm.m_bSimuMTBF;
-            //update::
-            processForm.m_bGetProbRate = serviceForm.m_bGetProbRate;
-            processForm.m_bGetRelProbRate = serviceForm.m_bGetRelProbRate;
-            processForm.m_bSimuTopEventProb = serviceForm.m_bSimuTopEventProb;
-            if (serviceForm.m_bDynTree)
-            {
-              processForm.m_nModelType = 1;
-            }
-            processForm.m_nDataMode = nDataMode;
-            processForm.m_nFileIndex = nFileIndex;
-            //update::
-            processForm.m_bIfDynTree = serviceForm.m_bDynTree;
-
-            processForm.m_bComputeStrcutImpo = serviceForm.m_bGetStructImpoRate;
-            //add::2013-1-6 for ref  if have gate type which not and ,or
-            processForm.m_bHaveGateNotAndOr = serviceForm.m_bHaveGateNotAndOr;
-            processForm.m_nMultiCaseEventAppearCount = nMultiCaseEventAppearCount;
-            processForm.m_nSimuMTBFCount = nMTBFSimuCount;
-            //add 2013-4-1
-            processForm.m_bComputeMiddleEventProb = serviceForm.m_bComputeMiddleEventProb;
-            processForm.m_bSimuMiddleEventProb = serviceForm.m_bSimuMiddleEventProb;
-            //add::v4.1
-            processForm.m_bSimuProbImpoRate = serviceForm.m_bSimuProbImpoRate;
-            processForm.m_bSimuRelProbImpoRate = serviceForm.m_bSimuRelProbImpoRate;
-            processForm.m_bSimuCurve = serviceForm.m_bSimuCurve;
-            processForm.m_bSimuPatternImpoRate = serviceForm.m_bSimuPatternImpoRate;
-            processForm.m_bSimuUnitImpoRate = serviceForm.m_bSimuUnitImpoRate;
-            processForm.m_bSimuSystemFaultRate = serviceForm.m_bSimuSystemFaultRate;
-            processForm.m_dFaultRateTimePoint = serviceForm.m_dFaultRateTimePoint;
-            //add::2013-08-06
-            processForm.m_bSimuMiddleEventMTBF = serviceForm.m_bSimuMiddleEventMTBF;
-            processForm.ShowDialog();
+            NewServiceProcessForm(serviceForm, nDataMode, nServiceType).ShowDialog();
           }
         }//end confirm state
       }
+    }
+
+    //综合分析与自助服务共用：把 ServiceFrom 中选定的分析内容交给执行窗体
+    private SelfServiceProcessForm NewServiceProcessForm(ServiceFrom serviceForm, int nDataMode, int nServiceType)
+    {
+      int nProbSimuCount = serviceForm.GetProbSimuCount();
+      int nMTBFSimuCount = serviceForm.GetMTBFSimuCount();
+      int nBottomEventCount = serviceForm.GetBottomEventCount();
+      int nDynGateCount = serviceForm.GetDynGateCount();
+      int nFileIndex = serviceForm.m_nFileIndex;
+      int nMultiCaseEventAppearCount = serviceForm.m_nMultiCaseEventAppearCount;
+
+      SelfServiceProcessForm processForm = new SelfServiceProcessForm();
+      processForm.m_htCurrWsFdepTable = m_htCurrWsFdepTable;
+
+      processForm.m_nServiceType = nServiceType;
+      processForm.m_nSimuProbCount = nProbSimuCount;
+      processForm.m_bIfComputeTopProb = serviceForm.m_bComputeTopProb;
+      //update::
+      processForm.m_bExtractMinCutSet = serviceForm.m_bGetMinCutSet;
+      processForm.SetBottomEventCount(nBottomEventCount);
+      processForm.SetDynLogicGateCount(nDynGateCount);
+      processForm.m_dTimePoint = serviceForm.m_dTimePoint;
+      processForm.m_bSimuMTBF = serviceForm.m_bSimuMTBF;
+      //update::
+      processForm.m_bGetProbRate = serviceForm.m_bGetProbRate;
+      processForm.m_bGetRelProbRate = serviceForm.m_bGetRelProbRate;
+      processForm.m_bSimuTopEventProb = serviceForm.m_bSimuTopEventProb;
+      if (serviceForm.m_bDynTree)
+      {
+        processForm.m_nModelType = 1;
+      }
+      processForm.m_nDataMode = nDataMode;
+      processForm.m_nFileIndex = nFileIndex;
+      //update::
+      processForm.m_bIfDynTree = serviceForm.m_bDynTree;
+
+      processForm.m_bComputeStrcutImpo = serviceForm.m_bGetStructImpoRate;
+      //add::2013-1-6 for ref  if have gate type which not and ,or
+      processForm.m_bHaveGateNotAndOr = serviceForm.m_bHaveGateNotAndOr;
+      processForm.m_nMultiCaseEventAppearCount = nMultiCaseEventAppearCount;
+      processForm.m_nSimuMTBFCount = nMTBFSimuCount;
+      //add 2013-4-1
+      processForm.m_bComputeMiddleEventProb = serviceForm.m_bComputeMiddleEventProb;
+      processForm.m_bSimuMiddleEventProb = serviceForm.m_bSimuMiddleEventProb;
+      //add::v4.1
+      processForm.m_bSimuProbImpoRate = serviceForm.m_bSimuProbImpoRate;
+      processForm.m_bSimuRelProbImpoRate = serviceForm.m_bSimuRelProbImpoRate;
+      processForm.m_bSimuCurve = serviceForm.m_bSimuCurve;
+      processForm.m_bSimuPatternImpoRate = serviceForm.m_bSimuPatternImpoRate;
+      processForm.m_bSimuUnitImpoRate = serviceForm.m_bSimuUnitImpoRate;
+      processForm.m_bSimuSystemFaultRate = serviceForm.m_bSimuSystemFaultRate;
+      processForm.m_dFaultRateTimePoint = serviceForm.m_dFaultRateTimePoint;
+      //add::2013-08-06
+      processForm.m_bSimuMiddleEventMTBF = serviceForm.m_bSimuMiddleEventMTBF;
+      return processForm;
     }
     private void mnuSelfAnlyService_Click(object sender, EventArgs e)
     {
