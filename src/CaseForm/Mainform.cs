@@ -3301,6 +3301,12 @@ namespace pledit.CaseForm
         MessageBox.Show("正式版才能使用该功能！");
         return ;
       }
+      ExportActiveTreeToImg();
+    }
+
+    //正式版：把当前故障树存为所选格式的图像文件
+    private void ExportActiveTreeToImg()
+    {
       string targetTreeName = ProjectInfo.Instance.m_sCurrActivedTreeName;
       
       foreach (WorkspaceForm wf in this.workspaceList)
@@ -3311,7 +3317,7 @@ namespace pledit.CaseForm
             sfd.Title = "Export as Image";
             sfd.DefaultExt = ".wmf";
             sfd.AddExtension = true;
-            sfd.Filter = "Bitmap format(*.bmp)|*.bmp|Enhanced Windows metafile format (*.emf)|*.emf|W3C Portable Network Graphics format (*png)|*png|Windows metafile format (*.wmf)|*.wmf";
+            sfd.Filter = "Bitmap format(*.bmp)|*.bmp|Enhanced Windows metafile format (*.emf)|*.emf|W3C Portable Network Graphics format (*.png)|*.png|Windows metafile format (*.wmf)|*.wmf";
             if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 System.Drawing.Image metFile = wf.WorkspaceCaseFlow.ExportMetafile(false, true, true);

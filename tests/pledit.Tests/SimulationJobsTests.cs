@@ -242,7 +242,8 @@ namespace pledit.Tests
             });
         }
 
-        // Behind the licence check: ExportToImg's export of the tree's drawing, saved as PNG.
+        // Behind the licence check: ExportToImg's export of the tree's drawing, the PNG entry
+        // chosen in the save dialog and a name typed without extension.
         [Fact]
         public void ImageExportDrawsTheTree()
         {
@@ -254,11 +255,20 @@ namespace pledit.Tests
                     Add(main, null, "T", 0);
                     Add(main, "T", "A", -1, "0.1");
                     Add(main, "T", "B", -1, "0.2");
-                    string file = Path.Combine(Path.GetTempPath(), "jobssim-" + Guid.NewGuid().ToString("N") + ".png");
-                    System.Drawing.Image metFile = Tree().WorkspaceCaseFlow.ExportMetafile(false, true, true);
-                    metFile.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+                    string file = Path.Combine(NewFolder(), "tree3");
+                    Ui.AnswerNamed("DialogForm", f =>
+                    {
+                        object dlg = Ui.Field<object>(f, "owner");
+                        Ui.Field<ComboBox>(dlg, "fileTypeComboBox").SelectedIndex = 2;
+                        Ui.Field<ComboBox>(dlg, "fileNameComboBox").Text = file;
+                        Ui.Field<Button>(dlg, "openSaveButton").PerformClick();
+                    });
+                    Ui.Call(main, "ExportActiveTreeToImg");
+                    file += ".png";
+                    Assert.True(File.Exists(file), "saved as " + string.Join(", ", Directory.GetFiles(Path.GetDirectoryName(file))));
                     using (System.Drawing.Bitmap png = new System.Drawing.Bitmap(file))
                     {
+                        Assert.Equal(System.Drawing.Imaging.ImageFormat.Png, png.RawFormat);
                         // Fitted to the items: the two bottom events side by side under T.
                         System.Drawing.RectangleF ext = RectangleF(Tree().WorkspaceCaseFlow.Nodes.Cast<Node>());
                         Assert.InRange(png.Width, ext.Width, ext.Width + 30);
