@@ -128,6 +128,14 @@ namespace pledit.CaseForm
             txInfo.AppendText(sInfo + "\r\n");
         }
 
+        /// <summary>
+        /// 记录一步完成。自助服务（m_nAnlyProcStyle 为 0）未付费，与预览报告一样不显示计算结果，只说明该步完成。
+        /// </summary>
+        private void AddStepDoneInfo(string sStep, string sResult)
+        {
+            AddInfo(m_nAnlyProcStyle == 0 ? sStep + "。" : sStep + "，" + sResult);
+        }
+
         private WorkspaceForm GetActiveWorkspace()
         {
             string sActiveTreeName = ProjectInfo.Instance.m_sCurrActivedTreeName;
@@ -266,7 +274,7 @@ namespace pledit.CaseForm
                     m_htRelProbImpoList.Add(sName, sRel);
                 }
             }
-            AddInfo("定量计算完成，顶事件发生概率：" + m_sTopEventProbStr);
+            AddStepDoneInfo("定量计算完成", "顶事件发生概率：" + m_sTopEventProbStr);
             return true;
         }
 
@@ -320,7 +328,7 @@ namespace pledit.CaseForm
                 m_htSimuUnitImpoList.Add(simuData.sEventName, GetSimuValueStr(simuData.dUnitProbImpoRate));
                 m_htSimuPatternImpoList.Add(simuData.sEventName, GetSimuValueStr(simuData.dUnitPattenImpoRate));
             }
-            AddInfo("概率仿真完成，顶事件发生概率：" + m_sSimuTopEventProbStr);
+            AddStepDoneInfo("概率仿真完成", "顶事件发生概率：" + m_sSimuTopEventProbStr);
             return true;
         }
 
@@ -373,7 +381,7 @@ namespace pledit.CaseForm
                 m_dSystemFaultRate = simuForm.m_dFaultRate;
             }
             m_htSimuMiddleEventHappenTimeList = simuForm.m_htMiddleEventHappenTimeList;
-            AddInfo("寿命仿真完成，顶事件平均发生时间：" + StrOper.GetNormalizedValStr(dMTTF));
+            AddStepDoneInfo("寿命仿真完成", "顶事件平均发生时间：" + StrOper.GetNormalizedValStr(dMTTF));
             return true;
         }
         #endregion

@@ -112,8 +112,10 @@ namespace pledit.Tests
                     });
                     Ui.Call(main, "mnuSelfAnlyService_Click", null, EventArgs.Empty);
                     Assert.Contains("共1个", log);
-                    Assert.Contains("顶事件发生概率：0.02", log);
-                    // Unpaid: the report is a preview with the top event probability masked.
+                    // Unpaid: the log tells only that the step finished, and the report is a
+                    // preview with the top event probability masked.
+                    Assert.DoesNotContain("0.02", log);
+                    Assert.Contains("定量计算完成。", log);
                     Assert.Equal("分析结果预览", style);
                     Assert.Contains("事件名称：T", report);
                     Assert.DoesNotContain("发生概率：0.02", report);
