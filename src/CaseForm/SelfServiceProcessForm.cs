@@ -136,19 +136,6 @@ namespace pledit.CaseForm
             AddInfo(m_nAnlyProcStyle == 0 ? sStep + "。" : sStep + "，" + sResult);
         }
 
-        private WorkspaceForm GetActiveWorkspace()
-        {
-            string sActiveTreeName = ProjectInfo.Instance.m_sCurrActivedTreeName;
-            foreach (WorkspaceForm wf in ProjectInfo.Instance.workspaceList)
-            {
-                if (wf.IsActivated || sActiveTreeName == wf.Text)
-                {
-                    return wf;
-                }
-            }
-            return null;
-        }
-
         private static string GetSimuValueStr(double dValue)
         {
             if (dValue == -1)
@@ -357,24 +344,10 @@ namespace pledit.CaseForm
             }
             if (m_bSimuCurve)
             {
-                // 10 个点覆盖约两倍平均发生时间，纵坐标为累计失效比例（不可靠度）。
+                // 与无故障时间仿真相同：10 个点覆盖约两倍平均发生时间，纵坐标为累计失效比例（不可靠度）。
                 int nPointCount = 10;
-                List<double> ltHappenTimeList = simuForm.GetHappenTimeList();
-                m_dXUnitSpace = dMTTF * 2 / nPointCount;
-                m_ltSampleProbList = new List<double>();
-                for (int i = 1; i <= nPointCount; i++)
-                {
-                    double dPoint = i * m_dXUnitSpace;
-                    int nFail = 0;
-                    foreach (double dTime in ltHappenTimeList)
-                    {
-                        if (dTime <= dPoint)
-                        {
-                            nFail++;
-                        }
-                    }
-                    m_ltSampleProbList.Add((double)nFail / ltHappenTimeList.Count);
-                }
+                m_dXUnitSpace = dMTTF > nPointCount ? SimuLifeTimeForm.GetXUnitSpan(dMTTF, nPointCount) : dMTTF * 2 / nPointCount;
+                m_ltSampleProbList = SimuLifeTimeForm.GetSampleProbList(simuForm.GetHappenTimeList(), m_dXUnitSpace, nPointCount);
             }
             if (m_bSimuSystemFaultRate)
             {
@@ -391,7 +364,7 @@ namespace pledit.CaseForm
         /// </summary>
         private bool RunAnalysis()
         {
-            WorkspaceForm wf = GetActiveWorkspace();
+            WorkspaceForm wf = FormToolUtils.FormUtils.GetWorkspaceByTreeName(ProjectInfo.Instance.m_sCurrActivedTreeName);
             if (wf == null || wf.WorkspaceCaseFlow.Nodes.Count == 0)
             {
                 AddInfo("没有激活的故障树模型！");

@@ -545,7 +545,7 @@ namespace pledit.CaseForm
         /// MTTF 237 gives 474/10 = 47, which becomes 40; MTTF 40 gives 8, which becomes 5. It is
         /// only called when MTTF &gt; 10, so the step is at least 2.
         /// </summary>
-        int GetXUnitSpan( double dMTBF, int nPointCount)
+        public static int GetXUnitSpan( double dMTBF, int nPointCount)
         {
             int     nSpan = 0;
 
@@ -576,7 +576,7 @@ namespace pledit.CaseForm
         /// {1, 3, 3, 25} gives 0.25, 0.75, 0.75, ... because 25 exceeds 20. An empty list divides 0
         /// by 0 and yields NaN.
         /// </summary>
-        List<double> GetSampleProbList(List<double> ltHappenTimeList, double dUnitTimeSpan, int nSpamleCount)
+        public static List<double> GetSampleProbList(List<double> ltHappenTimeList, double dUnitTimeSpan, int nSpamleCount)
         {
             List<double>    ltRe = new List<double>();
 
