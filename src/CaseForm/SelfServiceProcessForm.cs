@@ -128,17 +128,12 @@ namespace pledit.CaseForm
             txInfo.AppendText(sInfo + "\r\n");
         }
 
-        private WorkspaceForm GetActiveWorkspace()
+        /// <summary>
+        /// 记录一步完成。自助服务（m_nAnlyProcStyle 为 0）未付费，与预览报告一样不显示计算结果，只说明该步完成。
+        /// </summary>
+        private void AddStepDoneInfo(string sStep, string sResult)
         {
-            string sActiveTreeName = ProjectInfo.Instance.m_sCurrActivedTreeName;
-            foreach (WorkspaceForm wf in ProjectInfo.Instance.workspaceList)
-            {
-                if (wf.IsActivated || sActiveTreeName == wf.Text)
-                {
-                    return wf;
-                }
-            }
-            return null;
+            AddInfo(m_nAnlyProcStyle == 0 ? sStep + "。" : sStep + "，" + sResult);
         }
 
         private static string GetSimuValueStr(double dValue)
@@ -266,7 +261,7 @@ namespace pledit.CaseForm
                     m_htRelProbImpoList.Add(sName, sRel);
                 }
             }
-            AddInfo("定量计算完成，顶事件发生概率：" + m_sTopEventProbStr);
+            AddStepDoneInfo("定量计算完成", "顶事件发生概率：" + m_sTopEventProbStr);
             return true;
         }
 
@@ -320,7 +315,7 @@ namespace pledit.CaseForm
                 m_htSimuUnitImpoList.Add(simuData.sEventName, GetSimuValueStr(simuData.dUnitProbImpoRate));
                 m_htSimuPatternImpoList.Add(simuData.sEventName, GetSimuValueStr(simuData.dUnitPattenImpoRate));
             }
-            AddInfo("概率仿真完成，顶事件发生概率：" + m_sSimuTopEventProbStr);
+            AddStepDoneInfo("概率仿真完成", "顶事件发生概率：" + m_sSimuTopEventProbStr);
             return true;
         }
 
@@ -349,31 +344,17 @@ namespace pledit.CaseForm
             }
             if (m_bSimuCurve)
             {
-                // 10 个点覆盖约两倍平均发生时间，纵坐标为累计失效比例（不可靠度）。
+                // 与无故障时间仿真相同：10 个点覆盖约两倍平均发生时间，纵坐标为累计失效比例（不可靠度）。
                 int nPointCount = 10;
-                List<double> ltHappenTimeList = simuForm.GetHappenTimeList();
-                m_dXUnitSpace = dMTTF * 2 / nPointCount;
-                m_ltSampleProbList = new List<double>();
-                for (int i = 1; i <= nPointCount; i++)
-                {
-                    double dPoint = i * m_dXUnitSpace;
-                    int nFail = 0;
-                    foreach (double dTime in ltHappenTimeList)
-                    {
-                        if (dTime <= dPoint)
-                        {
-                            nFail++;
-                        }
-                    }
-                    m_ltSampleProbList.Add((double)nFail / ltHappenTimeList.Count);
-                }
+                m_dXUnitSpace = dMTTF > nPointCount ? SimuLifeTimeForm.GetXUnitSpan(dMTTF, nPointCount) : dMTTF * 2 / nPointCount;
+                m_ltSampleProbList = SimuLifeTimeForm.GetSampleProbList(simuForm.GetHappenTimeList(), m_dXUnitSpace, nPointCount);
             }
             if (m_bSimuSystemFaultRate)
             {
                 m_dSystemFaultRate = simuForm.m_dFaultRate;
             }
             m_htSimuMiddleEventHappenTimeList = simuForm.m_htMiddleEventHappenTimeList;
-            AddInfo("寿命仿真完成，顶事件平均发生时间：" + StrOper.GetNormalizedValStr(dMTTF));
+            AddStepDoneInfo("寿命仿真完成", "顶事件平均发生时间：" + StrOper.GetNormalizedValStr(dMTTF));
             return true;
         }
         #endregion
@@ -383,7 +364,7 @@ namespace pledit.CaseForm
         /// </summary>
         private bool RunAnalysis()
         {
-            WorkspaceForm wf = GetActiveWorkspace();
+            WorkspaceForm wf = FormToolUtils.FormUtils.GetWorkspaceByTreeName(ProjectInfo.Instance.m_sCurrActivedTreeName);
             if (wf == null || wf.WorkspaceCaseFlow.Nodes.Count == 0)
             {
                 AddInfo("没有激活的故障树模型！");
