@@ -242,13 +242,6 @@ namespace pledit
             public const int ndEvent = EVENTNODE;
         }
 
-        /// <summary>Event state in the state simulation: 0 not happened, 1 happened.</summary>
-        public enum YtEventState
-        {
-            YT_EVENT_NOT_HAPPEN = 0,
-            YT_EVENT_HAPPEN = 1,
-        }
-
         /// <summary>TransitSign 0 marks the sign node beside the transferred source.</summary>
         public enum YtTransitSign
         {
@@ -502,5 +495,12 @@ namespace pledit
         }
 
         #endregion
+    }
+
+    /// <summary>Event state in the state simulation: evNGT not happened, evHT happened.</summary>
+    public enum EventStateTypeCode
+    {
+        evNGT = 0,
+        evHT = 1,
     }
 }

@@ -440,13 +440,13 @@ namespace pledit.CaseForm
                         case (int)Constants.YtLogicGateType.YTANDGATE: //and gate
                             #region
 
-                            // The state is 1 unless any input has not happened. In a static run the FDEP
+                            // The state is 1 unless any input is evNGT. In a static run the FDEP
                             // and PAND cases below give the same result.
                             nGateState = 1;
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evNGT)
                                 {
                                     nGateState = 0;
                                 }
@@ -459,7 +459,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evHT)
                                 {
                                     nGateState = 1;
                                 }
@@ -469,7 +469,7 @@ namespace pledit.CaseForm
                         case (int)Constants.YtLogicGateType.YTNOTGATE://not gate
                             #region
                             nState = ltOutLinkState[0];
-                            if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
+                            if (nState == (int)EventStateTypeCode.evHT)
                             {
                                 nGateState = 0;
                             }
@@ -502,7 +502,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evNGT)
                                 {
                                     nGateState = 0;
                                     break;
@@ -517,7 +517,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evNGT)
                                 {
                                     nGateState = 0;
                                     break;
@@ -536,12 +536,12 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evHT)
                                 {
                                     nHappenNum++;
                                 }
                             }
-                            // The state is 1 when at least DecConst inputs have happened. Example:
+                            // The state is 1 when at least DecConst inputs are evHT. Example:
                             // DecConst 2, states happened, not happened, happened: count 2, state
                             // 1.
                             if (nHappenNum < nDecConst)
@@ -706,7 +706,7 @@ namespace pledit.CaseForm
                                 if (m_htFdepTriggerEventHappenDataList.ContainsKey(sCurEventName))
                                 {
                                     FdepEventHappenTime = (YtEventHappenTime)m_htFdepTriggerEventHappenDataList[sCurEventName];
-                                    if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                    if (nState == (int)EventStateTypeCode.evNGT)
                                     {
                                         nState = FdepEventHappenTime.nHappenState;
                                     }
@@ -825,7 +825,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evNGT)
                                 {
                                     nGateState = 0;
                                 }
@@ -853,7 +853,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evHT)
                                 {
                                     nGateState = 1;
                                     sInput = ltOrgInLinkNameList[I];
@@ -885,7 +885,7 @@ namespace pledit.CaseForm
                         case (int)Constants.YtLogicGateType.YTNOTGATE://not gate
                             #region
                             nState = ltOutLinkState[0];
-                            if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
+                            if (nState == (int)EventStateTypeCode.evHT)
                             {
                                 nGateState = 0;
                             }
@@ -966,7 +966,7 @@ namespace pledit.CaseForm
                                 for (I = 0; I < nTotalOutLinkNum; I++)
                                 {
                                     nState = ltOutLinkState[I];
-                                    if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                    if (nState == (int)EventStateTypeCode.evNGT)
                                     {
                                         nGateState = 0;
                                         break;
@@ -1025,7 +1025,7 @@ namespace pledit.CaseForm
                                 for (I = 1; I < nTotalOutLinkNum; I++)
                                 {
                                     nState = ltOutLinkState[I];
-                                    if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                    if (nState == (int)EventStateTypeCode.evNGT)
                                     {
                                         nGateState = 0;
                                         break;
@@ -1068,7 +1068,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evHT)
                                 {
                                     nHappenNum++;
                                     sInput = ltOrgInLinkNameList[I];
@@ -1132,7 +1132,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evNGT)
                                 {
                                     nGateState = 0;
                                     break;
@@ -1155,7 +1155,7 @@ namespace pledit.CaseForm
                                     dSecondTime = dEventHappenTime;
                                 }
                             }
-                            if (nGateState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
+                            if (nGateState == (int)EventStateTypeCode.evHT)
                             {
                                 // The order check applies only when both times are positive; the
                                 // state stays 1 only when the first input happened strictly
@@ -1184,7 +1184,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evNGT)
                                 {
                                     nGateState = 0;		//False
                                     break;
@@ -1217,7 +1217,7 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evNGT)
                                 {
                                     // A failed main part (index 0) fails the gate at once. A spare
                                     // that has not happened still counts as lost to another main
@@ -1299,7 +1299,7 @@ namespace pledit.CaseForm
                             {
                                 nState = ltOutLinkState[I];
                                 sTempPartName = ltDepandPartList[I];
-                                if (nState == (int)Constants.YtEventState.YT_EVENT_NOT_HAPPEN)
+                                if (nState == (int)EventStateTypeCode.evNGT)
                                 {
                                     if (I == 0)
                                     {				//Main Part
@@ -1339,7 +1339,7 @@ namespace pledit.CaseForm
                                     }
                                 }
                                 else
-                                {				//nState == YT_EVENT_HAPPEN
+                                {				//nState == evHT
                                     dEventHappenTime = GetSpecEventHappenTime(htOriEventHappenTime, sTempPartName);
                                     if (I == 0)
                                     {
@@ -1375,7 +1375,7 @@ namespace pledit.CaseForm
                                     }
                                 }
                             }
-                            if (nGateState == (int)Constants.YtEventState.YT_EVENT_HAPPEN)
+                            if (nGateState == (int)EventStateTypeCode.evHT)
                             {
                                 dGateHappenTime = dMaxEventHappenTime;
                             }
