@@ -12,7 +12,7 @@ namespace pledit.CaseForm
     /// 蒙特卡罗仿真进度窗体。显示后对 m_sCurrTreeName 所指的故障树仿真 m_nSimulateCount 次，
     /// 完成后置 m_bComplete 并关闭；“停止”或关闭窗体则中止仿真，m_bComplete 保持 false。
     /// 仿真在界面线程上进行（故障树图形对象只在界面线程上访问），每完成约 1% 更新进度并处理界面消息。
-    /// 每次仿真按底事件的寿命分布抽取发生时间，由 WorkspaceForm.GetTopEnventState 求顶事件和中间事件的状态。
+    /// 每次仿真由 SimulateEventHappenOnce 抽取底事件的发生时间并求顶事件和中间事件的状态，本窗体只计数并给出结果。
     /// 概率仿真（缺省）：在时间点 m_dTimePoint 统计顶事件、中间事件发生概率和底事件的各项重要度。
     /// 寿命仿真（m_smSimuType 为 YTSIMUTOPEVENTHAPPENTIME）：统计顶事件、中间事件的平均发生时间，
     /// 给出每次仿真的顶事件发生时间，并可求 m_dFalutRateTimePoint 时刻的故障率。
@@ -93,7 +93,6 @@ namespace pledit.CaseForm
         private bool m_bRunning = false;
         private bool m_bCancelPending = false;
         private string m_sFailInfo = "";
-        private Random m_rand;
 
         private System.ComponentModel.IContainer components = null;
         private Label lblInfo;
@@ -139,7 +138,6 @@ namespace pledit.CaseForm
         #region 窗体事件
         private void MenteKaluoProcessForm_Shown(object sender, EventArgs e)
         {
-            m_rand = new Random(Guid.NewGuid().GetHashCode());
             pbSimulate.Minimum = 0;
             pbSimulate.Maximum = 100;
             lblInfo.Text = "开始仿真......";
@@ -200,232 +198,32 @@ namespace pledit.CaseForm
         #endregion
 
         #region 仿真
-        private double NextUniform()
+        /// <summary>
+        /// 仿真一次所用的 SimulateEventHappenOnce：在 dTimePoint 求状态；失效概率模式下底事件概率对应
+        /// dProbTimePoint 时刻。
+        /// </summary>
+        private SimulateEventHappenOnce NewTrial(double dTimePoint, double dProbTimePoint)
         {
-            double u = m_rand.NextDouble();
-            while (u == 0.0)
-            {
-                u = m_rand.NextDouble();
-            }
-            return u;
+            SimulateEventHappenOnce semk = new SimulateEventHappenOnce();
+            semk.m_sCurrTreeName = m_sCurrTreeName;
+            semk.m_dTimePoint = dTimePoint;
+            semk.m_dProbTimePoint = dProbTimePoint;
+            semk.m_htSparePartList = m_htSparePartList ?? new Hashtable();
+            return semk;
         }
 
         /// <summary>
-        /// 标准正态随机数（Box-Muller）。
+        /// 仿真一次：抽取底事件的发生时间并求顶事件状态（无法求得时为 -1）。底事件状态在
+        /// semk.m_htEventStateList，发生时间在 semk.m_htEventHappenTimeList。
         /// </summary>
-        private double NextStdNormal()
+        private int RunTrial(SimulateEventHappenOnce semk, ref double dTopHappenTime)
         {
-            double u1 = NextUniform();
-            double u2 = NextUniform();
-            return Math.Sqrt(-2.0 * Math.Log(u1)) * Math.Cos(2.0 * Math.PI * u2);
-        }
-
-        /// <summary>
-        /// 底事件的指数分布故障率。失效概率模式下由概率 p 和概率时点 T 换算：λ = -ln(1-p)/T。
-        /// 没有可用参数时返回不大于 0 的值。
-        /// </summary>
-        private double GetEventRate(BaseEvenData ev, double dProbTimePoint)
-        {
-            if (m_nDataMode == 0)
+            dTopHappenTime = 0;
+            if (m_nCutSetType == 1)
             {
-                if (ev.dProb <= 0)
-                {
-                    return -1;
-                }
-                if (ev.dProb >= 1)
-                {
-                    return double.PositiveInfinity;
-                }
-                return -Math.Log(1 - ev.dProb) / dProbTimePoint;
+                return semk.SimulateDynTreeByEventDrivern(ref dTopHappenTime);
             }
-            return ev.dLamda;
-        }
-
-        /// <summary>
-        /// 休眠态故障率。失效概率模式下 dDormProb 为休眠失效概率，按同样方法换算。
-        /// </summary>
-        private double GetDormRate(BaseEvenData ev, double dProbTimePoint)
-        {
-            if (m_nDataMode == 0)
-            {
-                if (ev.dDormProb <= 0 || ev.dDormProb >= 1)
-                {
-                    return -1;
-                }
-                return -Math.Log(1 - ev.dDormProb) / dProbTimePoint;
-            }
-            return ev.dDormProb;
-        }
-
-        /// <summary>
-        /// 抽取一个底事件自身的发生时间；参数不可用时返回 -1。
-        /// </summary>
-        private double DrawOwnHappenTime(BaseEvenData ev, double dProbTimePoint, ref double u)
-        {
-            u = NextUniform();
-            if (m_nDataMode != 0 && ev.nDistributeFun == 1)
-            {
-                if (ev.dLifeAverage <= 0)
-                {
-                    return -1;
-                }
-                double dSigma = Math.Sqrt(Math.Max(ev.dLifeFangCha, 0.0));
-                double t = ev.dLifeAverage + dSigma * NextStdNormal();
-                while (t <= 0)
-                {
-                    t = ev.dLifeAverage + dSigma * NextStdNormal();
-                }
-                return t;
-            }
-            double lam = GetEventRate(ev, dProbTimePoint);
-            if (lam <= 0)
-            {
-                return -1;
-            }
-            if (double.IsPositiveInfinity(lam))
-            {
-                return 0.0;
-            }
-            return -Math.Log(1 - u) / lam;
-        }
-
-        /// <summary>
-        /// 温备件的发生时间，与 SimulateEventHappenOnce 的温备件规则相同：主件失效前以休眠故障率老化，
-        /// 之后以工作故障率失效。
-        /// </summary>
-        private static double GetWarmSpareHappenTime(double u, double lam, double dDormLam, double dSubTime)
-        {
-            double dRatio = dDormLam / lam;
-            double dCurStateAvail = Math.Pow(1 - u, 1 / dRatio);
-            double dMTTRA = -Math.Log(1 - dCurStateAvail) / lam;
-            if (dMTTRA < dSubTime)
-            {
-                return dMTTRA;
-            }
-            double dMTTRAAvail = 1 - Math.Pow(Math.Exp(-lam * dSubTime), dRatio);
-            double dMTTRBAvail = (1 - Math.Exp(-dSubTime * lam)) * Math.Pow(Math.Exp(-dSubTime * lam), dRatio - 1);
-            double dTemp = Math.Pow(Math.Exp(-dSubTime * lam), dRatio - 1);
-            double dCurState = (u + dMTTRBAvail - dMTTRAAvail) / dTemp;
-            if (!(dCurState >= 0 && dCurState < 1))
-            {
-                return dMTTRA;
-            }
-            return -Math.Log(1 - dCurState) / lam;
-        }
-
-        /// <summary>
-        /// 备件事件的发生时间，按其主件表中主件的发生时间和门类型（10/11 冷、热备件在主件之后开始计时，
-        /// 12 温备件，13 只计自身）求得，规则同 SimulateEventHappenOnce。
-        /// </summary>
-        private double GetSparePartHappenTime(BaseEvenData ev, double u, double dOwnTime, double dProbTimePoint, Hashtable htHappenTime)
-        {
-            SparePartData spData = (SparePartData)m_htSparePartList[ev.sWholeName];
-            Hashtable htSubPartList = spData.htMainPartList;
-            if (htSubPartList == null || htSubPartList.Count == 0)
-            {
-                return dOwnTime;
-            }
-            double lam = GetEventRate(ev, dProbTimePoint);
-            double dDormLam = GetDormRate(ev, dProbTimePoint);
-            int k = 13;
-            double dMax = 0, dMin = 0;
-            foreach (string sKey in htSubPartList.Keys)
-            {
-                k = Convert.ToInt32(htSubPartList[sKey]);
-                if (k == 13)
-                {
-                    break;
-                }
-                double dSubTime = htHappenTime.ContainsKey(sKey) ? Convert.ToDouble(htHappenTime[sKey]) : 0.0;
-                if (dMax == 0 || dSubTime > dMax)
-                {
-                    dMax = dSubTime;
-                }
-                if (dMin == 0 || dSubTime < dMin)
-                {
-                    dMin = dSubTime;
-                }
-            }
-            if (k == 10)
-            {
-                return dMax + dOwnTime;
-            }
-            if (k == 11)
-            {
-                return dMin + dOwnTime;
-            }
-            if (k == 12)
-            {
-                if (lam > 0 && dDormLam > 0 && !double.IsPositiveInfinity(lam) && ev.nDistributeFun == 0)
-                {
-                    return GetWarmSpareHappenTime(u, lam, dDormLam, dMin);
-                }
-                return dMin + dOwnTime;
-            }
-            return dOwnTime;
-        }
-
-        /// <summary>
-        /// 抽取一次仿真中所有底事件的发生时间。没有数据的事件（子树事件等）按同名子树在
-        /// dSonTreeTimePoint 时刻仿真一次（MenuStripAndToolbarUtils.SimuSpecTreeHapStateAndOccTime）：
-        /// 发生时取子树给出的发生时间，子树没有给出时间或没有同名子树时记为不发生（正无穷）。
-        /// </summary>
-        private Hashtable DrawEventHappenTimes(ArrayList alEventList, double dProbTimePoint, double dSonTreeTimePoint)
-        {
-            Hashtable htHappenTime = new Hashtable();
-            Hashtable htDraw = new Hashtable();
-            bool bHaveSpare = (m_htSparePartList != null && m_htSparePartList.Count > 0);
-            foreach (BaseEvenData ev in alEventList)
-            {
-                double u = 0;
-                double t = DrawOwnHappenTime(ev, dProbTimePoint, ref u);
-                htDraw[ev.sWholeName] = u;
-                if (t < 0)
-                {
-                    double dSonTime = 0;
-                    int nSonState = pledit.FormToolUtils.MenuStripAndToolbarUtils.SimuSpecTreeHapStateAndOccTime(ev.sWholeName, dSonTreeTimePoint, ref dSonTime);
-                    if (nSonState == 1 && dSonTime > 0)
-                    {
-                        t = dSonTime;
-                    }
-                    else if (nSonState == 1 && !m_bLifeTimeSimu)
-                    {
-                        t = 0.0;
-                    }
-                    else
-                    {
-                        t = double.PositiveInfinity;
-                    }
-                    htHappenTime[ev.sWholeName] = t;
-                    continue;
-                }
-                if (bHaveSpare && m_htSparePartList.ContainsKey(ev.sWholeName))
-                {
-                    continue;
-                }
-                htHappenTime[ev.sWholeName] = t;
-            }
-            // 备件在主件的时间都已确定之后处理。
-            if (bHaveSpare)
-            {
-                foreach (BaseEvenData ev in alEventList)
-                {
-                    if (!m_htSparePartList.ContainsKey(ev.sWholeName))
-                    {
-                        continue;
-                    }
-                    double u = Convert.ToDouble(htDraw[ev.sWholeName]);
-                    double lam = GetEventRate(ev, dProbTimePoint);
-                    double dOwnTime = (lam > 0) ? -Math.Log(1 - u) / lam : -1;
-                    if (dOwnTime < 0)
-                    {
-                        htHappenTime[ev.sWholeName] = double.PositiveInfinity;
-                        continue;
-                    }
-                    htHappenTime[ev.sWholeName] = GetSparePartHappenTime(ev, u, dOwnTime, dProbTimePoint, htHappenTime);
-                }
-            }
-            return htHappenTime;
+            return semk.SimulateStaticTreeByEventDrivernOnce(ref dTopHappenTime);
         }
 
         /// <summary>
@@ -522,8 +320,7 @@ namespace pledit.CaseForm
                 dtMiddleCount[sName] = 0;
             }
 
-            Hashtable htEventState = new Hashtable();
-            Hashtable htHappenTime = new Hashtable();
+            SimulateEventHappenOnce semk = NewTrial(dTimePoint, dTimePoint);
             int nTopCount = 0;
             int nValidCount = 0;
             double dTopTimeSum = 0;
@@ -535,9 +332,9 @@ namespace pledit.CaseForm
                 {
                     return false;
                 }
-                Hashtable htOwnTime = DrawEventHappenTimes(alEventList, dTimePoint, dTimePoint);
                 double dTopTime = 0;
-                int nTop = EvaluateTree(wf, alEventList, htOwnTime, dTimePoint, htEventState, htHappenTime, ref dTopTime);
+                int nTop = RunTrial(semk, ref dTopTime);
+                Hashtable htEventState = semk.m_htEventStateList;
                 if (nTop >= 0)
                 {
                     nValidCount++;
@@ -642,6 +439,7 @@ namespace pledit.CaseForm
             // 失效概率模式下，底事件概率对应概率时点 m_dTimePoint。
             double dProbTimePoint = (m_dTimePoint > 0) ? m_dTimePoint : 1.0;
             bool bDynTree = (m_nCutSetType == 1);
+            SimulateEventHappenOnce semk = NewTrial(YT_LIFE_TIME_POINT, dProbTimePoint);
             Hashtable htEventState = new Hashtable();
             Hashtable htHappenTime = new Hashtable();
             Dictionary<string, double> dtMiddleTimeSum = new Dictionary<string, double>();
@@ -661,14 +459,13 @@ namespace pledit.CaseForm
                 {
                     return false;
                 }
-                Hashtable htOwnTime = DrawEventHappenTimes(alEventList, dProbTimePoint, YT_LIFE_TIME_POINT);
+                double dTime = 0;
+                int nTop = RunTrial(semk, ref dTime);
                 double dTopTime = double.PositiveInfinity;
                 Dictionary<string, double> dtMiddleTime = new Dictionary<string, double>();
 
                 if (bDynTree)
                 {
-                    double dTime = 0;
-                    int nTop = EvaluateTree(wf, alEventList, htOwnTime, YT_LIFE_TIME_POINT, htEventState, htHappenTime, ref dTime);
                     if (nTop == 1)
                     {
                         dTopTime = dTime;
@@ -684,10 +481,14 @@ namespace pledit.CaseForm
                 }
                 else
                 {
+                    // 本次仿真中发生的底事件按发生时间从早到晚逐个求状态，未发生的记为正无穷。
+                    Hashtable htOwnTime = new Hashtable();
                     List<double> ltTimes = new List<double>();
-                    foreach (DictionaryEntry de in htOwnTime)
+                    foreach (BaseEvenData ev in alEventList)
                     {
-                        double t = Convert.ToDouble(de.Value);
+                        double t = (Convert.ToInt32(semk.m_htEventStateList[ev.sWholeName]) == 1)
+                            ? Convert.ToDouble(semk.m_htEventHappenTimeList[ev.sWholeName]) : double.PositiveInfinity;
+                        htOwnTime[ev.sWholeName] = t;
                         if (!double.IsPositiveInfinity(t) && !ltTimes.Contains(t))
                         {
                             ltTimes.Add(t);
@@ -696,8 +497,7 @@ namespace pledit.CaseForm
                     ltTimes.Sort();
                     foreach (double t in ltTimes)
                     {
-                        double dTime = 0;
-                        int nTop = EvaluateTree(wf, alEventList, htOwnTime, t, htEventState, htHappenTime, ref dTime);
+                        nTop = EvaluateTree(wf, alEventList, htOwnTime, t, htEventState, htHappenTime, ref dTime);
                         foreach (string sName in ltMiddleEventNames)
                         {
                             if (!dtMiddleTime.ContainsKey(sName) && wf.m_htEventStateList.ContainsKey(sName)

@@ -18,9 +18,18 @@ namespace pledit.CaseForm
         /// Failure times are compared with this point to decide each event's state.
         /// </summary>
         public double m_dTimePoint;
+        /// <summary>
+        /// Probability mode: the time point the probabilities belong to, when it is not
+        /// m_dTimePoint (a life-time run evaluates at a far time point). 0: m_dTimePoint.
+        /// </summary>
+        public double m_dProbTimePoint = 0;
 
         //指数分布的随机参数
-        private Hashtable m_htEventHappenTimeList = new Hashtable();
+        public Hashtable m_htEventHappenTimeList = new Hashtable();
+        /// <summary>
+        /// The basic events' states of the last trial.
+        /// </summary>
+        public Hashtable m_htEventStateList = new Hashtable();
         /// <summary>
         /// Keyed by spare-gate event name with SparePartData values. It must be set before the
         /// dynamic pass, which calls ContainsKey on it.
@@ -127,7 +136,7 @@ namespace pledit.CaseForm
                         // Inverse of the exponential CDF. A draw of 0.5 with rate 0.001 gives
                         // -ln(0.5)/0.001 ≈ 693.1.
                         dHappenTime = Convert.ToDouble(-Math.Log(1 - dprob) / lam);
-                        if (dprob < lam)
+                        if (dHappenTime <= m_dTimePoint)
                         {
                             state = 1;
                         }
@@ -172,8 +181,10 @@ namespace pledit.CaseForm
                 if (m_sCurrTreeName == wsp.Text)
                 {
                     alEventList = wsp.GetCurrFtaBaseEventArray();
+                    SetEventRates(alEventList, wsp.m_nDataMode);
                     htRandProList = GenTreeEventRandProbList(alEventList);
                     htEventStateList = GenStaticTreeEventStateListByOccTime(htRandProList, alEventList);
+                    m_htEventStateList = htEventStateList;
                     // An incomplete state list leaves result at -1 and skips the top-event
                     // evaluation.
                     if (htEventStateList.Count != alEventList.Count)
@@ -184,6 +195,31 @@ namespace pledit.CaseForm
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// The draws take each event's rate from dProb and its dormant rate from dDormProb. In rate
+        /// mode these are the failure rates; in probability mode, the rates that give the
+        /// probabilities at the probability time point. An event with no rate (sub-tree events,
+        /// normal life distributions) is left at 0 or below and goes to SimuSpecTreeHapStateAndOccTime.
+        /// </summary>
+        private void SetEventRates(ArrayList alEvent, int nDataMode)
+        {
+            double dProbTimePoint = (m_dProbTimePoint > 0) ? m_dProbTimePoint : m_dTimePoint;
+            for (int i = 0; i < alEvent.Count; ++i)
+            {
+                BaseEvenData eventdata = (BaseEvenData)alEvent[i];
+                if (nDataMode == 0)
+                {
+                    eventdata.dProb = -Math.Log(1 - eventdata.dProb) / dProbTimePoint;
+                    eventdata.dDormProb = -Math.Log(1 - eventdata.dDormProb) / dProbTimePoint;
+                }
+                else
+                {
+                    eventdata.dProb = (eventdata.nDistributeFun == 0) ? eventdata.dLamda : 0;
+                }
+                alEvent[i] = eventdata;
+            }
         }
 
         private Hashtable GenDynTreeEventStateListByOccTime(Hashtable htProbList, ArrayList alEvent)
@@ -316,10 +352,10 @@ namespace pledit.CaseForm
                                         dHappenTime = Convert.ToDouble(-Math.Log(1 - dCurState) / lam);                                      
                                     }
                                 }
-                                else if (k == 13)
+                                else if (k == 13 || k == 9)
                                 {
-                                    // Only the gate's own draw counts here; the sub-part's time is
-                                    // not used.
+                                    // Hot spare and priority-AND input: only the gate's own draw
+                                    // counts here; the sub-part's time is not used.
                                     dHappenTime = Convert.ToDouble(-Math.Log(1 - dprob) / lam);
                                 }
                             }
@@ -429,7 +465,7 @@ namespace pledit.CaseForm
                                     dHappenTime = Convert.ToDouble(-Math.Log(1 - dCurState) / lam);                                   
                                 }
                             }
-                            else if (k == 13)
+                            else if (k == 13 || k == 9)
                             {
                                 dHappenTime = Convert.ToDouble(-Math.Log(1 - dprob) / lam);
                             }
@@ -464,7 +500,7 @@ namespace pledit.CaseForm
            
         }
 
-        private int SimulateDynTreeByEventDrivern(ref double dHappenTime)
+        public int SimulateDynTreeByEventDrivern(ref double dHappenTime)
         {
             int result = -1;
             ArrayList alEventList = new ArrayList();
@@ -478,13 +514,15 @@ namespace pledit.CaseForm
                 if (m_sCurrTreeName == wsp.Text)
                 {
                     alEventList = wsp.GetCurrFtaBaseEventArray();
+                    SetEventRates(alEventList, wsp.m_nDataMode);
                     htRandProList = GenTreeEventRandProbList(alEventList);
                     m_htWspSparePartSampleStateList.Clear();
                     htEventStateList = GenDynTreeEventStateListByOccTime(htRandProList, alEventList);
+                    m_htEventStateList = htEventStateList;
                     if (htEventStateList.Count != alEventList.Count)
                         break;
                     htHapTimeList = m_htEventHappenTimeList;                    
-                    wsp.GetTopEnventState(htEventStateList, htHapTimeList, m_htSparePartList, m_dTimePoint, ref dHappenTime);
+                    result = wsp.GetTopEnventState(htEventStateList, htHapTimeList, m_htSparePartList, m_dTimePoint, ref dHappenTime);
                     break;
                 }
             }
