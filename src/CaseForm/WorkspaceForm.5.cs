@@ -1189,13 +1189,21 @@ namespace pledit.CaseForm
                                     nGateState = 0;		//False
                                     break;
                                 }
+                                // The inputs must have happened in their order.
+                                dEventHappenTime = GetSpecEventHappenTime(htOriEventHappenTime, ltOrgInLinkNameList[I]);
+                                if (dEventHappenTime < dMaxEventHappenTime)
+                                {
+                                    nGateState = 0;
+                                    break;
+                                }
+                                dMaxEventHappenTime = dEventHappenTime;
                             }
 
                             if (nGateState == 1)
                             {
-                                // The gate time is the last input's time. When some input did not
-                                // happen, dEventHappenTime is left as the scan set it (0 unless an
-                                // FDEP-dependent time was read) and is still copied.
+                                // The gate time is the last input's time. When the gate did not
+                                // happen, dEventHappenTime is left as the scan set it and is
+                                // still copied.
                                 sInput = ltOrgInLinkNameList[nTotalOutLinkNum - 1];
                                 if (htOriEventHappenTime.ContainsKey(sInput))
                                 {

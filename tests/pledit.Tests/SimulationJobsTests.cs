@@ -235,6 +235,47 @@ namespace pledit.Tests
             });
         }
 
+        // 仿真 → 发生概率仿真 behind the licence check (workspace and dialog given product state 1):
+        // the top event's probability at t = 1000 over the given runs.
+        private static double SimulateBehindCheck(Mainform main, int runs)
+        {
+            Tree().SetPrdState(1);
+            double top = -1;
+            Ui.Answer<MengtekaluoForm>(f => Later(f, () =>
+            {
+                f.m_nProductState = 1;
+                Ui.Field<TextBox>(f, "txSimuCount").Text = runs.ToString();
+                Ui.Field<TextBox>(f, "txTimePoint").Text = "1000";
+                Ui.Field<Button>(f, "cmdStartSimulate").PerformClick();
+                Assert.True(Ui.Field<TextBox>(f, "txtProb").Text != "", string.Join(" ", Ui.Messages));
+                top = Convert.ToDouble(Ui.Field<TextBox>(f, "txtProb").Text);
+                f.Close();
+            }));
+            Ui.Call(main, "mnuSimulation_Click", null, EventArgs.Empty);
+            Done();
+            return top;
+        }
+
+        // Rate mode, t = 1000: T = priority AND(A, B), rates 0.001 and 0.002, happens only when A
+        // fails before B: 1/3 (1 - e^-3) - e^-2 (1 - e^-1) = 0.231189 (A and B in any order: 0.546).
+        [Fact]
+        public void MonteCarloOfAPriorityAndKeepsTheOrder()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 9);
+                    Add(main, "T", "A", -1, "0.001");
+                    Add(main, "T", "B", -1, "0.002");
+                    // σ ≈ 0.003 for 20000 runs.
+                    Assert.InRange(SimulateBehindCheck(main, 20000), 0.219, 0.243);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         private static System.Drawing.RectangleF RectangleF(System.Collections.Generic.IEnumerable<Node> nodes) =>
             nodes.Select(n => n.Rect).Aggregate(System.Drawing.RectangleF.Union);
     }
