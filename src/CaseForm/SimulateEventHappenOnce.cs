@@ -328,9 +328,9 @@ namespace pledit.CaseForm
                                     dLam = eventdata.dDormProb;
                                     dSpacePartLam = dLam / lam;
 
-                                    // Example: draw 0.5 and ratio 0.5 give 0.5^2 = 0.25, then
-                                    // -ln(0.75)/0.001 ≈ 287.7.
-                                    dCurState_avail = Math.Pow((1 - dprob), 1 / dSpacePartLam);
+                                    // The dormant draw, -ln(1 - draw) / dormant rate. Example: draw 0.5
+                                    // and ratio 0.5 give 1 - 0.5^2 = 0.75, then -ln(0.25)/0.001 ≈ 1386.3.
+                                    dCurState_avail = 1 - Math.Pow((1 - dprob), 1 / dSpacePartLam);
                                     dMTTRA = Convert.ToDouble(-Math.Log(1 - dCurState_avail) / lam);
                                     // A time before the sub-part's failure is used as it stands.
                                     // Otherwise the draw is rescaled from the sub-part's failure
@@ -446,7 +446,7 @@ namespace pledit.CaseForm
                                 dLam = eventdata.dDormProb;
                                 dSpacePartLam = dLam / lam;
 
-                                dCurState_avail = Math.Pow((1 - dprob), 1 / dSpacePartLam);
+                                dCurState_avail = 1 - Math.Pow((1 - dprob), 1 / dSpacePartLam);
                                 dMTTRA = Convert.ToDouble(-Math.Log(1 - dCurState_avail) / lam);
                                 if (dMTTRA < dsubHapTime)
                                 {

@@ -339,9 +339,9 @@ namespace pledit.CaseForm
 								}
 
 
-								if((nd.Properties["DormProb"]).Value != null)
+								if((nd.Properties[this.m_nDataMode == 0 ? "DormProb" : "DormLamda"]).Value != null)
 								{
-									sDormProb = Convert.ToString((nd.Properties["DormProb"]).Value);
+									sDormProb = Convert.ToString((nd.Properties[this.m_nDataMode == 0 ? "DormProb" : "DormLamda"]).Value);
 									nLength = sDormProb.Length;
 									if(nLength > 0)
 									{

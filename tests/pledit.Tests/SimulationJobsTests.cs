@@ -276,6 +276,26 @@ namespace pledit.Tests
             });
         }
 
+        // Rate mode, t = 1000: T = warm spare, main C (0.002), spare S1 (0.001, dormant 0.0005):
+        // 0.483605 (as a cold spare, dormant rate 0: 0.399576).
+        [Fact]
+        public void MonteCarloOfAWarmSpareUsesTheDormantRate()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 12);
+                    Add(main, "T", "C", -1, "0.002");
+                    Add(main, "T", "S1", -1, "0.001", dormProb: "0.0005");
+                    // σ ≈ 0.0035 for 20000 runs.
+                    Assert.InRange(SimulateBehindCheck(main, 20000), 0.469, 0.498);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         private static System.Drawing.RectangleF RectangleF(System.Collections.Generic.IEnumerable<Node> nodes) =>
             nodes.Select(n => n.Rect).Aggregate(System.Drawing.RectangleF.Union);
     }
