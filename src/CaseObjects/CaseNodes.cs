@@ -1440,10 +1440,11 @@ namespace pledit.CaseObjects
             // "-1" in OriIndex marks a trigger created here with no source node. Unlike the other
             // children, it is left selectable so it can be picked on its own.
             ndTrigEvent.Properties["OriIndex"].Value = "-1";
-            // A probability of zero or below leaves Prob unset on the trigger.
+            // The value is stored as the project's data mode reads it (a probability or a failure
+            // rate). A value of zero or below leaves it unset on the trigger.
             if (dTriProb > 0)
             {
-                ndTrigEvent.Properties["Prob"].Value = Convert.ToString(dTriProb);
+                ndTrigEvent.Properties[ProjectInfo.Instance.m_nDataMode == 0 ? "Prob" : "Lamda"].Value = Convert.ToString(dTriProb);
             }
             ndTrigEvent.Properties["NodeType"].Value = "0";
             ndTrigEvent.Properties["EventType"].Value = "2";

@@ -256,6 +256,24 @@ namespace pledit.Tests
             return top;
         }
 
+        // 添加功能相关门 with a trigger made by 新建 (TriggerEventForm), triggering the event
+        // named dependent as the dialog's picker adds it.
+        private static void AddFdepWithNewTrigger(Mainform main, string trigger, string value, string dependent)
+        {
+            Ui.Answer<TriggerEventForm>(f => { f.tbName.Text = trigger; f.tbProb.Text = value; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+            Ui.Answer<FuncRelGateForm>(f => Later(f, () =>
+            {
+                Ui.Field<Button>(f, "btnNew").PerformClick();
+                ListViewItem row = new ListViewItem("1");
+                row.SubItems.Add(dependent);
+                row.Tag = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == dependent).Index;
+                Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                Ui.Field<Button>(f, "buttonOK").PerformClick();
+            }));
+            Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+            Done();
+        }
+
         // Rate mode, t = 1000: T = priority AND(A, B), rates 0.001 and 0.002, happens only when A
         // fails before B: 1/3 (1 - e^-3) - e^-2 (1 - e^-1) = 0.231189 (A and B in any order: 0.546).
         [Fact]
@@ -291,6 +309,28 @@ namespace pledit.Tests
                     Add(main, "T", "S1", -1, "0.001", dormProb: "0.0005");
                     // σ ≈ 0.0035 for 20000 runs.
                     Assert.InRange(SimulateBehindCheck(main, 20000), 0.469, 0.498);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // Rate mode: a new trigger made by 新建 keeps its value as a failure rate, so the tree
+        // passes the simulation's check.
+        [Fact]
+        public void NewTriggerInRateModeIsNotRefused()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.001");
+                    AddFdepWithNewTrigger(main, "E", "0.001", "A");
+                    Tree().SetPrdState(1);
+                    Ui.Messages.Clear();
+                    Assert.True((bool)Ui.Call(main, "ValidateTreeModel", Tree(), 2));
+                    Assert.Empty(Ui.Messages);
                 }
                 finally { main.Close(); }
             });
