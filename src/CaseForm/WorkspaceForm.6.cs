@@ -1079,7 +1079,17 @@ namespace pledit.CaseForm
 			{
 				sKey = Convert.ToString(m_htFdepTriggerEventList[sEvent]);
 				nd = GetSpecTriggerNodeInMainTree(sKey);
-				// Every trigger must have a main-tree copy. A null node would throw here.
+				if (nd == null)
+				{
+					// A trigger made by 新建 has its only copy under the gate: its own drawn state
+					// and time stand for it.
+					evHappens.sFullEventName = sKey;
+					evHappens.nHappenState = Convert.ToInt32(htEventState[sKey]);
+					evHappens.dHappenTime = Convert.ToDouble(htEventHappenTime[sKey]);
+					evHappens.dProb = 0;
+					m_htFdepTriggerEventHappenDataList[sKey] = evHappens;
+					continue;
+				}
 				nEventType = Convert.ToInt32(nd.Properties["EventType"].Value);
 				//此时，一定是顶、中间过渡事件
 				if (nEventType == ((int)Constants.YtEventType.TOPEVENT))

@@ -314,6 +314,29 @@ namespace pledit.Tests
             });
         }
 
+        // Rate mode, t = 1000: T = AND(A, B), a new trigger E (0.001) made by 新建 fails A:
+        // (1 - e^-(0.001+0.001)t)(1 - e^-0.002t) = 0.747645 (without the trigger 0.546572).
+        [Fact]
+        public void MonteCarloWithANewTriggerAppliesIt()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.001");
+                    Add(main, "T", "B", -1, "0.002");
+                    AddFdepWithNewTrigger(main, "E", "0.001", "A");
+                    Ui.Messages.Clear();
+                    // σ ≈ 0.0031 for 20000 runs.
+                    Assert.InRange(SimulateBehindCheck(main, 20000), 0.735, 0.760);
+                    Assert.Equal(new[] { "仿真完成！" }, Ui.Messages.ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
         // Rate mode: a new trigger made by 新建 keeps its value as a failure rate, so the tree
         // passes the simulation's check.
         [Fact]
