@@ -285,6 +285,130 @@ namespace pledit.Tests
             });
         }
 
+        // 仿真 → 发生概率仿真 behind the licence check (workspace and dialog given product state 1):
+        // the top event's probability at t = 1000 over the given runs.
+        private static double SimulateBehindCheck(Mainform main, int runs)
+        {
+            Tree().SetPrdState(1);
+            double top = -1;
+            Ui.Answer<MengtekaluoForm>(f => Later(f, () =>
+            {
+                f.m_nProductState = 1;
+                Ui.Field<TextBox>(f, "txSimuCount").Text = runs.ToString();
+                Ui.Field<TextBox>(f, "txTimePoint").Text = "1000";
+                Ui.Field<Button>(f, "cmdStartSimulate").PerformClick();
+                Assert.True(Ui.Field<TextBox>(f, "txtProb").Text != "", string.Join(" ", Ui.Messages));
+                top = Convert.ToDouble(Ui.Field<TextBox>(f, "txtProb").Text);
+                f.Close();
+            }));
+            Ui.Call(main, "mnuSimulation_Click", null, EventArgs.Empty);
+            Done();
+            return top;
+        }
+
+        // 添加功能相关门 with a trigger made by 新建 (TriggerEventForm), triggering the event
+        // named dependent as the dialog's picker adds it.
+        private static void AddFdepWithNewTrigger(Mainform main, string trigger, string value, string dependent)
+        {
+            Ui.Answer<TriggerEventForm>(f => { f.tbName.Text = trigger; f.tbProb.Text = value; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+            Ui.Answer<FuncRelGateForm>(f => Later(f, () =>
+            {
+                Ui.Field<Button>(f, "btnNew").PerformClick();
+                ListViewItem row = new ListViewItem("1");
+                row.SubItems.Add(dependent);
+                row.Tag = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == dependent).Index;
+                Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                Ui.Field<Button>(f, "buttonOK").PerformClick();
+            }));
+            Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+            Done();
+        }
+
+        // Rate mode, t = 1000: T = priority AND(A, B), rates 0.001 and 0.002, happens only when A
+        // fails before B: 1/3 (1 - e^-3) - e^-2 (1 - e^-1) = 0.231189 (A and B in any order: 0.546).
+        [Fact]
+        public void MonteCarloOfAPriorityAndKeepsTheOrder()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 9);
+                    Add(main, "T", "A", -1, "0.001");
+                    Add(main, "T", "B", -1, "0.002");
+                    // σ ≈ 0.003 for 20000 runs.
+                    Assert.InRange(SimulateBehindCheck(main, 20000), 0.219, 0.243);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // Rate mode, t = 1000: T = warm spare, main C (0.002), spare S1 (0.001, dormant 0.0005):
+        // 0.483605 (as a cold spare, dormant rate 0: 0.399576).
+        [Fact]
+        public void MonteCarloOfAWarmSpareUsesTheDormantRate()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 12);
+                    Add(main, "T", "C", -1, "0.002");
+                    Add(main, "T", "S1", -1, "0.001", dormProb: "0.0005");
+                    // σ ≈ 0.0035 for 20000 runs.
+                    Assert.InRange(SimulateBehindCheck(main, 20000), 0.469, 0.498);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // Rate mode, t = 1000: T = AND(A, B), a new trigger E (0.001) made by 新建 fails A:
+        // (1 - e^-(0.001+0.001)t)(1 - e^-0.002t) = 0.747645 (without the trigger 0.546572).
+        [Fact]
+        public void MonteCarloWithANewTriggerAppliesIt()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.001");
+                    Add(main, "T", "B", -1, "0.002");
+                    AddFdepWithNewTrigger(main, "E", "0.001", "A");
+                    Ui.Messages.Clear();
+                    // σ ≈ 0.0031 for 20000 runs.
+                    Assert.InRange(SimulateBehindCheck(main, 20000), 0.735, 0.760);
+                    Assert.Equal(new[] { "仿真完成！" }, Ui.Messages.ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // Rate mode: a new trigger made by 新建 keeps its value as a failure rate, so the tree
+        // passes the simulation's check.
+        [Fact]
+        public void NewTriggerInRateModeIsNotRefused()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.001");
+                    AddFdepWithNewTrigger(main, "E", "0.001", "A");
+                    Tree().SetPrdState(1);
+                    Ui.Messages.Clear();
+                    Assert.True((bool)Ui.Call(main, "ValidateTreeModel", Tree(), 2));
+                    Assert.Empty(Ui.Messages);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         private static System.Drawing.RectangleF RectangleF(System.Collections.Generic.IEnumerable<Node> nodes) =>
             nodes.Select(n => n.Rect).Aggregate(System.Drawing.RectangleF.Union);
     }
