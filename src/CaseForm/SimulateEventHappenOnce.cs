@@ -133,9 +133,7 @@ namespace pledit.CaseForm
 
                     if (dprob > 0)
                     {
-                        // Inverse of the exponential CDF. A draw of 0.5 with rate 0.001 gives
-                        // -ln(0.5)/0.001 ≈ 693.1.
-                        dHappenTime = Convert.ToDouble(-Math.Log(1 - dprob) / lam);
+                        dHappenTime = GetOwnHappenTime(eventdata, dprob);
                         if (dHappenTime <= m_dTimePoint)
                         {
                             state = 1;
@@ -198,10 +196,32 @@ namespace pledit.CaseForm
         }
 
         /// <summary>
+        /// An event's own time for the draw dprob: inverse of the exponential CDF (a draw of 0.5
+        /// with rate 0.001 gives -ln(0.5)/0.001 ≈ 693.1); a normal life distribution (rate mode,
+        /// nDistributeFun 1) takes its life mean plus its deviation times a standard normal draw
+        /// (Box-Muller), drawn again until it is above 0.
+        /// </summary>
+        private double GetOwnHappenTime(BaseEvenData eventdata, double dprob)
+        {
+            if (eventdata.nDistributeFun != 1 || eventdata.dLifeAverage <= 0)
+            {
+                return -Math.Log(1 - dprob) / eventdata.dProb;
+            }
+            double dHappenTime = 0;
+            while (dHappenTime <= 0)
+            {
+                dHappenTime = eventdata.dLifeAverage + Math.Sqrt(Math.Max(eventdata.dLifeFangCha, 0.0) * -2.0 * Math.Log(dprob)) * Math.Cos(2.0 * Math.PI * ngtIndex(0));
+                dprob = ngtIndex(0);
+            }
+            return dHappenTime;
+        }
+
+        /// <summary>
         /// The draws take each event's rate from dProb and its dormant rate from dDormProb. In rate
         /// mode these are the failure rates; in probability mode, the rates that give the
-        /// probabilities at the probability time point. An event with no rate (sub-tree events,
-        /// normal life distributions) is left at 0 or below and goes to SimuSpecTreeHapStateAndOccTime.
+        /// probabilities at the probability time point; a normal life distribution takes 1 / life
+        /// mean (its own time is drawn by GetOwnHappenTime). An event with no rate (sub-tree events)
+        /// is left at 0 or below and goes to SimuSpecTreeHapStateAndOccTime.
         /// </summary>
         private void SetEventRates(ArrayList alEvent, int nDataMode)
         {
@@ -216,7 +236,7 @@ namespace pledit.CaseForm
                 }
                 else
                 {
-                    eventdata.dProb = (eventdata.nDistributeFun == 0) ? eventdata.dLamda : 0;
+                    eventdata.dProb = (eventdata.nDistributeFun == 0) ? eventdata.dLamda : (eventdata.dLifeAverage > 0 ? 1 / eventdata.dLifeAverage : 0);
                 }
                 alEvent[i] = eventdata;
             }
@@ -246,7 +266,7 @@ namespace pledit.CaseForm
                         // if it comes earlier in alEvent.
                         if (!m_htSparePartList.ContainsKey(name))
                         {
-                            dHappenTime = Convert.ToDouble(-Math.Log(1 - dprob) / lam);
+                            dHappenTime = GetOwnHappenTime(eventdata, dprob);
                             // A time exactly at m_dTimePoint counts as failed (1).
                             if (dHappenTime>m_dTimePoint)
                                 k = 0;

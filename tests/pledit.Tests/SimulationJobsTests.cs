@@ -128,8 +128,43 @@ namespace pledit.Tests
         }
 
         // Behind the licence check: SimuLifeTimeForm opened as SimulateHappenTime's registered
-        // branch opens it. OR of two exponential lives, λ = 0.001 and 0.002: the top event's life
-        // is exponential with λ = 0.003, mean 333.3, unreliability 1 - e^(-0.003 t).
+        // branch opens it, with runs count, fault rate at 200: the mean life, the fault rate and
+        // the unreliability curve it shows.
+        private static string LifeTime(Mainform main, int runs, out string rate, out double[] curve)
+        {
+            WorkspaceForm wf = Tree();
+            Assert.True((bool)Ui.Call(main, "ValidateTreeModel", wf, 3));
+            SimuLifeTimeForm simuForm = new SimuLifeTimeForm();
+            simuForm.m_sTopEventName = wf.WorkspaceCaseFlow.Nodes[0].Text;
+            simuForm.m_sCurrTreeName = wf.Text;
+            simuForm.m_htSparePartList = wf.GetSparePartInfoForActiveTree();
+            simuForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
+            string life = null, faultRate = null;
+            double[] points = null;
+            Ui.Answer<SimuLifeTimeForm>(f => Later(f, () =>
+            {
+                Ui.Field<TextBox>(f, "txSimuCount").Text = runs.ToString();
+                Ui.Field<RadioButton>(f, "rbSimuFaultRateYes").Checked = true;
+                Ui.Field<TextBox>(f, "tbFaultRateTimePoint").Text = "200";
+                Ui.Field<Button>(f, "cmdStartSimulate").PerformClick();
+                life = Ui.Field<TextBox>(f, "txLifeTime").Text;
+                faultRate = Ui.Field<TextBox>(f, "tbFaultRate").Text;
+                // The chart's series 0, read by name (the tests do not reference the charting assembly).
+                object series = ((System.Collections.IList)Prop(Ui.Field<object>(f, "chartProbCurve"), "Series"))[0];
+                points = ((System.Collections.IEnumerable)Prop(series, "Points")).Cast<object>()
+                    .Select(p => ((double[])Prop(p, "YValues"))[0]).ToArray();
+                f.Close();
+            }));
+            simuForm.ShowDialog();
+            Done();
+            Assert.Equal(new[] { "仿真完成！" }, Ui.Messages.ToArray());
+            rate = faultRate;
+            curve = points;
+            return life;
+        }
+
+        // OR of two exponential lives, λ = 0.001 and 0.002: the top event's life is exponential
+        // with λ = 0.003, mean 333.3, unreliability 1 - e^(-0.003 t).
         [Fact]
         public void LifeTimeOfAnOrTreeGivesMeanTimeCurveAndFailureRate()
         {
@@ -142,32 +177,7 @@ namespace pledit.Tests
                     Add(main, null, "T", 1);
                     Add(main, "T", "A", -1, "0.001");
                     Add(main, "T", "B", -1, "0.002");
-                    WorkspaceForm wf = Tree();
-                    Assert.True((bool)Ui.Call(main, "ValidateTreeModel", wf, 3));
-                    SimuLifeTimeForm simuForm = new SimuLifeTimeForm();
-                    simuForm.m_sTopEventName = wf.WorkspaceCaseFlow.Nodes[0].Text;
-                    simuForm.m_sCurrTreeName = wf.Text;
-                    simuForm.m_htSparePartList = wf.GetSparePartInfoForActiveTree();
-                    simuForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
-                    string life = null, rate = null;
-                    double[] curve = null;
-                    Ui.Answer<SimuLifeTimeForm>(f => Later(f, () =>
-                    {
-                        Ui.Field<TextBox>(f, "txSimuCount").Text = "5000";
-                        Ui.Field<RadioButton>(f, "rbSimuFaultRateYes").Checked = true;
-                        Ui.Field<TextBox>(f, "tbFaultRateTimePoint").Text = "200";
-                        Ui.Field<Button>(f, "cmdStartSimulate").PerformClick();
-                        life = Ui.Field<TextBox>(f, "txLifeTime").Text;
-                        rate = Ui.Field<TextBox>(f, "tbFaultRate").Text;
-                        // The chart's series 0, read by name (the tests do not reference the charting assembly).
-                        object series = ((System.Collections.IList)Prop(Ui.Field<object>(f, "chartProbCurve"), "Series"))[0];
-                        curve = ((System.Collections.IEnumerable)Prop(series, "Points")).Cast<object>()
-                            .Select(p => ((double[])Prop(p, "YValues"))[0]).ToArray();
-                        f.Close();
-                    }));
-                    simuForm.ShowDialog();
-                    Done();
-                    Assert.Equal(new[] { "仿真完成！" }, Ui.Messages.ToArray());
+                    string life = LifeTime(main, 5000, out string rate, out double[] curve);
                     // Mean 333.3, σ of the mean ≈ 4.7 for 5000 runs.
                     Assert.InRange(Convert.ToDouble(life), 313, 353);
                     // Curve points every 60 (2 × 333 / 10, rounded down to 60): F(300) = 0.593,
@@ -176,6 +186,36 @@ namespace pledit.Tests
                     Assert.InRange(curve[5], 0.56, 0.63);
                     Assert.InRange(curve[10], 0.81, 0.86);
                     Assert.InRange(Convert.ToDouble(rate), 0.002, 0.004);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // A project of exponential or normal lives: an event of normal life, mean 100 and
+        // variance 100, alone under T: T's mean life is 100 (σ of the mean 0.22 for 2000 runs).
+        [Fact]
+        public void LifeTimeOfANormalLifeIsItsMean()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Messages.Clear();
+                Mainform main = NewProject(2);
+                try
+                {
+                    Add(main, null, "T", 1);
+                    Select("T");
+                    Ui.Answer<EventProp>(f =>
+                    {
+                        Ui.Field<TextBox>(f, "tbName").Text = "A";
+                        Ui.Field<RadioButton>(f, "radioBottomEvent").Checked = true;
+                        Ui.Field<RadioButton>(f, "rbNormalFun").Checked = true;
+                        f.tbLifeAverage.Text = "100";
+                        f.tbLifeFangCha.Text = "100";
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(main, "AddEvent");
+                    Ui.Pump();
+                    Assert.InRange(Convert.ToDouble(LifeTime(main, 2000, out _, out _)), 99, 101);
                 }
                 finally { main.Close(); }
             });

@@ -29,7 +29,7 @@ namespace pledit.Tests
             return dir;
         }
 
-        // A new project (data mode 0: probabilities, 1: failure rates) with its first tree open.
+        // A new project (data mode 0: probabilities, 1: failure rates, 2: exponential or normal lives) with its first tree open.
         internal static Mainform NewProject(int dataMode = 0)
         {
             Mainform main = Start();
@@ -39,6 +39,7 @@ namespace pledit.Tests
                 Ui.Field<TextBox>(f, "txName").Text = "prj";
                 Ui.Field<TextBox>(f, "txPath").Text = dir;
                 if (dataMode == 1) Ui.Field<RadioButton>(f, "rbExpoRate").Checked = true;
+                if (dataMode == 2) Ui.Field<RadioButton>(f, "rbMixRate").Checked = true;
                 Ui.Field<Button>(f, "btnOK").PerformClick();
             });
             Ui.Call(main, "NewProject");
