@@ -50,7 +50,7 @@ namespace pledit.Tests
         }
 
         // T = priority AND(A, B), failure rates 0.001 and 0.002.
-        private static void PriorityAndTree(Mainform main)
+        internal static void PriorityAndTree(Mainform main)
         {
             Add(main, null, "T", 9);
             Add(main, "T", "A", -1, "0.001");
@@ -313,23 +313,9 @@ namespace pledit.Tests
                 try
                 {
                     // T = priority AND(A, B) and an FDEP gate whose new trigger E (rate 0.0005)
-                    // forces B: the dialog as its new-trigger button and its picker fill it in,
-                    // then E's rate set by modifying the node.
+                    // forces B.
                     PriorityAndTree(main);
-                    Ui.Answer<FuncRelGateForm>(f =>
-                    {
-                        f.m_bLeafTrigerNode = false;
-                        Ui.Field<TextBox>(f, "txConNodeName").Text = "E";
-                        ListViewItem row = new ListViewItem("1");
-                        row.SubItems.Add("B");
-                        row.Tag = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "B").Index;
-                        Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
-                        Ui.Field<Button>(f, "buttonOK").PerformClick();
-                    });
-                    Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
-                    Select("E");
-                    Ui.Answer<NodeData>(f => { f.tbProb.Text = "0.0005"; Ui.Field<Button>(f, "btnOK").PerformClick(); });
-                    Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                    SimulationJobsTests.AddFdepWithNewTrigger(main, "E", "0.0005", "B");
                     // B fails at the earlier of B and E, at rate 0.002 + 0.0005.
                     Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - PriorityAnd(0.001, 0.0025, 1000), -2e-6, 2e-6);
                 }

@@ -348,7 +348,7 @@ namespace pledit.Tests
 
         // 添加功能相关门 with a trigger made by 新建 (TriggerEventForm), triggering the event
         // named dependent as the dialog's picker adds it.
-        private static void AddFdepWithNewTrigger(Mainform main, string trigger, string value, string dependent)
+        internal static void AddFdepWithNewTrigger(Mainform main, string trigger, string value, string dependent)
         {
             Ui.Answer<TriggerEventForm>(f => { f.tbName.Text = trigger; f.tbProb.Text = value; Ui.Field<Button>(f, "btnOK").PerformClick(); });
             Ui.Answer<FuncRelGateForm>(f => Later(f, () =>
@@ -374,9 +374,7 @@ namespace pledit.Tests
                 Mainform main = NewProject(1);
                 try
                 {
-                    Add(main, null, "T", 9);
-                    Add(main, "T", "A", -1, "0.001");
-                    Add(main, "T", "B", -1, "0.002");
+                    AnalysisJobsTests.PriorityAndTree(main);
                     // σ ≈ 0.003 for 20000 runs.
                     Assert.InRange(SimulateBehindCheck(main, 20000), 0.219, 0.243);
                 }
