@@ -1072,7 +1072,7 @@ namespace pledit.CaseForm
 		}
 
 
-		private double GetNodeProb(Node ndCurrNode, bool bStructureAux)
+		private double GetNodeProb(Node ndCurrNode, bool bStructureAux, bool bWithFdep = true)
 		{
 			double dEvenValue=-1;
 			int nNodeIndex = ndCurrNode.Index;
@@ -1095,6 +1095,12 @@ namespace pledit.CaseForm
 							// point 1000 gives about 0.0952. Other DistributeFun values leave -1.
 							dEvenValue = (1-Math.Exp(-dRate*m_dTimePoint));
 						}
+					}
+					// An event an FDEP gate forces fails at the earlier of its own failure and its
+					// trigger's: P = 1 − (1 − p)(1 − p_trigger).
+					if(dEvenValue>=0 && bWithFdep)
+					{
+						dEvenValue = 1-(1-dEvenValue)*(1-GetFdepTriggerProb(ndCurrNode.Text));
 					}
 				}
 				else
@@ -1119,7 +1125,8 @@ namespace pledit.CaseForm
 		/// <summary>
 		/// Probability that the trigger of the FDEP gate forcing sEventName has failed by the time
 		/// point (m_htFdepEventList, as GetFdepEventList last filled it); 0 for an event no FDEP
-		/// gate forces, or a trigger without a probability yet.
+		/// gate forces, or a trigger without a probability yet. The trigger's own value is read
+		/// without the FDEP gates that force it, so gates that force each other do not recurse.
 		/// </summary>
 		public double GetFdepTriggerProb(string sEventName)
 		{
@@ -1127,7 +1134,7 @@ namespace pledit.CaseForm
 			{
 				return 0;
 			}
-			return Math.Max(GetNodeProb(GetFirstNodeWithSpecName(Convert.ToString(m_htFdepEventList[sEventName])), false), 0);
+			return Math.Max(GetNodeProb(GetFirstNodeWithSpecName(Convert.ToString(m_htFdepEventList[sEventName])), false, false), 0);
 		}
 
 

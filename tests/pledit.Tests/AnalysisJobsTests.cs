@@ -322,5 +322,25 @@ namespace pledit.Tests
                 finally { main.Close(); }
             });
         }
+
+        [Fact]
+        public void FunctionalDependencyTriggerForcesItsEventInAStaticTree()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(A, B), p(A) = 0.1, p(B) = 0.2, and an FDEP gate whose new trigger E
+                    // (0.3) forces B: B fails with B or E, 1 - 0.8 * 0.7 = 0.44, so T = 0.044.
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.1");
+                    Add(main, "T", "B", -1, "0.2");
+                    SimulationJobsTests.AddFdepWithNewTrigger(main, "E", "0.3", "B");
+                    Assert.Equal("0.044", TopProbBehindCheck("1000"));
+                }
+                finally { main.Close(); }
+            });
+        }
     }
 }
