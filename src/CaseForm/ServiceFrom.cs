@@ -9,7 +9,7 @@ namespace pledit.CaseForm
     {
         /// <summary>
         /// Dialog that collects the chosen analyses. The caller reads the public fields and the
-        /// getters after it closes. GetConfirmState tells whether Start was pressed.
+        /// getters after it closes. GetConfirmState tells whether Start closed it to start the analysis.
         /// </summary>
         private int m_nConfirmState = 0;
         private int m_nServiceType = 0;
@@ -83,11 +83,6 @@ namespace pledit.CaseForm
         private void btStartAnly_Click(object sender, EventArgs e)
         {
             bool bIfContinue = true;
-
-            // Set before the time points are validated, so it is 1 once Start has been pressed,
-            // even if the dialog stays open on a bad time point. Cancel never sets it, so a dialog
-            // closed only through Cancel reports 0.
-            m_nConfirmState = 1;
 
             if (this.cbTopProbSimn.Checked == true)
             {
@@ -312,9 +307,10 @@ namespace pledit.CaseForm
             }
 
             // If a check failed, the user corrects the entry and presses Start again, which
-            // rereads every box from scratch.
+            // rereads every box from scratch. Only a press that closes the dialog confirms it.
             if (bIfContinue == true)
             {
+                m_nConfirmState = 1;
                 this.Close();
             }
 
@@ -582,7 +578,7 @@ namespace pledit.CaseForm
         /**************************************************************/
         public int GetConfirmState()
         {
-            // 0 unless Start has been pressed at least once.
+            // 1 only when Start passed its checks and closed the dialog; Cancel leaves 0.
             return m_nConfirmState;
         }
         /**************************************************************/

@@ -145,6 +145,41 @@ namespace pledit.Tests
             });
         }
 
+        // A start refused for its empty time point, then 取消: nothing runs.
+        [Fact]
+        public void SelfServiceCancelledAfterARefusedTimePointRunsNothing()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Messages.Clear();
+                Mainform main = NewProject();
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.1");
+                    bool previewShown = false;
+                    Ui.Answer<frmAgreement>(f => Ui.Field<Button>(f, "btnAgree").PerformClick());
+                    Ui.Answer<ServiceFrom>(f =>
+                    {
+                        // A user's click on item 13 (MTTF simulation), which asks for the time point.
+                        Ui.Call(Ui.Field<CheckBox>(f, "cbMTTF"), "OnClick", EventArgs.Empty);
+                        // Posted, so the refusal's message box is answered outside this answer.
+                        f.BeginInvoke((System.Action)(() =>
+                        {
+                            Ui.Field<Button>(f, "btStartAnly").PerformClick();
+                            Ui.Field<Button>(f, "btCancel").PerformClick();
+                        }));
+                    });
+                    Ui.Answer<ResultForm>(f => { previewShown = true; f.Close(); });
+                    Ui.Call(main, "mnuSelfAnlyService_Click", null, EventArgs.Empty);
+                    Ui.Pump();
+                    Assert.Equal(new[] { "时间点不能为空！" }, Ui.Messages.ToArray());
+                    Assert.False(previewShown);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         [Fact]
         public void ProductRegistrationRefusesAnIncompleteCode()
         {
