@@ -242,7 +242,33 @@ namespace pledit.CaseForm
             }
         }
 
-        private Hashtable GenDynTreeEventStateListByOccTime(Hashtable htProbList, ArrayList alEvent)
+        /// <summary>
+        /// The time a spare's main part fails in this trial: its own drawn time, or for a middle
+        /// event its gate's, from its inputs' times (OR the earliest, voting the k-th, otherwise the
+        /// latest), so that the spares of a middle-event main part start when its sub-tree fails.
+        /// </summary>
+        private double GetMainPartHappenTime(WorkspaceForm wsp, string sPartName)
+        {
+            Alrerel.Graph.Node ndPart = wsp.GetFirstNodeWithSpecName(sPartName);
+            if (m_htEventHappenTimeList.ContainsKey(sPartName) || ndPart.OutLinks.Count == 0)
+            {
+                return Convert.ToDouble(m_htEventHappenTimeList[sPartName]);
+            }
+            Alrerel.Graph.Node ndGate = ndPart.OutLinks[0].Dst;
+            SCG.List<double> ltInputTimes = ndGate.OutLinks.Cast<Alrerel.Graph.Link>().Select(lk => GetMainPartHappenTime(wsp, lk.Dst.Text)).OrderBy(t => t).ToList();
+            int nGateType = Convert.ToInt32(ndGate.Properties["GateType"].Value);
+            if (nGateType == (int)Constants.YtLogicGateType.YTORGATE)
+            {
+                return ltInputTimes[0];
+            }
+            if (nGateType == (int)Constants.YtLogicGateType.YTDECGATE)
+            {
+                return ltInputTimes[Convert.ToInt32(ndGate.Properties["DecConst"].Value) - 1];
+            }
+            return ltInputTimes[ltInputTimes.Count - 1];
+        }
+
+        private Hashtable GenDynTreeEventStateListByOccTime(WorkspaceForm wsp, Hashtable htProbList, ArrayList alEvent)
         {
             Hashtable htEvntStateList = new Hashtable();
             int i = 0, k = 0;
@@ -330,7 +356,7 @@ namespace pledit.CaseForm
                                 if (k == 10)
                                 {
                                     dMTTRB = Convert.ToDouble(-Math.Log(1 - dprob) / lam);
-                                    dsubHapTime = Convert.ToDouble(m_htEventHappenTimeList[key]);
+                                    dsubHapTime = GetMainPartHappenTime(wsp, key);
                                     // The gate's own draw starts counting only after the sub-part
                                     // fails, so the two are added. For example, a sub-part at 400
                                     // and an own draw of 693.1 give 1093.1.
@@ -339,12 +365,12 @@ namespace pledit.CaseForm
                                 else if (k == 11)
                                 {
                                     dMTTRB = Convert.ToDouble(-Math.Log(1 - dprob) / lam);
-                                    dsubHapTime = Convert.ToDouble(m_htEventHappenTimeList[key]);
+                                    dsubHapTime = GetMainPartHappenTime(wsp, key);
                                     dHappenTime = dMTTRB + dsubHapTime;
                                 }
                                 else if (k == 12)
                                 {
-                                    dsubHapTime = Convert.ToDouble(m_htEventHappenTimeList[key]); 
+                                    dsubHapTime = GetMainPartHappenTime(wsp, key); 
                                     dLam = eventdata.dDormProb;
                                     dSpacePartLam = dLam / lam;
 
@@ -418,7 +444,7 @@ namespace pledit.CaseForm
                                 k = (int)(htSubPartList[key]);
                                 if (k == 10)
                                 {
-                                    dsubHapTime = Convert.ToDouble(m_htEventHappenTimeList[key]);
+                                    dsubHapTime = GetMainPartHappenTime(wsp, key);
                                     if (dentireHapTime == 0 || dsubHapTime > dentireHapTime)
                                     {
                                         dentireHapTime = dsubHapTime;
@@ -426,7 +452,7 @@ namespace pledit.CaseForm
                                 }
                                 else if (k == 11)
                                 {
-                                    dsubHapTime = Convert.ToDouble(m_htEventHappenTimeList[key]);
+                                    dsubHapTime = GetMainPartHappenTime(wsp, key);
 
                                     // Same 0-as-unset rule, but keeping the smallest sub-part
                                     // time.
@@ -437,7 +463,7 @@ namespace pledit.CaseForm
                                 }
                                 else if (k == 12)
                                 {
-                                    dsubHapTime = Convert.ToDouble(m_htEventHappenTimeList[key]);
+                                    dsubHapTime = GetMainPartHappenTime(wsp, key);
                                     if (dtemp == 0 || dsubHapTime < dtemp)
                                     {
                                         dtemp = dsubHapTime;
@@ -537,7 +563,7 @@ namespace pledit.CaseForm
                     SetEventRates(alEventList, wsp.m_nDataMode);
                     htRandProList = GenTreeEventRandProbList(alEventList);
                     m_htWspSparePartSampleStateList.Clear();
-                    htEventStateList = GenDynTreeEventStateListByOccTime(htRandProList, alEventList);
+                    htEventStateList = GenDynTreeEventStateListByOccTime(wsp, htRandProList, alEventList);
                     m_htEventStateList = htEventStateList;
                     if (htEventStateList.Count != alEventList.Count)
                         break;

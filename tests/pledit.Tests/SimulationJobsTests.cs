@@ -325,6 +325,30 @@ namespace pledit.Tests
             });
         }
 
+        // Rate mode: T = cold spare gate, main part M = OR(A 0.003, B 0.002), spare S1 (0.002):
+        // S1 starts when M fails, so T's life is the sum of two exponential lives, rates 0.005
+        // and 0.002: mean 1/0.005 + 1/0.002 = 700 (σ of the mean ≈ 12 for 2000 runs).
+        [Fact]
+        public void LifeTimeOfASpareBehindAMiddleEventStartsWhenItFails()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Messages.Clear();
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 11);
+                    Add(main, "T", "M", 1);
+                    Add(main, "M", "A", -1, "0.003");
+                    Add(main, "M", "B", -1, "0.002");
+                    Add(main, "T", "S1", -1, "0.002");
+                    Tree().SetPrdState(1);
+                    Assert.InRange(Convert.ToDouble(LifeTime(main, 2000, out _, out _)), 650, 750);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         // 仿真 → 发生概率仿真 behind the licence check (workspace and dialog given product state 1):
         // the top event's probability at t = 1000 over the given runs.
         private static double SimulateBehindCheck(Mainform main, int runs)
