@@ -1654,6 +1654,8 @@ namespace pledit.CaseForm
                     // recursively.
                     SimplizeWholeSetBySpecList(cslData, 0);
                     nSeqCount = m_ltAllCutSetEventList.Count;
+                    WorkspaceForm wfCurrSpace = FormUtils.GetWorkspaceByTreeName(ProjectInfo.Instance.m_sCurrActivedTreeName);
+                    HashSet<string> hsCountedChainList = new HashSet<string>();
                     for (nNum = 0; nNum < nSeqCount; nNum++)
                     {
                         cslData = m_ltAllCutSetEventList[nNum];
@@ -1671,6 +1673,14 @@ namespace pledit.CaseForm
                             strName = asEventList[k];
                             ltChainEventList.Add(strName);
                         }
+                        // Events failed with a trigger that forces several of them, taken as failed
+                        // (WorkspaceForm.GetTopEventProbByBTVT), leave the chain; a chain left
+                        // twice counts once, and an empty one is certain.
+                        ltChainEventList.RemoveAll(wfCurrSpace.IfFailedBySharedFdepTrigger);
+                        double dWeight = hsCountedChainList.Add(string.Join("<", ltChainEventList)) ? 1 : 0;
+                        dVal = 1;
+                        if (ltChainEventList.Count > 0)
+                        {
                         alphalist = GetChainAlpahList(ltChainEventList, m_htSpareList);
                         m = new Markov();
                         m.m_dTimePoint = m_dTimePoint;//设置时间点
@@ -1703,8 +1713,9 @@ namespace pledit.CaseForm
                             SendMsgToMainForm(YT_COMPUTE_FAILED_MESSAGE, 0, 2);
                             break;
                         }
-                        m_dTopEventProb += dVal;
-                        m_ltCutSeqProbList.Add(dVal);
+                        }
+                        m_dTopEventProb += dWeight * dVal;
+                        m_ltCutSeqProbList.Add(dWeight * dVal);
                         SendMsgToMainForm(YT_COMPUTE_ONE_CUTSET, nNum, nNum);//发送消息
                     }
                     SendMsgToMainForm(YT_COMPUTE_COMPLETE_MESSAGE, 0, 0);

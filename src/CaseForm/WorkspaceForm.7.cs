@@ -76,7 +76,8 @@ namespace pledit.CaseForm
         {
             // The returned list is the caller's list, so lsOriProcessCutSetList grows in place.
             // Pass 0 adds the current node and pass 1 adds the first node named sTriggerEventName.
-            // Each is followed by ltPostSet.
+            // Each is followed by ltPostSet. Pass 1 leaves out the other events the trigger forces
+            // too, since they fail with it.
             List<YtAnlyProOneSet> lsAnlyCutSetList = lsOriProcessCutSetList;
             //下面是为了支持FDEP触发事件相关子事件仅出现在CutSet的尾部，并且对独立FDEP而言是必须的。
             //现在处理为最多有正触发和负触发两类MCS出现。
@@ -99,7 +100,8 @@ namespace pledit.CaseForm
 
                 for (i = 0; i < nNodeNum; ++i)
                 {
-                    lsCutSetNode.Add(lsOriCutNodeSet[i]);
+                    if (!IfForcedByTrigger(lsOriCutNodeSet[i], nIndex, sTriggerEventName))
+                        lsCutSetNode.Add(lsOriCutNodeSet[i]);
                 }
                 if (nIndex == 0)
                 {
@@ -120,13 +122,20 @@ namespace pledit.CaseForm
                 nNodeNum = ltPostSet.Count;
                 for (i = 0; i < nNodeNum; ++i)
                 {
-                    lsCutSetNode.Add(ltPostSet[i]);
+                    if (!IfForcedByTrigger(ltPostSet[i], nIndex, sTriggerEventName))
+                        lsCutSetNode.Add(ltPostSet[i]);
                 }
                 anProSet.lsCutNodeSet = lsCutSetNode;
                 anProSet.nSetIndex = lsAnlyCutSetList.Count;
                 lsAnlyCutSetList.Add(anProSet);
             }
             return lsAnlyCutSetList;
+        }
+        //第二遍（触发事件代替被触发事件）时，该割集元素是否也被同一触发事件触发
+        private bool IfForcedByTrigger(YtProcessNode pnNode, int nPass, string sTriggerEventName)
+        {
+            return nPass == 1 && pnNode.nNodeIndex < 10000
+                && Convert.ToString(m_htFdepEventList[WorkspaceCaseFlow.Nodes[pnNode.nNodeIndex].Text]) == sTriggerEventName;
         }
         /// <summary>
         /// Returns the first node in graph order whose Text equals the name exactly, using

@@ -1096,11 +1096,12 @@ namespace pledit.CaseForm
 							dEvenValue = (1-Math.Exp(-dRate*m_dTimePoint));
 						}
 					}
-					// An event an FDEP gate forces fails at the earlier of its own failure and its
-					// trigger's: P = 1 − (1 − p)(1 − p_trigger).
-					if(dEvenValue>=0 && bWithFdep)
+					// A trigger of an FDEP gate taken as failed (GetTopEventProbByBTVT) has failed,
+					// and so has an event it forces while it forces them.
+					if(dEvenValue>=0 && bWithFdep && (Convert.ToInt32(m_htFdepTriggerStateList[ndCurrNode.Text]) > 0
+						|| Convert.ToInt32(m_htFdepTriggerStateList[Convert.ToString(m_htFdepEventList[ndCurrNode.Text])]) == 1))
 					{
-						dEvenValue = 1-(1-dEvenValue)*(1-GetFdepTriggerProb(ndCurrNode.Text));
+						dEvenValue = 1;
 					}
 				}
 				else
@@ -1125,16 +1126,46 @@ namespace pledit.CaseForm
 		/// <summary>
 		/// Probability that the trigger of the FDEP gate forcing sEventName has failed by the time
 		/// point (m_htFdepEventList, as GetFdepEventList last filled it); 0 for an event no FDEP
-		/// gate forces, or a trigger without a probability yet. The trigger's own value is read
-		/// without the FDEP gates that force it, so gates that force each other do not recurse.
+		/// gate forces, one whose trigger forces other events too (GetSharedFdepTriggerProbList),
+		/// or a trigger without a probability yet. The trigger's own value is read without the
+		/// FDEP gates that force it, so gates that force each other do not recurse.
 		/// </summary>
 		public double GetFdepTriggerProb(string sEventName)
 		{
-			if(!m_htFdepEventList.ContainsKey(sEventName))
+			if(!m_htFdepEventList.ContainsKey(sEventName) || GetSharedFdepTriggerProbList().ContainsKey(m_htFdepEventList[sEventName]))
 			{
 				return 0;
 			}
 			return Math.Max(GetNodeProb(GetFirstNodeWithSpecName(Convert.ToString(m_htFdepEventList[sEventName])), false, false), 0);
+		}
+
+		/// <summary>
+		/// The triggers of FDEP gates that force more than one event, each with its probability by
+		/// the time point: one event shared by all it forces.
+		/// </summary>
+		public Hashtable GetSharedFdepTriggerProbList()
+		{
+			Hashtable htTriggerProbList = new Hashtable();
+			foreach(string sTrigger in m_htFdepEventList.Values)
+			{
+				if(m_htFdepEventList.Values.Cast<string>().Count(s => s == sTrigger) > 1)
+				{
+					htTriggerProbList[sTrigger] = Math.Max(GetNodeProb(GetFirstNodeWithSpecName(sTrigger), false, false), 0);
+				}
+			}
+			return htTriggerProbList;
+		}
+
+		/// <summary>
+		/// Whether sEventName has failed with a trigger that forces several events, as
+		/// GetTopEventProbByBTVT takes it in turn: the trigger itself in states 1 and 2, an event
+		/// it forces in state 1.
+		/// </summary>
+		public bool IfFailedBySharedFdepTrigger(string sEventName)
+		{
+			string sTrigger = m_htFdepTriggerStateList.ContainsKey(sEventName) ? sEventName : Convert.ToString(m_htFdepEventList[sEventName]);
+			int nState = Convert.ToInt32(m_htFdepTriggerStateList[sTrigger]);
+			return GetSharedFdepTriggerProbList().ContainsKey(sTrigger) && (nState == 1 || (nState == 2 && sTrigger == sEventName));
 		}
 
 

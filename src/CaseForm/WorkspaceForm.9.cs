@@ -1021,6 +1021,38 @@ namespace pledit.CaseForm
             m_ltStepAuxDataList.Clear();
             GetFdepEventList();
             m_dTimePoint = dTimePoint;
+            // A trigger of FDEP gates is one event shared by all it forces (and by the tree, where
+            // it stands in it): P = p_E P(T | E) + (1 - p_E) P(T | not E), and so each middle
+            // event's. P is linear in the trigger's own probability, so (1 - p_E) P(T | not E) =
+            // P(T) - p_E P(T | E, the forced events on their own), with no probability of 0 (an
+            // unresolved value in the gate-by-gate path).
+            string sTrigger = null;
+            foreach (string sKey in m_htFdepTriggerEventList.Keys)
+            {
+                if (!bStructureAux && !m_htFdepTriggerStateList.ContainsKey(sKey))
+                {
+                    sTrigger = sKey;
+                    break;
+                }
+            }
+            if (sTrigger != null)
+            {
+                double dTriggerProb = Math.Max(GetNodeProb(GetFirstNodeWithSpecName(sTrigger), false), 0);
+                m_htFdepTriggerStateList[sTrigger] = 1;
+                double dFailedTopProb = GetTopEventProbByBTVT(dTimePoint, bStructureAux);
+                Hashtable htFailedMiddleProb = (Hashtable)m_htMiddleEventProbList.Clone();
+                m_htFdepTriggerStateList[sTrigger] = 2;
+                dFailedTopProb -= GetTopEventProbByBTVT(dTimePoint, bStructureAux);
+                Hashtable htOwnMiddleProb = (Hashtable)m_htMiddleEventProbList.Clone();
+                m_htFdepTriggerStateList[sTrigger] = 0;
+                dTopEventProb = GetTopEventProbByBTVT(dTimePoint, bStructureAux);
+                m_htFdepTriggerStateList.Remove(sTrigger);
+                foreach (string sName in htFailedMiddleProb.Keys)
+                {
+                    m_htMiddleEventProbList[sName] = dTriggerProb * (Convert.ToDouble(htFailedMiddleProb[sName]) - Convert.ToDouble(htOwnMiddleProb[sName])) + Convert.ToDouble(m_htMiddleEventProbList[sName]);
+                }
+                return dTriggerProb * dFailedTopProb + dTopEventProb;
+            }
             // No target node, so the traversal runs all the way to the top.
             m_ndTargetNode = null;
             nCount = WorkspaceCaseFlow.Nodes.Count;

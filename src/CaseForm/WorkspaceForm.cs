@@ -128,6 +128,8 @@ namespace pledit.CaseForm
         private Hashtable m_htFdepTriggerEventList = new Hashtable();
         //存放FDEP事件的发生时刻
         private Hashtable m_htFdepTriggerEventHappenDataList = new Hashtable();
+        //定量计算中取定状态的FDEP触发事件：1 触发事件及其被触发事件发生；2 仅触发事件发生；0 均取自身概率
+        private Hashtable m_htFdepTriggerStateList = new Hashtable();
 
         //违反最小化割集条件的运行状态，不再要求最大的修复时间，在求割集过程中求出
         public string m_sVioStr = "";

@@ -182,8 +182,8 @@ namespace pledit.CaseForm
 
                 } /*  end of while ( nLoop > 0 ) */
 
-                /// 当为静态故障树割集求解解析时，求解结束时进行计算冗余割集的消除动作。
-                if (this.m_bDynTree == false)  // 为求解静态故障树
+                /// 当为静态故障树（或以静态割集列出的树，如仅含功能相关门的树）割集求解解析时，求解结束时进行计算冗余割集的消除动作。
+                if (this.m_bDynTree == false || this.m_bIfStaticDynTree)  // 为求解静态故障树
                 {
                     SendMsgToMainForm(YT_PARSE_CUTSET_CLEAR_REDUNDENT_MESSAGE, 0, 0);
                     // In condensed mode the pruned whole-level list replaces key 1 and becomes the

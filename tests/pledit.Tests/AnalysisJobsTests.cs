@@ -342,5 +342,91 @@ namespace pledit.Tests
                 finally { main.Close(); }
             });
         }
+
+        // Behind the trial check (the tree given product state 1), the cut sets 定性分析 lists.
+        private static List<string> CutSetsOfTheRegisteredTree(Mainform main)
+        {
+            Tree().SetPrdState(1);
+            return CutSets(main).OrderBy(x => x, StringComparer.Ordinal).ToList();
+        }
+
+        [Fact]
+        public void TriggerForcingBothInputsOfAnAndGateIsACutSetOfItsOwn()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(A 0.2, B 0.3), a new trigger E (0.1) forces A and B: each minimal
+                    // cut set once, {A, B} and {E}; T = 0.1 + 0.9 * 0.06 = 0.154.
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.2");
+                    Add(main, "T", "B", -1, "0.3");
+                    SimulationJobsTests.AddFdepWithNewTrigger(main, "E", "0.1", "A", "B");
+                    Assert.Equal(new[] { "A;B=0.06", "E=0.1" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal("0.154", TopProbBehindCheck("1000"));
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void TriggerInTheTreeForcingTheOtherInputIsTheOnlyCutSet()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(A 0.2, B 0.3), A picked from the tree as the trigger forcing B:
+                    // A alone fails T, so T = 0.2.
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.2");
+                    Add(main, "T", "B", -1, "0.3");
+                    foreach (string name in new[] { "A", "B" })
+                    {
+                        Ui.Answer<frmNodeTree>(p =>
+                        {
+                            Ui.Field<ListView>(p, "lvNodeList").Items.Cast<ListViewItem>().First(it => it.SubItems[1].Text == name).Selected = true;
+                            Ui.Field<Button>(p, "btnConfirm").PerformClick();
+                        });
+                    }
+                    Ui.Answer<FuncRelGateForm>(f => f.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Ui.Field<Button>(f, "btnSelNode").PerformClick();
+                        Ui.Field<Button>(f, "buttonAddNode").PerformClick();
+                        Ui.Field<Button>(f, "buttonOK").PerformClick();
+                    }));
+                    Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+                    Assert.Equal(new[] { "A=0.2" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal("0.2", TopProbBehindCheck("1000"));
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void TriggerForcingBothPartsOfAHotSpareFailsItAlone()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    // Rate mode, t = 500: T = hot spare gate (C 0.003, S1 0.002), a new trigger E
+                    // (0.001) forces C and S1: cut sequences C<S1, S1<C and E;
+                    // T = 1 - (1 - p_E)(1 - p_C p_S1) = 0.691322.
+                    Add(main, null, "T", 13);
+                    Add(main, "T", "C", -1, "0.003");
+                    Add(main, "T", "S1", -1, "0.002");
+                    SimulationJobsTests.AddFdepWithNewTrigger(main, "E", "0.001", "C", "S1");
+                    Assert.Equal(new[] { "C<S1=", "E=", "S1<C=" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Func<double, double> p = l => 1 - Math.Exp(-l * 500);
+                    Assert.InRange(double.Parse(TopProbBehindCheck("500")) - (1 - (1 - p(0.001)) * (1 - p(0.003) * p(0.002))), -2e-6, 2e-6);
+                }
+                finally { main.Close(); }
+            });
+        }
     }
 }

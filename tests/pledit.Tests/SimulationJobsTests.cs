@@ -370,18 +370,21 @@ namespace pledit.Tests
             return top;
         }
 
-        // 添加功能相关门 with a trigger made by 新建 (TriggerEventForm), triggering the event
-        // named dependent as the dialog's picker adds it.
-        internal static void AddFdepWithNewTrigger(Mainform main, string trigger, string value, string dependent)
+        // 添加功能相关门 with a trigger made by 新建 (TriggerEventForm), triggering the events
+        // named dependents as the dialog's picker adds them.
+        internal static void AddFdepWithNewTrigger(Mainform main, string trigger, string value, params string[] dependents)
         {
             Ui.Answer<TriggerEventForm>(f => { f.tbName.Text = trigger; f.tbProb.Text = value; Ui.Field<Button>(f, "btnOK").PerformClick(); });
             Ui.Answer<FuncRelGateForm>(f => Later(f, () =>
             {
                 Ui.Field<Button>(f, "btnNew").PerformClick();
-                ListViewItem row = new ListViewItem("1");
-                row.SubItems.Add(dependent);
-                row.Tag = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == dependent).Index;
-                Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                foreach (string dependent in dependents)
+                {
+                    ListViewItem row = new ListViewItem("1");
+                    row.SubItems.Add(dependent);
+                    row.Tag = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == dependent).Index;
+                    Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                }
                 Ui.Field<Button>(f, "buttonOK").PerformClick();
             }));
             Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
