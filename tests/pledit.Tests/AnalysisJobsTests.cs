@@ -343,6 +343,14 @@ namespace pledit.Tests
             });
         }
 
+        // T = AND(A 0.2, B 0.3).
+        private static void AndTree(Mainform main)
+        {
+            Add(main, null, "T", 0);
+            Add(main, "T", "A", -1, "0.2");
+            Add(main, "T", "B", -1, "0.3");
+        }
+
         // Behind the trial check (the tree given product state 1), the cut sets 定性分析 lists.
         private static List<string> CutSetsOfTheRegisteredTree(Mainform main)
         {
@@ -360,9 +368,7 @@ namespace pledit.Tests
                 {
                     // T = AND(A 0.2, B 0.3), a new trigger E (0.1) forces A and B: each minimal
                     // cut set once, {A, B} and {E}; T = 0.1 + 0.9 * 0.06 = 0.154.
-                    Add(main, null, "T", 0);
-                    Add(main, "T", "A", -1, "0.2");
-                    Add(main, "T", "B", -1, "0.3");
+                    AndTree(main);
                     SimulationJobsTests.AddFdepWithNewTrigger(main, "E", "0.1", "A", "B");
                     Assert.Equal(new[] { "A;B=0.06", "E=0.1" }, CutSetsOfTheRegisteredTree(main).ToArray());
                     Assert.Equal("0.154", TopProbBehindCheck("1000"));
@@ -381,9 +387,7 @@ namespace pledit.Tests
                 {
                     // T = AND(A 0.2, B 0.3), A picked from the tree as the trigger forcing B:
                     // A alone fails T, so T = 0.2.
-                    Add(main, null, "T", 0);
-                    Add(main, "T", "A", -1, "0.2");
-                    Add(main, "T", "B", -1, "0.3");
+                    AndTree(main);
                     foreach (string name in new[] { "A", "B" })
                     {
                         Ui.Answer<frmNodeTree>(p =>
