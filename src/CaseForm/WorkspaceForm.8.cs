@@ -1126,13 +1126,13 @@ namespace pledit.CaseForm
 		/// <summary>
 		/// Probability that the trigger of the FDEP gate forcing sEventName has failed by the time
 		/// point (m_htFdepEventList, as GetFdepEventList last filled it); 0 for an event no FDEP
-		/// gate forces, one whose trigger forces other events too (GetSharedFdepTriggerProbList),
+		/// gate forces, one whose trigger forces other events too (IfSharedFdepTrigger),
 		/// or a trigger without a probability yet. The trigger's own value is read without the
 		/// FDEP gates that force it, so gates that force each other do not recurse.
 		/// </summary>
 		public double GetFdepTriggerProb(string sEventName)
 		{
-			if(!m_htFdepEventList.ContainsKey(sEventName) || GetSharedFdepTriggerProbList().ContainsKey(m_htFdepEventList[sEventName]))
+			if(!m_htFdepEventList.ContainsKey(sEventName) || IfSharedFdepTrigger(Convert.ToString(m_htFdepEventList[sEventName])))
 			{
 				return 0;
 			}
@@ -1140,20 +1140,12 @@ namespace pledit.CaseForm
 		}
 
 		/// <summary>
-		/// The triggers of FDEP gates that force more than one event, each with its probability by
-		/// the time point: one event shared by all it forces.
+		/// Whether sTrigger is the trigger of FDEP gates that force more than one event: one event
+		/// shared by all it forces.
 		/// </summary>
-		public Hashtable GetSharedFdepTriggerProbList()
+		private bool IfSharedFdepTrigger(string sTrigger)
 		{
-			Hashtable htTriggerProbList = new Hashtable();
-			foreach(string sTrigger in m_htFdepEventList.Values)
-			{
-				if(m_htFdepEventList.Values.Cast<string>().Count(s => s == sTrigger) > 1)
-				{
-					htTriggerProbList[sTrigger] = Math.Max(GetNodeProb(GetFirstNodeWithSpecName(sTrigger), false, false), 0);
-				}
-			}
-			return htTriggerProbList;
+			return m_htFdepEventList.Values.Cast<string>().Count(s => s == sTrigger) > 1;
 		}
 
 		/// <summary>
@@ -1165,7 +1157,7 @@ namespace pledit.CaseForm
 		{
 			string sTrigger = m_htFdepTriggerStateList.ContainsKey(sEventName) ? sEventName : Convert.ToString(m_htFdepEventList[sEventName]);
 			int nState = Convert.ToInt32(m_htFdepTriggerStateList[sTrigger]);
-			return GetSharedFdepTriggerProbList().ContainsKey(sTrigger) && (nState == 1 || (nState == 2 && sTrigger == sEventName));
+			return IfSharedFdepTrigger(sTrigger) && (nState == 1 || (nState == 2 && sTrigger == sEventName));
 		}
 
 
