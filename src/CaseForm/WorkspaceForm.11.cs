@@ -133,9 +133,10 @@ namespace pledit.CaseForm
                 }
 
                 // A node is condensed only when it lies downstream of none of the same-named
-                // events. It is keyed by the name of its first in-link's origin, so each such node
-                // needs at least one in-link. A name is added once.
-                if (!bIsPost)
+                // events, and no FDEP trigger ties its sub-tree to the rest. It is keyed by the
+                // name of its first in-link's origin, so each such node needs at least one
+                // in-link. A name is added once.
+                if (!bIsPost && !IfFdepTriggerReachesOutside(ndTemp1))
                 {
                     ltLink = ndTemp1.InLinks;
 

@@ -227,8 +227,9 @@ namespace pledit.CaseForm
         /// <summary>
         /// Replaces the member at nNodeIndex with the expansion of the gate beneath it and appends
         /// the new sets to m_htLevelCutSet index 1. Returns the gate's pre-event count when it was
-        /// expanded. Returns 0 for a leaf, a conditional probability gate, an already condensed
-        /// gate or a dynamic sub-tree condensed into a probability.
+        /// expanded, and 1 for an event forced by an FDEP trigger the first time its set expands it.
+        /// Returns 0 for another leaf, a conditional probability gate, an already condensed gate or
+        /// a dynamic sub-tree condensed into a probability.
         /// </summary>
         private int AnlyCutSetForSpecTreeNode(Node ndCurrNode, int nLevel, int nSetIndex, int nNodeIndex, List<YtProcessNode> ltOriCutSetNodeList)
         {
@@ -684,9 +685,13 @@ namespace pledit.CaseForm
                 string ndLabel = ndCurrNode.Text;
 
                 // A node without out-links is expanded only when m_htFdepEventList maps its name
-                // to dependent events. nRet stays 0 in that case too.
-                if (m_htFdepEventList.ContainsKey(ndLabel))
+                // to its trigger, once for each cut set (its first set stands again), and counts
+                // as expanded.
+                string sExpandedKey = m_htFdepEventList.ContainsKey(ndLabel) ? string.Join(",", ltOriCutSetNodeList.ConvertAll(pn => pn.nNodeIndex.ToString())) + "@" + nNodeIndex : null;
+                if (sExpandedKey != null && !m_htFdepExpandedSetList.ContainsKey(sExpandedKey))
                 {
+                    m_htFdepExpandedSetList.Add(sExpandedKey, 1);
+                    nRet = 1;
                     string sDepEvents = Convert.ToString(m_htFdepEventList[ndLabel]);
             
                     ptNode.sPIndexStr = "";
@@ -857,8 +862,9 @@ namespace pledit.CaseForm
 
         /// <summary>
         /// Keeps the entries of htBaseSimuNodeList for which IfPostOfSpecNode against
-        /// m_ndProbImpoRateNode is false for every node sharing the parent event's name. Each key
-        /// must be a workspace node index with at least one in-link.
+        /// m_ndProbImpoRateNode is false for every node sharing the parent event's name, and whose
+        /// sub-tree no FDEP trigger ties to the rest. Each key must be a workspace node index with
+        /// at least one in-link.
         /// </summary>
         private Hashtable GetSimuNodeListForProbRate(Hashtable htBaseSimuNodeList)
         {
@@ -887,7 +893,7 @@ namespace pledit.CaseForm
                         break;
                 }
 
-                if (!bFind)
+                if (!bFind && !IfFdepTriggerReachesOutside(ndScan))
                 {
                     htRet.Add(nKey, htBaseSimuNodeList[nKey]);
                 }
@@ -1031,10 +1037,8 @@ namespace pledit.CaseForm
                                                                         i, LTPCutSet);
                             if (nSum > 0)
                             {
-                                Link lk = lc[0];
-                                Node ndOut = lk.Dst;
-                                //0表示还没有此中间事件节点
-                                if (htCondensedMidNodeList.ContainsKey(ndOut.Index))
+                                //0表示还没有此中间事件节点; an event forced by an FDEP trigger has no gate
+                                if (nOutLinkCount > 0 && htCondensedMidNodeList.ContainsKey(lc[0].Dst.Index))
                                 {
                                     continue;
                                 }

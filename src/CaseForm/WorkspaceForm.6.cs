@@ -1035,15 +1035,16 @@ namespace pledit.CaseForm
 						if (EventType == ((int)Constants.YtEventType.BOTTOMEVENT) ||
 							EventType == ((int)Constants.YtEventType.IDLEEVENT))
 						{
-							sCurrName = (nd.Text);
-							if (!htGateNodeList.ContainsKey(sCurrName))
+							// Keyed by node index, as PassThroughOneLevelNode reads it.
+							nIndex = nd.Index;
+							if (!htGateNodeList.ContainsKey(nIndex))
 							{
 								//关键地方，一定要先判断是否是起始结点的子孙
 
 								bShouldCalc = IfPostOfSpecNode(nd, ndSpecNode);
 								if (bShouldCalc)
 								{
-									htGateNodeList.Add(sCurrName, nd);
+									htGateNodeList.Add(nIndex, nd);
 								}
 							}
 						}
@@ -1079,10 +1080,10 @@ namespace pledit.CaseForm
 			{
 				sKey = Convert.ToString(m_htFdepTriggerEventList[sEvent]);
 				nd = GetSpecTriggerNodeInMainTree(sKey);
-				if (nd == null)
+				if (nd == null || nd.OutLinks.Count == 0)
 				{
-					// A trigger made by 新建 has its only copy under the gate: its own drawn state
-					// and time stand for it.
+					// A trigger made by 新建 has its only copy under the gate, and a bottom event
+					// picked from the tree is drawn in it: its own drawn state and time stand for it.
 					evHappens.sFullEventName = sKey;
 					evHappens.nHappenState = Convert.ToInt32(htEventState[sKey]);
 					evHappens.dHappenTime = Convert.ToDouble(htEventHappenTime[sKey]);
@@ -1092,14 +1093,14 @@ namespace pledit.CaseForm
 				}
 				nEventType = Convert.ToInt32(nd.Properties["EventType"].Value);
 				//此时，一定是顶、中间过渡事件
-				if (nEventType == ((int)Constants.YtEventType.TOPEVENT))
+				if (nEventType == ((int)Constants.YtEventType.TOPEVENT) || nEventType == ((int)Constants.YtEventType.BASICEVENT))
 				{
 					nStateIndex = GetSpecEventState(nd, htEventState, htEventHappenTime, htSharedPartList, ref dTargetTime);
 					evHappens.sFullEventName = sKey;
 					evHappens.nHappenState = nStateIndex;
 					evHappens.dHappenTime = dTargetTime;
 					evHappens.dProb = 0;
-					m_htFdepTriggerEventHappenDataList.Add(sKey, evHappens);
+					m_htFdepTriggerEventHappenDataList[sKey] = evHappens;
 				}
 			}
 		}

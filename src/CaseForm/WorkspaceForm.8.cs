@@ -1119,6 +1119,11 @@ namespace pledit.CaseForm
 				{
 					dEvenValue = Convert.ToDouble(m_htMiddleEventProbList[sEveName]);
 				}
+				// A middle event picked as a trigger, taken as failed, has failed.
+				if(dEvenValue>=0 && bWithFdep && Convert.ToInt32(m_htFdepTriggerStateList[sEveName]) > 0)
+				{
+					dEvenValue = 1;
+				}
 			}
 			return dEvenValue;
 		}
@@ -1146,6 +1151,19 @@ namespace pledit.CaseForm
 		private bool IfSharedFdepTrigger(string sTrigger)
 		{
 			return m_htFdepEventList.Values.Cast<string>().Count(s => s == sTrigger) > 1;
+		}
+
+		/// <summary>
+		/// Whether an event under ndSonTreeNode is forced by an FDEP trigger that stands in the
+		/// tree, or forces an event there, outside that sub-tree: the sub-tree then is not
+		/// independent of the rest of the tree.
+		/// </summary>
+		private bool IfFdepTriggerReachesOutside(Node ndSonTreeNode)
+		{
+			Node ndTop = WorkspaceCaseFlow.Nodes[0];
+			return WorkspaceCaseFlow.Nodes.Any(ndIn => m_htFdepEventList.ContainsKey(ndIn.Text) && IfPostOfSpecNode(ndIn, ndSonTreeNode)
+				&& WorkspaceCaseFlow.Nodes.Any(ndOut => (ndOut.Text == Convert.ToString(m_htFdepEventList[ndIn.Text]) || Convert.ToString(m_htFdepEventList[ndOut.Text]) == Convert.ToString(m_htFdepEventList[ndIn.Text]))
+					&& IfPostOfSpecNode(ndOut, ndTop) && !IfPostOfSpecNode(ndOut, ndSonTreeNode)));
 		}
 
 		/// <summary>

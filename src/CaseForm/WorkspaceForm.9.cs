@@ -431,6 +431,8 @@ namespace pledit.CaseForm
                         List<Node> ltEventNodeList = this.GetNodeListWithSameName(sGateText);
                         foreach (Node ndEvent in ltEventNodeList)
                         {
+                            // The copy of a middle event picked as an FDEP trigger has no gate.
+                            if (ndEvent.OutLinks.Count == 0) continue;
                             Node ndGateNode = ndEvent.OutLinks[0].Dst;
                             m_htSimuNodeList.Add(ndGateNode.Index, dProb);
                             htSimuNodeList.Add(ndGateNode.Index, dProb);
@@ -828,6 +830,8 @@ namespace pledit.CaseForm
                                                 ltNodeListWithSameName = GetNodeListWithSameName(sGateNodeName);
                                                 foreach (Node ndEvent in ltNodeListWithSameName)
                                                 {
+                                                    // The copy of a middle event picked as an FDEP trigger has no gate.
+                                                    if (ndEvent.OutLinks.Count == 0) continue;
                                                     Node ndGateNode = ndEvent.OutLinks[0].Dst;
                                                     m_htSimuNodeList.Add(ndGateNode.Index, dSonDataTempProb);
                                                     htMiddleList.Add(ndGateNode.Index, dSonDataTempProb);
@@ -1022,7 +1026,8 @@ namespace pledit.CaseForm
             GetFdepEventList();
             m_dTimePoint = dTimePoint;
             // A trigger of FDEP gates is one event shared by all it forces (and by the tree, where
-            // it stands in it): P = p_E P(T | E) + (1 - p_E) P(T | not E), and so each middle
+            // it stands in it; a middle event picked as trigger fails there as a whole): P = p_E
+            // P(T | E) + (1 - p_E) P(T | not E), and so each middle
             // event's. P is linear in the trigger's own probability, so (1 - p_E) P(T | not E) =
             // P(T) - p_E P(T | E, the forced events on their own), with no probability of 0 (an
             // unresolved value in the gate-by-gate path).
@@ -1037,7 +1042,6 @@ namespace pledit.CaseForm
             }
             if (sTrigger != null)
             {
-                double dTriggerProb = Math.Max(GetNodeProb(GetFirstNodeWithSpecName(sTrigger), false), 0);
                 m_htFdepTriggerStateList[sTrigger] = 1;
                 double dFailedTopProb = GetTopEventProbByBTVT(dTimePoint, bStructureAux);
                 Hashtable htFailedMiddleProb = (Hashtable)m_htMiddleEventProbList.Clone();
@@ -1047,6 +1051,8 @@ namespace pledit.CaseForm
                 m_htFdepTriggerStateList[sTrigger] = 0;
                 dTopEventProb = GetTopEventProbByBTVT(dTimePoint, bStructureAux);
                 m_htFdepTriggerStateList.Remove(sTrigger);
+                // Read after the last pass, which gives a middle event as trigger its own value.
+                double dTriggerProb = Math.Max(GetNodeProb(GetFirstNodeWithSpecName(sTrigger), false), 0);
                 foreach (string sName in htFailedMiddleProb.Keys)
                 {
                     m_htMiddleEventProbList[sName] = dTriggerProb * (Convert.ToDouble(htFailedMiddleProb[sName]) - Convert.ToDouble(htOwnMiddleProb[sName])) + Convert.ToDouble(m_htMiddleEventProbList[sName]);

@@ -124,6 +124,8 @@ namespace pledit.CaseForm
 
         //存放所有FDEP被触发的事件列表
         private Hashtable m_htFdepEventList = new Hashtable();
+        // Cut sets (member indexes and the forced member's position) already expanded by an FDEP trigger in this run.
+        private Hashtable m_htFdepExpandedSetList = new Hashtable();
         //存放所有FDEP触发的事件列表
         private Hashtable m_htFdepTriggerEventList = new Hashtable();
         //存放FDEP事件的发生时刻

@@ -60,6 +60,7 @@ namespace pledit.CaseForm
             m_htLevelCutSet.Clear();  // current min cut set， means the struct of the Successive Tree, not fault tree.
             this.m_htLevelList.Clear();
             this.m_htMultiCauseEventList.Clear();
+            this.m_htFdepExpandedSetList.Clear();
             this.m_htCondensedSonTreeProbList.Clear();
             m_htWholeNameListInCutSet.Clear();
 

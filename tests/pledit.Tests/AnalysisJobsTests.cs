@@ -377,6 +377,27 @@ namespace pledit.Tests
             });
         }
 
+        // 添加功能相关门 with the trigger picked from the tree (选择) and the event it forces added
+        // (添加), each through the dialog's tree picker.
+        internal static void AddFdepWithPickedTrigger(Mainform main, string trigger, string dependent)
+        {
+            foreach (string name in new[] { trigger, dependent })
+            {
+                Ui.Answer<frmNodeTree>(p =>
+                {
+                    Ui.Field<ListView>(p, "lvNodeList").Items.Cast<ListViewItem>().First(it => it.SubItems[1].Text == name).Selected = true;
+                    Ui.Field<Button>(p, "btnConfirm").PerformClick();
+                });
+            }
+            Ui.Answer<FuncRelGateForm>(f => f.BeginInvoke((MethodInvoker)delegate
+            {
+                Ui.Field<Button>(f, "btnSelNode").PerformClick();
+                Ui.Field<Button>(f, "buttonAddNode").PerformClick();
+                Ui.Field<Button>(f, "buttonOK").PerformClick();
+            }));
+            Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+        }
+
         [Fact]
         public void TriggerInTheTreeForcingTheOtherInputIsTheOnlyCutSet()
         {
@@ -388,23 +409,75 @@ namespace pledit.Tests
                     // T = AND(A 0.2, B 0.3), A picked from the tree as the trigger forcing B:
                     // A alone fails T, so T = 0.2.
                     AndTree(main);
-                    foreach (string name in new[] { "A", "B" })
-                    {
-                        Ui.Answer<frmNodeTree>(p =>
-                        {
-                            Ui.Field<ListView>(p, "lvNodeList").Items.Cast<ListViewItem>().First(it => it.SubItems[1].Text == name).Selected = true;
-                            Ui.Field<Button>(p, "btnConfirm").PerformClick();
-                        });
-                    }
-                    Ui.Answer<FuncRelGateForm>(f => f.BeginInvoke((MethodInvoker)delegate
-                    {
-                        Ui.Field<Button>(f, "btnSelNode").PerformClick();
-                        Ui.Field<Button>(f, "buttonAddNode").PerformClick();
-                        Ui.Field<Button>(f, "buttonOK").PerformClick();
-                    }));
-                    Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+                    AddFdepWithPickedTrigger(main, "A", "B");
                     Assert.Equal(new[] { "A=0.2" }, CutSetsOfTheRegisteredTree(main).ToArray());
                     Assert.Equal("0.2", TopProbBehindCheck("1000"));
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // Behind the trial check, what 定量分析 gives: the top event probability, then the rows of
+        // the probability importances.
+        private static List<string> TopAndImportances(Mainform main)
+        {
+            Tree().SetPrdState(1);
+            List<string> rows = null;
+            Ui.Answer<QuantityAnlyForm>(f => f.BeginInvoke((MethodInvoker)delegate
+            {
+                Ui.Field<TextBox>(f, "txTimePoint").Text = "1";
+                Ui.Field<Button>(f, "btnCompute").PerformClick();
+                rows = Rows(f, "lvProbImpo");
+                rows.Insert(0, Ui.Field<TextBox>(f, "txTopProb").Text);
+                f.Close();
+            }));
+            Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
+            return rows;
+        }
+
+        [Fact]
+        public void MiddleEventPickedAsTriggerStandsForItsGate()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(M, C 0.3), M = OR(A 0.1, B 0.2), M picked from the tree as the
+                    // trigger forcing C: M failing fails T, so T = M = 0.28 (0.084 without the
+                    // dependency), in 发生概率仿真 too (σ ≈ 0.0032 for 20000 runs).
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "M", 1);
+                    Add(main, "M", "A", -1, "0.1");
+                    Add(main, "M", "B", -1, "0.2");
+                    Add(main, "T", "C", -1, "0.3");
+                    AddFdepWithPickedTrigger(main, "M", "C");
+                    Assert.Equal(new[] { "A=0.1", "B=0.2" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal("0.28", TopAndImportances(main)[0]);
+                    Assert.InRange(SimulationJobsTests.SimulateBehindCheck(main, 20000), 0.27, 0.29);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void TriggerForcingEventsOnBothSidesOfASubTreeKeepsItOpen()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(A 0.25, M), M = OR(B 0.1, C 0.4), a new trigger E (0.05) forces A
+                    // and C: T = E or (A and (B or C)); dT/dE = 1 - 0.25 * 0.46 = 0.885.
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.25");
+                    Add(main, "T", "M", 1);
+                    Add(main, "M", "B", -1, "0.1");
+                    Add(main, "M", "C", -1, "0.4");
+                    SimulationJobsTests.AddFdepWithNewTrigger(main, "E", "0.05", "A", "C");
+                    Assert.Equal(new[] { "A;B=0.025", "A;C=0.1", "E=0.05" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Contains("E=0.885", TopAndImportances(main));
                 }
                 finally { main.Close(); }
             });

@@ -351,7 +351,7 @@ namespace pledit.Tests
 
         // 仿真 → 发生概率仿真 behind the licence check (workspace and dialog given product state 1):
         // the top event's probability at t = 1000 over the given runs.
-        private static double SimulateBehindCheck(Mainform main, int runs)
+        internal static double SimulateBehindCheck(Mainform main, int runs)
         {
             Tree().SetPrdState(1);
             double top = -1;
@@ -447,6 +447,28 @@ namespace pledit.Tests
                     // σ ≈ 0.0031 for 20000 runs.
                     Assert.InRange(SimulateBehindCheck(main, 20000), 0.735, 0.760);
                     Assert.Equal(new[] { "仿真完成！" }, Ui.Messages.ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // T = AND(A 0.3, B 0.4, C 0.5), A picked from the tree as the trigger forcing B:
+        // T = A and C = 0.15 (without the dependency 0.06).
+        [Fact]
+        public void MonteCarloWithATriggerPickedFromTheTreeAppliesIt()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.3");
+                    Add(main, "T", "B", -1, "0.4");
+                    Add(main, "T", "C", -1, "0.5");
+                    AnalysisJobsTests.AddFdepWithPickedTrigger(main, "A", "B");
+                    // σ ≈ 0.0025 for 20000 runs.
+                    Assert.InRange(SimulateBehindCheck(main, 20000), 0.1425, 0.1575);
                 }
                 finally { main.Close(); }
             });
