@@ -1161,9 +1161,17 @@ namespace pledit.CaseForm
 		private bool IfFdepTriggerReachesOutside(Node ndSonTreeNode)
 		{
 			Node ndTop = WorkspaceCaseFlow.Nodes[0];
-			return WorkspaceCaseFlow.Nodes.Any(ndIn => m_htFdepEventList.ContainsKey(ndIn.Text) && IfPostOfSpecNode(ndIn, ndSonTreeNode)
-				&& WorkspaceCaseFlow.Nodes.Any(ndOut => (ndOut.Text == Convert.ToString(m_htFdepEventList[ndIn.Text]) || Convert.ToString(m_htFdepEventList[ndOut.Text]) == Convert.ToString(m_htFdepEventList[ndIn.Text]))
-					&& IfPostOfSpecNode(ndOut, ndTop) && !IfPostOfSpecNode(ndOut, ndSonTreeNode)));
+			foreach (DictionaryEntry deForced in m_htFdepEventList)
+			{
+				string sTrigger = Convert.ToString(deForced.Value);
+				if (GetNodeListWithSameName(Convert.ToString(deForced.Key)).Exists(nd => IfPostOfSpecNode(nd, ndSonTreeNode))
+					&& WorkspaceCaseFlow.Nodes.Any(nd => (nd.Text == sTrigger || Convert.ToString(m_htFdepEventList[nd.Text]) == sTrigger)
+						&& IfPostOfSpecNode(nd, ndTop) && !IfPostOfSpecNode(nd, ndSonTreeNode)))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>
