@@ -28,8 +28,8 @@ namespace pledit.CaseForm
             Point ptNewEvent = new Point(300, 300);
 
             // Copies ndSonNode, with its failure data and subtree, as a new event under the gate
-            // of ndFatherNode. ndSonNode must have at least one in-link, and for EventType 0 or 1
-            // at least one out-link, otherwise the indexer throws.
+            // of ndFatherNode. For EventType 0 or 1 ndSonNode must have at least one out-link,
+            // otherwise the indexer throws.
             Alrerel.Graph.Node ndEventNode = new Alrerel.Graph.Node();
             Alrerel.Graph.Node ndNewNode = new Alrerel.Graph.Node();
             ndEventNode = ndFatherNode;
@@ -83,7 +83,8 @@ namespace pledit.CaseForm
 
                     Alrerel.Graph.Link ndInLinkTmpFather;
                     double nTempAxis = 0;
-                    Alrerel.Graph.Link ndSonFirstInLink = ndSonNode.InLinks[0];
+                    // A copied top event has no in-link: its new link takes the tree's link style.
+                    Alrerel.Graph.Link ndSonFirstInLink = ndSonNode.InLinks.Count > 0 ? ndSonNode.InLinks[0] : null;
 
                     // GetGateNodeForSpecNode fills nOldBrotherCount, and the copy is created only
                     // when it is 1.
@@ -350,7 +351,7 @@ namespace pledit.CaseForm
                             ndSonNode.Properties["DormLifeFangCha"].Value;  
 
                             //自动画线
-                            newLink.Line.Style = ndSonFirstInLink.Line.Style;
+                            newLink.Line.Style = ndSonFirstInLink != null ? ndSonFirstInLink.Line.Style : m_lsLinkStyle;
                             // The new link runs from the gate node, not the event, and takes the
                             // line style of ndSonNode's first in-link.
                             workspaceCaseFlow.AddLink(newLink, ndGateNode, ndNewNode);

@@ -455,8 +455,8 @@ namespace pledit.FormToolUtils
 		}
 		
 		/// <summary>
-		/// Copies only the first selected item of the active form, and the selection must not be
-		/// empty. The node's index and its form are kept as well as the clipboard data, because
+		/// Copies only the first selected item of the active form; with nothing selected it copies
+		/// nothing. The node's index and its form are kept as well as the clipboard data, because
 		/// PasteAsSon reads the node back from that form by index.
 		/// </summary>
 		public static void Copy()
@@ -469,7 +469,7 @@ namespace pledit.FormToolUtils
 			Node node;
 			foreach (WorkspaceForm activeForm in ProjectInfo.Instance.workspaceList)
 			{
-				if (activeForm.IsActivated)
+				if (activeForm.IsActivated && activeForm.WorkspaceCaseFlow.SelectedItems.Count > 0)
 				{
 					item=(Item)(activeForm.WorkspaceCaseFlow.SelectedItems[0]);
 					if(item is Alrerel.Graph.Node)

@@ -185,6 +185,36 @@ namespace pledit.Tests
         }
 
         [Fact]
+        public void TopEventPastesUnderAnotherTreeAndCopyAfterDeleteDoesNothing()
+        {
+            Run(main =>
+            {
+                // TOP copied in tree 1 and pasted under M2 of a second tree: TOP and its sub-tree
+                // stand under M2's gate, TOP as a middle event.
+                DrawTree(main);
+                Select("TOP");
+                Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                Ui.Answer<NewFtaDlg>(f => { Ui.Field<TextBox>(f, "txName").Text = "t2"; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
+                Ui.Pump();
+                WorkspaceForm t2 = ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().Last();
+                Add(main, null, "T2", 1);
+                Add(main, "T2", "M2", 0);
+                Add(main, "M2", "D", -1, "0.4");
+                Select("M2");
+                Ui.Call(main, "toolStripButtonPaste_Click", null, EventArgs.Empty);
+                Node top = t2.WorkspaceCaseFlow.Nodes.Cast<Node>().Single(n => n.Text == "TOP");
+                Assert.Equal("M2", top.InLinks[0].Org.InLinks[0].Org.Text);
+                Assert.Equal(new[] { "M1", "A" }, top.OutLinks[0].Dst.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
+                // 删除 leaves nothing selected; 复制 then copies nothing.
+                Select("D");
+                Ui.Reply(DialogResult.Yes);
+                Ui.Call(main, "toolStripButtonDelete_Click", null, EventArgs.Empty);
+                Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+            });
+        }
+
+        [Fact]
         public void MoveNodeByMenuAndSubtreeByCtrlArrow()
         {
             Run(main =>

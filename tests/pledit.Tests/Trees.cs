@@ -71,9 +71,11 @@ namespace pledit.Tests
             Ui.Pump();
         }
 
+        // Selects the events named name in every open tree (the active one is the one acted on).
         internal static void Select(string name)
         {
-            foreach (Node nd in Tree().WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == name;
+            foreach (WorkspaceForm wf in ProjectInfo.Instance.workspaceList)
+                foreach (Node nd in wf.WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == name;
         }
     }
 }
