@@ -56,8 +56,12 @@ namespace pledit.CaseForm
 					if(this.m_ndTargetNode.Index == ndCurrEventNode.Index)
 					{
 						// Reaching the target node stops this round. The remaining entries of the
-						// round are not visited, and nCurrStateValue keeps the last gate state
-						// found.
+						// round are not visited; the target's state, cached under its name by its
+						// gate, is read as the root's is below.
+						if(m_htEventStateList.ContainsKey(sNodeName))
+						{
+							nCurrStateValue = Convert.ToInt16(m_htEventStateList[sNodeName]);
+						}
 						break;
 					}
 					bThroughGoahead = this.IfPostOfSpecNode(ndCurrEventNode,this.m_ndTargetNode);

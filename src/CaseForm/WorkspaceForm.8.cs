@@ -1154,9 +1154,9 @@ namespace pledit.CaseForm
 		}
 
 		/// <summary>
-		/// Whether an event under ndSonTreeNode is forced by an FDEP trigger that stands in the
-		/// tree, or forces an event there, outside that sub-tree: the sub-tree then is not
-		/// independent of the rest of the tree.
+		/// Whether an FDEP trigger or an event it forces stands under ndSonTreeNode, and that
+		/// trigger, or an event it forces, stands in the tree outside that sub-tree: the sub-tree
+		/// then is not independent of the rest of the tree.
 		/// </summary>
 		private bool IfFdepTriggerReachesOutside(Node ndSonTreeNode)
 		{
@@ -1164,7 +1164,7 @@ namespace pledit.CaseForm
 			foreach (DictionaryEntry deForced in m_htFdepEventList)
 			{
 				string sTrigger = Convert.ToString(deForced.Value);
-				if (GetNodeListWithSameName(Convert.ToString(deForced.Key)).Exists(nd => IfPostOfSpecNode(nd, ndSonTreeNode))
+				if (new[] { Convert.ToString(deForced.Key), sTrigger }.Any(s => GetNodeListWithSameName(s).Exists(nd => IfPostOfSpecNode(nd, ndSonTreeNode)))
 					&& WorkspaceCaseFlow.Nodes.Any(nd => (nd.Text == sTrigger || Convert.ToString(m_htFdepEventList[nd.Text]) == sTrigger)
 						&& IfPostOfSpecNode(nd, ndTop) && !IfPostOfSpecNode(nd, ndSonTreeNode)))
 				{

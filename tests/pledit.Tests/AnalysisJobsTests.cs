@@ -484,6 +484,33 @@ namespace pledit.Tests
         }
 
         [Fact]
+        public void TriggerInsideASubTreeForcingAnEventOutsideKeepsItOpen()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = OR(G1, G2), G1 = AND(A 0.3, B 0.4), G2 = AND(C 0.5, D 0.2), B picked from
+                    // the tree as the trigger forcing C: T = B (A + D - A D) + (1 - B) C D, so
+                    // dT/dB = 0.44 - 0.1 = 0.34; G1, tied to G2 through B, has no row {G1}.
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "G1", 0);
+                    Add(main, "G1", "A", -1, "0.3");
+                    Add(main, "G1", "B", -1, "0.4");
+                    Add(main, "T", "G2", 0);
+                    Add(main, "G2", "C", -1, "0.5");
+                    Add(main, "G2", "D", -1, "0.2");
+                    AddFdepWithPickedTrigger(main, "B", "C");
+                    List<string> rows = TopAndImportances(main);
+                    Assert.Contains("B=0.34", rows);
+                    Assert.DoesNotContain(rows, r => r.StartsWith("{G1}"));
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
         public void TriggerForcingBothPartsOfAHotSpareFailsItAlone()
         {
             Ui.Run(() =>

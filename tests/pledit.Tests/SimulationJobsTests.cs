@@ -474,6 +474,34 @@ namespace pledit.Tests
             });
         }
 
+        // T = OR(G1, G2), G1 = AND(M, X 0.5), M = OR(A 0.1, B 0.2), G2 = AND(C 0.3, D 0.4), M
+        // picked from the tree as the trigger forcing C: T = 0.28 * 0.7 + 0.72 * 0.12 = 0.2824
+        // (0.484 with C forced in every run).
+        [Fact]
+        public void MonteCarloWithAMiddleEventTriggerForcesOnlyWhenItFails()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "G1", 0);
+                    Add(main, "G1", "M", 1);
+                    Add(main, "M", "A", -1, "0.1");
+                    Add(main, "M", "B", -1, "0.2");
+                    Add(main, "G1", "X", -1, "0.5");
+                    Add(main, "T", "G2", 0);
+                    Add(main, "G2", "C", -1, "0.3");
+                    Add(main, "G2", "D", -1, "0.4");
+                    AnalysisJobsTests.AddFdepWithPickedTrigger(main, "M", "C");
+                    // σ ≈ 0.0032 for 20000 runs.
+                    Assert.InRange(SimulateBehindCheck(main, 20000), 0.2697, 0.2951);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         // Rate mode: a new trigger made by 新建 keeps its value as a failure rate, so the tree
         // passes the simulation's check.
         [Fact]
