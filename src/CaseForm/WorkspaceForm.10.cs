@@ -320,7 +320,8 @@ namespace pledit.CaseForm
             spa.dSleepFactor = 0;
             spa.htMainPartList = htMainPartList;
 
-            if ((nGateType == Constants.YT_GATE_HOTSTANDBY) ||
+            if ((nGateType == (int)Constants.YtLogicGateType.YTDYNSEQANDGATE) ||
+                (nGateType == Constants.YT_GATE_HOTSTANDBY) ||
                 (nGateType == Constants.YT_GATE_WARMSTANDBY) ||
                 (nGateType == Constants.YT_GATE_SPARESPARE))
             {

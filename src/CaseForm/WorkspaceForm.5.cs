@@ -1219,6 +1219,7 @@ namespace pledit.CaseForm
                             break;
                             #endregion
 
+                            case (int)Constants.YtLogicGateType.YTDYNSEQANDGATE:
                             case (int)Constants.YtLogicGateType.YTDYNCOLDREPOGATE:
                             #region
                             nGateState = 1;		//True

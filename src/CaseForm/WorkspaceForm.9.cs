@@ -350,8 +350,7 @@ namespace pledit.CaseForm
 
                         break;
                     }
-                // SEQDEPE and unknown gate types are never computed here and return -1.
-                case (int)Constants.YtLogicGateType.YTDYNSEQANDGATE:
+                // Unknown gate types are never computed here and return -1.
                 default:
                     break;
                 case (int)Constants.YtLogicGateType.YTDYNPRIANDGATE:
@@ -374,6 +373,8 @@ namespace pledit.CaseForm
                         }
                         break;
                     }
+                // The sequence-dependent gate is a cold spare of its outputs in order.
+                case (int)Constants.YtLogicGateType.YTDYNSEQANDGATE:
                 case (int)Constants.YtLogicGateType.YTDYNWARMREPOGATE:
                 case (int)Constants.YtLogicGateType.YTDYNCOLDREPOGATE:
                     {
@@ -654,8 +655,7 @@ namespace pledit.CaseForm
                 string sEventName = ndCurrEvent.Text;
                 bCanDelare = false;
                 // With a target node set, the whole pass stops on reaching it, and only events
-                // after the target may go upward. Without a target, an event under a SEQDEPE gate
-                // never goes upward.
+                // after the target may go upward. Without a target, every event goes upward.
                 if (m_ndTargetNode != null)
                 {
                     if (m_ndTargetNode.Index == ndCurrEvent.Index)
@@ -666,15 +666,7 @@ namespace pledit.CaseForm
                 }
                 else
                 {
-                    // Without a target, every event handed in must have a parent gate on its first
-                    // in-link.
-                    ndLink = ndCurrEvent.InLinks[0];
-                    ndParentGateNode = ndLink.Org;
-                    int nGateType = Convert.ToInt32(ndParentGateNode.Properties["GateType"].Value);
-                    if (nGateType != (int)Constants.YtLogicGateType.YTDYNSEQANDGATE)
-                    {
-                        bCanDelare = true;
-                    }
+                    bCanDelare = true;
                 }
 
                 if (bCanDelare)

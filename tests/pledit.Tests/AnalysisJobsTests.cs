@@ -260,6 +260,27 @@ namespace pledit.Tests
             });
         }
 
+        // Rate mode, t = 500: T = sequence-dependent gate (A 0.002, B 0.001): B starts when A has
+        // failed, a cold spare: 1 - 2e^-0.5 + e^-1 = 0.154818.
+        [Fact]
+        public void SequenceDependentGateIsAColdSpareOfItsOutputs()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    Add(main, null, "T", 10);
+                    Add(main, "T", "A", -1, "0.002");
+                    Add(main, "T", "B", -1, "0.001");
+                    Assert.Equal("0.154818", TopProbBehindCheck("500"));
+                    // σ ≈ 0.0026 for 20000 runs.
+                    Assert.InRange(SimulationJobsTests.SimulateBehindCheck(main, 20000, "500"), 0.1445, 0.1651);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         [Fact]
         public void BottomEventWithoutProbabilityIsRefused()
         {

@@ -350,8 +350,8 @@ namespace pledit.Tests
         }
 
         // 仿真 → 发生概率仿真 behind the licence check (workspace and dialog given product state 1):
-        // the top event's probability at t = 1000 over the given runs.
-        internal static double SimulateBehindCheck(Mainform main, int runs)
+        // the top event's probability at t (1000 unless given) over the given runs.
+        internal static double SimulateBehindCheck(Mainform main, int runs, string t = "1000")
         {
             Tree().SetPrdState(1);
             double top = -1;
@@ -359,7 +359,7 @@ namespace pledit.Tests
             {
                 f.m_nProductState = 1;
                 Ui.Field<TextBox>(f, "txSimuCount").Text = runs.ToString();
-                Ui.Field<TextBox>(f, "txTimePoint").Text = "1000";
+                Ui.Field<TextBox>(f, "txTimePoint").Text = t;
                 Ui.Field<Button>(f, "cmdStartSimulate").PerformClick();
                 Assert.True(Ui.Field<TextBox>(f, "txtProb").Text != "", string.Join(" ", Ui.Messages));
                 top = Convert.ToDouble(Ui.Field<TextBox>(f, "txtProb").Text);
