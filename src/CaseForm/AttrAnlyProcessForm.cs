@@ -166,7 +166,8 @@ namespace pledit.CaseForm
 		/// <summary>
 		/// Splits on ';' and maps each code through m_htBotEventCodeNameTalbe, keeping unknown
 		/// codes unchanged. Condensed events are wrapped in braces, e.g. "c1;c2" with c1-&gt;G, G
-		/// condensed gives "{G};c2".
+		/// condensed gives "{G};c2". A code in parentheses (an event that must not fail) is looked
+		/// up without them and its name put back in them: "c1;(c2)" gives "A;(B)".
 		/// </summary>
 		private string GetOriNameCutSetStr(string sBaseCutSetStr,Hashtable htCondensedTreeEvent)
 		{
@@ -179,7 +180,7 @@ namespace pledit.CaseForm
 			int nCutSetLen=0;
 			for(i=sBaseCutSetStr.IndexOf(';',p);i>0;i=sBaseCutSetStr.IndexOf(';',p))
 			{
-				strCurrEventCode=sBaseCutSetStr.Substring(p,i-p);
+				strCurrEventCode=sBaseCutSetStr.Substring(p,i-p).Trim('(',')');
 				if(m_htBotEventCodeNameTalbe.ContainsKey(strCurrEventCode))
 				{
 					strEventInSet=Convert.ToString(m_htBotEventCodeNameTalbe[strCurrEventCode]);
@@ -195,6 +196,11 @@ namespace pledit.CaseForm
 					//假如属于凝聚事件则打上大括号
 					strEventInSet="{"+strEventInSet+"}";
 				}
+				if(sBaseCutSetStr.Substring(p).StartsWith("("))
+				{
+					//不发生的事件（状态1，写作"(代码)"）去掉括号查名字，再给名字加上括号
+					strEventInSet="("+strEventInSet+")";
+				}
 				nCutSetLen=strRetCutSet.Length;
 				if(nCutSetLen==0)
 				{
@@ -208,7 +214,7 @@ namespace pledit.CaseForm
 			}
 			//处理最后一个事件
 			nCutSetLen=sBaseCutSetStr.Length;
-			strCurrEventCode=sBaseCutSetStr.Substring(p,nCutSetLen-p);
+			strCurrEventCode=sBaseCutSetStr.Substring(p,nCutSetLen-p).Trim('(',')');
 			if(m_htBotEventCodeNameTalbe.ContainsKey(strCurrEventCode))
 			{
 				strEventInSet=Convert.ToString(m_htBotEventCodeNameTalbe[strCurrEventCode]);
@@ -223,6 +229,11 @@ namespace pledit.CaseForm
 			{
 				//假如属于凝聚事件则打上大括号
 				strEventInSet="{"+strEventInSet+"}";
+			}
+			if(sBaseCutSetStr.Substring(p).StartsWith("("))
+			{
+				//不发生的事件（状态1，写作"(代码)"）去掉括号查名字，再给名字加上括号
+				strEventInSet="("+strEventInSet+")";
 			}
 			if(nCutSetLen==0)
 			{

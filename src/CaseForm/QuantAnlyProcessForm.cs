@@ -1132,7 +1132,16 @@ namespace pledit.CaseForm
                         {
                             ltFalse.Add(strElements);
                             stcProData.nFTCount = stcProData.nFTCount + 1;
-                            
+                            // A row that turns false when j alone fails (j must not fail, as
+                            // under a NOT or XOR gate) makes j critical too; GetProbImpoVal
+                            // takes such rows negative.
+                            if (anValue[i + nCount] == 0)
+                            {
+                                ltProbImpoCombinList = stcProData.stlProbImpoCombinList ?? new List<string>();
+                                ltProbImpoCombinList.Add(strElements);
+                                stcProData.stlProbImpoCombinList = ltProbImpoCombinList;
+                                stcProData.nStruCount = stcProData.nStruCount + 1;
+                            }
                         }
                         stcProData.ltTTCombinList = ltTrue;
                         stcProData.ltFTCombinList = ltFalse;
@@ -1150,7 +1159,8 @@ namespace pledit.CaseForm
         /// Sums, over the rows where the event is critical, the probability that all other events
         /// are in the row's state: p for 'T', 1-p for 'F'. Position i of a row string is taken to
         /// be the event whose nConIndex is i. Example with two events, rows "TT" and "TF" critical
-        /// for event 0, and event 1 at p=0.3: 0.3 + 0.7 = 1.
+        /// for event 0, and event 1 at p=0.3: 0.3 + 0.7 = 1. A row with the event itself 'F'
+        /// (the top fails without it) counts negative, and the size of the sum is returned.
         /// </summary>
         private double GetProbImpoVal(string sFullName,List<string> stlProbImpoCombinList, Hashtable htEventTable)
         {
@@ -1198,9 +1208,9 @@ namespace pledit.CaseForm
                         }
                     }
                 }
-                dProb += dTotalProb;
+                dProb += sElementsCombin[nConIndex] == 'T' ? dTotalProb : -dTotalProb;
             }
-            return dProb;
+            return Math.Abs(dProb);
         }
 
         /// <summary>

@@ -388,8 +388,9 @@ namespace pledit.CaseForm
         {
             // For each condition j, counts over the rows where the system is true. nTTCount is the
             // rows with j true and nFTCount the rows with j false. nStruCount is the rows where j
-            // is critical, meaning the row turns false when j alone becomes false. anValue must
-            // use the same row order as asCombin.
+            // is critical, meaning the row turns false when j alone becomes false, or (j must not
+            // fail, as under a NOT or XOR gate) when j alone becomes true. anValue must use the
+            // same row order as asCombin.
             List<ImpoProData> ltTrueCountList = new List<ImpoProData>();
 
             int i, j, nCompRes;
@@ -463,6 +464,16 @@ namespace pledit.CaseForm
                         {
                             ltFTCombinList.Add(strCombin);
                             tImposProDataUnit.nFTCount++;
+                            // A row that turns false when j alone fails (j must not fail, as
+                            // under a NOT or XOR gate) makes j critical too; GetProbImpoVal
+                            // takes such rows negative.
+                            if (anValue[i + nCompRes] == 0)
+                            {
+                                stlProbImpoCombinList = tImposProDataUnit.stlProbImpoCombinList ?? new List<string>();
+                                stlProbImpoCombinList.Add(strCombin);
+                                tImposProDataUnit.stlProbImpoCombinList = stlProbImpoCombinList;
+                                tImposProDataUnit.nStruCount++;
+                            }
                         }
                         tImposProDataUnit.ltTTCombinList = ltTTCombinList;
                         tImposProDataUnit.ltFTCombinList = ltFTCombinList;
@@ -491,7 +502,8 @@ namespace pledit.CaseForm
             // Sums, over the rows where sFullName is critical, the probability of the other
             // conditions taking that row's values. This is the probability importance of the
             // event. Example: critical row "TFT" for condition 0 with p1=0.2 and p2=0.3 adds
-            // (1-0.2)*0.3 = 0.24.
+            // (1-0.2)*0.3 = 0.24. A critical row with the event itself false (the top fails
+            // without it) counts negative, and the size of the sum is returned.
             double dProbImpoVal = 0;
             BaseEvenData tBaseData;
             int nComputeIndex = -1;
@@ -533,9 +545,9 @@ namespace pledit.CaseForm
                         }
                     }
                 }
-                dProbImpoVal += dProb;
+                dProbImpoVal += strProbImpoCombin[nComputeIndex] == 'T' ? dProb : -dProb;
             }
-            return dProbImpoVal;
+            return Math.Abs(dProbImpoVal);
         }
 
         /// <summary>

@@ -401,30 +401,6 @@ namespace pledit.CaseForm
                                                                         ltPreSet, ltProcessNodeSet1,
                                                                         htNameCode);
                                 break;
-                            case (int)Constants.YtLogicGateType.YTFORBIDGATE:
-                                lsCutNodeSet = ltPreSet;
-                                // Only the first input of the inhibition gate joins the cut set,
-                                // and the new set is built in ltPreSet itself.
-                                lk = linkCollectionNext[0];
-                                nd = lk.Dst;
-                                m_ndLastNodeAddedToCutSet = nd;
-                                if (!htNameCode.ContainsKey(nd.Text))
-                                {
-                                    ptNode.nNodeIndex = (ushort)nd.Index;
-                                    ptNode.nState = 0;
-
-                                    lsCutNodeSet.Add(ptNode);
-                                }
-                                nRow = ltProcessNodeSet1.Count;
-                                for (i = 0; i < nRow; i++)
-                                {
-                                    lsCutNodeSet.Add(ltProcessNodeSet1[i]);
-                                }
-
-                                apSet.lsCutNodeSet = lsCutNodeSet;
-                                apSet.nSetIndex = lsProcessCutSetList.Count;
-                                lsProcessCutSetList.Add(apSet);
-                                break;
                             case (int)Constants.YtLogicGateType.YTXORGATE:
                                 List<Node> ltNodeList = new List<Node>();
                                 for (i = 0; i < nNodeOutLinkCount; i++)
@@ -497,9 +473,12 @@ namespace pledit.CaseForm
                                 }
                                 break;
                             case (int)Constants.YtLogicGateType.YTNOTGATE:
+                            case (int)Constants.YtLogicGateType.YTFORBIDGATE:
                             case (int)Constants.YtLogicGateType.YTSEQANDGATE:
-                                // These gates are treated like AND: all new inputs go into one
-                                // set.
+                                // These gates are treated like AND: all new inputs, the
+                                // condition event of an inhibition or sequential-AND gate with
+                                // them, go into one set; the input of a NOT gate goes in with
+                                // state 1 (not failed).
                                 lsCutNodeSet = ltPreSet;
                                 for (i = 0; i < nNodeOutLinkCount; i++)
                                 {
@@ -509,7 +488,7 @@ namespace pledit.CaseForm
                                     if (!htNameCode.ContainsKey(nd.Text))
                                     {
                                         ptNode.nNodeIndex = (ushort)nd.Index;
-                                        ptNode.nState = 0;
+                                        ptNode.nState = nGateType == (int)Constants.YtLogicGateType.YTNOTGATE ? 1 : 0;
 
                                         lsCutNodeSet.Add(ptNode);
                                     }

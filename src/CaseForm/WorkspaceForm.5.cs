@@ -389,9 +389,9 @@ namespace pledit.CaseForm
                         ltOrgInLinkNameList.Add(sInput);
 
                         // Inputs are looked up first among evaluated outputs, then in
-                        // htEventState. The first input of an FDEP or PAND gate is drawn from its
-                        // Prob when neither table holds it, and that draw is not stored in any
-                        // table.
+                        // htEventState. The first input of an FDEP, PAND or inhibit gate is
+                        // drawn from its Prob when neither table holds it, and that draw is not
+                        // stored in any table.
                         if (m_htEventStateList.ContainsKey(sInput))
                         {
                             nState = (int)m_htEventStateList[sInput];
@@ -409,7 +409,7 @@ namespace pledit.CaseForm
                             nState = GenAuxEventStateForStaTree(dProb);
                             ltOutLinkState.Add(nState);
                         }
-                        else if (nOutLinkNum == 0 && nGateType == (int)Constants.YtLogicGateType.YTSEQANDGATE)
+                        else if (nOutLinkNum == 0 && (nGateType == (int)Constants.YtLogicGateType.YTSEQANDGATE || nGateType == (int)Constants.YtLogicGateType.YTFORBIDGATE))
                         {
                             dProb = Convert.ToDouble(SrcNode.Properties["Prob"].Value);
                             nState = GenAuxEventStateForStaTree(dProb);
@@ -510,6 +510,7 @@ namespace pledit.CaseForm
                             }
                             break;
                             #endregion
+                        case (int)Constants.YtLogicGateType.YTFORBIDGATE://inhibit gate
                         case (int)Constants.YtLogicGateType.YTSEQANDGATE://pans/pand gate
                             #region
 

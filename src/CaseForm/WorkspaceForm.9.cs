@@ -169,11 +169,10 @@ namespace pledit.CaseForm
                 case (int)Constants.YtLogicGateType.YTXORGATE:
                     {
                         bIfAllChildNodeGetProb = true;
-                        OutLinks = ndCurrGate.OutLinks;
-                        foreach (Link ndLink in OutLinks)
+                        // The first output, the gate's label 不同时发生, is left out.
+                        foreach (Node ndSon in GetSonEventNodeListByGateNode(ndCurrGate))
                         {
-                            ndTemp = ndLink.Dst;
-                            dTemp = GetNodeProb(ndTemp, bStructureAux);
+                            dTemp = GetNodeProb(ndSon, bStructureAux);
                             if (dTemp > 0)
                             {
                                 ldChildNodeProbList.Add(dTemp);
@@ -191,9 +190,7 @@ namespace pledit.CaseForm
                             if (nChildNodeCount == 2)
                             {
                                 dProb = ldChildNodeProbList[0] * (1 - ldChildNodeProbList[1])
-                                        + ldChildNodeProbList[1] * (1 - ldChildNodeProbList[0])
-                                    - ldChildNodeProbList[0] * (1 - ldChildNodeProbList[1])
-                                        * ldChildNodeProbList[1] * (1 - ldChildNodeProbList[0]);
+                                        + ldChildNodeProbList[1] * (1 - ldChildNodeProbList[0]);
                             }
                         }
                         break;

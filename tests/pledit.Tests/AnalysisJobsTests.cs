@@ -129,6 +129,75 @@ namespace pledit.Tests
         }
 
         [Fact]
+        public void InhibitGateTakesItsConditionAndItsInputIntoOneCutSet()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = OR(F, C 0.2), F = 禁门(condition K 0.5, A 0.3): F needs K and A, so the
+                    // cut sets are {K, A} 0.15 and {C} 0.2; T = 1 - 0.85 * 0.8 = 0.32, in
+                    // 发生概率仿真 too (σ ≈ 0.0033 for 20000 runs).
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "F", 4, con: "K", conProb: "0.5");
+                    Add(main, "F", "A", -1, "0.3");
+                    Add(main, "T", "C", -1, "0.2");
+                    Assert.Equal(new[] { "C=0.2", "K;A=0.15" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.InRange(SimulationJobsTests.SimulateBehindCheck(main, 20000), 0.307, 0.333);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void NotGatePutsItsInputInAsNotFailed()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(A 0.3, N), N = 非门(B 0.4): T fails when A fails and B does not,
+                    // A;(B) 0.3 * 0.6 = 0.18; dT/dA = 0.6, dT/dB = -0.3 (0.3 in size); each
+                    // decides T in one of the other's two states: structural importance 0.5.
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.3");
+                    Add(main, "T", "N", 2);
+                    Add(main, "N", "B", -1, "0.4");
+                    Assert.Equal(new[] { "A;(B)=0.18" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal(new[] { "0.18", "A=0.6", "B=0.3" }, TopAndImportances(main).ToArray());
+                    List<string> rows = null;
+                    Ui.AnswerShown<StructImpoRateListForm>(f => { rows = Rows(f, "lvStruImpo"); f.Close(); });
+                    Ui.Call(main, "menuItemStructImpo_Click_1", null, EventArgs.Empty);
+                    Assert.Equal(new[] { "A=0.5", "B=0.5" }, rows.ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void XorGateGivesEitherInputWithoutTheOther()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = 异或门(A 0.3, B 0.4), its label 不同时发生 the gate's first output: one
+                    // input fails and the other not, A;(B) 0.18 and B;(A) 0.28, T = 0.46;
+                    // dT/dA = 1 - 2 * 0.4 = 0.2, dT/dB = 1 - 2 * 0.3 = 0.4.
+                    Add(main, null, "T", 3);
+                    Add(main, "T", "A", -1, "0.3");
+                    Add(main, "T", "B", -1, "0.4");
+                    Assert.Equal(new[] { "A;(B)=0.18", "B;(A)=0.28" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal(new[] { "0.46", "A=0.2", "B=0.4" }, TopAndImportances(main).ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
         public void QuantitativeAnalysisGivesTopMiddleAndImportances()
         {
             Ui.Run(() =>

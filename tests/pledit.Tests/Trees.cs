@@ -51,8 +51,9 @@ namespace pledit.Tests
 
         // Selects the event named parent (none for the top event) and adds an event under it
         // through Mainform.AddEvent and the EventProp dialog. gate: the gate list index; for a
-        // bottom event gate < 0 and prob is typed into the probability box.
-        internal static void Add(Mainform main, string parent, string name, int gate, string prob = null, string dormProb = null, string decConst = null)
+        // bottom event gate < 0 and prob is typed into the probability box; con and conProb: the
+        // condition event and 触发概率 of a 禁门 or 顺序与门.
+        internal static void Add(Mainform main, string parent, string name, int gate, string prob = null, string dormProb = null, string decConst = null, string con = null, string conProb = null)
         {
             Select(parent);
             Ui.Answer<EventProp>(f =>
@@ -65,6 +66,7 @@ namespace pledit.Tests
                 if (prob != null) f.txHappenProb.Text = prob;
                 if (dormProb != null) f.txDormProb.Text = dormProb;
                 if (decConst != null) Ui.Field<TextBox>(f, "tbDecConst").Text = decConst;
+                if (con != null) { Ui.Field<TextBox>(f, "txConNodeName").Text = con; Ui.Field<TextBox>(f, "txConNodeProb").Text = conProb; }
                 Ui.Field<Button>(f, "btnOK").PerformClick();
             });
             Ui.Call(main, "AddEvent");
