@@ -383,7 +383,7 @@ namespace pledit.CaseForm
                             // For an intermediate event, the simulated value keyed by the node its
                             // first out-link points to wins over a merged middle-event value. When
                             // neither exists the event counts as 0.
-                            if (nEventType == 1)
+                            if (nEventType == 1 || nEventType == 8)
                             {
                                 linksCollection = pNode.OutLinks;
                                 oLink = linksCollection[0];
@@ -705,7 +705,7 @@ namespace pledit.CaseForm
                            {
                                dProb = Convert.ToDouble(m_htSonTreeProbList[strName]);
                            }
-                           else if (nType == 1)
+                           else if (nType == 1 || nType == 8)
                            {
                                linksCollection = pNode.OutLinks;
                                oLink = linksCollection[0];
@@ -2216,7 +2216,7 @@ namespace pledit.CaseForm
                                     }
                                     bedData.dProb = dVal; ;
                                 }
-                                else if (nType == 1)// 中间事件
+                                else if (nType == 1 || nType == 8)// 中间事件、转移事件
                                 {
                                     linksCollection = pNode.OutLinks;
                                     oLink = linksCollection[0];

@@ -351,11 +351,11 @@ namespace pledit.CaseForm
                 {
                     string sNodeLabel = node.Text;
                     // The transit target is expanded in place of this node with the same position
-                    // and level. The count it returns is not passed on.
+                    // and level, and the count it returns is passed on.
                     Node pd = GetTransitDstNode(sNodeLabel, 0);
                     if (pd != null)
                     {
-                        int nRet1 = AnlyCutSetForSpecTreeNode(pd, nLevel, nSetIndex,
+                        nRet = AnlyCutSetForSpecTreeNode(pd, nLevel, nSetIndex,
                                                                 nNodeIndex, ltOriCutSetNodeList);
                     }
                 }

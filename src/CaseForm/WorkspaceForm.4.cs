@@ -430,7 +430,7 @@ namespace pledit.CaseForm
             if (bOk)
             {
                 Link lnkTemp = new Link();
-                ShapeStyle ssStyle = ndSrcNode.Shape.Style;
+                int nSrcNodeType = Convert.ToInt32(ndSrcNode.Properties["NodeType"].Value);
                 int nNodeLevel = Convert.ToInt32(ndSrcNode.Properties["Level"].Value);
 
                 lnkTemp.ArrowDst.Style = ArrowStyle.None;
@@ -439,9 +439,8 @@ namespace pledit.CaseForm
 
                 int nGateNodeIndex = 0;
 
-                // When a shape other than an event or bottom event is selected, the origin of its
-                // first in-link becomes the parent.
-                if (ssStyle != ShapeStyle.YtEventShape && ssStyle != ShapeStyle.YtBottomEventShape)
+                // A selected gate stands for the event above it, the origin of its first in-link.
+                if (nSrcNodeType == Constants.YtNodeType.NODE_BASEEVENT)
                 {
                     Link lnkTemp2 = ndSrcNode.InLinks[0];
 

@@ -138,12 +138,24 @@ namespace pledit.CaseForm
 					}
 					else
 					{
-						// A node with no in-link is the root. Its state comes from the cached
-						// state list by name, and the round stops.
+						// A node with no in-link is a root. Its state comes from the cached state
+						// list by name, and the round stops at the top event (node 0). A free-standing
+						// transfer target hands its state on by name instead: its transfer events go up
+						// from here to the gates they hang under.
 						if(m_htEventStateList.ContainsKey(sNodeName))
 						{
-							nCurrStateValue = Convert.ToInt16(m_htEventStateList[sNodeName]);
-							break;
+							if(ndCurrEventNode == this.WorkspaceCaseFlow.Nodes[0])
+							{
+								nCurrStateValue = Convert.ToInt16(m_htEventStateList[sNodeName]);
+								break;
+							}
+							foreach(Node ndTransitEvent in GetNodeListWithSameName(sNodeName))
+							{
+								if(ndTransitEvent.InLinks.Count>0 && !htNextEventNodeList.ContainsKey(ndTransitEvent.Index))
+								{
+									htNextEventNodeList.Add(ndTransitEvent.Index,ndTransitEvent);
+								}
+							}
 						}
 					}
 				}

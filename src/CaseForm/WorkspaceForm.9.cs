@@ -431,8 +431,9 @@ namespace pledit.CaseForm
                         List<Node> ltEventNodeList = this.GetNodeListWithSameName(sGateText);
                         foreach (Node ndEvent in ltEventNodeList)
                         {
-                            // The copy of a middle event picked as an FDEP trigger has no gate.
-                            if (ndEvent.OutLinks.Count == 0) continue;
+                            // The copy of a middle event picked as an FDEP trigger has no gate, and
+                            // a transfer event's gate stands for its target's.
+                            if (ndEvent.OutLinks.Count == 0 || Convert.ToInt32(ndEvent.OutLinks[0].Dst.Properties["GateType"].Value) == (int)Constants.YtLogicGateType.YTTRANSITGATE) continue;
                             Node ndGateNode = ndEvent.OutLinks[0].Dst;
                             m_htSimuNodeList.Add(ndGateNode.Index, dProb);
                             htSimuNodeList.Add(ndGateNode.Index, dProb);
@@ -783,10 +784,16 @@ namespace pledit.CaseForm
                                                     }
                                                     else
                                                     {
-                                                        htNextLevelList.Clear();
-                                                        // The root was reached, so its result is recorded
-                                                        // and the pass ends with an empty next level.
+                                                        // A root was reached, so its result is recorded. At
+                                                        // the top the pass ends with an empty next level; a
+                                                        // free-standing transfer target is read by name by its
+                                                        // transfer events, and the pass goes on.
                                                         m_htMiddleEventProbList.Add(sGateNodeName, dSonDataTempProb);
+                                                        if (sGateNodeName != sTopNodeName)
+                                                        {
+                                                            continue;
+                                                        }
+                                                        htNextLevelList.Clear();
                                                         break;
                                                     }
                                                 }
@@ -1107,7 +1114,7 @@ namespace pledit.CaseForm
                                 }
                             }
                         }
-                        else if (nEventType == (int)Constants.YtEventType.BASICEVENT)
+                        else if (nEventType == (int)Constants.YtEventType.BASICEVENT || nEventType == 8) // 8: a transfer event, named as its target
                         {
                             if (!htEventIndexList.ContainsKey(sEventName))
                             {
