@@ -667,7 +667,7 @@ namespace pledit.CaseForm
                             {
                                 s1 = txDormProb.Text;
                                 nLen = s1.Length;
-                                if (m_nDataMode == 1)
+                                if (m_nDataMode != 0)
                                 {
                                     if (nLen == 0)
                                     {

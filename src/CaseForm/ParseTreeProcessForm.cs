@@ -324,7 +324,7 @@ namespace pledit.CaseForm
             }
             else
             {
-                if (m_nDataMode == 1)
+                if (m_nDataMode != 0)
                 {
                     this.m_dTopEvnetProp = this.m_wfCurrSpace.GetTopEventProbByBTVT(this.m_dTimePoint, this.m_bStructureAux);
                 }
@@ -362,7 +362,7 @@ namespace pledit.CaseForm
         private void ComputeProbImpoRate()
         {
             SendMsgToMainForm(YT_PARSE_START_MESSAGE, 0, 0);
-            if (m_nDataMode == 1)
+            if (m_nDataMode != 0)
             {
                 m_wfCurrSpace.GetProbRateForAllBottomEvent(this.m_dTopEvnetProp, this.m_dTimePoint, this.m_bStructureAux);
             }

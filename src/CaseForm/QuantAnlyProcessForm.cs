@@ -282,7 +282,7 @@ namespace pledit.CaseForm
                 //是静态树
                 if (m_nCutSetType == 0)
                 {
-                    if (m_nDataMode == 0 || (m_nDataMode == 1 && m_dTimePoint > 0))
+                    if (m_nDataMode == 0 || m_dTimePoint > 0)
                     {
                         workThread = new Thread(new ThreadStart(ComputeStaticTreeTopEvetnProb));
                         workThread.Start();

@@ -53,8 +53,8 @@ namespace pledit.CaseObjects
         }
 
         /// <summary>
-        /// Same dispatch as CreateEventNode, but the name and note come from ebdEvent. Bottom
-        /// events also take their distribution settings from it.
+        /// Same dispatch as CreateEventNode, but the name and note come from ebdEvent. Bottom and
+        /// unknown events also take their distribution settings from it.
         /// </summary>
         public static Node CreateBaseEventNode(CaseFlow caseFlow, int nLevel, Point pt, YtEventType emEventType, YtLogicGateType emGateType, YtEventBaseData ebdEvent, string sConNodeName, double dConNodeProb)
         {
@@ -72,7 +72,11 @@ namespace pledit.CaseObjects
                     ndEvent = CreateBaseBottomEventNode(caseFlow, nLevel, pt, ebdEvent);
                     break;
                 case YtEventType.UNKNOWNEVENT:
-                    ndEvent = CreateUnknownEventNode(caseFlow, nLevel, pt, ebdEvent.sFullEventName, ebdEvent.sNote);
+                    // Built as a bottom event, with its data, then given the unknown event's look.
+                    ndEvent = CreateBaseBottomEventNode(caseFlow, nLevel, pt, ebdEvent);
+                    ndEvent.Shape.Style = ShapeStyle.RectangleSolid;
+                    ndEvent.Tag = YtEventType.UNKNOWNEVENT;
+                    ndEvent.Properties["EventType"].Value = "3";
                     break;
                 case YtEventType.SONTREEEVENT:
                     ndEvent = CreateSonTreeEventNode(caseFlow, nLevel, pt, ebdEvent.sFullEventName, ebdEvent.sNote);

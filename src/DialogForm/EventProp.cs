@@ -839,9 +839,7 @@ namespace pledit.DialogForm
                         {
                             sdata = this.txDormProb.Text;
                             iLen = sdata.Length;
-                            // Mode 2 matches neither branch, so no dormant value is read for it on
-                            // the exponential tab.
-                            if (this.m_nDataMode == 1)//故障率
+                            if (this.m_nDataMode != 0)//故障率
                             {
                                 if (iLen == 0)
                                 {
@@ -1230,6 +1228,8 @@ namespace pledit.DialogForm
             rbExpoFun.Visible = true;
             rbNormalFun.Visible = true;
             tabFunSel.Visible = true;
+            tabFunSel.SelectedIndex = 0;
+            rbExpoFun.Checked = true;
             gbDistFun.Visible = true;
         }
 

@@ -419,13 +419,13 @@ namespace pledit.Tests
 
         // Behind the trial check, what 定量分析 gives: the top event probability, then the rows of
         // the probability importances.
-        private static List<string> TopAndImportances(Mainform main)
+        private static List<string> TopAndImportances(Mainform main, string t = "1")
         {
             Tree().SetPrdState(1);
             List<string> rows = null;
             Ui.Answer<QuantityAnlyForm>(f => f.BeginInvoke((MethodInvoker)delegate
             {
-                Ui.Field<TextBox>(f, "txTimePoint").Text = "1";
+                Ui.Field<TextBox>(f, "txTimePoint").Text = t;
                 Ui.Field<Button>(f, "btnCompute").PerformClick();
                 rows = Rows(f, "lvProbImpo");
                 rows.Insert(0, Ui.Field<TextBox>(f, "txTopProb").Text);
@@ -433,6 +433,89 @@ namespace pledit.Tests
             }));
             Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
             return rows;
+        }
+
+        [Fact]
+        public void UnknownEventsKeepTheValueTypedInTheAddDialog()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = OR(A 0.2, U 0.3, U2 0.4), U and U2 added as 未探明 events:
+                    // T = 1 - 0.8 * 0.7 * 0.6 = 0.664; dT/dU = 0.8 * 0.6 = 0.48.
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "A", -1, "0.2");
+                    foreach (string[] u in new[] { new[] { "U", "0.3" }, new[] { "U2", "0.4" } })
+                    {
+                        Select("T");
+                        Ui.Answer<EventProp>(f =>
+                        {
+                            Ui.Field<TextBox>(f, "tbName").Text = u[0];
+                            Ui.Field<RadioButton>(f, "rdUnKnown").Checked = true;
+                            f.txHappenProb.Text = u[1];
+                            Ui.Field<Button>(f, "btnOK").PerformClick();
+                        });
+                        Ui.Call(main, "AddEvent");
+                    }
+                    Assert.Equal(new[] { "0.664", "A=0.42", "U2=0.56", "U=0.48" }, TopAndImportances(main).ToArray());
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
+        public void LifeDistributionModeTakesRatesAndTheTimePoint()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(2);
+                try
+                {
+                    // 寿命分布 mode, t = 500: T = OR(A 0.002, B 0.001) = 1 - e^-1.5 = 0.77687;
+                    // dT/dA = e^-0.5, dT/dB = e^-1 (shown cut, not rounded).
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "A", -1, "0.002");
+                    Add(main, "T", "B", -1, "0.001");
+                    Assert.Equal(new[] { "0.776869", "A=0.606530", "B=0.367879" }, TopAndImportances(main, "500").ToArray());
+                }
+                finally { main.Close(); }
+                main = NewProject(2);
+                try
+                {
+                    // A repeated event, t = 500: T = OR(AND(A 0.002, B 0.001), AND(A, C 0.003)),
+                    // A pasted: pA (1 - (1 - pB)(1 - pC)) = 0.546572.
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "M1", 0);
+                    Add(main, "M1", "A", -1, "0.002");
+                    Add(main, "M1", "B", -1, "0.001");
+                    Add(main, "T", "M2", 0);
+                    Add(main, "M2", "C", -1, "0.003");
+                    Select("A");
+                    Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                    Select("M2");
+                    Ui.Call(main, "PastEvent");
+                    Assert.Equal("0.546572", TopAndImportances(main, "500")[0]);
+                }
+                finally { main.Close(); }
+                main = NewProject(2);
+                try
+                {
+                    // T = warm spare (C 0.003, S1 0.002, dormant 0.001), t = 500:
+                    // 1 - e^-1.5 - 0.003/0.002 (e^-1 - e^-2) = 0.428054; the same after 修改节点
+                    // on S1 confirms its values.
+                    Add(main, null, "T", 12);
+                    Add(main, "T", "C", -1, "0.003");
+                    Add(main, "T", "S1", -1, "0.002", dormProb: "0.001");
+                    Assert.InRange(double.Parse(TopProbBehindCheck("500")) - 0.428054, -2e-6, 2e-6);
+                    Select("S1");
+                    Ui.Answer<NodeData>(f => Ui.Field<Button>(f, "btnOK").PerformClick());
+                    Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                    Assert.InRange(double.Parse(TopProbBehindCheck("500")) - 0.428054, -2e-6, 2e-6);
+                }
+                finally { main.Close(); }
+            });
         }
 
         [Fact]
