@@ -142,7 +142,7 @@ namespace Alrerel.Graph
             Redraw();
         }
 
-        /// <summary>Invalidates from any thread (the analyses read the graph on worker threads).</summary>
+        /// <summary>Invalidates from any thread (the analyses read and change the graph on worker threads).</summary>
         private void Redraw()
         {
             if (!IsHandleCreated) return;
@@ -171,7 +171,7 @@ namespace Alrerel.Graph
         {
             node.graph = this;
             index = Math.Min(index, nodes.Count);
-            nodes.Insert(index, node);
+            lock (nodes) nodes.Insert(index, node);
             Renumber(index);
             if (node.selected) { node.selected = false; node.Selected = true; }
             UpdateExtent();
@@ -181,7 +181,7 @@ namespace Alrerel.Graph
         {
             SelectedItems.Remove(node);
             int index = nodes.IndexOf(node);
-            nodes.RemoveAt(index);
+            lock (nodes) nodes.RemoveAt(index);
             node.graph = null;
             node.index = -1;
             Renumber(index);
@@ -233,7 +233,7 @@ namespace Alrerel.Graph
         {
             link.graph = this;
             link.Attach(org, dst, atOrg, atDst);
-            links.Insert(at < 0 || at > links.Count ? links.Count : at, link);
+            lock (nodes) links.Insert(at < 0 || at > links.Count ? links.Count : at, link);
             if (link.selected) { link.selected = false; link.Selected = true; }
         }
 
@@ -241,7 +241,7 @@ namespace Alrerel.Graph
         {
             SelectedItems.Remove(link);
             link.Detach();
-            links.Remove(link);
+            lock (nodes) links.Remove(link);
             link.graph = null;
         }
 
@@ -555,17 +555,20 @@ namespace Alrerel.Graph
         }
 
         /// <summary>Draws the links and nodes; selectedNodesOnly leaves the unselected nodes out
-        /// (the links are drawn all the same).</summary>
+        /// (the links are drawn all the same). It draws copies of the lists, taken under the lock
+        /// the changes take, since the analyses change the graph on worker threads.</summary>
         private void DrawItems(Graphics g, bool withSelection, bool selectedNodesOnly = false)
         {
             g.SmoothingMode = SmoothingMode.AntiAlias;
-            foreach (Link l in links)
+            Link[] drawnLinks; Node[] drawnNodes;
+            lock (nodes) { drawnLinks = links.ToArray(); drawnNodes = nodes.ToArray(); }
+            foreach (Link l in drawnLinks)
             {
                 if (l.Hidden || l.Line.Style == LineStyle.None) continue;
                 if (OwnerDraw && LinkOwnerDraw != null) LinkOwnerDraw(this, new LinkOwnerDrawEventArgs(l, g));
                 else DrawLink(g, l, withSelection && l.Selected);
             }
-            foreach (Node n in nodes)
+            foreach (Node n in drawnNodes)
                 if (!n.Hidden && (!selectedNodesOnly || n.Selected)) DrawNode(g, n, withSelection && n.Selected);
         }
 

@@ -139,7 +139,7 @@ namespace Alrerel.Graph
         public bool Hidden { get { return hidden; } set { Set(ref hidden, value, PropCode, v => Hidden = v); } }
         public Color DrawColor { get { return drawColor; } set { Set(ref drawColor, value, PropCode, v => DrawColor = v); } }
         public Color TextColor { get { return textColor; } set { Set(ref textColor, value, PropCode, v => TextColor = v); } }
-        public Font Font { get { return font; } set { Set(ref font, value, PropCode, v => Font = v); OnTextChanged(); } }
+        public Font Font { get { return EffectiveFont; } set { Set(ref font, value, PropCode, v => Font = v); OnTextChanged(); } }
 
         public bool Selectable
         {

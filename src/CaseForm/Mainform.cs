@@ -3128,6 +3128,10 @@ namespace pledit.CaseForm
                     {
                         break;
                     }
+                    // As for the simulation: the cut sets name the nodes of the similar transfers'
+                    // copies by index, so the copies are drawn again (at the same places) until
+                    // the list is closed.
+                    bool bNeedKeepCurrFlowGraph = wf.NormalizeCurrFlowGraph();
                     htMinCurSet = minCurSetForm.m_htCutSetList;
                     htDynGateDataIndex = minCurSetForm.m_htDynGateDataIndex;
                     //add
@@ -3156,6 +3160,10 @@ namespace pledit.CaseForm
                     minCurSetShowForm.m_apnsWholeLevelCutSetList = wholeLevelCutSetData;
                     minCurSetShowForm.m_bHaveMiddleEventInCutSet = minCurSetForm.m_bHaveMiddleEventInCutSet;
                     minCurSetShowForm.ShowDialog();
+                    if (bNeedKeepCurrFlowGraph)
+                    {
+                        wf.RetrunToOriginCurrFlowGraph();
+                    }
                     break;
                 }
             }
@@ -3209,7 +3217,14 @@ namespace pledit.CaseForm
             Hashtable htSparePartList = wf.GetSparePartInfoForActiveTree();
             quantityForm.m_htSpareList = htSparePartList;
           }
+          // As for the simulation: the pass and the importances run on the similar transfers'
+          // copies, drawn until the dialog is closed.
+          bool bNeedKeepCurrFlowGraph = wf.NormalizeCurrFlowGraph();
           quantityForm.ShowDialog();
+          if (bNeedKeepCurrFlowGraph)
+          {
+            wf.RetrunToOriginCurrFlowGraph();
+          }
 
           break;
         }

@@ -566,6 +566,12 @@ namespace pledit.CaseForm
 
             Node ndTemp;
 
+            // A draw inside a drawn flow (an analysis run while a dialog keeps the copies) adds
+            // nothing, so the copies keep the node indices the results name them by.
+            if (m_nAuxFlowDrawDepth++ > 0)
+            {
+                return;
+            }
             lnAllAlike = GetAllAlikeTransitNodeList();
 
             if (lnAllAlike != null)
@@ -650,6 +656,11 @@ namespace pledit.CaseForm
 
             string sAliasWholeStr = "";
 
+            // Only the outermost draw's clear takes the copies away.
+            if (--m_nAuxFlowDrawDepth > 0)
+            {
+                return;
+            }
             lnAllAlike = GetAllAlikeTransitNodeList();
 
             if (lnAllAlike != null)

@@ -703,14 +703,15 @@ namespace pledit.CaseForm
                                 sGateNodeName = ndTempNode.Text;
                             }
                             // If the parent event's name already has a middle probability, that
-                            // event only moves up a level. If it is the top, the pass ends at
+                            // event only moves up a level (a root other than the top, as the target
+                            // of a transfer, has nowhere to go). If it is the top, the pass ends at
                             // once.
                             if (m_htMiddleEventProbList.ContainsKey(sGateNodeName))
                             {
                                 dSonDataTempProb = (double)m_htMiddleEventProbList[sGateNodeName];
                                 if (sGateNodeName != sTopNodeName)
                                 {
-                                    if (!htNextLevelList.ContainsKey(ndTempNode.Index))
+                                    if (!htNextLevelList.ContainsKey(ndTempNode.Index) && ndTempNode.InLinks.Count > 0)
                                     {
                                         htNextLevelList.Add(ndTempNode.Index, ndTempNode);
                                     }

@@ -58,6 +58,8 @@ namespace pledit.CaseForm
 
         //是否包含与或门之外的门
         public bool m_bHaveLogicAlikeTransitGate = false;
+        //相似转移门的辅助流图已画几层（只有最外层画出和清除）
+        private int m_nAuxFlowDrawDepth = 0;
         //动静混合
         public bool m_bDynTree = false;
         public bool m_bHaveDynGate = false;

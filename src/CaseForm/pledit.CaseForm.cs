@@ -28,8 +28,8 @@ namespace pledit.CaseForm
             Point ptNewEvent = new Point(300, 300);
 
             // Copies ndSonNode, with its failure data and subtree, as a new event under the gate
-            // of ndFatherNode. ndSonNode must have at least one in-link, and for EventType 0 or 1
-            // at least one out-link, otherwise the indexer throws.
+            // of ndFatherNode. For EventType 0 or 1 ndSonNode must have at least one out-link,
+            // otherwise the indexer throws.
             Alrerel.Graph.Node ndEventNode = new Alrerel.Graph.Node();
             Alrerel.Graph.Node ndNewNode = new Alrerel.Graph.Node();
             ndEventNode = ndFatherNode;
@@ -83,7 +83,6 @@ namespace pledit.CaseForm
 
                     Alrerel.Graph.Link ndInLinkTmpFather;
                     double nTempAxis = 0;
-                    Alrerel.Graph.Link ndSonFirstInLink = ndSonNode.InLinks[0];
 
                     // GetGateNodeForSpecNode fills nOldBrotherCount, and the copy is created only
                     // when it is 1.
@@ -350,9 +349,9 @@ namespace pledit.CaseForm
                             ndSonNode.Properties["DormLifeFangCha"].Value;  
 
                             //自动画线
-                            newLink.Line.Style = ndSonFirstInLink.Line.Style;
+                            newLink.Line.Style = nSonInLinksCount > 0 ? ndSonNode.InLinks[0].Line.Style : m_lsLinkStyle;
                             // The new link runs from the gate node, not the event, and takes the
-                            // line style of ndSonNode's first in-link.
+                            // line style of ndSonNode's first in-link (the tree's for a root).
                             workspaceCaseFlow.AddLink(newLink, ndGateNode, ndNewNode);
                             Alrerel.Graph.Node.LinksCollection inLinksOfSon = ndSonNode.OutLinks;
                             // Each child of ndSonNode's gate is copied under the new node. This

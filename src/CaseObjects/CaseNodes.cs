@@ -1090,6 +1090,7 @@ namespace pledit.CaseObjects
             if (emGateType == YtLogicGateType.YTALIKETRANSITGATE)
             {
                 ndNoteGate = CreateLogicAlikeTransitGateNode(caseFlow, ndEvent, ptLeft, nLevel, sDstNodeName, sAliasWholeStr);
+                ndEvent.Properties["AliasWholeStr"].Value = sAliasWholeStr;
                 ndNoteGate.Parent = ndEvent;
                 ndNoteGate.AttachmentStyle = AttachmentStyle.Free;
                 ndNoteGate.Selectable = false;

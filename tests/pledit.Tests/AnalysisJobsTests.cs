@@ -184,6 +184,49 @@ namespace pledit.Tests
         }
 
         [Fact]
+        public void SimilarTransferGateCopiesItsTargetUnderTheAliases()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(Y, C 0.3), Y (added with T's gate selected) a 相似转移门 to the
+                    // free-standing S = OR(A 0.1, B 0.2), A and B renamed to the aliases the
+                    // dialog generates: {A', C} 0.03, {B', C} 0.06, T = 0.3 * 0.28 = 0.084.
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "C", -1, "0.3");
+                    Select(null);
+                    FormToolUtils.MenuStripAndToolbarUtils.ConstructBaseEvent(Constants.YtEventType.TOPEVENT, Constants.YtLogicGateType.YTORGATE, new YtEventBaseData { sFullEventName = "S" }, LineStyle.Orth);
+                    Add(main, "S", "A", -1, "0.1");
+                    Add(main, "S", "B", -1, "0.2");
+                    List<string> alias = new List<string>();
+                    Ui.Answer<NodeTreeAndNameAliasForm>(p =>
+                    {
+                        Ui.Field<ListView>(p, "lvNodeList").Items.Cast<ListViewItem>().First(it => it.SubItems[1].Text == "S").Selected = true;
+                        foreach (ListViewItem it in Ui.Field<ListView>(p, "lvAliasList").Items) alias.Add(it.SubItems[2].Text);
+                        Ui.Field<Button>(p, "btnConfirm").PerformClick();
+                    });
+                    Ui.Answer<EventProp>(f => f.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Ui.Field<TextBox>(f, "tbName").Text = "Y";
+                        Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
+                        Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 8;
+                        Ui.Field<Button>(f, "btnSelNode").PerformClick();
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    }));
+                    Select(null);
+                    Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "T").OutLinks[0].Dst.Selected = true;
+                    Ui.Call(main, "AddEvent");
+                    Ui.Pump();
+                    Assert.Equal(new[] { "C;" + alias[0] + "=0.03", "C;" + alias[1] + "=0.06" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal("0.084", TopAndImportances(main)[0]);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
         public void RepeatedEventInADynamicTreeGivesItsCutSequences()
         {
             Ui.Run(() =>
