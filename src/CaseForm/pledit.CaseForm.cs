@@ -83,8 +83,6 @@ namespace pledit.CaseForm
 
                     Alrerel.Graph.Link ndInLinkTmpFather;
                     double nTempAxis = 0;
-                    // A copied top event has no in-link: its new link takes the tree's link style.
-                    Alrerel.Graph.Link ndSonFirstInLink = ndSonNode.InLinks.Count > 0 ? ndSonNode.InLinks[0] : null;
 
                     // GetGateNodeForSpecNode fills nOldBrotherCount, and the copy is created only
                     // when it is 1.
@@ -351,9 +349,9 @@ namespace pledit.CaseForm
                             ndSonNode.Properties["DormLifeFangCha"].Value;  
 
                             //自动画线
-                            newLink.Line.Style = ndSonFirstInLink != null ? ndSonFirstInLink.Line.Style : m_lsLinkStyle;
+                            newLink.Line.Style = nSonInLinksCount > 0 ? ndSonNode.InLinks[0].Line.Style : m_lsLinkStyle;
                             // The new link runs from the gate node, not the event, and takes the
-                            // line style of ndSonNode's first in-link.
+                            // line style of ndSonNode's first in-link (the tree's for a root).
                             workspaceCaseFlow.AddLink(newLink, ndGateNode, ndNewNode);
                             Alrerel.Graph.Node.LinksCollection inLinksOfSon = ndSonNode.OutLinks;
                             // Each child of ndSonNode's gate is copied under the new node. This
