@@ -281,7 +281,16 @@ namespace pledit.CaseForm
 					circNode=this.GetFlowNodeByIndex(ypnCurr.nNodeIndex);
 					nNodeType=Convert.ToInt32(circNode.Properties["EventType"].Value);
 					nEventState=(int)ypnCurr.nState;
-					if(nNodeType>1)//普通底事件
+					if(nNodeType==(int)Constants.YtEventType.SONTREEEVENT)//子树事件取其树顶事件的概率
+					{
+						dCurrProb=pledit.FormToolUtils.FormUtils.GetWorkspaceByTreeName(circNode.Text).GetTopEventProbByBTVT(-1,false);
+						// A top event that cannot be computed (-1) adds nothing, as an event without Prob.
+						if(dCurrProb>0)
+						{
+							dsSetList.Add(1==nEventState ? 1-dCurrProb : dCurrProb);
+						}
+					}
+					else if(nNodeType>1)//普通底事件
 					{
 						if(circNode.Properties["Prob"].Value!=null)
 						{

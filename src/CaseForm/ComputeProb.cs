@@ -56,6 +56,11 @@ namespace pledit.CaseForm
 
         public int m_nFileIndex;
 
+        /// <summary>
+        /// The tree the cut sets belong to (a sub-tree, not the active tree).
+        /// </summary>
+        public string m_sCurrTreeName = "";
+
 
         #region 钢厂项目工程适用的部分
         /// <summary>
@@ -87,12 +92,11 @@ namespace pledit.CaseForm
         {
             YtSimuNodeData tNodeData = new YtSimuNodeData();
             tNodeData.sName = "";
-            string strCurrActivedTreeName = ProjectInfo.Instance.m_sCurrActivedTreeName;
             foreach (WorkspaceForm tWorkspaceForm in ProjectInfo.Instance.workspaceList)
             {
-                // There is no break here, so the last matching workspace wins. GetFlowNodeByIndex
-                // stops at the first one.
-                if (tWorkspaceForm.IsActivated || strCurrActivedTreeName == tWorkspaceForm.Text)
+                // There is no break here, so the last workspace with the tree's name wins.
+                // GetFlowNodeByIndex stops at the first one.
+                if (m_sCurrTreeName == tWorkspaceForm.Text)
                 {
                     tNodeData = tWorkspaceForm.GetVirualNodeDataByIndex(nNodeIndex);
                 }
@@ -952,12 +956,11 @@ namespace pledit.CaseForm
         private Alrerel.Graph.Node GetFlowNodeByIndex(int nNodeIndex)
         {
             Alrerel.Graph.Node tNode = null;
-            string strCurrActivedTreeName = ProjectInfo.Instance.m_sCurrActivedTreeName;
             foreach (WorkspaceForm tWorkspaceForm in ProjectInfo.Instance.workspaceList)
             {
-                // The first workspace that is active or named as the current tree is used. If none
-                // matches, null is returned and the caller's property read throws.
-                if (tWorkspaceForm.IsActivated || strCurrActivedTreeName == tWorkspaceForm.Text)
+                // The first workspace with the tree's name is used. If none matches, null is
+                // returned and the caller's property read throws.
+                if (m_sCurrTreeName == tWorkspaceForm.Text)
                 {
                     tNode = tWorkspaceForm.WorkspaceCaseFlow.Nodes[nNodeIndex];
                     break;

@@ -408,11 +408,13 @@ namespace pledit.CaseForm
                         {
                             nEventType = System.Convert.ToInt32(((Alrerel.Graph.Item)nd).Properties["EventType"].Value);
                             // EventType 2 and 3 count toward the 24-event limit and need a
-                            // non-empty Prob. Missing names are joined in 《》 with no separator.
+                            // non-empty Prob (Lamda outside probability mode, as the main tree's
+                            // check). Missing names are joined in 《》 with no separator.
                             if (nEventType == 2 || nEventType == 3)
                             {
                                 ++nBottomEvents;
-                                if (((Alrerel.Graph.Item)nd).Properties["Prob"].Value == null)
+                                string sDataName = (m_nDataMode == Constants.YtDataMode.PROBMODE) ? "Prob" : "Lamda";
+                                if (((Alrerel.Graph.Item)nd).Properties[sDataName].Value == null)
                                 {
                                     nStrLength = sLackProbItems.Length;
                                     if (nStrLength == 0)
@@ -426,7 +428,7 @@ namespace pledit.CaseForm
                                 }
                                 else
                                 {
-                                    sProb = System.Convert.ToString(((Alrerel.Graph.Item)nd).Properties["Prob"].Value);
+                                    sProb = System.Convert.ToString(((Alrerel.Graph.Item)nd).Properties[sDataName].Value);
                                     nStrLength = sProb.Length;
                                     if (nStrLength == 0)
                                     {

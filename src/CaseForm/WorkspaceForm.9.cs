@@ -1082,6 +1082,12 @@ namespace pledit.CaseForm
                             {
                                 htBottomEventNodeList.Add(nEventIndex, ndEvent);
                             }
+                            // A sub-tree event takes its tree's top event probability, which
+                            // GetNodeProb reads from the middle events.
+                            if (nEventType == (int)Constants.YtEventType.SONTREEEVENT && !m_htMiddleEventProbList.ContainsKey(sEventName))
+                            {
+                                m_htMiddleEventProbList.Add(sEventName, pledit.FormToolUtils.FormUtils.GetWorkspaceByTreeName(sEventName).GetTopEventProbByBTVT(dTimePoint, false));
+                            }
                             if (!htEventIndexList.ContainsKey(sEventName))
                             {
                                 htEventIndexList.Add(sEventName, nEventIndex);

@@ -1881,6 +1881,7 @@ namespace pledit.FormToolUtils
 					cp.m_dTimePoint = dTimePoint; 
 					cp.m_nDataMode = nDataMode;
 					cp.m_nFileIndex = nFileIndex2;
+					cp.m_sCurrTreeName = sSonTreeName;
 					bTreeIfHaveDynGate = wsSel.IfHaveDynGateInCurrTree();
 					if (bTreeIfHaveDynGate)
 					{
@@ -1941,6 +1942,31 @@ namespace pledit.FormToolUtils
 					semk.m_sCurrTreeName = sSonTreeName;
 					semk.m_dTimePoint = dTimePoint;
 					nSimuState = semk.SimulateStaticTreeByEventDrivernOnce(ref dHappenTime);
+					// Gates of a static tree give no time: its top event happened at the first of its
+					// happened events' own times at which the top event is in state 1.
+					if (!bModelIfHaveDyn && nSimuState == 1)
+					{
+						List<double> ltTimes = new List<double>();
+						foreach (double t in semk.m_htEventHappenTimeList.Values)
+						{
+							ltTimes.Add(t);
+						}
+						ltTimes.Sort();
+						foreach (double t in ltTimes)
+						{
+							Hashtable htState = new Hashtable();
+							foreach (string sName in semk.m_htEventStateList.Keys)
+							{
+								htState[sName] = (Convert.ToInt32(semk.m_htEventStateList[sName]) == 1 && Convert.ToDouble(semk.m_htEventHappenTimeList[sName]) <= t) ? 1 : 0;
+							}
+							double dTopTime = 0;
+							if (wsSel.GetTopEnventState(htState, semk.m_htEventHappenTimeList, semk.m_htSparePartList, t, ref dTopTime) == 1)
+							{
+								dHappenTime = t;
+								break;
+							}
+						}
+					}
 					break;
 				}
 			}

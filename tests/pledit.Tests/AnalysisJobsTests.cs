@@ -419,13 +419,13 @@ namespace pledit.Tests
 
         // Behind the trial check, what 定量分析 gives: the top event probability, then the rows of
         // the probability importances.
-        private static List<string> TopAndImportances(Mainform main)
+        private static List<string> TopAndImportances(Mainform main, string t = "1")
         {
             Tree().SetPrdState(1);
             List<string> rows = null;
             Ui.Answer<QuantityAnlyForm>(f => f.BeginInvoke((MethodInvoker)delegate
             {
-                Ui.Field<TextBox>(f, "txTimePoint").Text = "1";
+                Ui.Field<TextBox>(f, "txTimePoint").Text = t;
                 Ui.Field<Button>(f, "btnCompute").PerformClick();
                 rows = Rows(f, "lvProbImpo");
                 rows.Insert(0, Ui.Field<TextBox>(f, "txTopProb").Text);
@@ -501,6 +501,64 @@ namespace pledit.Tests
                     Assert.Equal(new[] { "C<S1=", "E=", "S1<C=" }, CutSetsOfTheRegisteredTree(main).ToArray());
                     Func<double, double> p = l => 1 - Math.Exp(-l * 500);
                     Assert.InRange(double.Parse(TopProbBehindCheck("500")) - (1 - (1 - p(0.001)) * (1 - p(0.003) * p(0.002))), -2e-6, 2e-6);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // Main tree T = OR(A, S) in the project's first tree, S a 子树 event standing for the top of
+        // tree S = AND(B, C), added beside it (添加故障树); the first tree is left active.
+        internal static void OrOfASonTree(Mainform main, string a, string b, string c)
+        {
+            Add(main, null, "T", 1);
+            Add(main, "T", "A", -1, a);
+            Ui.Answer<NewFtaDlg>(f =>
+            {
+                Ui.Field<TextBox>(f, "txName").Text = "S";
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
+            Ui.Pump();
+            Add(main, null, "S", 0);
+            Add(main, "S", "B", -1, b);
+            Add(main, "S", "C", -1, c);
+            Tree().Activate();
+            Ui.Pump();
+            Select("T");
+            Ui.Answer<EventProp>(f =>
+            {
+                Ui.Field<TextBox>(f, "tbName").Text = "S";
+                Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "AddEvent");
+            Ui.Pump();
+        }
+
+        [Fact]
+        public void SonTreeEventTakesItsTreesTopProbability()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // S = 0.5 * 0.4 = 0.2; T = 1 - 0.8 * 0.8 = 0.36, dT/dA = dT/dS = 0.8.
+                    OrOfASonTree(main, "0.2", "0.5", "0.4");
+                    Assert.Equal(new[] { "A=0.2", "S=0.2" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal(new[] { "0.36", "A=0.8", "S=0.8" }, TopAndImportances(main).ToArray());
+                }
+                finally { main.Close(); }
+            });
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    // Rates A 0.002, B 0.003, C 0.004 at t = 500: the sub-tree is checked for
+                    // rates, not probabilities; T = 1 - e^-1 (1 - (1 - e^-1.5)(1 - e^-2)) = 0.879237.
+                    OrOfASonTree(main, "0.002", "0.003", "0.004");
+                    Assert.StartsWith("0.87923", TopAndImportances(main, "500")?[0]);
                 }
                 finally { main.Close(); }
             });

@@ -349,6 +349,25 @@ namespace pledit.Tests
             });
         }
 
+        // Rates A 0.002, B 0.003, C 0.004, T = OR(A, S), S a 子树 event for S = AND(B, C): S fails
+        // at the later of B and C, so T's mean life is 1/0.005 + 1/0.006 - 1/0.009 = 255.56
+        // (σ of the mean ≈ 3.0 for 5000 runs).
+        [Fact]
+        public void LifeTimeOfASonTreeEventIsItsTreesLife()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    AnalysisJobsTests.OrOfASonTree(main, "0.002", "0.003", "0.004");
+                    Ui.Messages.Clear();
+                    Assert.InRange(Convert.ToDouble(LifeTime(main, 5000, out _, out _)), 243, 268);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         // 仿真 → 发生概率仿真 behind the licence check (workspace and dialog given product state 1):
         // the top event's probability at t = 1000 over the given runs.
         internal static double SimulateBehindCheck(Mainform main, int runs)

@@ -71,9 +71,11 @@ namespace pledit.Tests
             Ui.Pump();
         }
 
+        // Selects the event named name in every open tree (the program adds to the active one).
         internal static void Select(string name)
         {
-            foreach (Node nd in Tree().WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == name;
+            foreach (WorkspaceForm wf in ProjectInfo.Instance.workspaceList)
+                foreach (Node nd in wf.WorkspaceCaseFlow.Nodes) nd.Selected = nd.Text == name;
         }
     }
 }
