@@ -253,6 +253,56 @@ namespace pledit.Tests
             });
         }
 
+        // T = AND(C 0.3) and a free-standing S = OR(A 0.1, B 0.2), made as 添加事件 makes the first
+        // event of a tree (ConstructBaseEvent with nothing selected): a transfer gate's target.
+        private static void TransferTargetTree(Mainform main)
+        {
+            Add(main, null, "T", 0);
+            Add(main, "T", "C", -1, "0.3");
+            Select(null);
+            MenuStripAndToolbarUtils.ConstructBaseEvent(Constants.YtEventType.TOPEVENT, Constants.YtLogicGateType.YTORGATE, new YtEventBaseData { sFullEventName = "S" }, LineStyle.Orth);
+            Add(main, "S", "A", -1, "0.1");
+            Add(main, "S", "B", -1, "0.2");
+        }
+
+        [Fact]
+        public void SameTransferGateStandsForItsTarget()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(X, C 0.3), X a 相同转移门 to S = OR(A 0.1, B 0.2): cut sets {A,C}, {B,C};
+                    // T = 0.3 * 0.28 = 0.084, dT/dA = 0.3 * 0.8, dT/dB = 0.3 * 0.9, dT/dC = 0.28;
+                    // in 发生概率仿真 too (σ ≈ 0.002 for 20000 runs).
+                    TransferTargetTree(main);
+                    // X drawn with T's box selected: it hangs under T's gate.
+                    Ui.Answer<frmNodeTree>(p =>
+                    {
+                        Ui.Field<ListView>(p, "lvNodeList").Items[0].Selected = true;
+                        Ui.Field<Button>(p, "btnConfirm").PerformClick();
+                    });
+                    Ui.Answer<EventProp>(f => f.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
+                        Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 7;
+                        Ui.Field<Button>(f, "btnSelNode").PerformClick();
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    }));
+                    Select("T");
+                    Ui.Call(main, "AddEvent");
+                    Ui.Pump();
+                    Node gate = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "T").OutLinks[0].Dst;
+                    Assert.Equal(new[] { "C", "S" }, gate.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
+                    Assert.Equal(new[] { "C;A=0.03", "C;B=0.06" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal(new[] { "0.084", "A=0.24", "B=0.27", "C=0.28" }, TopAndImportances(main).Take(4).ToArray());
+                    Assert.InRange(SimulationJobsTests.SimulateBehindCheck(main, 20000), 0.076, 0.092);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         [Fact]
         public void SimilarTransferGateCopiesItsTargetUnderTheAliases()
         {
@@ -264,12 +314,7 @@ namespace pledit.Tests
                     // T = AND(Y, C 0.3), Y (added with T's gate selected) a 相似转移门 to the
                     // free-standing S = OR(A 0.1, B 0.2), A and B renamed to the aliases the
                     // dialog generates: {A', C} 0.03, {B', C} 0.06, T = 0.3 * 0.28 = 0.084.
-                    Add(main, null, "T", 0);
-                    Add(main, "T", "C", -1, "0.3");
-                    Select(null);
-                    FormToolUtils.MenuStripAndToolbarUtils.ConstructBaseEvent(Constants.YtEventType.TOPEVENT, Constants.YtLogicGateType.YTORGATE, new YtEventBaseData { sFullEventName = "S" }, LineStyle.Orth);
-                    Add(main, "S", "A", -1, "0.1");
-                    Add(main, "S", "B", -1, "0.2");
+                    TransferTargetTree(main);
                     List<string> alias = new List<string>();
                     Ui.Answer<NodeTreeAndNameAliasForm>(p =>
                     {
@@ -672,50 +717,6 @@ namespace pledit.Tests
                     Assert.Equal(new[] { "A=0.1", "B=0.2" }, CutSetsOfTheRegisteredTree(main).ToArray());
                     Assert.Equal("0.28", TopAndImportances(main)[0]);
                     Assert.InRange(SimulationJobsTests.SimulateBehindCheck(main, 20000), 0.27, 0.29);
-                }
-                finally { main.Close(); }
-            });
-        }
-
-        [Fact]
-        public void SameTransferGateStandsForItsTarget()
-        {
-            Ui.Run(() =>
-            {
-                Mainform main = NewProject(0);
-                try
-                {
-                    // T = AND(X, C 0.3), X a 相同转移门 to S = OR(A 0.1, B 0.2), a free-standing top
-                    // event made as 添加事件 makes the first one: cut sets {A,C}, {B,C};
-                    // T = 0.3 * 0.28 = 0.084, dT/dA = 0.3 * 0.8, dT/dB = 0.3 * 0.9, dT/dC = 0.28;
-                    // in 发生概率仿真 too (σ ≈ 0.002 for 20000 runs).
-                    Add(main, null, "T", 0);
-                    Add(main, "T", "C", -1, "0.3");
-                    Select(null);
-                    MenuStripAndToolbarUtils.ConstructBaseEvent(Constants.YtEventType.TOPEVENT, Constants.YtLogicGateType.YTORGATE, new YtEventBaseData { sFullEventName = "S" }, LineStyle.Orth);
-                    Add(main, "S", "A", -1, "0.1");
-                    Add(main, "S", "B", -1, "0.2");
-                    // X drawn with T's box selected: it hangs under T's gate.
-                    Ui.Answer<frmNodeTree>(p =>
-                    {
-                        Ui.Field<ListView>(p, "lvNodeList").Items[0].Selected = true;
-                        Ui.Field<Button>(p, "btnConfirm").PerformClick();
-                    });
-                    Ui.Answer<EventProp>(f => f.BeginInvoke((MethodInvoker)delegate
-                    {
-                        Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
-                        Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 7;
-                        Ui.Field<Button>(f, "btnSelNode").PerformClick();
-                        Ui.Field<Button>(f, "btnOK").PerformClick();
-                    }));
-                    Select("T");
-                    Ui.Call(main, "AddEvent");
-                    Ui.Pump();
-                    Node gate = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "T").OutLinks[0].Dst;
-                    Assert.Equal(new[] { "C", "S" }, gate.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
-                    Assert.Equal(new[] { "C;A=0.03", "C;B=0.06" }, CutSetsOfTheRegisteredTree(main).ToArray());
-                    Assert.Equal(new[] { "0.084", "A=0.24", "B=0.27", "C=0.28" }, TopAndImportances(main).Take(4).ToArray());
-                    Assert.InRange(SimulationJobsTests.SimulateBehindCheck(main, 20000), 0.076, 0.092);
                 }
                 finally { main.Close(); }
             });
