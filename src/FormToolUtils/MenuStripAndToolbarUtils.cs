@@ -701,7 +701,7 @@ namespace pledit.FormToolUtils
 				bool bIfPost = false;
 				foreach(string strName in htNewSonTreeNodeList.Keys)
 				{
-					bIfPost = wf.IfPostOfSpecNodeByName(ndCurrNode,strName);
+					bIfPost = strName == ndCurrNode.Text || wf.IfPostOfSpecNodeByName(ndCurrNode,strName);
 					if (bIfPost)
 					{
 						bRtn =true;

@@ -211,6 +211,15 @@ namespace pledit.Tests
                 Ui.Reply(DialogResult.Yes);
                 Ui.Call(main, "toolStripButtonDelete_Click", null, EventArgs.Empty);
                 Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                // T2's copy holds an event named TOP: pasted under tree 1's TOP it is refused.
+                Select("T2");
+                Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                Tree().Activate();
+                Ui.Pump();
+                Select("TOP");
+                Ui.Call(main, "toolStripButtonPaste_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "M1", "A" }, Children("TOP"));
+                Assert.Equal("复制的节点集合中的节点不能与潜在的前辈节点同名!", Ui.Messages.Last());
             });
         }
 
