@@ -705,13 +705,18 @@ namespace pledit.CaseForm
 			Hashtable htBigFamilyNodeIndexList = null;
 			bool bTemp = false;
 			bool bTemp2 = false;
-			// Each other listed event with the same name must have every one of its
-			// htNodeIndexList nodes related to the current node by IfPostOfSpecNode, in either
-			// direction. An empty name list gives true.
+			// Each other listed event with the same name must stand under the current node and
+			// have every one of its htNodeIndexList nodes related to the current node by
+			// IfPostOfSpecNode, in either direction. An empty name list gives true.
 			foreach(int n in ltSameNameNodeIndexList)
 			{
 				if(n!=nCurrNodeIndex && htMultiCauseEventList.ContainsKey(n))
 				{
+					if(!IfPostOfSpecNode(WorkspaceCaseFlow.Nodes[n],ndCurr))
+					{
+						bInBigFamily = false;
+						break;
+					}
 					ytAnceListData = (YtAnceNodeIndexListData)htMultiCauseEventList[n];
 					htBigFamilyNodeIndexList = ytAnceListData.htNodeIndexList;
 					foreach(int nKey in htBigFamilyNodeIndexList.Keys)

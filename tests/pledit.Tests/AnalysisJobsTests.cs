@@ -342,7 +342,7 @@ namespace pledit.Tests
         }
 
         [Fact]
-        public void RepeatedEventInADynamicTreeGivesItsCutSequences()
+        public void RepeatedEventGivesItsCutSequencesAndTheTopProbability()
         {
             Ui.Run(() =>
             {
@@ -365,6 +365,23 @@ namespace pledit.Tests
                     // behind the check gives the cut sequences.
                     Assert.Contains(Ui.Messages, m => m.Contains("试用版不能对包含有<重复底事件>的故障树进行分析"));
                     Assert.Equal(new[] { "A<B=" }, CutSetsBehindCheck(Tree()).ToArray());
+                }
+                finally { main.Close(); }
+                main = NewProject(0);
+                try
+                {
+                    // T = OR(A 0.2, B 0.3, M), M = AND(A, C 0.4), A pasted under M: M is taken
+                    // with A, not as a sub-tree of its own, so T = A or B = 0.44.
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "A", -1, "0.2");
+                    Add(main, "T", "B", -1, "0.3");
+                    Add(main, "T", "M", 0);
+                    Select("A");
+                    Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                    Select("M");
+                    Ui.Call(main, "PastEvent");
+                    Add(main, "M", "C", -1, "0.4");
+                    Assert.Equal(new[] { "0.44", "A=0.7", "B=0.8", "C=0" }, TopAndImportances(main).ToArray());
                 }
                 finally { main.Close(); }
             });
