@@ -145,7 +145,7 @@ namespace pledit.CaseForm
                     }
                     else
                     {
-                        state = pledit.FormToolUtils.MenuStripAndToolbarUtils.SimuSpecTreeHapStateAndOccTime(name, m_dTimePoint, ref dHappenTime);
+                        state = pledit.FormToolUtils.MenuStripAndToolbarUtils.SimuSpecTreeHapStateAndOccTime(name, m_dTimePoint, m_dProbTimePoint, ref dHappenTime);
                     }
 
                     htEvntStateList.Add(name, state);
@@ -305,7 +305,7 @@ namespace pledit.CaseForm
                     }
                     else
                     {
-                        k = pledit.FormToolUtils.MenuStripAndToolbarUtils.SimuSpecTreeHapStateAndOccTime(name, m_dTimePoint, ref dHappenTime);
+                        k = pledit.FormToolUtils.MenuStripAndToolbarUtils.SimuSpecTreeHapStateAndOccTime(name, m_dTimePoint, m_dProbTimePoint, ref dHappenTime);
                         htEvntStateList.Add(name, k);
                         m_htEventHappenTimeList.Add(name, dHappenTime);
                     }

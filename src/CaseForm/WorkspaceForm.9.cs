@@ -1080,10 +1080,14 @@ namespace pledit.CaseForm
                                 htBottomEventNodeList.Add(nEventIndex, ndEvent);
                             }
                             // A sub-tree event takes its tree's top event probability, which
-                            // GetNodeProb reads from the middle events.
+                            // GetNodeProb reads from the middle events. That tree's step data is
+                            // dropped after it, or its cut sets for the importances
+                            // (ComputeSpecTreeTopProb) would keep its middle events unexpanded.
                             if (nEventType == (int)Constants.YtEventType.SONTREEEVENT && !m_htMiddleEventProbList.ContainsKey(sEventName))
                             {
-                                m_htMiddleEventProbList.Add(sEventName, pledit.FormToolUtils.FormUtils.GetWorkspaceByTreeName(sEventName).GetTopEventProbByBTVT(dTimePoint, false));
+                                WorkspaceForm wfSonTree = pledit.FormToolUtils.FormUtils.GetWorkspaceByTreeName(sEventName);
+                                m_htMiddleEventProbList.Add(sEventName, wfSonTree.GetTopEventProbByBTVT(dTimePoint, false));
+                                wfSonTree.m_ltStepAuxDataList.Clear();
                             }
                             if (!htEventIndexList.ContainsKey(sEventName))
                             {

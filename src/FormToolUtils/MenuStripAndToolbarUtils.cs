@@ -1923,7 +1923,7 @@ namespace pledit.FormToolUtils
 			return bRtn;
 		}
 
-		public static int SimuSpecTreeHapStateAndOccTime(string sSonTreeName, double dTimePoint, ref double dHappenTime)
+		public static int SimuSpecTreeHapStateAndOccTime(string sSonTreeName, double dTimePoint, double dProbTimePoint, ref double dHappenTime)
 		{
 			// Stays 0 when no open form has the given title; dHappenTime is then left unchanged.
 			int nSimuState = 0;
@@ -1941,6 +1941,7 @@ namespace pledit.FormToolUtils
 					}
 					semk.m_sCurrTreeName = sSonTreeName;
 					semk.m_dTimePoint = dTimePoint;
+					semk.m_dProbTimePoint = dProbTimePoint;
 					nSimuState = semk.SimulateStaticTreeByEventDrivernOnce(ref dHappenTime);
 					// Gates of a static tree give no time: its top event happened at the first of its
 					// happened events' own times at which the top event is in state 1.

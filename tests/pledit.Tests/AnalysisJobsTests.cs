@@ -796,8 +796,8 @@ namespace pledit.Tests
         }
 
         // Main tree T = OR(A, S) in the project's first tree, S a 子树 event standing for the top of
-        // tree S = AND(B, C), added beside it (添加故障树); the first tree is left active.
-        internal static void OrOfASonTree(Mainform main, string a, string b, string c)
+        // tree S = OR(B, M), M = AND(C, D), added beside it (添加故障树); the first tree is left active.
+        internal static void OrOfASonTree(Mainform main, string a, string b, string c, string d)
         {
             Add(main, null, "T", 1);
             Add(main, "T", "A", -1, a);
@@ -808,9 +808,11 @@ namespace pledit.Tests
             });
             Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
             Ui.Pump();
-            Add(main, null, "S", 0);
+            Add(main, null, "S", 1);
             Add(main, "S", "B", -1, b);
-            Add(main, "S", "C", -1, c);
+            Add(main, "S", "M", 0);
+            Add(main, "M", "C", -1, c);
+            Add(main, "M", "D", -1, d);
             Tree().Activate();
             Ui.Pump();
             Select("T");
@@ -832,10 +834,10 @@ namespace pledit.Tests
                 Mainform main = NewProject(0);
                 try
                 {
-                    // S = 0.5 * 0.4 = 0.2; T = 1 - 0.8 * 0.8 = 0.36, dT/dA = dT/dS = 0.8.
-                    OrOfASonTree(main, "0.2", "0.5", "0.4");
-                    Assert.Equal(new[] { "A=0.2", "S=0.2" }, CutSetsOfTheRegisteredTree(main).ToArray());
-                    Assert.Equal(new[] { "0.36", "A=0.8", "S=0.8" }, TopAndImportances(main).ToArray());
+                    // S = 1 - 0.8 * 0.8 = 0.36; T = 1 - 0.4 * 0.64 = 0.744, dT/dA = 0.64, dT/dS = 0.4.
+                    OrOfASonTree(main, "0.6", "0.2", "0.5", "0.4");
+                    Assert.Equal(new[] { "A=0.6", "S=0.36" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal(new[] { "0.744", "A=0.64", "S=0.4" }, TopAndImportances(main).ToArray());
                 }
                 finally { main.Close(); }
             });
@@ -844,10 +846,13 @@ namespace pledit.Tests
                 Mainform main = NewProject(1);
                 try
                 {
-                    // Rates A 0.002, B 0.003, C 0.004 at t = 500: the sub-tree is checked for
-                    // rates, not probabilities; T = 1 - e^-1 (1 - (1 - e^-1.5)(1 - e^-2)) = 0.879237.
-                    OrOfASonTree(main, "0.002", "0.003", "0.004");
-                    Assert.StartsWith("0.87923", TopAndImportances(main, "500")?[0]);
+                    // Rates A 0.002, B 0.001, C 0.003, D 0.004 at t = 300: the sub-tree is checked for
+                    // rates, not probabilities; S = 1 - e^-0.3 (1 - (1 - e^-0.9)(1 - e^-1.2)),
+                    // T = 1 - e^-0.6 (1 - S) = 0.762031, dT/dA = 1 - S = 0.433606.
+                    OrOfASonTree(main, "0.002", "0.001", "0.003", "0.004");
+                    List<string> rows = TopAndImportances(main, "300");
+                    Assert.StartsWith("0.76203", rows?[0]);
+                    Assert.StartsWith("A=0.43360", rows[1]);
                 }
                 finally { main.Close(); }
             });

@@ -144,6 +144,7 @@ namespace pledit.Tests
             Ui.Answer<SimuLifeTimeForm>(f => Later(f, () =>
             {
                 Ui.Field<TextBox>(f, "txSimuCount").Text = runs.ToString();
+                Ui.Field<TextBox>(f, "txTimePoint").Text = "1"; // 概率时点, read in probability mode only
                 Ui.Field<RadioButton>(f, "rbSimuFaultRateYes").Checked = true;
                 Ui.Field<TextBox>(f, "tbFaultRateTimePoint").Text = "200";
                 Ui.Field<Button>(f, "cmdStartSimulate").PerformClick();
@@ -349,9 +350,10 @@ namespace pledit.Tests
             });
         }
 
-        // Rates A 0.002, B 0.003, C 0.004, T = OR(A, S), S a 子树 event for S = AND(B, C): S fails
-        // at the later of B and C, so T's mean life is 1/0.005 + 1/0.006 - 1/0.009 = 255.56
-        // (σ of the mean ≈ 3.0 for 5000 runs).
+        // T = OR(A, S), S a 子树 event for S = OR(B, M), M = AND(C, D): T's life is the first of A's,
+        // B's and the later of C's and D's, mean 1/(a+b+c) + 1/(a+b+d) - 1/(a+b+c+d). Rates A 0.002,
+        // B 0.001, C 0.003, D 0.004: 209.52 (σ of the mean ≈ 2.5 for 5000 runs). Probabilities A 0.6,
+        // B 0.2, C 0.5, D 0.4 at 概率时点 1 (rates -ln(1 - p)): 0.7249 (σ ≈ 0.015 for 2000 runs).
         [Fact]
         public void LifeTimeOfASonTreeEventIsItsTreesLife()
         {
@@ -360,9 +362,20 @@ namespace pledit.Tests
                 Mainform main = NewProject(1);
                 try
                 {
-                    AnalysisJobsTests.OrOfASonTree(main, "0.002", "0.003", "0.004");
+                    AnalysisJobsTests.OrOfASonTree(main, "0.002", "0.001", "0.003", "0.004");
                     Ui.Messages.Clear();
-                    Assert.InRange(Convert.ToDouble(LifeTime(main, 5000, out _, out _)), 243, 268);
+                    Assert.InRange(Convert.ToDouble(LifeTime(main, 5000, out _, out _)), 199, 220);
+                }
+                finally { main.Close(); }
+            });
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    AnalysisJobsTests.OrOfASonTree(main, "0.6", "0.2", "0.5", "0.4");
+                    Ui.Messages.Clear();
+                    Assert.InRange(Convert.ToDouble(LifeTime(main, 2000, out _, out _)), 0.665, 0.785);
                 }
                 finally { main.Close(); }
             });
