@@ -1678,24 +1678,36 @@ namespace pledit.Flow
                 }
                 frm.m_lTriggeredNodeNameList = lstTriggeredNodes;
                 frm.m_lTriggeredNodeIndexList = lstTriggeredIndex;
+                // A trigger made by 新建 has OriIndex -1 and keeps its value unless 新建 gives a new one.
+                frm.m_bLeafTrigerNode = nOriIndex >= 0;
+                frm.m_dNewTrigNodeProb = System.Convert.ToDouble(ndTrigger.Properties[ProjectInfo.Instance.m_nDataMode == 0 ? "Prob" : "Lamda"].Value);
                 frm.ShowDialog();
                 // When the form returns state 1, all out-link destinations and the gate are
-                // removed. The gate is found by the index taken at entry, and the gate is rebuilt
-                // from the indices the form returns.
+                // removed, as one undo step with the rebuild. Each removal takes its link out of
+                // parentOutLinks, so the first link is read each time. The gate is found by the
+                // index taken at entry, and the gate is rebuilt as 添加功能相关门 builds it.
                 if (1 == frm.m_nState)
                 {
                     Node ndTmp = null;
+                    this.BeginAction(1005);
                     i = 0;
                     for (; i < nCount; i++)
                     {
-                        ndTmp = parentOutLinks[i].Dst;
+                        ndTmp = parentOutLinks[0].Dst;
                         this.Nodes.Remove(ndTmp);
                     }
                     this.Nodes[nSel].Remove();
                     List<int> lstTriggeredIndexs = frm.m_lTriggeredNodeIndexList;
                     int nTriggerIndex = frm.m_nTriggerNodeIndex;
-                    pledit.FormToolUtils.MenuStripAndToolbarUtils.CreateFuncRelGate(nTriggerIndex, lstTriggeredIndexs);
-
+                    if (frm.m_bLeafTrigerNode)
+                    {
+                        pledit.FormToolUtils.MenuStripAndToolbarUtils.CreateFuncRelGate(nTriggerIndex, lstTriggeredIndexs);
+                    }
+                    else
+                    {
+                        pledit.FormToolUtils.MenuStripAndToolbarUtils.CreateFuncRelGateWithNewTriggerNode(frm.m_sTriggerNodeName, frm.m_dNewTrigNodeProb, lstTriggeredIndexs);
+                    }
+                    this.EndAction();
                 }
 
 

@@ -596,6 +596,44 @@ namespace pledit.Tests
             });
         }
 
+        // 修改节点 on the FDEP gate: OK, after 新建 gave the trigger E the value prob when prob is set.
+        private static void ModifyFdep(Mainform main, string prob)
+        {
+            Select("FDEP");
+            if (prob != null) Ui.Answer<TriggerEventForm>(f => { f.tbName.Text = "E"; f.tbProb.Text = prob; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+            Ui.Answer<FuncRelGateForm>(f => f.BeginInvoke((MethodInvoker)delegate
+            {
+                if (prob != null) Ui.Field<Button>(f, "btnNew").PerformClick();
+                Ui.Field<Button>(f, "buttonOK").PerformClick();
+            }));
+            Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void ModifyNodeOnAnFdepGateKeepsOrRenewsItsNewTrigger()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(A 0.2, B 0.3), a new trigger E (0.1) forces B: 0.2 (1 - 0.7 * 0.9) =
+                    // 0.074, kept by an OK with the list unchanged and back after E is given 0.4
+                    // by 新建 and one 撤销; E given 0.4: 0.2 (1 - 0.7 * 0.6) = 0.116.
+                    AndTree(main);
+                    SimulationJobsTests.AddFdepWithNewTrigger(main, "E", "0.1", "B");
+                    ModifyFdep(main, null);
+                    ModifyFdep(main, "0.4");
+                    Ui.Call(Tree(), "WorkspaceForm_Activated", null, EventArgs.Empty);
+                    Ui.Call(main, "toolStripButton1Undo_Click", null, EventArgs.Empty);
+                    Assert.Equal("0.074", TopAndImportances(main)[0]);
+                    ModifyFdep(main, "0.4");
+                    Assert.Equal("0.116", TopAndImportances(main)[0]);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         // Behind the trial check, what 定量分析 gives: the top event probability, then the rows of
         // the probability importances.
         private static List<string> TopAndImportances(Mainform main, string t = "1")
