@@ -1111,6 +1111,8 @@ namespace pledit.Flow
                                     if (nDec > 0)
                                     {
                                         node.Properties["DecConst"].Value = System.Convert.ToString(nDec);
+                                        // The k/n label, as adding an input writes it.
+                                        node.Children[0].Text = System.Convert.ToString(nDec) + "/" + System.Convert.ToString(node.OutLinks.Count);
                                     }
                                 }
                                 else if (nNewType == 7)

@@ -85,13 +85,23 @@ namespace pledit.Tests
                 Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
                 Assert.Equal("0.25", Prop(Find("B2"), "Prob"));
 
-                Node gate = Gate("M1");
-                Select(null);
-                gate.Selected = true;
-                Ui.Answer<GateNodeProp>(f => { Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 1; Ui.Field<Button>(f, "btnOK").PerformClick(); });
-                Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
-                Assert.Equal("1", Prop(gate, "GateType"));
+                // 修改节点 on the gate under the event ev, its dialog filled in by set.
+                void ModifyGate(string ev, System.Action<GateNodeProp> set)
+                {
+                    Select(null);
+                    Gate(ev).Selected = true;
+                    Ui.Answer<GateNodeProp>(f => { set(f); Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                    Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                }
+                ModifyGate("M1", f => Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 1);
+                Assert.Equal("1", Prop(Gate("M1"), "GateType"));
                 Assert.Equal(new[] { "B2", "C" }, Children("M1"));
+
+                // A 2-of-3 表决门 given k 3 is labelled 3/3.
+                Add(main, "TOP", "V", 6, decConst: "2");
+                foreach (string ev in new[] { "D", "E", "F" }) Add(main, "V", ev, -1, "0.5");
+                ModifyGate("V", f => Ui.Field<TextBox>(f, "tbDecConst").Text = "3");
+                Assert.Equal("3/3", Gate("V").Children[0].Text);
             });
         }
 
