@@ -1104,6 +1104,7 @@ namespace pledit.Flow
                                     ndDst = lnkChild.Dst;
                                     strName = gateNodeProp.m_sConNodeName;
                                     dProb = gateNodeProp.m_dConNodeProb;
+                                    ndDst.Text = strName;
                                     ndDst.Properties["Prob"].Value = System.Convert.ToString(dProb);
                                 }
                                 else if (nNewType == 6)

@@ -97,11 +97,15 @@ namespace pledit.Tests
                 Assert.Equal("1", Prop(Gate("M1"), "GateType"));
                 Assert.Equal(new[] { "B2", "C" }, Children("M1"));
 
-                // A 2-of-3 表决门 given k 3 is labelled 3/3.
+                // A 2-of-3 表决门 given k 3 is labelled 3/3; a 禁门's condition K renamed W is W.
                 Add(main, "TOP", "V", 6, decConst: "2");
                 foreach (string ev in new[] { "D", "E", "F" }) Add(main, "V", ev, -1, "0.5");
+                Add(main, "TOP", "G", 4, con: "K", conProb: "0.5");
+                Add(main, "G", "H", -1, "0.3");
                 ModifyGate("V", f => Ui.Field<TextBox>(f, "tbDecConst").Text = "3");
+                ModifyGate("G", f => Ui.Field<TextBox>(f, "txConNodeName").Text = "W");
                 Assert.Equal("3/3", Gate("V").Children[0].Text);
+                Assert.Equal(new[] { "W", "H" }, Children("G"));
             });
         }
 
