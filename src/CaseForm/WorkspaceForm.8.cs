@@ -1216,6 +1216,8 @@ namespace pledit.CaseForm
 			List<YtProcessNode> lsLcAll = new List<YtProcessNode>();
 			List<YtProcessNode> lsSitAll = new List<YtProcessNode>();
 			YtProcessNode ytPNode = new YtProcessNode();
+			// The gate's own event: GetPriAndGateCutSet reads the gate type (a warm spare's key) from it.
+			ytPNode.nNodeIndex = (ushort)ndCurrEvent.Index;
 			Hashtable htDepTree = new Hashtable();
 			// Gate types 9 to 12 and type 13 go to different cut-set builders; any other type
 			// stores an empty list. The result holds a single entry, keyed 0, at level 0.

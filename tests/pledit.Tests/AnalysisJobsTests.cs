@@ -415,6 +415,20 @@ namespace pledit.Tests
                     Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - p, -2e-6, 2e-6);
                 }
                 finally { main.Close(); }
+                main = NewProject(1);
+                try
+                {
+                    // Under an OR, t = 500: T = OR(W, X 0.001), W = warm spare (G 0.0015, H 0.001,
+                    // dormant 0.0004): W = 1 - e^-0.75 - 0.0015/0.0009 (e^-0.5 - e^-0.95) = 0.161317,
+                    // T = 1 - (1 - W) e^-0.5 = 0.491313.
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "W", 12);
+                    Add(main, "W", "G", -1, "0.0015");
+                    Add(main, "W", "H", -1, "0.001", dormProb: "0.0004");
+                    Add(main, "T", "X", -1, "0.001");
+                    Assert.Equal("0.491313", TopProbBehindCheck("500"));
+                }
+                finally { main.Close(); }
             });
         }
 
