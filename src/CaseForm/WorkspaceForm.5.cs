@@ -1227,13 +1227,14 @@ namespace pledit.CaseForm
                             for (I = 0; I < nTotalOutLinkNum; I++)
                             {
                                 nState = ltOutLinkState[I];
-                                if (nState == (int)EventStateTypeCode.evNGT)
+                                if (nState == (int)EventStateTypeCode.evNGT || I > 0)
                                 {
-                                    // A failed main part (index 0) fails the gate at once. A spare
-                                    // that has not happened still counts as lost to another main
-                                    // part sharing it, if that main part happened earlier than
-                                    // this gate's main part. The spare is then recorded as taken.
-                                    // If no such main part exists, the gate does not happen.
+                                    // A failed main part (index 0) fails the gate at once. A spare,
+                                    // happened or not, counts as lost to another main part sharing
+                                    // it, if that main part happened earlier than this gate's main
+                                    // part. The spare is then recorded as taken. If no such main
+                                    // part exists, a spare that has not happened keeps the gate
+                                    // from happening.
                                     sTempPartName = ltDepandPartList[I];
                                     if (I == 0)
                                     {				//Main Part
@@ -1245,6 +1246,7 @@ namespace pledit.CaseForm
                                     TempPartData = (SparePartData)htSharedPartList[sTempPartName];
                                     htParentList = TempPartData.htMainPartList;
                                     nPartParentNum = htParentList.Count;
+                                    if (nPartParentNum <= 1 && nState != (int)EventStateTypeCode.evNGT) continue;
                                     if (nPartParentNum <= 1)
                                     {
                                         nGateState = 0;			//no parents
@@ -1269,7 +1271,7 @@ namespace pledit.CaseForm
                                             }
                                         }
                                     }
-                                    if (!bEffectiveParent)
+                                    if (!bEffectiveParent && nState == (int)EventStateTypeCode.evNGT)
                                     {
                                         nGateState = 0;			//no parents
                                         break;

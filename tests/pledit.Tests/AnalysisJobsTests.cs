@@ -453,6 +453,22 @@ namespace pledit.Tests
             });
         }
 
+        // Rate mode: T = OR(CS1, CS2), cold spares CS1 (A 0.002, S 0.001) and CS2 (B 0.003, S),
+        // S copied from CS1 and pasted under CS2: S serves the main part that fails first.
+        internal static void SharedSpareTree(Mainform main)
+        {
+            Add(main, null, "T", 1);
+            Add(main, "T", "CS1", 11);
+            Add(main, "CS1", "A", -1, "0.002");
+            Add(main, "CS1", "S", -1, "0.001");
+            Add(main, "T", "CS2", 11);
+            Add(main, "CS2", "B", -1, "0.003");
+            Select("S");
+            Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+            Select("CS2");
+            Ui.Call(main, "PastEvent");
+        }
+
         [Fact]
         public void BottomEventWithoutProbabilityIsRefused()
         {

@@ -349,6 +349,26 @@ namespace pledit.Tests
             });
         }
 
+        // Rate mode: T = OR(CS1, CS2), cold spares sharing S (AnalysisJobsTests.SharedSpareTree):
+        // the first of A and B (rate 0.005) takes S, and its gate fails when S or the other main
+        // part does: mean 200 + 0.4 / 0.004 + 0.6 / 0.003 = 500 (σ of the mean ≈ 5 for 5000 runs).
+        [Fact]
+        public void LifeTimeOfColdSparesSharingASpareEndsWhenTheOtherMainPartFails()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    AnalysisJobsTests.SharedSpareTree(main);
+                    Tree().SetPrdState(1);
+                    Ui.Messages.Clear();
+                    Assert.InRange(Convert.ToDouble(LifeTime(main, 5000, out _, out _)), 480, 520);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         // Rates A 0.002, B 0.003, C 0.004, T = OR(A, S), S a 子树 event for S = AND(B, C): S fails
         // at the later of B and C, so T's mean life is 1/0.005 + 1/0.006 - 1/0.009 = 255.56
         // (σ of the mean ≈ 3.0 for 5000 runs).
