@@ -432,6 +432,20 @@ namespace pledit.Tests
                     Assert.InRange(double.Parse(TopProbBehindCheck("1000")) - p, -2e-6, 2e-6);
                 }
                 finally { main.Close(); }
+                main = NewProject(1);
+                try
+                {
+                    // Under an OR, t = 500: T = OR(W, X 0.001), W = warm spare (G 0.0015, H 0.001,
+                    // dormant 0.0004): W = 1 - e^-0.75 - 0.0015/0.0009 (e^-0.5 - e^-0.95) = 0.161317,
+                    // T = 1 - (1 - W) e^-0.5 = 0.491313.
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "W", 12);
+                    Add(main, "W", "G", -1, "0.0015");
+                    Add(main, "W", "H", -1, "0.001", dormProb: "0.0004");
+                    Add(main, "T", "X", -1, "0.001");
+                    Assert.Equal("0.491313", TopProbBehindCheck("500"));
+                }
+                finally { main.Close(); }
             });
         }
 
@@ -454,6 +468,22 @@ namespace pledit.Tests
                 }
                 finally { main.Close(); }
             });
+        }
+
+        // Rate mode: T = OR(CS1, CS2), cold spares CS1 (A 0.002, S 0.001) and CS2 (B 0.003, S),
+        // S copied from CS1 and pasted under CS2: S serves the main part that fails first.
+        internal static void SharedSpareTree(Mainform main)
+        {
+            Add(main, null, "T", 1);
+            Add(main, "T", "CS1", 11);
+            Add(main, "CS1", "A", -1, "0.002");
+            Add(main, "CS1", "S", -1, "0.001");
+            Add(main, "T", "CS2", 11);
+            Add(main, "CS2", "B", -1, "0.003");
+            Select("S");
+            Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+            Select("CS2");
+            Ui.Call(main, "PastEvent");
         }
 
         [Fact]

@@ -350,6 +350,26 @@ namespace pledit.Tests
             });
         }
 
+        // Rate mode: T = OR(CS1, CS2), cold spares sharing S (AnalysisJobsTests.SharedSpareTree):
+        // the first of A and B (rate 0.005) takes S, and its gate fails when S or the other main
+        // part does: mean 200 + 0.4 / 0.004 + 0.6 / 0.003 = 500 (σ of the mean ≈ 5 for 5000 runs).
+        [Fact]
+        public void LifeTimeOfColdSparesSharingASpareEndsWhenTheOtherMainPartFails()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(1);
+                try
+                {
+                    AnalysisJobsTests.SharedSpareTree(main);
+                    Tree().SetPrdState(1);
+                    Ui.Messages.Clear();
+                    Assert.InRange(Convert.ToDouble(LifeTime(main, 5000, out _, out _)), 480, 520);
+                }
+                finally { main.Close(); }
+            });
+        }
+
         // T = OR(A, S), S a 子树 event for S = OR(B, M), M = AND(C, D): T's life is the first of A's,
         // B's and the later of C's and D's, mean 1/(a+b+c) + 1/(a+b+d) - 1/(a+b+c+d). Rates A 0.002,
         // B 0.001, C 0.003, D 0.004: 209.52 (σ of the mean ≈ 2.5 for 5000 runs). Probabilities A 0.6,
