@@ -3879,7 +3879,6 @@ namespace pledit.CaseForm
       int nMultiCaseEventAppearCount = serviceForm.m_nMultiCaseEventAppearCount;
 
       SelfServiceProcessForm processForm = new SelfServiceProcessForm();
-      processForm.m_htCurrWsFdepTable = m_htCurrWsFdepTable;
 
       processForm.m_nServiceType = nServiceType;
       processForm.m_nSimuProbCount = nProbSimuCount;

@@ -20,7 +20,6 @@ namespace pledit.CaseForm
     public class SelfServiceProcessForm : Form
     {
         #region 调用方设置的分析内容
-        public Hashtable m_htCurrWsFdepTable = new Hashtable();
         /// <summary>
         /// 1：可进行全部分析；2、3：模型缺少数据或含非指数分布，只能求割集和结构重要度。
         /// </summary>
@@ -71,6 +70,7 @@ namespace pledit.CaseForm
 
         private int m_nBottomEventCount = 0;
         private int m_nDynLogicGateCount = 0;
+        private Hashtable m_htCurrWsFdepTable = new Hashtable();
 
         #region 分析结果
         private string m_sTreeName = "";
@@ -374,6 +374,7 @@ namespace pledit.CaseForm
             m_sTopEventName = wf.WorkspaceCaseFlow.Nodes[0].Text;
             m_bStaDynTree = wf.m_bIfStaticDynTree;
             m_htMiddleEventNameList = wf.GetMiddleEventList();
+            m_htCurrWsFdepTable = wf.m_htFdepTable;  //当前树的函数表，ServiceFrom 检查模型时已建立
 
             AddInfo("模型：" + m_sTreeName + "，顶事件：" + m_sTopEventName);
             AddInfo((m_nModelType == 1 ? "动态故障树" : "静态故障树") + "：底事件" + m_nBottomEventCount + "个，动态门" + m_nDynLogicGateCount

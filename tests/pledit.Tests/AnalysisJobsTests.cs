@@ -723,6 +723,38 @@ namespace pledit.Tests
         }
 
         [Fact]
+        public void SynthesisRunFirstLeavesTheTriggerTableToTheLaterAnalyses()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = OR(AND(M, X 0.5), AND(C 0.3, D 0.4)), M = OR(A 0.1, B 0.2), M picked as
+                    // the trigger forcing C: T = 0.28 * (1 - 0.5 * 0.6) + 0.72 * 0.12 = 0.2824,
+                    // by 综合分析 run first and by 定量计算 after it.
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "G1", 0);
+                    Add(main, "G1", "M", 1);
+                    Add(main, "M", "A", -1, "0.1");
+                    Add(main, "M", "B", -1, "0.2");
+                    Add(main, "G1", "X", -1, "0.5");
+                    Add(main, "T", "G2", 0);
+                    Add(main, "G2", "C", -1, "0.3");
+                    Add(main, "G2", "D", -1, "0.4");
+                    AddFdepWithPickedTrigger(main, "M", "C");
+                    Assert.Contains("0.2824", SimulationJobsTests.SynthesisReport(main, f =>
+                    {
+                        Ui.Field<CheckBox>(f, "cbTopProbSimn").Checked = false;
+                        Ui.Field<CheckBox>(f, "cbTopProb").Checked = true;
+                    }));
+                    Assert.Equal("0.2824", TopAndImportances(main)[0]);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
         public void TriggerForcingEventsOnBothSidesOfASubTreeKeepsItOpen()
         {
             Ui.Run(() =>

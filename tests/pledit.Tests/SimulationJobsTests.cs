@@ -244,8 +244,24 @@ namespace pledit.Tests
 
         // Behind the licence check: the synthesis analysis as SynAnly's registered branch runs it
         // (its process form given the registered state), the choices handed on by
-        // NewServiceProcessForm. T = OR(A 0.1, G1), G1 = AND(B 0.2, C 0.3):
-        // probability importances 1 - 0.2 × 0.3 = 0.94, 0.9 × 0.3 = 0.27, 0.9 × 0.2 = 0.18.
+        // NewServiceProcessForm; tick sets them in ServiceFrom. Returns the report's text.
+        internal static string SynthesisReport(Mainform main, Action<ServiceFrom> tick)
+        {
+            ServiceFrom serviceForm = new ServiceFrom { m_nAnlyProcStyle = 1 };
+            Ui.Answer<ServiceFrom>(f => { tick(f); Ui.Field<Button>(f, "btStartAnly").PerformClick(); });
+            serviceForm.ShowDialog();
+            SelfServiceProcessForm processForm = (SelfServiceProcessForm)Ui.Call(main, "NewServiceProcessForm", serviceForm, 0, serviceForm.GetServiceType());
+            processForm.m_nState = 1;
+            processForm.m_nAnlyProcStyle = 1;
+            processForm.ShowDialog();
+            string report = null;
+            Ui.Answer<ResultForm>(f => { report = Ui.Field<RichTextBox>(f, "rtResultInfo").Text; f.Close(); });
+            processForm.ShowResultReport();
+            return report;
+        }
+
+        // T = OR(A 0.1, G1), G1 = AND(B 0.2, C 0.3): probability importances
+        // 1 - 0.2 × 0.3 = 0.94, 0.9 × 0.3 = 0.27, 0.9 × 0.2 = 0.18.
         [Fact]
         public void SynthesisReportHoldsTheTickedProbabilityImportance()
         {
@@ -259,21 +275,11 @@ namespace pledit.Tests
                     Add(main, "T", "G1", 0);
                     Add(main, "G1", "B", -1, "0.2");
                     Add(main, "G1", "C", -1, "0.3");
-                    ServiceFrom serviceForm = new ServiceFrom { m_nAnlyProcStyle = 1 };
-                    Ui.Answer<ServiceFrom>(f =>
+                    string report = SynthesisReport(main, f =>
                     {
                         Ui.Field<CheckBox>(f, "cbTopProbSimn").Checked = false;
                         Ui.Field<CheckBox>(f, "cbProbImpo").Checked = true;
-                        Ui.Field<Button>(f, "btStartAnly").PerformClick();
                     });
-                    serviceForm.ShowDialog();
-                    SelfServiceProcessForm processForm = (SelfServiceProcessForm)Ui.Call(main, "NewServiceProcessForm", serviceForm, 0, serviceForm.GetServiceType());
-                    processForm.m_nState = 1;
-                    processForm.m_nAnlyProcStyle = 1;
-                    processForm.ShowDialog();
-                    string report = null;
-                    Ui.Answer<ResultForm>(f => { report = Ui.Field<RichTextBox>(f, "rtResultInfo").Text; f.Close(); });
-                    processForm.ShowResultReport();
                     Assert.Contains("A0.94", report);
                     Assert.Contains("B0.27", report);
                     Assert.Contains("C0.18", report);
