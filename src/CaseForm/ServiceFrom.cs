@@ -336,7 +336,7 @@ namespace pledit.CaseForm
                 {
                     ifHaveDynGate = tempFrom.IfHaveDynGate();
                     m_bDynTree = ifHaveDynGate;
-                    nServiceType = tempFrom.GetSelfServiceTreeValidState();
+                    nServiceType = tempFrom.GetSelfServiceTreeValidState(m_nAnlyProcStyle);
 
                     this.m_nMultiCaseEventAppearCount = tempFrom.GetMultiCaseEventAppearCount();
 

@@ -139,13 +139,13 @@ namespace pledit.CaseForm
         0： 存在一些问题，无法进行分析
         2： 存在缺少数据的事件
         3： 动态故障树中存在非指数分布的底事件
-        20：包含子树节点
+        20：包含子树节点（仅自助服务，nAnlyProcStyle 为 0；综合分析对子树照常分析）
 
         自助平台中的故障树不支持如下的模型结构和门类型：
         (1)  动态故障树中存在静态门中的顺序与门 GateType 5;
         (2)  底事件数量超过500;
        */
-        public int GetSelfServiceTreeValidState()
+        public int GetSelfServiceTreeValidState(int nAnlyProcStyle)
         {
             // Besides the result, this sets m_nBottomEventCount, m_nDynGateCount,
             // m_bHaveNoExopDistFun and the gate flags. The getters below read the first two.
@@ -668,8 +668,9 @@ namespace pledit.CaseForm
 
             m_bHaveNoExopDistFun = bHaveNoExopDistFun;
             // 20 is only a starting value. The checks below can still turn it into 0, 2 or 3, but
-            // the sub-tree message is shown first either way.
-            if (bSubTreeExist)
+            // the sub-tree message is shown first either way. 综合分析 takes sub-trees as the
+            // ordinary analyses do.
+            if (bSubTreeExist && nAnlyProcStyle == 0)
             {
                 nRetValue = 20;
                 MessageBox.Show("自助服务不能对包含《子树》节点的故障树进行《定量》、《仿真》以及子树关联分析！\r\n欢迎使用正式版！");

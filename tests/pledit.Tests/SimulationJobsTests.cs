@@ -248,7 +248,7 @@ namespace pledit.Tests
         internal static string SynthesisReport(Mainform main, Action<ServiceFrom> tick)
         {
             ServiceFrom serviceForm = new ServiceFrom { m_nAnlyProcStyle = 1 };
-            Ui.Answer<ServiceFrom>(f => { tick(f); Ui.Field<Button>(f, "btStartAnly").PerformClick(); });
+            Ui.AnswerShown<ServiceFrom>(f => { tick(f); Ui.Field<Button>(f, "btStartAnly").PerformClick(); });
             serviceForm.ShowDialog();
             SelfServiceProcessForm processForm = (SelfServiceProcessForm)Ui.Call(main, "NewServiceProcessForm", serviceForm, 0, serviceForm.GetServiceType());
             processForm.m_nState = 1;
@@ -283,6 +283,27 @@ namespace pledit.Tests
                     Assert.Contains("A0.94", report);
                     Assert.Contains("B0.27", report);
                     Assert.Contains("C0.18", report);
+                }
+                finally { main.Close(); }
+            });
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = OR(A 0.2, S), S a 子树 event for S = AND(0.5, 0.4): taken as in the
+                    // ordinary analyses, T = 0.36, importances 0.8 and 0.8.
+                    AnalysisJobsTests.OrOfASonTree(main, "0.2", "0.5", "0.4");
+                    string report = SynthesisReport(main, f =>
+                    {
+                        Ui.Field<CheckBox>(f, "cbTopProbSimn").Checked = false;
+                        Ui.Field<CheckBox>(f, "cbTopProb").Checked = true;
+                        Ui.Field<CheckBox>(f, "cbProbImpo").Checked = true;
+                        Ui.Call(Ui.Field<CheckBox>(f, "cbMinCut"), "OnClick", EventArgs.Empty);
+                    });
+                    Assert.Contains("0.36", report);
+                    Assert.Contains("A0.8", report);
+                    Assert.Contains("S0.8", report);
                 }
                 finally { main.Close(); }
             });
