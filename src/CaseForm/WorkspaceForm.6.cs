@@ -972,7 +972,8 @@ namespace pledit.CaseForm
 			if (nLength > 0)
 			{
 				// Only the first in-link is followed upward, and a node is never its own
-				// descendant. The walk ends at a node with no in-links.
+				// descendant. The walk ends at a node with no in-links, unless it is the target of
+				// a 相同转移门.
 				Link lk = lsC[0];
 				Node ndAnce = lk.Org;
 				if (ndAnce.Index == ndAnceNode.Index)
@@ -982,6 +983,22 @@ namespace pledit.CaseForm
 				else
 				{
 					bFlag = IfPostOfSpecNode(ndAnce, ndAnceNode);
+				}
+			}
+			else
+			{
+				// A free-standing target stands where each 相同转移门 to it hangs: its marker
+				// (TransitSign 0) and the transfer's gate (TransitSign 1) carry the same sign.
+				foreach (Link lkMark in ndCurrNode.OutLinks)
+				{
+					foreach (Node nd in WorkspaceCaseFlow.Nodes)
+					{
+						if (!bFlag && Convert.ToString(lkMark.Dst.Properties["TransitSign"].Value) == "0"
+							&& Convert.ToString(nd.Properties["TransitSign"].Value) == "1" && nd.Text == lkMark.Dst.Text)
+						{
+							bFlag = nd.Index == ndAnceNode.Index || IfPostOfSpecNode(nd, ndAnceNode);
+						}
+					}
 				}
 			}
 			return bFlag;

@@ -253,16 +253,41 @@ namespace pledit.Tests
             });
         }
 
-        // T = AND(C 0.3) and a free-standing S = OR(A 0.1, B 0.2), made as 添加事件 makes the first
-        // event of a tree (ConstructBaseEvent with nothing selected): a transfer gate's target.
+        // T = OR(G1, D 0.15), G1 = AND(C 0.5), and a free-standing S = OR(M, E 0.1), M = AND(A 0.3,
+        // B 0.2), made as 添加事件 makes the first event of a tree (ConstructBaseEvent with nothing
+        // selected): a transfer gate's target.
         private static void TransferTargetTree(Mainform main)
         {
-            Add(main, null, "T", 0);
-            Add(main, "T", "C", -1, "0.3");
+            Add(main, null, "T", 1);
+            Add(main, "T", "G1", 0);
+            Add(main, "G1", "C", -1, "0.5");
+            Add(main, "T", "D", -1, "0.15");
             Select(null);
             MenuStripAndToolbarUtils.ConstructBaseEvent(Constants.YtEventType.TOPEVENT, Constants.YtLogicGateType.YTORGATE, new YtEventBaseData { sFullEventName = "S" }, LineStyle.Orth);
-            Add(main, "S", "A", -1, "0.1");
-            Add(main, "S", "B", -1, "0.2");
+            Add(main, "S", "M", 0);
+            Add(main, "M", "A", -1, "0.3");
+            Add(main, "M", "B", -1, "0.2");
+            Add(main, "S", "E", -1, "0.1");
+        }
+
+        // A 相同转移门 X to S added under the event named parent (its box selected).
+        private static void AddSameTransfer(Mainform main, string parent)
+        {
+            Ui.Answer<frmNodeTree>(p =>
+            {
+                Ui.Field<ListView>(p, "lvNodeList").Items[0].Selected = true;
+                Ui.Field<Button>(p, "btnConfirm").PerformClick();
+            });
+            Ui.Answer<EventProp>(f => f.BeginInvoke((MethodInvoker)delegate
+            {
+                Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
+                Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 7;
+                Ui.Field<Button>(f, "btnSelNode").PerformClick();
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            }));
+            Select(parent);
+            Ui.Call(main, "AddEvent");
+            Ui.Pump();
         }
 
         [Fact]
@@ -273,31 +298,16 @@ namespace pledit.Tests
                 Mainform main = NewProject(0);
                 try
                 {
-                    // T = AND(X, C 0.3), X a 相同转移门 to S = OR(A 0.1, B 0.2): cut sets {A,C}, {B,C};
-                    // T = 0.3 * 0.28 = 0.084, dT/dA = 0.3 * 0.8, dT/dB = 0.3 * 0.9, dT/dC = 0.28;
-                    // in 发生概率仿真 too (σ ≈ 0.002 for 20000 runs).
+                    // G1 = AND(X, C), X a 相同转移门 to S: cut sets {A,B,C}, {C,E}, {D}; S = 0.154,
+                    // T = 1 - 0.923 * 0.85 = 0.21545; dT/dA = 0.85 * 0.5 * 0.9 * 0.2, dT/dE =
+                    // 0.85 * 0.5 * 0.94; in 发生概率仿真 too (σ ≈ 0.003 for 20000 runs).
                     TransferTargetTree(main);
-                    // X drawn with T's box selected: it hangs under T's gate.
-                    Ui.Answer<frmNodeTree>(p =>
-                    {
-                        Ui.Field<ListView>(p, "lvNodeList").Items[0].Selected = true;
-                        Ui.Field<Button>(p, "btnConfirm").PerformClick();
-                    });
-                    Ui.Answer<EventProp>(f => f.BeginInvoke((MethodInvoker)delegate
-                    {
-                        Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
-                        Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 7;
-                        Ui.Field<Button>(f, "btnSelNode").PerformClick();
-                        Ui.Field<Button>(f, "btnOK").PerformClick();
-                    }));
-                    Select("T");
-                    Ui.Call(main, "AddEvent");
-                    Ui.Pump();
-                    Node gate = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "T").OutLinks[0].Dst;
+                    AddSameTransfer(main, "G1");
+                    Node gate = Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "G1").OutLinks[0].Dst;
                     Assert.Equal(new[] { "C", "S" }, gate.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
-                    Assert.Equal(new[] { "C;A=0.03", "C;B=0.06" }, CutSetsOfTheRegisteredTree(main).ToArray());
-                    Assert.Equal(new[] { "0.084", "A=0.24", "B=0.27", "C=0.28" }, TopAndImportances(main).Take(4).ToArray());
-                    Assert.InRange(SimulationJobsTests.SimulateBehindCheck(main, 20000), 0.076, 0.092);
+                    Assert.Equal(new[] { "C;A;B=0.03", "C;E=0.05", "D=0.15" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal(new[] { "0.21545", "A=0.0765", "B=0.11475", "C=0.1309", "D=0.923", "E=0.3995" }, TopAndImportances(main).Take(6).ToArray());
+                    Assert.InRange(SimulationJobsTests.SimulateBehindCheck(main, 20000), 0.205, 0.226);
                 }
                 finally { main.Close(); }
             });
@@ -311,9 +321,9 @@ namespace pledit.Tests
                 Mainform main = NewProject(0);
                 try
                 {
-                    // T = AND(Y, C 0.3), Y (added with T's gate selected) a 相似转移门 to the
-                    // free-standing S = OR(A 0.1, B 0.2), A and B renamed to the aliases the
-                    // dialog generates: {A', C} 0.03, {B', C} 0.06, T = 0.3 * 0.28 = 0.084.
+                    // G1 = AND(Y, C), Y (added with G1's gate selected) a 相似转移门 to the
+                    // free-standing S, its events renamed to the aliases the dialog generates:
+                    // {A', B', C} 0.03, {C, E'} 0.05, {D} 0.15, T = 0.21545 as with X.
                     TransferTargetTree(main);
                     List<string> alias = new List<string>();
                     Ui.Answer<NodeTreeAndNameAliasForm>(p =>
@@ -331,11 +341,11 @@ namespace pledit.Tests
                         Ui.Field<Button>(f, "btnOK").PerformClick();
                     }));
                     Select(null);
-                    Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "T").OutLinks[0].Dst.Selected = true;
+                    Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "G1").OutLinks[0].Dst.Selected = true;
                     Ui.Call(main, "AddEvent");
                     Ui.Pump();
-                    Assert.Equal(new[] { "C;" + alias[0] + "=0.03", "C;" + alias[1] + "=0.06" }, CutSetsOfTheRegisteredTree(main).ToArray());
-                    Assert.Equal("0.084", TopAndImportances(main)[0]);
+                    Assert.Equal(new[] { "C;" + alias[1] + ";" + alias[2] + "=0.03", "C;" + alias[3] + "=0.05", "D=0.15" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal("0.21545", TopAndImportances(main)[0]);
                 }
                 finally { main.Close(); }
             });
