@@ -124,7 +124,7 @@ namespace pledit.CaseForm
                 //***********效果只有改正上游事件的条件影响。
                 foreach (Node ndspec in lsNodeSameWithSpecNode)
                 {
-                    bIsPost = this.IfPostOfSpecNode(ndspec, ndTemp1);
+                    bIsPost = this.GetNodeListWithSameName(ndTemp1.InLinks[0].Org.Text).Exists(nd => this.IfPostOfSpecNode(ndspec, nd));
 
                     if (bIsPost)
                     {
@@ -132,10 +132,11 @@ namespace pledit.CaseForm
                     }
                 }
 
-                // A node is condensed only when it lies downstream of none of the same-named
-                // events, and no FDEP trigger ties its sub-tree to the rest. It is keyed by the
-                // name of its first in-link's origin, so each such node needs at least one
-                // in-link. A name is added once.
+                // A node is condensed only when none of the same-named events lies downstream of
+                // an event of its first in-link's origin's name (the copy under a 相似转移门 keeps
+                // its target's name), and no FDEP trigger ties its sub-tree to the rest. It is
+                // keyed by that name, so each such node needs at least one in-link. A name is
+                // added once.
                 if (!bIsPost && !IfFdepTriggerReachesOutside(ndTemp1))
                 {
                     ltLink = ndTemp1.InLinks;

@@ -323,7 +323,8 @@ namespace pledit.Tests
                 {
                     // G1 = AND(Y, C), Y (added with G1's gate selected) a 相似转移门 to the
                     // free-standing S, its events renamed to the aliases the dialog generates:
-                    // {A', B', C} 0.03, {C, E'} 0.05, {D} 0.15, T = 0.21545 as with X.
+                    // {A', B', C} 0.03, {C, E'} 0.05, {D} 0.15, T = 0.21545 and the importances of
+                    // A', B', E' as with X.
                     TransferTargetTree(main);
                     List<string> alias = new List<string>();
                     Ui.Answer<NodeTreeAndNameAliasForm>(p =>
@@ -345,7 +346,7 @@ namespace pledit.Tests
                     Ui.Call(main, "AddEvent");
                     Ui.Pump();
                     Assert.Equal(new[] { "C;" + alias[1] + ";" + alias[2] + "=0.03", "C;" + alias[3] + "=0.05", "D=0.15" }, CutSetsOfTheRegisteredTree(main).ToArray());
-                    Assert.Equal("0.21545", TopAndImportances(main)[0]);
+                    Assert.Equal(new[] { "0.21545", alias[1] + "=0.0765", alias[2] + "=0.11475", alias[3] + "=0.3995" }, TopAndImportances(main).Where(r => !r.Contains("=") || r.StartsWith("YT_")).ToArray());
                 }
                 finally { main.Close(); }
             });
