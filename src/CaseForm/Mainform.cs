@@ -3997,7 +3997,14 @@ namespace pledit.CaseForm
             structimpoForm.m_sCurrTreeName = targetTreeName;
             structimpoForm.m_nProductState = m_nProductState;
             structimpoForm.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
+            // As for 定量分析: the importances name the similar transfers' copies by index, so
+            // the copies stay drawn until the dialog is closed.
+            bool bNeedKeepCurrFlowGraph = wf.NormalizeCurrFlowGraph();
             structimpoForm.ShowDialog();
+            if (bNeedKeepCurrFlowGraph)
+            {
+              wf.RetrunToOriginCurrFlowGraph();
+            }
           }
         }
       

@@ -324,7 +324,8 @@ namespace pledit.Tests
                     // G1 = AND(Y, C), Y (added with G1's gate selected) a 相似转移门 to the
                     // free-standing S, its events renamed to the aliases the dialog generates:
                     // {A', B', C} 0.03, {C, E'} 0.05, {D} 0.15, T = 0.21545 and the importances of
-                    // A', B', E' as with X.
+                    // A', B', E' as with X; 结构重要度 A' 1/16, B' 1/16, E' 3/16, C 5/16, D 11/16
+                    // (A, B, E, under S only, 0).
                     TransferTargetTree(main);
                     List<string> alias = new List<string>();
                     Ui.Answer<NodeTreeAndNameAliasForm>(p =>
@@ -347,6 +348,10 @@ namespace pledit.Tests
                     Ui.Pump();
                     Assert.Equal(new[] { "C;" + alias[1] + ";" + alias[2] + "=0.03", "C;" + alias[3] + "=0.05", "D=0.15" }, CutSetsOfTheRegisteredTree(main).ToArray());
                     Assert.Equal(new[] { "0.21545", alias[1] + "=0.0765", alias[2] + "=0.11475", alias[3] + "=0.3995" }, TopAndImportances(main).Where(r => !r.Contains("=") || r.StartsWith("YT_")).ToArray());
+                    List<string> rows = null;
+                    Ui.AnswerShown<StructImpoRateListForm>(f => { rows = Rows(f, "lvStruImpo"); f.Close(); });
+                    Ui.Call(main, "menuItemStructImpo_Click_1", null, EventArgs.Empty);
+                    Assert.Equal(new[] { "A=0", "B=0", "C=0.3125", "D=0.6875", "E=0", alias[1] + "=0.0625", alias[2] + "=0.0625", alias[3] + "=0.1875" }, rows.ToArray());
                 }
                 finally { main.Close(); }
             });
