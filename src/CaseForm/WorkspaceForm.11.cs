@@ -112,7 +112,9 @@ namespace pledit.CaseForm
 
             List<Node> lsNodeSameWithSpecNode = new List<Node>();
 
-            lsNodeSameWithSpecNode = this.GetNodeListWithSameName(sNodeName);
+            // Events only: the signs of the transfer gates are letters (A, B, ...) an event may
+            // be named with too.
+            lsNodeSameWithSpecNode = this.GetNodeListWithSameName(sNodeName).FindAll(nd => nd.Properties["EventType"].Value != null);
 
 
             foreach (int nNodeIndex in htTargetNodeList.Keys)
@@ -124,7 +126,7 @@ namespace pledit.CaseForm
                 //***********效果只有改正上游事件的条件影响。
                 foreach (Node ndspec in lsNodeSameWithSpecNode)
                 {
-                    bIsPost = this.GetNodeListWithSameName(ndTemp1.InLinks[0].Org.Text).Exists(nd => this.IfPostOfSpecNode(ndspec, nd));
+                    bIsPost = this.IfPostOfSpecNode(ndspec, ndTemp1);
 
                     if (bIsPost)
                     {
@@ -132,11 +134,10 @@ namespace pledit.CaseForm
                     }
                 }
 
-                // A node is condensed only when none of the same-named events lies downstream of
-                // an event of its first in-link's origin's name (the copy under a 相似转移门 keeps
-                // its target's name), and no FDEP trigger ties its sub-tree to the rest. It is
-                // keyed by that name, so each such node needs at least one in-link. A name is
-                // added once.
+                // A node is condensed only when it lies downstream of none of the same-named
+                // events, and no FDEP trigger ties its sub-tree to the rest. It is keyed by the
+                // name of its first in-link's origin, so each such node needs at least one
+                // in-link. A name is added once.
                 if (!bIsPost && !IfFdepTriggerReachesOutside(ndTemp1))
                 {
                     ltLink = ndTemp1.InLinks;

@@ -592,6 +592,11 @@ namespace pledit.CaseForm
 
                     ndTransitDst = GetTransitDstNode(sTransitSignName, 1);
 
+                    // The copy of the target stands for this event, not for the target, which a
+                    // 相同转移门 may stand for too: the analyses tell events apart by name, so the
+                    // copy takes this event's name.
+                    this.m_htAliasNameList[ndTransitDst.Text] = ndAlikeTransit.Text;
+
                     nOrgNodeIndex = ndAlikeTransit.Index;
 
                     // This is the node count before the copy, used below to find exactly the nodes

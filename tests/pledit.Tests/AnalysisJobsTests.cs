@@ -352,6 +352,14 @@ namespace pledit.Tests
                     Ui.AnswerShown<StructImpoRateListForm>(f => { rows = Rows(f, "lvStruImpo"); f.Close(); });
                     Ui.Call(main, "menuItemStructImpo_Click_1", null, EventArgs.Empty);
                     Assert.Equal(new[] { "A=0", "B=0", "C=0.3125", "D=0.6875", "E=0", alias[1] + "=0.0625", alias[2] + "=0.0625", alias[3] + "=0.1875" }, rows.ToArray());
+                    // G2 = AND(X, F 0.4) added under T, X a 相同转移门 to S: Y and X are two
+                    // events, T = 1 - 0.923 * 0.9384 * 0.85 = 0.263778, dT/dA = 0.923 * 0.85 * 0.4
+                    // * 0.9 * 0.2, dT/dD = 0.923 * 0.9384; in 发生概率仿真 too (σ ≈ 0.003).
+                    Add(main, "T", "G2", 0);
+                    Add(main, "G2", "F", -1, "0.4");
+                    AddSameTransfer(main, "G2");
+                    Assert.Equal(new[] { "0.263778", "A=0.056487", "B=0.084731", "C=0.122836", "D=0.866143", "E=0.294990", "F=0.120820" }, TopAndImportances(main).Take(7).ToArray());
+                    Assert.InRange(SimulationJobsTests.SimulateBehindCheck(main, 20000), 0.253, 0.275);
                 }
                 finally { main.Close(); }
             });
