@@ -453,10 +453,8 @@ namespace pledit.CaseForm
                                     {
                                         m_htTransitData.sCurrSign = sSignName;
                                     }
-                                    if (!htListAlias.ContainsKey(sSignName))
+                                    if (!htListAlias.ContainsKey(ndFatherNodeToAdd.Text))
                                     {
-                                        // Hashtable.Add throws if the parent's text is already a
-                                        // key.
                                         htListAlias.Add(ndFatherNodeToAdd.Text, sSignName);
                                         m_htTransitData.htTransitNameSignList = htListAlias;
                                     }
@@ -503,7 +501,7 @@ namespace pledit.CaseForm
                                     {
                                         m_htTransitData.sCurrSign = sSignName;
                                     }
-                                    if (!htListAlias.ContainsKey(sSignName))
+                                    if (!htListAlias.ContainsKey(ndFatherNodeToAdd.Text))
                                     {
                                         htListAlias.Add(ndFatherNodeToAdd.Text, sSignName);
                                         m_htTransitData.htTransitNameSignList = htListAlias;
