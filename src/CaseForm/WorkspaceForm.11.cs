@@ -112,7 +112,9 @@ namespace pledit.CaseForm
 
             List<Node> lsNodeSameWithSpecNode = new List<Node>();
 
-            lsNodeSameWithSpecNode = this.GetNodeListWithSameName(sNodeName);
+            // Events only: the signs of the transfer gates are letters (A, B, ...) an event may
+            // be named with too.
+            lsNodeSameWithSpecNode = this.GetNodeListWithSameName(sNodeName).FindAll(nd => nd.Properties["EventType"].Value != null);
 
 
             foreach (int nNodeIndex in htTargetNodeList.Keys)
