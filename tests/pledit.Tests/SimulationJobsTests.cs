@@ -292,9 +292,9 @@ namespace pledit.Tests
                 Mainform main = NewProject(0);
                 try
                 {
-                    // T = OR(A 0.2, S), S a 子树 event for S = AND(0.5, 0.4): taken as in the
-                    // ordinary analyses, T = 0.36, importances 0.8 and 0.8.
-                    AnalysisJobsTests.OrOfASonTree(main, "0.2", "0.5", "0.4");
+                    // T = OR(A 0.2, S), S a 子树 event for S = OR(0.2, AND(0.5, 0.4)) = 0.36: taken
+                    // as in the ordinary analyses, T = 0.488, importances 0.64 and 0.8.
+                    AnalysisJobsTests.OrOfASonTree(main, "0.2", "0.2", "0.5", "0.4");
                     string report = SynthesisReport(main, f =>
                     {
                         Ui.Field<CheckBox>(f, "cbTopProbSimn").Checked = false;
@@ -302,8 +302,8 @@ namespace pledit.Tests
                         Ui.Field<CheckBox>(f, "cbProbImpo").Checked = true;
                         Ui.Call(Ui.Field<CheckBox>(f, "cbMinCut"), "OnClick", EventArgs.Empty);
                     });
-                    Assert.Contains("0.36", report);
-                    Assert.Contains("A0.8", report);
+                    Assert.Contains("0.488", report);
+                    Assert.Contains("A0.64", report);
                     Assert.Contains("S0.8", report);
                 }
                 finally { main.Close(); }
