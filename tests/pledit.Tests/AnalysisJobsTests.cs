@@ -648,6 +648,22 @@ namespace pledit.Tests
             Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
         }
 
+        // T = OR(G1, G2), G1 = AND(M, X 0.5), M = OR(A 0.1, B 0.2), G2 = AND(C 0.3, D 0.4), M
+        // picked from the tree as the trigger forcing C.
+        internal static void MiddleEventTriggerTree(Mainform main)
+        {
+            Add(main, null, "T", 1);
+            Add(main, "T", "G1", 0);
+            Add(main, "G1", "M", 1);
+            Add(main, "M", "A", -1, "0.1");
+            Add(main, "M", "B", -1, "0.2");
+            Add(main, "G1", "X", -1, "0.5");
+            Add(main, "T", "G2", 0);
+            Add(main, "G2", "C", -1, "0.3");
+            Add(main, "G2", "D", -1, "0.4");
+            AddFdepWithPickedTrigger(main, "M", "C");
+        }
+
         [Fact]
         public void TriggerInTheTreeForcingTheOtherInputIsTheOnlyCutSet()
         {
@@ -842,16 +858,7 @@ namespace pledit.Tests
                     // T = OR(AND(M, X 0.5), AND(C 0.3, D 0.4)), M = OR(A 0.1, B 0.2), M picked as
                     // the trigger forcing C: T = 0.28 * (1 - 0.5 * 0.6) + 0.72 * 0.12 = 0.2824,
                     // by 综合分析 run first and by 定量计算 after it.
-                    Add(main, null, "T", 1);
-                    Add(main, "T", "G1", 0);
-                    Add(main, "G1", "M", 1);
-                    Add(main, "M", "A", -1, "0.1");
-                    Add(main, "M", "B", -1, "0.2");
-                    Add(main, "G1", "X", -1, "0.5");
-                    Add(main, "T", "G2", 0);
-                    Add(main, "G2", "C", -1, "0.3");
-                    Add(main, "G2", "D", -1, "0.4");
-                    AddFdepWithPickedTrigger(main, "M", "C");
+                    MiddleEventTriggerTree(main);
                     Assert.Contains("0.2824", SimulationJobsTests.SynthesisReport(main, f =>
                     {
                         Ui.Field<CheckBox>(f, "cbTopProbSimn").Checked = false;

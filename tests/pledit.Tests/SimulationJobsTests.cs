@@ -564,16 +564,7 @@ namespace pledit.Tests
                 Mainform main = NewProject(0);
                 try
                 {
-                    Add(main, null, "T", 1);
-                    Add(main, "T", "G1", 0);
-                    Add(main, "G1", "M", 1);
-                    Add(main, "M", "A", -1, "0.1");
-                    Add(main, "M", "B", -1, "0.2");
-                    Add(main, "G1", "X", -1, "0.5");
-                    Add(main, "T", "G2", 0);
-                    Add(main, "G2", "C", -1, "0.3");
-                    Add(main, "G2", "D", -1, "0.4");
-                    AnalysisJobsTests.AddFdepWithPickedTrigger(main, "M", "C");
+                    AnalysisJobsTests.MiddleEventTriggerTree(main);
                     // σ ≈ 0.0032 for 20000 runs.
                     Assert.InRange(SimulateBehindCheck(main, 20000), 0.2697, 0.2951);
                 }
