@@ -991,10 +991,13 @@ namespace pledit.CaseForm
 				// (TransitSign 0) and the transfer's gate (TransitSign 1) carry the same sign.
 				foreach (Link lkMark in ndCurrNode.OutLinks)
 				{
+					if (Convert.ToString(lkMark.Dst.Properties["TransitSign"].Value) != "0")
+					{
+						continue;
+					}
 					foreach (Node nd in WorkspaceCaseFlow.Nodes)
 					{
-						if (!bFlag && Convert.ToString(lkMark.Dst.Properties["TransitSign"].Value) == "0"
-							&& Convert.ToString(nd.Properties["TransitSign"].Value) == "1" && nd.Text == lkMark.Dst.Text)
+						if (!bFlag && Convert.ToString(nd.Properties["TransitSign"].Value) == "1" && nd.Text == lkMark.Dst.Text)
 						{
 							bFlag = nd.Index == ndAnceNode.Index || IfPostOfSpecNode(nd, ndAnceNode);
 						}
