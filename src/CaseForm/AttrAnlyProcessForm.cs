@@ -646,6 +646,10 @@ namespace pledit.CaseForm
 		private int SimplizeWholeSetBySpecList(YtCutSeqEventList cslData,int nIndex)
 		{
 			int nRet=0;
+			bool bHaveNext=true;
+			while(bHaveNext)
+			{
+			bHaveNext=false;
 
 			List<int> nsRedundentList=null;
 			nsRedundentList=this.GetRedundentSeqListBySpecList(cslData,nIndex);
@@ -662,17 +666,20 @@ namespace pledit.CaseForm
                 this.m_ltAllCutSetEventList.RemoveAt(nCutSetIndex);
 			}
 
-			// Continues with the first surviving entry whose nIndex is greater. Recursion depth
-			// grows with the number of surviving sequences.
+			// Continues with the first surviving entry whose nIndex is greater, in the next pass
+			// of the enclosing loop.
 			int nIndexListLen=this.m_ltAllCutSetEventList.Count;
 			for(i=0;i<nIndexListLen;i++)
 			{
 				cslCurrCutSetList=(YtCutSeqEventList)this.m_ltAllCutSetEventList[i];
 				if(cslCurrCutSetList.nIndex>cslData.nIndex)
 				{
-					this.SimplizeWholeSetBySpecList(cslCurrCutSetList,i);
+					cslData=cslCurrCutSetList;
+					nIndex=i;
+					bHaveNext=true;
 					break;
 				}
+			}
 			}
 
 			return nRet;
