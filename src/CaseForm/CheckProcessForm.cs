@@ -38,11 +38,11 @@ namespace pledit.CaseForm
         public static void SendMsgToMainForm(int MSG, int WParam, int LParam)
         {
             // The window is found by its caption, which InitializeComponent sets to
-            // "CheckProcess". If Text changes, the lookup fails and this throws. Another top-level
-            // window with the same caption could be found instead.
+            // "CheckProcess". If Text changes or the form is closed, the lookup fails and the
+            // message is dropped. Another top-level window with the same caption could be found instead.
             int hMainForm = FindWindow(null, "CheckProcess");
             if (hMainForm == 0)
-                throw new System.Exception("Could not find Main window!");
+                return;
             // SendMessage blocks the worker until the UI thread has handled the message. As a
             // result, txInfo is only touched on the UI thread, and m_sCurrFunName cannot change
             // while the handler reads it.
