@@ -107,6 +107,7 @@ namespace pledit.CaseForm
 
         public void ComputeStaticTreeTopEventProb()
         {
+            this.m_ltCutSeqProbList.Clear();
             List<string> ltEventList = new List<string>();
             int nConCutSetNum = m_htMinCurSet.Count;
 
@@ -260,6 +261,12 @@ namespace pledit.CaseForm
                             else
                             {
                                 strSimpleName = (string)m_htNameSet[sFlowName];
+                                if (Convert.ToInt32(tFlowNode.Properties["EventType"].Value) == 4)
+                                    dProb = Convert.ToDouble(m_htSonTreeProbList[sFlowName]);
+                                else if (m_nDataMode == 0)
+                                    dProb = Convert.ToDouble(tFlowNode.Properties["Prob"].Value);
+                                else if (num_DistributeFun == 0)
+                                    dProb = GetProbByRateForExpoFun(Convert.ToDouble(tFlowNode.Properties["Lamda"].Value), m_dTimePoint);
                             }
 
                             // State 1 is the complemented literal. Its name gets a "!" prefix, and
@@ -504,6 +511,7 @@ namespace pledit.CaseForm
                 {
                     tSparePartData = (SparePartData)htSpareList[s];
                     ltMainPartList = tSparePartData.htMainPartList;
+                    bRetFlag = false;
 
                     foreach (string ss in ltMainPartList.Keys)
                     {
@@ -636,6 +644,7 @@ namespace pledit.CaseForm
                     tSparePartData = (SparePartData)htSpareList[strCodeName];
                     ltMainPartList = tSparePartData.htMainPartList;
                     nIndexValue = 1000000;
+                    bRetFlag = false;
                     foreach (string ss in ltMainPartList.Keys)
                     {
                         if (htEventIndexList.ContainsKey(ss))
@@ -663,7 +672,7 @@ namespace pledit.CaseForm
 
                         for (nItemIndex = nItemNum + 1 - nStep; nItemIndex < nItemNum; nItemIndex++)
                         {
-                            strKeyName = ltEventList[nItemIndex - 1];
+                            strKeyName = ltEventList[nItemIndex];
                             nSleepItemNum = strKeyName.Length;
                             cCode = strKeyName[nSleepItemNum - 1];
                             if (cCode == '@' || cCode == '$')
@@ -693,7 +702,7 @@ namespace pledit.CaseForm
 
                         for (nItemIndex = nItemNum + 1 - nStep; nItemIndex < nItemNum; nItemIndex++)
                         {
-                            strKeyName = ltEventList[nItemIndex - 1];
+                            strKeyName = ltEventList[nItemIndex];
                             nSleepItemNum = strKeyName.Length;
                             cCode = strKeyName[nSleepItemNum - 1];
                             if (cCode == '@' || cCode == '$')
@@ -717,7 +726,7 @@ namespace pledit.CaseForm
                     }
                 }
 
-                htMarcovFactorList.Add(s, dCurrMarkovFactor);
+                htMarcovFactorList.Add(sEvent, dCurrMarkovFactor);
                 htMainPartList.Add(s, 1);
                 nStep++;
             }
@@ -829,6 +838,7 @@ namespace pledit.CaseForm
             ltSparePartMainPareList = GetSparePartMainPartList();
             this.m_bComplete = true;
             this.m_dTopEventProb = 0.0;
+            this.m_ltAllCutSetEventList.Clear();
 
             YtCutSeqEventList tCutSeqEventList;
             int nCutSetIndex;
@@ -886,8 +896,8 @@ namespace pledit.CaseForm
             // The second phase runs only when the first loop finished without a break.
             if (i == nProCutSetNum)
             {
-                // This throws if no sequences were produced. m_ltAllCutSetEventList is never
-                // cleared, so a second call on the same instance includes the earlier sequences.
+                // This throws if no sequences were produced. m_ltAllCutSetEventList is cleared at
+                // the start of each call, so only this call's sequences are included.
                 tCutSeqEventList = this.m_ltAllCutSetEventList[0];
 
                 anCutNum = this.m_ltAllCutSetEventList.Count;
@@ -946,7 +956,7 @@ namespace pledit.CaseForm
                     this.m_ltCutSeqProbList.Add(dOneCutProb);
                 }
 
-                m_bComplete = true;
+                m_bComplete = !bHaveRepeat;
             }
 
             #endregion
