@@ -221,7 +221,7 @@ namespace pledit.CaseForm
                     Hashtable htBrotherNameList=new Hashtable();
                     foreach(TreeNode memberNode in currentTreeNode.Nodes)
                     {
-                        htBrotherNameList.Add(memberNode.Text,memberNode.Text);
+                        htBrotherNameList[memberNode.Text]=memberNode.Text;
                     }
                     int nTag = Convert.ToInt16(currentTreeNode.Tag);
                     // Only type nodes match here. A member node's negative Tag matches neither
