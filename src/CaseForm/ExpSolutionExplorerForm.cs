@@ -289,7 +289,8 @@ namespace pledit.CaseForm
                 else
                 {
                     ExpWorkspaceForm efForm = new ExpWorkspaceForm();
-                    efForm.Text = sFilePath;
+                    efForm.Text = pNode.Text;
+                    efForm.Name = pNode.Name;
 
                     efForm.m_nDataMode = ExpProjectInfo.Instance.m_nDataMode;
 
@@ -443,7 +444,6 @@ namespace pledit.CaseForm
             // in e.Label, and it is applied after the handler returns unless CancelEdit is set.
             // The old file path and the tab lookup below both depend on this.
             sOldName = currTreeNode.Text;
-            currTreeNode.Name = e.Label;
 
             string sNewNodeName = "";
             int nNodeType = Convert.ToInt16(currTreeNode.Tag);
