@@ -1907,6 +1907,7 @@ namespace pledit.CaseForm
         public string GetSpacePureXmlStr()
         {
             string strXml = "";
+            m_xmlExp.RemoveAll();
             XmlElement eNode = (XmlElement)m_xmlExp.AppendChild(this.m_xmlExp.CreateElement("ExpStr"));
             eNode.SetAttribute("Name", this.Text);
             Node ndFirst = this.WorkspaceCaseFlow.Nodes[0];
@@ -1984,7 +1985,7 @@ namespace pledit.CaseForm
                     pt.X = x / 2 - Constants.YT_EVENT_NODE_WIDTH / 2;
                     pt.Y = 50;
                     ndCurr = pledit.CaseObjects.ExpCaseNodes.CreateBaseNode(workspaceCaseFlow,
-                        1, pt, sFuHaoName, 0, -1, "");
+                        1, pt, sFuHaoName, 0, nEventType, "");
                 }
             }
             ndRet = ndCurr;
@@ -2749,7 +2750,7 @@ namespace pledit.CaseForm
                 ndOperantNode = linkTemp.Dst;
                 string strMiddle = GetSpecNodeDataType(ndOperantNode);
                 int nStrLen = strMiddle.Length;
-                if (nStrLen > 0)
+                if (nStrLen > 0 && strMiddle.IndexOf('[') >= 0)
                 {
                     int nIndex;
                     nIndex = strMiddle.IndexOf('[');
