@@ -464,6 +464,10 @@ namespace pledit.CaseForm
 				 {
 				   string sParamData = m_ltParamDataList[j];
 				   lvParamList.Items[j].SubItems[3].Text = sParamData;
+				   if(j < m_ltParamDataStyleList.Count)
+				   {
+				     lvParamList.Items[j].SubItems[4].Text = Convert.ToString(m_ltParamDataStyleList[j]);
+				   }
 				 }
 			  }
 		  }
