@@ -460,6 +460,7 @@ namespace pledit.CaseForm
                 if (nEventType == 0)
                 {
                     MessageBox.Show("顶事件不能应用非门！");
+                    cbGateType.SelectedIndex = 0;
                     return;
                 }
             }
@@ -480,6 +481,7 @@ namespace pledit.CaseForm
                 if(nEventType == 0)
                 {
                     MessageBox.Show("顶事件不能应用转移门！");
+                    cbGateType.SelectedIndex = 0;
                     return ;
                 }
                 txConNodeName.Visible = true;
