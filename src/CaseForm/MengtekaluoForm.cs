@@ -261,7 +261,7 @@ namespace pledit.CaseForm
             {
                 txTimePoint.Visible = true;
 
-                // Same descending order: index 3 goes before index 2, which drops the relative
+                // Descending order: index 3 goes before index 2, which drops the relative
                 // probability importance and probability importance pages. Setting Parent to null
                 // takes a page out of the TabControl.
                 tcQuantity.TabPages[3].Parent = null;
@@ -870,15 +870,12 @@ namespace pledit.CaseForm
                                 }
                                 else
                                 {
-                                    // Pages are removed from the highest index down, so each
-                                    // removal leaves the lower indices unchanged. Indices follow
-                                    // the order pages are added in InitializeComponent: 0 top
-                                    // event, 1 middle event, 2 probability importance, 3 relative
-                                    // probability importance, 4 unit, 5 pattern.
-                                    tcQuantity.TabPages[5].Parent = null;//模式重要度页面移除
-                                    tcQuantity.TabPages[4].Parent = null;//单元重要度页面移除
-                                    tcQuantity.TabPages[3].Parent = null;//中间事件发生概率页面移除
-                                    tcQuantity.TabPages[2].Parent = null;//相对概率重要度页面移除
+                                    // Pages are taken out by field, since the load step or an
+                                    // earlier large run may have taken some out already.
+                                    tabPatternImpoRatePage.Parent = null;//模式重要度页面移除
+                                    tabUnitImpoRatePage.Parent = null;//单元重要度页面移除
+                                    tabPageProbImpo.Parent = null;//相对概率重要度页面移除
+                                    tabPageStruImpo.Parent = null;//概率重要度页面移除
                                 }
 
                                 // Rows follow Hashtable enumeration order, which is unspecified.
@@ -1337,6 +1334,7 @@ namespace pledit.CaseForm
                                 dTemp = Convert.ToDouble(htSimulateOccTimeList[sEventName]);
                                 if (dTemp >= dValue)
                                 {
+                                    dValue = dTemp;
                                     continue;
                                 }
                                 else
