@@ -172,13 +172,13 @@ namespace pledit.CaseForm
                 return;
             }
          
-            // This is set for any node that was hit, even one that is not a module.
-            this.m_strModuleIden = System.IO.Path.GetFileNameWithoutExtension(curNode.Name);
             if (curNode != null && curNode.Tag.Equals(Constants.SolutionLevel.MODULE))
             {
                 System.IO.FileInfo fInfo = new System.IO.FileInfo(curNode.Name);
                 if (System.IO.File.Exists(curNode.Name) && fInfo.Length != 0)
                 {
+                    // This is set together with the file path, only for a module that is loaded.
+                    this.m_strModuleIden = System.IO.Path.GetFileNameWithoutExtension(curNode.Name);
                     this.m_strModuleFilePath = curNode.Name;
                     XmlTextReader reader = new XmlTextReader(curNode.Name);
                     reader.WhitespaceHandling = WhitespaceHandling.None;
@@ -217,7 +217,7 @@ namespace pledit.CaseForm
                             }
                             break;
                         case "Solution":
-                            if (this.m_nNodeType == 2)
+                            if (this.m_nNodeType == 3)
                             {
                                 nd.DrawColor = System.Drawing.Color.Red;
                             }
