@@ -206,6 +206,10 @@ namespace pledit.CaseForm
                         this.lblLifeFangCha.Text = "激活态寿命方差";
                         this.lblSleepAverage.Text = "休眠态寿命均值";
                         this.lblSleepFangCha.Text = "休眠态寿命方差";
+                        tbDormLifeAverage.Visible = true;
+                        lblSleepAverage.Visible = true;
+                        tbDormLifeFangCha.Visible = true;
+                        lblSleepFangCha.Visible = true;
 
                         tbDormLifeAverage.Text = System.Convert.ToString(m_node.Properties["DormLifeAverage"].Value);
                         tbDormLifeFangCha.Text = System.Convert.ToString(m_node.Properties["DormLifeFangCha"].Value);                     
@@ -293,7 +297,7 @@ namespace pledit.CaseForm
                                 {
                                     s4 = s4.Substring(1,nLen -1);
                                 }
-                                bTrue1 = IfAllDightStr(s4);
+                                bTrue1 = s4.Length > 0 && IfAllDightStr(s4);
                                 if (bTrue1)
                                 { 
                                     dblProb = System.Convert.ToDouble(sInfo);
@@ -330,7 +334,7 @@ namespace pledit.CaseForm
                             {
                                 s4 = s4.Substring(1, nLen - 1);
                             }
-                            bTrue1 = IfAllDightStr(s4);
+                            bTrue1 = s4.Length > 0 && IfAllDightStr(s4);
                             if (bTrue1)
                             {
                                 dblProb = System.Convert.ToDouble(sInfo);
@@ -534,7 +538,7 @@ namespace pledit.CaseForm
                                 {
                                     s4 = s4.Substring(1, nLen - 1);
                                 }
-                                bTrue = IfAllDightStr(s4);
+                                bTrue = s4.Length > 0 && IfAllDightStr(s4);
 
                             }
                             else
@@ -564,7 +568,7 @@ namespace pledit.CaseForm
                             {
                                 s4 = s4.Substring(1, nLen - 1);
                             }
-                            bTrue = IfAllDightStr(s4);
+                            bTrue = s4.Length > 0 && IfAllDightStr(s4);
                         }
                         else
                         {
