@@ -218,9 +218,9 @@ namespace pledit.CaseForm
 				item.Text = Convert.ToString(i+1);
 				sName = tmpNode.Text;
 				item.SubItems.Add(sName);
-				// The alias column is added only when the workspace has a selected node index
-				// above 0. Otherwise rows carry just two subitems.
-				if(nIndex>0)
+				// The alias column is added only when the workspace has a selected node (index 0,
+				// the first event, included). Otherwise rows carry just two subitems.
+				if(nIndex>=0)
 				{
 					// One nRand is shared by all rows of a selection; the row number keeps aliases
 					// distinct. For example, the second child "E2" becomes "YT_2469_2_E2".
