@@ -667,6 +667,7 @@ namespace pledit.CaseForm
 										} // end m_lVarList.GetEnumerator()
 
 										rdConst.Enabled = false;
+										m_bVarOnly = true;
 									} // end m_sLeftOperantDataType == ""
 								}
 								else
@@ -767,6 +768,7 @@ namespace pledit.CaseForm
 		{
 			int count;
 			string sStrVal;
+			double dIndex;
 
 			// 可变数据
 			if (rdVariant.Checked)
@@ -866,11 +868,11 @@ namespace pledit.CaseForm
 						return;
 					}
 
-					// Convert.ToInt16 throws for values outside -32768..32767. Validation has
-					// already passed by this point, so only the range can fail.
+					// Validation has already passed by this point; the sign is read from the
+					// parsed value, which has no 16-bit range limit.
 					if (m_emFatherOperator == Constants.YtFuHaoType.YT_ELEM_OPERATOR &&
 						m_sLeftOperantDataType != "" && m_otOperantType == Constants.YtOperantType.YT_INT_CONST_OPERANT &&
-						Convert.ToInt16(m_sOperantStr) < 0)
+						double.TryParse(m_sOperantStr, out dIndex) && dIndex < 0)
 					{
 						MessageBox.Show("数组索引不允许为负数！");
 
