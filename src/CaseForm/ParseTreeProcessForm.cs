@@ -147,11 +147,11 @@ namespace pledit.CaseForm
         {
             // The target is found by window title, which must equal this form's Text set in
             // InitializeComponent. Changing either one stops progress reporting. If the window is
-            // not found, the exception is raised on the worker thread.
+            // not found, the message is dropped.
             int WINDOW_HANDLER = FindWindow(null, "ParseTreeProcess");
             if (WINDOW_HANDLER == 0)
             {
-                throw new Exception("Could not find Main window!");
+                return;
             }
 
             // SendMessage blocks until the UI thread has handled the message. That keeps the
