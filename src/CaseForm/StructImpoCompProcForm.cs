@@ -138,13 +138,13 @@ namespace pledit.CaseForm
             //获得主窗口的句柄
             int hWndTarget = FindWindow(null, "StrcutImpoProcess");
 
-            //如果没有找到则抛出异常
+            //如果没有找到则不发送
             if (hWndTarget == 0)
             {
-                // Thrown when no window has the title "StrcutImpoProcess", which is this form's
-                // own caption set in InitializeComponent. If several such windows exist, only one
-                // of them receives the message.
-                throw new Exception("Could not find Main window!");
+                // Nothing is sent when no window has the title "StrcutImpoProcess", which is this
+                // form's own caption set in InitializeComponent. If several such windows exist,
+                // only one of them receives the message.
+                return;
             }
 
             //分别转换类型
