@@ -119,13 +119,13 @@ namespace pledit.CaseForm
                                 // 0.98.
                                 if (nState == 1)
                                 {
-                                    // Hashtable.Add throws ArgumentException if the same name
-                                    // appears twice in one cut set.
-                                    m_ltSetProbList.Add(oneFlowNode.Text, 1 - dProb);
+                                    // A name that appears twice in one cut set keeps the value
+                                    // of its last occurrence.
+                                    m_ltSetProbList[oneFlowNode.Text] = 1 - dProb;
                                 }
                                 else
                                 {
-                                    m_ltSetProbList.Add(oneFlowNode.Text, dProb);
+                                    m_ltSetProbList[oneFlowNode.Text] = dProb;
                                 }
                             }
                             else
