@@ -163,6 +163,9 @@ namespace pledit.CaseForm
                     form.m_sVarNote = str3;
                     Hashtable currDataList = this.GetCurrDataList();
                     form.m_htCurrLocalDataList = currDataList;
+                    form.m_htGloDataList = this.m_htGloDataList;
+                    form.m_htParamDataList = this.m_htParamDataList;
+                    form.m_htGloDataTypeList = this.m_htGloDataTypeList;
                     form.m_dtAllFunDataList = this.m_dtAllFunDataList;
                     form.ShowDialog();
                     if (form.m_bValid)
