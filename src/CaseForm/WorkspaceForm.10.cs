@@ -674,7 +674,7 @@ namespace pledit.CaseForm
                             {
                                 stTemp = (YtPartSonTreeData)(m_htPartSonTreeDataList[sName]);
                                 nState = stTemp.nIndeState;
-                                if (nState == -1)
+                                if ((nState == -1) && (sName != ((Node)ndMiddEvent).Text))
                                 {
                                     nState = GetSpeMidEventNodeIndState(ndGMNode);
                                 }
@@ -1085,7 +1085,7 @@ namespace pledit.CaseForm
             {
                 ndTemp = ndTempLink.Dst;
                 if (ndTemp.Index == ndSpecNode.Index)
-                    break;
+                    continue;
                 nState = Convert.ToInt32(((Node)ndTemp).Properties["EventType"].Value);
                 if (nState == Constants.YT_NODE_STATE_INTERMEDIATE)
                 {
