@@ -304,6 +304,7 @@ namespace pledit.CaseForm
             }
 
             ptCurr = ltOriCutSetNodeList[nNodeIndex];
+            eAncePKeyList = ptCurr.ltAncePKeyList;
 
             List<YtProcessNode> ltProcessNodeSet1 = new List<YtProcessNode>();
             nRow = ltOriCutSetNodeList.Count;
