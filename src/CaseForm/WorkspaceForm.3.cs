@@ -119,7 +119,7 @@ namespace pledit.CaseForm {
 							if(lkOutLink.Dst==null)
 							{
 								sEventName = currNode.Text;
-								htOrphanEventTable.Add(sEventName,1);
+								htOrphanEventTable[sEventName] = 1;
 							}
 						}
 						
@@ -166,7 +166,8 @@ namespace pledit.CaseForm {
 									else
 									{
 										sBasicEventName = ndTargetNode.Text;
-										ltTmpList.Clear();
+										ltTmpList = new List<string>();
+										ltTmpNodeIndexList = new List<int>();
 										if(m_htFdepTable.ContainsKey(sBasicEventName)==true)
 										{
 											YtNameListData stTmpList = (YtNameListData)(m_htFdepTable[sBasicEventName]);
@@ -185,26 +186,13 @@ namespace pledit.CaseForm {
 										}
 										else
 										{
-											if(m_htFdepTable.ContainsKey(sFdepEventName)==true)
-											{
-												YtNameListData stTmpList = (YtNameListData)(m_htFdepTable[sFdepEventName]);
-												ltTmpList = stTmpList.ltNameList;
-												ltTmpNodeIndexList = stTmpList.ltNodeIndexList;
-											}
 											ltTmpList.Add(sFdepEventName);
 											ltTmpNodeIndexList.Add(nEventIndex);
 
 											YtNameListData stList = new YtNameListData();
 											stList.ltNameList = ltTmpList;
 											stList.ltNodeIndexList = ltTmpNodeIndexList;
-											if(m_htFdepTable.ContainsKey(sFdepEventName))
-											{
-												m_htFdepTable[sFdepEventName] = stList;
-											}
-											else
-											{
-												m_htFdepTable.Add(sFdepEventName, stList);
-											}
+											m_htFdepTable.Add(sBasicEventName, stList);
 										}
 									}
 									nLackCount++;
@@ -238,7 +226,7 @@ namespace pledit.CaseForm {
 									htLackInputGateTable.Add(sEventName, 1);
 								}
 							}
-							else if(nCurrLinkCount==2)
+							else if(nCurrLinkCount==2 || nEventGateType==(int)Constants.YtLogicGateType.YTVOTINGGATE)
 							{
 								if(nEventGateType==(int)Constants.YtLogicGateType.YTXORGATE)
 								{
@@ -267,7 +255,7 @@ namespace pledit.CaseForm {
 										else
 										{
 											nDecConst = Convert.ToInt32(sIntValue);
-											if (nDecConst>=nCurrLinkCount)
+											if (nDecConst>nCurrLinkCount || (nDecConst==nCurrLinkCount && nCurrLinkCount==2))
 											{
 												htLackDecConstTable.Add(sEventName, 1);
 											}
@@ -526,7 +514,7 @@ namespace pledit.CaseForm {
 								sValidCheckStrList = MenuStripAndToolbarUtils.GetSonTreeValidCheckStr(currNode.Text, nStage, ref nSonValid);
 								if(nSonValid==0)
 								{
-									htSonTreeName.Add(currNode.Text,sValidCheckStrList);
+									htSonTreeName[currNode.Text] = sValidCheckStrList;
 								}
 							}
 						}
