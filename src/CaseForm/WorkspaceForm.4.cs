@@ -702,9 +702,16 @@ namespace pledit.CaseForm
             // only its attached children and itself. Tree depth sets the recursion depth.
             if (nSize > 0)
             {
+                List<Node> lnDstList = new List<Node>();
+
                 foreach (Link lnkTemp in nlcOutLinks)
                 {
-                    ndTemp = lnkTemp.Dst;
+                    lnDstList.Add(lnkTemp.Dst);
+                }
+
+                foreach (Node ndDst in lnDstList)
+                {
+                    ndTemp = ndDst;
 
                     DelSubTree(ndTemp);
                 }
