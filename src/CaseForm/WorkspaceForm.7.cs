@@ -228,7 +228,7 @@ namespace pledit.CaseForm
                             if (link.Dst == null)
                             {
                                 sNodeName = ((Alrerel.Graph.Item)nd).Text;
-                                htGateOutTable.Add(sNodeName, 1);
+                                htGateOutTable[sNodeName] = 1;
                             }
                         }
                         if (nNodeType == 1)
@@ -348,9 +348,12 @@ namespace pledit.CaseForm
                                 }
                                 else if (nGateType == 6)
                                 {
+                                    InLink = nd.InLinks[0];
+                                    node = InLink.Org;
+                                    sNodeName = ((Alrerel.Graph.Item)node).Text;
                                     if (((Alrerel.Graph.Item)nd).Properties["DecConst"].Value == null)
                                     {
-                                        htGateConstTable.Add(sNodeName, 1);
+                                        htGateConstTable[sNodeName] = 1;
                                     }
                                     else
                                     {
@@ -358,14 +361,14 @@ namespace pledit.CaseForm
                                         nStrLength = sVotGroudNum.Length;
                                         if (nStrLength == 0)
                                         {
-                                            htGateConstTable.Add(sNodeName, 1);
+                                            htGateConstTable[sNodeName] = 1;
                                         }
                                         else
                                         {
                                             int nGroudNum = System.Convert.ToInt32(sVotGroudNum);
                                             if (nGroudNum >= nGroupEvents)
                                             {
-                                                htGateConstTable.Add(sNodeName, 1);
+                                                htGateConstTable[sNodeName] = 1;
                                             }
                                         }
                                     }
@@ -1096,13 +1099,14 @@ namespace pledit.CaseForm
                         nNextGateIndex = srcNode.Index;
                         dTmpResultHappenTime = GetSpeGateNodeHappenTime(nNextGateIndex, htEventHappenTime, htSharedPartList);
                         // A negative result means the gate's time is not resolved yet, so the node
-                        // stays queued for the next pass. Otherwise the gate's own parent is
-                        // queued, keyed by its node index.
+                        // stays queued for the next pass, unless that result is already cached and
+                        // so final. Otherwise the gate's own parent is queued, keyed by its node
+                        // index.
                         if (dTmpResultHappenTime < 0)
                         {
                             // Keys mix the caller's keys and node indexes. ContainsKey keeps
                             // Hashtable.Add from throwing on a duplicate.
-                            if (!htCurLevelEvents.ContainsKey(key))
+                            if (!htCurLevelEvents.ContainsKey(key) && !m_htEventHappenTimeList.ContainsKey(((Alrerel.Graph.Item)srcNode.InLinks[0].Org).Text))
                             {
                                 htCurLevelEvents.Add(key, node);
                             }
