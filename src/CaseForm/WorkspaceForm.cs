@@ -339,8 +339,12 @@ namespace pledit.CaseForm
                     {
                         return;
                     }
-                    // The gate is assumed to have at least one incoming link; the first link's
-                    // origin is taken as the parent event.
+                    // A gate without an incoming link has no parent event and is left where it
+                    // was dropped; otherwise the first link's origin is taken as the parent event.
+                    if (ndSiblingGate.InLinks.Count == 0)
+                    {
+                        return;
+                    }
                     lkConIn = ndSiblingGate.InLinks[0];
                     ndParent = lkConIn.Org;
                     ptGateLtCorner.X = ndSiblingGate.Location.X;
@@ -631,7 +635,7 @@ namespace pledit.CaseForm
             // parent-border point, moving along the same slope. For example, nParentDX 200 and nDX
             // 120 give nPntX 190.
             nPntX = nParentDX - (nParentDX - nDX) / 8;
-            nPntY = nParentR - nAngleTan * (nParentDX - nDX) / 8;
+            nPntY = nParentR - (nParentR - nR) / 8;
             // A 16x16 node offset by 8 each way, so the computed point is its centre.
             ndPattern = new Node(nPntX - 8, nPntY - 8, 16, 16);
             ndPattern.Shape.Style = ShapeStyle.Ellipse;
@@ -790,6 +794,7 @@ namespace pledit.CaseForm
                     {
                         lk = colLink[nIndex];
                         ndSon = lk.Dst;
+                        nEventType = -1;
                         //没有转移并且还是结果层，不需要移动
                         if (ndSon.Parent != ndCurr)
                         {
