@@ -528,8 +528,8 @@ namespace pledit.CaseForm
                                             nTB = (int)ndTB.Location.X - 5;
                                         }
 
-                                        HorMoveBroInSameLevelForSpecNode(ndSameLevelNode, -nDistance - nDiffNum, 0);
-                                        HorMoveSpecNodeAndSonNode(ndSameLevelNode, -nDistance - nDiffNum);
+                                        HorMoveBroInSameLevelForSpecNode(ndSameLevelNode, -nTB, 0);
+                                        HorMoveSpecNodeAndSonNode(ndSameLevelNode, -nTB);
                                     }
                                 }
                             }
