@@ -247,7 +247,7 @@ namespace pledit.CaseForm
                             if (lk.Dst == null)
                             {
                                 sName = nd.Text;
-                                htNoDstLinkList.Add(sName, 1);
+                                htNoDstLinkList[sName] = 1;
                             }
                         }
 
@@ -300,6 +300,11 @@ namespace pledit.CaseForm
                                 foreach (Link lk in lkOutLinks)
                                 {
                                     ndDst = lk.Dst;
+                                    if (ndDst == null)
+                                    {
+                                        nIndex++;
+                                        continue;
+                                    }
                                     if (nIndex == 0)
                                     {
                                         sTriggerName = ndDst.Text;
@@ -311,7 +316,7 @@ namespace pledit.CaseForm
                                     else
                                     {
                                         sDependName = ndDst.Text;
-                                        ltNameList.Clear();
+                                        ltNameList = new List<string>();
                                         if (m_htFdepTable.ContainsKey(sDependName))
                                         {
                                             ytData = (YtNameListData)m_htFdepTable[sDependName];
@@ -325,24 +330,13 @@ namespace pledit.CaseForm
                                         }
                                         else
                                         {
-                                            if (m_htFdepTable.ContainsKey(sTriggerName))
-                                            {
-                                                ytData = (YtNameListData)m_htFdepTable[sTriggerName];
-                                                ltNameList = ytData.ltNameList;
-                                                ltNodeIndexList = ytData.ltNodeIndexList;
-                                            }
+                                            ytData = new YtNameListData();
+                                            ltNodeIndexList = new List<int>();
                                             ltNameList.Add(sTriggerName);
                                             ltNodeIndexList.Add(nOriIndex);
                                             ytData.ltNameList = ltNameList;
                                             ytData.ltNodeIndexList = ltNodeIndexList;
-                                            if (m_htFdepTable.ContainsKey(sTriggerName))
-                                            {
-                                                m_htFdepTable[sDependName] = ytData;
-                                            }
-                                            else
-                                            {
-                                                m_htFdepTable.Add(sTriggerName, ytData);
-                                            }
+                                            m_htFdepTable.Add(sDependName, ytData);
                                         }
                                     }
                                     nIndex++;
