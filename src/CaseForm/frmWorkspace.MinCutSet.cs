@@ -664,12 +664,16 @@ namespace pledit.CaseForm
                 if (nLinkCount > 0)  // 有入线
                 {
                     // Walks up three steps: the parent gate, the event above it, and the gate
-                    // above that. Each of these must have at least one in-link, or indexing [0]
-                    // throws.
+                    // above that. The parent gate must have at least one in-link, or indexing [0]
+                    // throws. When the event above has no in-link, the Level value is used.
                     Node ndPar = inLinks[0].Org;
                     Node.LinksCollection inLinksPar = ndPar.InLinks;
                     Node ndSup = inLinksPar[0].Org;
                     Node.LinksCollection inLinksSup = ndSup.InLinks;
+                    if (inLinksSup.Count == 0)
+                    {
+                        return nLevel;
+                    }
                     Node ndSupSup = inLinksSup[0].Org;
                     int nGateTypePar = Convert.ToInt32(ndPar.Properties["GateType"].Value);
                     int nGateTypeSupsup = Convert.ToInt32(ndSupSup.Properties["GateType"].Value);
