@@ -1311,6 +1311,7 @@ namespace pledit.CaseObjects
                         {
                             ndEvent = new Node(pt1.X, pt1.Y,
                                 Constants.YT_EVENT_NODE_WIDTH, Constants.YT_EVENT_NODE_HEIGHT, "");
+                            ndEvent.Text = nd.Text;
                             ndEvent.Shape.Style = ShapeStyle.TextBox;
                             ndEvent.Properties["OriIndex"].Value = Convert.ToInt32(nd.Index);
                             ndEvent.Properties["NodeType"].Value = "0";
@@ -1513,6 +1514,7 @@ namespace pledit.CaseObjects
                         {
                             ndEvent = new Node(pt1.X, pt1.Y,
                                 Constants.YT_EVENT_NODE_WIDTH, Constants.YT_EVENT_NODE_HEIGHT, "");
+                            ndEvent.Text = nd.Text;
                             ndEvent.Shape.Style = ShapeStyle.TextBox;
                             ndEvent.Properties["OriIndex"].Value = Convert.ToInt32(nd.Index);
                             ndEvent.Properties["NodeType"].Value = "0";
