@@ -544,9 +544,14 @@ namespace pledit.Flow
             {
                 // Removal is post-order: descendants go before the node itself. Recursion depth
                 // equals the subtree depth.
+                List<Node> ltSonsTemp = new List<Node>();
                 foreach (Link kt in lnkOuts)
                 {
-                    ndCuSon = kt.Dst;
+                    ltSonsTemp.Add(kt.Dst);
+                }
+                foreach (Node ndSon in ltSonsTemp)
+                {
+                    ndCuSon = ndSon;
                     DelSubTree(ndCuSon);
                 }
 
