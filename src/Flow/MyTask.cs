@@ -133,7 +133,7 @@ namespace pledit.Flow
 			{
 				sDormProbStr = Convert.ToString(m_node.Properties["DormProb"].Value);
 			}
-			if (m_node.Properties["DistributeFun"].Value != null)
+			if (Convert.ToString(m_node.Properties["DistributeFun"].Value).Length > 0)
 			{
 				nDistributeFun = Convert.ToInt16(m_node.Properties["DistributeFun"].Value);
 			}
