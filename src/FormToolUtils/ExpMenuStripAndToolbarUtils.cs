@@ -711,7 +711,12 @@ namespace pledit.FormToolUtils
            if (nNum > 0)
            {
                //删除孩子节点
+               List<Link> ltLinks = new List<Link>();
                foreach (Link currLink in nlCurrLink)
+               {
+                   ltLinks.Add(currLink);
+               }
+               foreach (Link currLink in ltLinks)
                {
                    ndOppNode = currLink.Dst;
                    // Descendants are deleted before the node itself, following each outgoing link
@@ -1024,6 +1029,10 @@ namespace pledit.FormToolUtils
            //获取父窗体列表
            foreach (ExpWorkspaceForm wf in ExpProjectInfo.Instance.workspaceList)
            {
+               if ((wf.IsActivated != true) && (ExpProjectInfo.Instance.m_sCurrActivedTreeName != wf.Text))
+               {
+                   continue;
+               }
                XmlTextWriter writer = new XmlTextWriter(sPatternDir, null);
 
                writer.Formatting = Formatting.Indented;
@@ -1031,6 +1040,7 @@ namespace pledit.FormToolUtils
                writer.Close();
 
                wf.WorkspaceCaseFlow.SetChangedFlag(false);
+               break;
            } 
        }
         /// <summary>
