@@ -948,9 +948,14 @@ namespace pledit.FormToolUtils
 						wf.NormalizeDstNodeForDelOper(ndCurrNode);
 					}
 				}
+				List<Node> lsDstNodes = new List<Node>();
 				foreach(Link nd in colOutLinks)
 				{
-					ndOneBro = nd.Dst;
+					lsDstNodes.Add(nd.Dst);
+				}
+				foreach(Node ndDst in lsDstNodes)
+				{
+					ndOneBro = ndDst;
 					DelSubItems(wf,ndOneBro);
 				}					
 				foreach(Node tmpNode in ndCurrNode.Children)
@@ -1105,7 +1110,24 @@ namespace pledit.FormToolUtils
 		{
 			// Copy runs first so the clipboard is written before the node is removed.
 			Copy();
+			Node ndCut = null;
+			if (m_nCopiedNodeIndex >= 0 && m_wfCopiedWf != null && m_nCopiedNodeIndex < m_wfCopiedWf.WorkspaceCaseFlow.Nodes.Count)
+			{
+				ndCut = m_wfCopiedWf.WorkspaceCaseFlow.Nodes[m_nCopiedNodeIndex];
+			}
 			Delete();
+			if (ndCut != null)
+			{
+				m_nCopiedNodeIndex = -1;
+				foreach (Node ndLeft in m_wfCopiedWf.WorkspaceCaseFlow.Nodes)
+				{
+					if (ndLeft == ndCut)
+					{
+						m_nCopiedNodeIndex = ndLeft.Index;
+						break;
+					}
+				}
+			}
 		}
 		
 		public static void SelectAll()
@@ -1255,12 +1277,15 @@ namespace pledit.FormToolUtils
 
 			foreach (WorkspaceForm activeWorkspace in ProjectInfo.Instance.workspaceList)
 			{
+				if (!activeWorkspace.IsActivated)
+					continue;
 				XmlTextWriter writer = new XmlTextWriter(filePath, null);
 				writer.Formatting = System.Xml.Formatting.Indented;
 				activeWorkspace.WorkspaceCaseFlow.WriteXml(writer);
 				writer.Close();
 
 				activeWorkspace.WorkspaceCaseFlow.SetChangedFlag(false);
+				break;
 			}
 		}
 
@@ -1888,6 +1913,7 @@ namespace pledit.FormToolUtils
 						Hashtable htSparePartList = wsSel.GetSparePartInfoForActiveTree();
 						cp.m_htSpareList = htSparePartList;
 						cp.ComputeStaticTreeTopEventProb();
+						bFind = cp.m_bComplete;
 					}
 					else
 					{
