@@ -161,15 +161,15 @@ namespace pledit.CaseForm
         }
 
         /// <summary>
-        /// Looks the window up on every call. When it is missing, this throws on the worker thread,
-        /// where nothing in this class catches it.
+        /// Looks the window up on every call. When it is missing (the dialog was closed), the
+        /// message is dropped.
         /// </summary>
         public void SendMsgToMainForm(int MSG, int WParam, int LParam)
         {
             int hWnd = FindWindow(null, "QuantityAnlyProcess");
             if (hWnd == 0)
             {
-                throw new Exception("Could not find Main window!");
+                return;
             }
             Int64 Result = SendMessage(hWnd, MSG, new IntPtr(WParam), new IntPtr(LParam)).ToInt64();
         }
