@@ -215,7 +215,7 @@ namespace pledit.CaseForm
             int nHWindowHandle = FindWindow(null, "ParseTreeProcess");
             if (nHWindowHandle == 0)
             {
-                throw new Exception("没能找找主窗口!");
+                return;
             }
 
             // SendMessage blocks until the target window has handled the message.
