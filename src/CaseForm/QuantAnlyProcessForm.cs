@@ -1661,7 +1661,7 @@ namespace pledit.CaseForm
                     //去掉冗余的割序
                     cslData = m_ltAllCutSetEventList[0];
                     // Redundancy removal starts from the first sequence and walks forward
-                    // recursively.
+                    // in a loop.
                     SimplizeWholeSetBySpecList(cslData, 0);
                     nSeqCount = m_ltAllCutSetEventList.Count;
                     WorkspaceForm wfCurrSpace = FormUtils.GetWorkspaceByTreeName(ProjectInfo.Instance.m_sCurrActivedTreeName);
@@ -1829,6 +1829,10 @@ namespace pledit.CaseForm
         /// <returns></returns>
         private int SimplizeWholeSetBySpecList(YtCutSeqEventList cslData, int nIndex)
         {
+            bool bHaveNext = true;
+            while (bHaveNext)
+            {
+            bHaveNext = false;
             int nLen = 0;
             List<int> ltList = GetRedundentSeqListBySpecList(cslData, nIndex);
             nLen = ltList.Count;
@@ -1845,9 +1849,12 @@ namespace pledit.CaseForm
                 YtCutSeqEventList cslCurrData = m_ltAllCutSetEventList[i];
                 if (cslCurrData.nIndex > cslData.nIndex)
                 {
-                    SimplizeWholeSetBySpecList(cslCurrData, i);
+                    cslData = cslCurrData;
+                    nIndex = i;
+                    bHaveNext = true;
                     break;
                 }
+            }
             }
             return 0;
         }
