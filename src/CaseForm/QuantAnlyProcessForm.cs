@@ -1484,7 +1484,7 @@ namespace pledit.CaseForm
                 }
                  
                 // Hashtable.Add throws if the same event name occurs twice in the chain.
-                htMarFactorList.Add(strEventName, dVal1);//添加定量马尔科夫中的参数
+                htMarFactorList.Add(ltEventList[nPreLevel1 - 1], dVal1);//添加定量马尔科夫中的参数
                 htStandAloneList.Add(strEventName, 1);//添加定量马尔科夫中的要素列表
                 nPreLevel = nPreLevel + 1;
             }
