@@ -155,6 +155,11 @@ namespace pledit.CaseForm {
 								foreach(Link ndCurrLink in ndOutLinks)
 								{
 									ndTargetNode = ndCurrLink.Dst;
+									if(ndTargetNode==null)
+									{
+										nLackCount++;
+										continue;
+									}
 									if(nLackCount==0)
 									{
 										sFdepEventName = ndTargetNode.Text;
