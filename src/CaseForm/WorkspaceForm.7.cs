@@ -260,6 +260,11 @@ namespace pledit.CaseForm
                                 foreach (Alrerel.Graph.Link OutLk in outlkCollection)
                                 {
                                     node = OutLk.Dst;
+                                    if (node == null)
+                                    {
+                                        ++i;
+                                        continue;
+                                    }
                                     if (i == 0)
                                     {
                                         sFdepEventName = ((Alrerel.Graph.Item)node).Text;
