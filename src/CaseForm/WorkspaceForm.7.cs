@@ -337,13 +337,13 @@ namespace pledit.CaseForm
                                     htGateInputTable.Add(sNodeName, 1);
                                 }
                             }
-                            else if (nGroupEvents == 2)
+                            else if (nGroupEvents == 2 || nGateType == 6)
                             {
                                 // With two inputs, gate type 3 is listed as a one-operand gate.
                                 // For gate type 6, DecConst is flagged when it is missing, empty,
-                                // or not below the input count. Example: with 2 inputs a constant
-                                // of 2 is flagged and 1 passes. Non-numeric text makes
-                                // Convert.ToInt32 throw FormatException.
+                                // or above the input count, or with 2 inputs not below it.
+                                // Example: with 2 inputs a constant of 2 is flagged and 1 passes.
+                                // Non-numeric text makes Convert.ToInt32 throw FormatException.
                                 if (nGateType == 3)
                                 {
                                     InLink = nd.InLinks[0];
@@ -371,7 +371,7 @@ namespace pledit.CaseForm
                                         else
                                         {
                                             int nGroudNum = System.Convert.ToInt32(sVotGroudNum);
-                                            if (nGroudNum >= nGroupEvents)
+                                            if (nGroudNum > nGroupEvents || (nGroudNum == nGroupEvents && nGroupEvents == 2))
                                             {
                                                 htGateConstTable[sNodeName] = 1;
                                             }
