@@ -373,7 +373,7 @@ namespace pledit.CaseForm
                                     htFatherEventList.Add(sName, 1);
                                 }
                             }
-                            else if (nOutLinkCount == 2)
+                            else if (nOutLinkCount == 2 || nGateType == (int)(Constants.YtLogicGateType.YTDECGATE))
                             {
                                 // With two out links an XOR gate is reported as having a single
                                 // operand. GetSonEventList also treats the first out link of Imm,
@@ -387,8 +387,8 @@ namespace pledit.CaseForm
                                 }
                                 else if (nGateType == (int)(Constants.YtLogicGateType.YTDECGATE))
                                 {
-                                    // The vote constant is checked only for exactly two out links.
-                                    // It must be present, non-empty and below the link count, so 1
+                                    // The vote constant must be present, non-empty and not above
+                                    // the link count; with two out links it must be below it, so 1
                                     // passes and 2 fails.
                                     lkCurr = nd.InLinks[0];
                                     ndOrigin = lkCurr.Org;
@@ -408,7 +408,7 @@ namespace pledit.CaseForm
                                         else
                                         {
                                             int nDecConst = Convert.ToInt32(sDecConst);
-                                            if (nDecConst >= nOutLinkCount)
+                                            if (nDecConst > nOutLinkCount || (nDecConst == nOutLinkCount && nOutLinkCount == 2))
                                             {
                                                 htVoteConstExceptionList.Add(sName, 1);
                                             }
