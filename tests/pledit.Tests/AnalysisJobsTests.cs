@@ -532,6 +532,57 @@ namespace pledit.Tests
             });
         }
 
+        // A 3-input 表决门 given no constant is refused, as a 2-input one is.
+        [Fact]
+        public void VotingGateWithoutConstantIsRefused()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    Add(main, null, "T", 6);
+                    foreach (string ev in new[] { "A", "B", "C" }) Add(main, "T", ev, -1, "0.1");
+                    bool opened = false;
+                    Ui.Answer<QuantityAnlyForm>(f => { opened = true; f.Close(); });
+                    Ui.Messages.Clear();
+                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
+                    Assert.False(opened);
+                    Assert.Contains(Ui.Messages, m => m.Contains("存在表决常数不正确的表决门：《T》"));
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // A sub-tree S with a bottom event lacking its probability, used under T and under T's
+        // AND(E, S): the check reports S's problem once.
+        [Fact]
+        public void SonTreeUsedTwiceWithAProblemIsRefused()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    OrOfASonTree(main, "0.6", "0.2", "0.5", null);
+                    Add(main, "T", "G", 0);
+                    Add(main, "G", "E", -1, "0.1");
+                    Select("S");
+                    Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                    Select("G");
+                    Ui.Call(main, "PastEvent");
+                    Tree().SetPrdState(1);
+                    bool opened = false;
+                    Ui.Answer<QuantityAnlyForm>(f => { opened = true; f.Close(); });
+                    Ui.Messages.Clear();
+                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
+                    Assert.False(opened);
+                    Assert.Contains(Ui.Messages, m => m.Contains("存在缺少概率数据的底事件：《D》"));
+                }
+                finally { main.Close(); }
+            });
+        }
+
         [Fact]
         public void AnalysesAreOffUntilTheTreeHasEvents()
         {
