@@ -337,6 +337,10 @@ namespace pledit.Flow
             fmFunSel.m_htSelfFunList = pledit.ExpProjectInfo.Instance.mainForm.m_htFunList;
             fmFunSel.m_sSelFunName = sOriFunName;
             fmFunSel.m_ltParamDataList = ltParamList;
+            foreach (Link kTemp in ndCurrNode.OutLinks)
+            {
+                fmFunSel.m_ltParamDataStyleList.Add(Convert.ToInt32(kTemp.Dst.Properties["Style"].Value));
+            }
             fmFunSel.m_htWholeVarList = m_htWholeVarList;
             fmFunSel.ShowDialog();
             if (fmFunSel.m_bConfirm)
