@@ -91,6 +91,10 @@ namespace pledit.Tests
                     Ui.Field<Button>(f, "btnConfirm").PerformClick();
                 });
                 Click(editor, "toolStripButtonAddEvent");
+                // A double click opens the call again with its parameter; it is confirmed as it stands.
+                Ui.Answer<FunSelForm>(f => Ui.Field<Button>(f, "btnConfirm").PerformClick());
+                Ui.Call(ExpProjectInfo.Instance.workspaceList[0].WorkspaceCaseFlow, "CaseFlow_DoubleClick", null, EventArgs.Empty);
+                Ui.Pump();
 
                 // Copy the expression in the explorer and paste it on the root as a new one.
                 TreeNode root = ExpProjectInfo.Instance.solutionExplorer.m_tnRootNode;
