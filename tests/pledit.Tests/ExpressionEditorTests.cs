@@ -119,6 +119,19 @@ namespace pledit.Tests
         }
 
         [Fact]
+        public void SaveKeepsAFunctionCallAtTheTop()
+        {
+            Ui.Run(() =>
+            {
+                ExpMainform editor = ShowEditor(Constants.NodeTag.PROCESS, Constants.YtFuHaoType.YT_FUN_USE);
+                Click(editor, "toolStripButtonSave");
+                Assert.True(editor.m_bConfirm);
+                Assert.Contains("EnumIndex=\"0\"", editor.m_ltExpDataList[0].sMidFixStr);
+                Directory.Delete(editor.m_sPrjFolder, true);
+            });
+        }
+
+        [Fact]
         public void CheckRefusesAnOperatorMissingAnOperand()
         {
             Ui.Run(() =>
