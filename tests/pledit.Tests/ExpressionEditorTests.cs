@@ -132,6 +132,25 @@ namespace pledit.Tests
         }
 
         [Fact]
+        public void ElementIndexTakesALargeConstant()
+        {
+            Ui.Run(() =>
+            {
+                ExpMainform editor = ShowEditor(Constants.NodeTag.PROCESS, Constants.YtFuHaoType.YT_ELEM_OPERATOR);
+                Ui.Answer<OperantForm>(f =>
+                {
+                    Ui.Field<TabControl>(f, "tabOperand").SelectedIndex = 1;
+                    Ui.Field<TextBox>(f, "txConstOperantStr").Text = "40000";
+                    Ui.Field<Button>(f, "btnConfirm").PerformClick();
+                });
+                Click(editor, "toolStripButtonAddOperant");
+                Assert.Equal(3, ExpProjectInfo.Instance.workspaceList[0].WorkspaceCaseFlow.Nodes.Count);
+                Click(editor, "toolStripButtonExit");
+                Directory.Delete(editor.m_sPrjFolder, true);
+            });
+        }
+
+        [Fact]
         public void CheckRefusesAnOperatorMissingAnOperand()
         {
             Ui.Run(() =>
