@@ -1125,11 +1125,11 @@ namespace pledit.DialogForm
             //顶事件  
             if (this.radioTopEvent.Checked)
             {
-                // The selection is not reverted. The method returns with all conditional inputs
-                // hidden, and btnOK_Click still maps the index.
+                // The selection goes back to the AND gate, so OK cannot map a refused index.
                 if (iRet == 2 || iRet == 7 || iRet == 8)//非门、转移门和相似转移门  
                 {
                     System.Windows.Forms.MessageBox.Show("顶事件不能选用非门、转移门！");
+                    cbGateType.SelectedIndex = 0;
                     return;
                 }
             }
