@@ -109,8 +109,8 @@ namespace pledit.Tests
             });
         }
 
-        // An FDEP gate with trigger A and triggered event C, as the dialog's pickers fill them in.
-        private static Node AddFdep(Mainform main)
+        // An FDEP gate with trigger A and triggered event C (or dependent), as the dialog's pickers fill them in.
+        private static Node AddFdep(Mainform main, string dependent = "C")
         {
             Ui.Answer<FuncRelGateForm>(f =>
             {
@@ -118,8 +118,8 @@ namespace pledit.Tests
                 f.m_nTriggerNodeIndex = Find("A").Index;
                 f.m_bLeafTrigerNode = true;
                 ListViewItem row = new ListViewItem("1");
-                row.SubItems.Add("C");
-                row.Tag = Find("C").Index;
+                row.SubItems.Add(dependent);
+                row.Tag = Find(dependent).Index;
                 Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
                 Ui.Field<Button>(f, "buttonOK").PerformClick();
             });
@@ -135,6 +135,17 @@ namespace pledit.Tests
                 DrawTree(main);
                 Node fdep = AddFdep(main);
                 Assert.Equal(new[] { "A", "C" }, fdep.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
+            });
+        }
+
+        [Fact]
+        public void FunctionalDependencyGateCopyOfAMiddleEventTakesItsName()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                Node fdep = AddFdep(main, "M1");
+                Assert.Equal(new[] { "A", "M1" }, fdep.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
             });
         }
 
@@ -156,6 +167,25 @@ namespace pledit.Tests
                 Ui.Call(main, "toolStripButton1Undo_Click", null, EventArgs.Empty);
                 Assert.Single(Nodes(), n => Prop(n, "GateType") == "14");
                 Assert.Same(Tree(), ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().Single());
+            });
+        }
+
+        [Fact]
+        public void ModifyNodeRefusesAProbabilityWithAnEmptyExponent()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                Select("B");
+                Ui.Answer<NodeData>(f => f.BeginInvoke(new System.Action(() =>
+                {
+                    f.tbProb.Text = "2.5E-";
+                    try { Ui.Field<Button>(f, "btnOK").PerformClick(); }
+                    finally { f.buttonCancel.PerformClick(); }
+                })));
+                Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                Assert.Equal("事件发生概率数据不正确！", Ui.Messages.Single());
+                Assert.Equal("0.2", Prop(Find("B"), "Prob"));
             });
         }
 
@@ -195,6 +225,24 @@ namespace pledit.Tests
                 Assert.Equal(new[] { "D", "B" }, Children("M2"));
                 Assert.Equal(new[] { "B", "C" }, Children("M1"));
                 Assert.Empty(Ui.Messages);
+            });
+        }
+
+        [Fact]
+        public void PasteAfterCutAddsNoOtherEvent()
+        {
+            Run(main =>
+            {
+                DrawTree(main);
+                Add(main, "TOP", "M2", 0);
+                Add(main, "M2", "D", -1, "0.4");
+                Select("B");
+                Ui.Reply(DialogResult.Yes);
+                Ui.Call(main, "MenuItemEditCut_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "C" }, Children("M1"));
+                Select("M2");
+                Ui.Call(main, "toolStripButtonPaste_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "D" }, Children("M2"));
             });
         }
 
@@ -281,6 +329,36 @@ namespace pledit.Tests
                 Assert.True(Find("B").Font.Bold);
                 Assert.Equal(Color.Red, Find("TOP").TextColor);
 
+            });
+        }
+
+        [Fact]
+        public void TopEventRefusesANotGateWhenAddedAndWhenModified()
+        {
+            Run(main =>
+            {
+                // 非门 picked for a top event, then OK: the message, and the top event's gate is an
+                // AND gate, in the event dialog and in the gate dialog alike.
+                Ui.Answer<EventProp>(f => f.BeginInvoke(new System.Action(() =>
+                {
+                    Ui.Field<TextBox>(f, "tbName").Text = "TOP";
+                    Ui.Field<RadioButton>(f, "radioTopEvent").Checked = true;
+                    Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 2;
+                    Ui.Field<Button>(f, "btnOK").PerformClick();
+                })));
+                Ui.Call(main, "AddEvent");
+                Ui.Pump();
+                Assert.Equal("0", Prop(Gate("TOP"), "GateType"));
+                Select(null);
+                Gate("TOP").Selected = true;
+                Ui.Answer<GateNodeProp>(f => f.BeginInvoke(new System.Action(() =>
+                {
+                    Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 2;
+                    Ui.Field<Button>(f, "btnOK").PerformClick();
+                })));
+                Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "顶事件不能选用非门、转移门！", "顶事件不能应用非门！" }, Ui.Messages.ToArray());
+                Assert.Equal("0", Prop(Gate("TOP"), "GateType"));
             });
         }
 
