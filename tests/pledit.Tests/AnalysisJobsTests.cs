@@ -366,6 +366,42 @@ namespace pledit.Tests
         }
 
         [Fact]
+        public void SimilarTransferGateUnderTheFirstEventGetsTheAliases()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // Y, a 相似转移门 to S added under T (the tree's first event, its box selected):
+                    // the dialog gives every event of S an alias, and E's alias is a cut set.
+                    TransferTargetTree(main);
+                    List<string> alias = new List<string>();
+                    Ui.Answer<NodeTreeAndNameAliasForm>(p =>
+                    {
+                        Ui.Field<ListView>(p, "lvNodeList").Items.Cast<ListViewItem>().First(it => it.SubItems[1].Text == "S").Selected = true;
+                        foreach (ListViewItem it in Ui.Field<ListView>(p, "lvAliasList").Items) alias.Add(it.SubItems[it.SubItems.Count - 1].Text);
+                        Ui.Field<Button>(p, "btnConfirm").PerformClick();
+                    });
+                    Ui.Answer<EventProp>(f => f.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Ui.Field<TextBox>(f, "tbName").Text = "Y";
+                        Ui.Field<RadioButton>(f, "radioBaseEvent").Checked = true;
+                        Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 8;
+                        Ui.Field<Button>(f, "btnSelNode").PerformClick();
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    }));
+                    Select("T");
+                    Ui.Call(main, "AddEvent");
+                    Ui.Pump();
+                    Assert.All(alias, a => Assert.StartsWith("YT_", a));
+                    Assert.Contains(alias[3] + "=0.1", CutSetsOfTheRegisteredTree(main));
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        [Fact]
         public void RepeatedEventGivesItsCutSequencesAndTheTopProbability()
         {
             Ui.Run(() =>
