@@ -212,7 +212,7 @@ namespace pledit.CaseForm {
 								lkCurrLink = currNode.InLinks[0];
 								ndEventNode = lkCurrLink.Org;
 								sEventName = ndEventNode.Text;
-								htLackInputGateTable.Add(sEventName, 1);
+								htLackInputGateTable[sEventName] = 1;
 							}
 							else if(nCurrLinkCount==1)
 							{
@@ -221,14 +221,14 @@ namespace pledit.CaseForm {
 									lkCurrLink = currNode.InLinks[0];
 									ndEventNode = lkCurrLink.Org;
 									sEventName = ndEventNode.Text;
-									htLackInputGateTable.Add(sEventName, 1);
+									htLackInputGateTable[sEventName] = 1;
 								}
 								else if(nEventGateType>=9)
 								{
 									lkCurrLink = currNode.InLinks[0];
 									ndEventNode = lkCurrLink.Org;
 									sEventName = ndEventNode.Text;
-									htLackInputGateTable.Add(sEventName, 1);
+									htLackInputGateTable[sEventName] = 1;
 								}
 							}
 							else if(nCurrLinkCount==2 || nEventGateType==(int)Constants.YtLogicGateType.YTVOTINGGATE)
@@ -238,7 +238,7 @@ namespace pledit.CaseForm {
 									lkCurrLink = currNode.InLinks[0];
 									ndEventNode = lkCurrLink.Org;
 									sEventName = ndEventNode.Text;
-									htLackInputGateTable2.Add(sEventName, 1);
+									htLackInputGateTable2[sEventName] = 1;
 								}
 								else if(nEventGateType==(int)Constants.YtLogicGateType.YTVOTINGGATE)
 								{
@@ -247,7 +247,7 @@ namespace pledit.CaseForm {
 									sEventName = ndEventNode.Text;
 									if(currNode.Properties["DecConst"].Value==null)
 									{
-										htLackDecConstTable.Add(sEventName, 1);
+										htLackDecConstTable[sEventName] = 1;
 									}
 									else
 									{
@@ -255,14 +255,14 @@ namespace pledit.CaseForm {
 										nStrLen = sIntValue.Length;
 										if(nStrLen==0)
 										{
-											htLackDecConstTable.Add(sEventName, 1);
+											htLackDecConstTable[sEventName] = 1;
 										}
 										else
 										{
 											nDecConst = Convert.ToInt32(sIntValue);
 											if (nDecConst>nCurrLinkCount || (nDecConst==nCurrLinkCount && nCurrLinkCount==2))
 											{
-												htLackDecConstTable.Add(sEventName, 1);
+												htLackDecConstTable[sEventName] = 1;
 											}
 										}
 									}
@@ -288,7 +288,7 @@ namespace pledit.CaseForm {
 											{
 												if(htTargetSpdList.ContainsKey(sEventName)==false)
 												{
-													htTargetSpdList.Add(sEventName, 1);
+													htTargetSpdList[sEventName] = 1;
 												}
 											}
 										}
@@ -337,7 +337,7 @@ namespace pledit.CaseForm {
 								}
 								else
 								{
-									htSameEventSonTreeName.Add(sEventName,1);
+									htSameEventSonTreeName[sEventName] = 1;
 								}
 							}
 

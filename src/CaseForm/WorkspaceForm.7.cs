@@ -318,7 +318,7 @@ namespace pledit.CaseForm
                                 node = InLink.Org;
 
                                 sNodeName = ((Alrerel.Graph.Item)node).Text;
-                                htGateInputTable.Add(sNodeName, 1);
+                                htGateInputTable[sNodeName] = 1;
                             }
                             else if (nGroupEvents == 1)
                             {
@@ -327,14 +327,14 @@ namespace pledit.CaseForm
                                     InLink = nd.InLinks[0];
                                     node = InLink.Org;
                                     sNodeName = ((Alrerel.Graph.Item)node).Text;
-                                    htGateInputTable.Add(sNodeName, 1);
+                                    htGateInputTable[sNodeName] = 1;
                                 }
                                 else if (nGateType >= 9)
                                 {
                                     InLink = nd.InLinks[0];
                                     node = InLink.Org;
                                     sNodeName = ((Alrerel.Graph.Item)node).Text;
-                                    htGateInputTable.Add(sNodeName, 1);
+                                    htGateInputTable[sNodeName] = 1;
                                 }
                             }
                             else if (nGroupEvents == 2 || nGateType == 6)
@@ -349,7 +349,7 @@ namespace pledit.CaseForm
                                     InLink = nd.InLinks[0];
                                     node = InLink.Org;
                                     sNodeName = ((Alrerel.Graph.Item)node).Text;
-                                    htGateDegreeOneTable.Add(sNodeName, 1);
+                                    htGateDegreeOneTable[sNodeName] = 1;
                                 }
                                 else if (nGateType == 6)
                                 {
@@ -403,7 +403,7 @@ namespace pledit.CaseForm
                                             {
                                                 if (!htSpareGate.ContainsKey(sNodeName))
                                                 {
-                                                    htSpareGate.Add(sNodeName, 1);
+                                                    htSpareGate[sNodeName] = 1;
                                                 }
                                             }
                                         }

@@ -352,7 +352,7 @@ namespace pledit.CaseForm
                                 lkCurr = nd.InLinks[0];
                                 ndOrigin = lkCurr.Org;
                                 sName = ndOrigin.Text;
-                                htFatherEventList.Add(sName, 1);
+                                htFatherEventList[sName] = 1;
                             }
                             else if (nOutLinkCount == 1)
                             {
@@ -363,14 +363,14 @@ namespace pledit.CaseForm
                                     lkCurr = nd.InLinks[0];
                                     ndOrigin = lkCurr.Org;
                                     sName = ndOrigin.Text;
-                                    htFatherEventList.Add(sName, 1);
+                                    htFatherEventList[sName] = 1;
                                 }
                                 else if (nGateType >= (int)(Constants.YtLogicGateType.YTDYNPRIANDGATE))
                                 {
                                     lkCurr = nd.InLinks[0];
                                     ndOrigin = lkCurr.Org;
                                     sName = ndOrigin.Text;
-                                    htFatherEventList.Add(sName, 1);
+                                    htFatherEventList[sName] = 1;
                                 }
                             }
                             else if (nOutLinkCount == 2 || nGateType == (int)(Constants.YtLogicGateType.YTDECGATE))
@@ -383,7 +383,7 @@ namespace pledit.CaseForm
                                     lkCurr = nd.InLinks[0];
                                     ndOrigin = lkCurr.Org;
                                     sName = ndOrigin.Text;
-                                    htXorExceptionList.Add(sName, 1);
+                                    htXorExceptionList[sName] = 1;
                                 }
                                 else if (nGateType == (int)(Constants.YtLogicGateType.YTDECGATE))
                                 {
@@ -395,7 +395,7 @@ namespace pledit.CaseForm
                                     sName = ndOrigin.Text;
                                     if (nd.Properties["DecConst"].Value == null)
                                     {
-                                        htVoteConstExceptionList.Add(sName, 1);
+                                        htVoteConstExceptionList[sName] = 1;
                                     }
                                     else
                                     {
@@ -403,14 +403,14 @@ namespace pledit.CaseForm
                                         nLen = sDecConst.Length;
                                         if (nLen == 0)
                                         {
-                                            htVoteConstExceptionList.Add(sName, 1);
+                                            htVoteConstExceptionList[sName] = 1;
                                         }
                                         else
                                         {
                                             int nDecConst = Convert.ToInt32(sDecConst);
                                             if (nDecConst > nOutLinkCount || (nDecConst == nOutLinkCount && nOutLinkCount == 2))
                                             {
-                                                htVoteConstExceptionList.Add(sName, 1);
+                                                htVoteConstExceptionList[sName] = 1;
                                             }
                                         }
                                     }
@@ -442,7 +442,7 @@ namespace pledit.CaseForm
                                             // gates link to it.
                                             if (nCount > 1 && !htSparePartException.ContainsKey(sName))
                                             {
-                                                htSparePartException.Add(sName, 1);
+                                                htSparePartException[sName] = 1;
                                             }
                                         }
                                     }
