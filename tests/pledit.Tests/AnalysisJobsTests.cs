@@ -568,6 +568,35 @@ namespace pledit.Tests
             });
         }
 
+        // A middle event whose gate has no input, pasted under another event: the check names it once.
+        [Fact]
+        public void GateWithoutInputsPastedTwiceIsRefused()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "M", 1);
+                    Add(main, "T", "N", 1);
+                    Add(main, "N", "B", -1, "0.1");
+                    Select("M");
+                    Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                    Select("N");
+                    Ui.Call(main, "toolStripButtonPaste_Click", null, EventArgs.Empty);
+                    Tree().SetPrdState(1);
+                    bool opened = false;
+                    Ui.Answer<QuantityAnlyForm>(f => { opened = true; f.Close(); });
+                    Ui.Messages.Clear();
+                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
+                    Assert.False(opened);
+                    Assert.Contains(Ui.Messages, m => m.EndsWith("存在缺少底事件的基本事件：《M》"));
+                }
+                finally { main.Close(); }
+            });
+        }
+
         // A 3-input 表决门 given no constant is refused, as a 2-input one is.
         [Fact]
         public void VotingGateWithoutConstantIsRefused()
