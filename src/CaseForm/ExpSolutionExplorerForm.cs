@@ -312,10 +312,10 @@ namespace pledit.CaseForm
             TreeNode tnRootNode = ExpTreeNodeUtils.CreateRootNode(solutionExplorerTreeView, name);
             m_tnRootNode = tnRootNode;
 
-            int aa = sFirstExpName.Length;
+            int nFirstNameLen = sFirstExpName.Length;
             // Only the length of sFirstExpName matters. The first expression gets a generated
             // name, not this one.
-            if (aa > 0)
+            if (nFirstNameLen > 0)
             {
                 TreeNode tmp = AddNewFileNode();
                 string sCurrNodeName = tmp.Name;

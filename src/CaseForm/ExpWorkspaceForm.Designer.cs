@@ -2072,17 +2072,17 @@ namespace pledit.CaseForm
         public int LoadExpTreeByPureNodeXmlStr(String sNodeXmlStr)
         {
             int nRet = 0;
-            XmlDocument xmlRetmeAfp = new XmlDocument();
-            xmlRetmeAfp.XmlResolver = null;
-            xmlRetmeAfp.LoadXml(sNodeXmlStr);
-            XmlNode xnCurTempes = xmlRetmeAfp.SelectSingleNode("ExpStr");
-            int nTemp = xnCurTempes.ChildNodes.Count;
+            XmlDocument xmlExpDoc = new XmlDocument();
+            xmlExpDoc.XmlResolver = null;
+            xmlExpDoc.LoadXml(sNodeXmlStr);
+            XmlNode xnExpStr = xmlExpDoc.SelectSingleNode("ExpStr");
+            int nTemp = xnExpStr.ChildNodes.Count;
             if (nTemp == 1)
             {
                 int nEnumIndex;
                 Constants.YtFuHaoType emFuHaoType;
                 //表达式XML标签统一。
-                foreach (XmlNode xnCurTempChild in xnCurTempes.ChildNodes)
+                foreach (XmlNode xnCurTempChild in xnExpStr.ChildNodes)
                 {
                     XmlElement xnClildE = (XmlElement)xnCurTempChild;
                     string sNodeName = xnClildE.GetAttribute("Name");

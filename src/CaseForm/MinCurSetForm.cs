@@ -40,22 +40,22 @@ namespace pledit.CaseForm
             string sNameCutSeqStr="";
             int nInd;
             int nIndFrom=0;
-            string aaa;
-            string bbb="";
+            string sEventCode;
+            string sEventName="";
 
             nInd = sBaseCutSetStr.IndexOf(';', nIndFrom);
             while (nInd > 0)
 			{
-				aaa = sBaseCutSetStr.Substring(nIndFrom,nInd-nIndFrom);
-                if(m_htBotEventCodeNameTalbe.ContainsKey(aaa))
-                    bbb = Convert.ToString(m_htBotEventCodeNameTalbe[aaa]);
+				sEventCode = sBaseCutSetStr.Substring(nIndFrom,nInd-nIndFrom);
+                if(m_htBotEventCodeNameTalbe.ContainsKey(sEventCode))
+                    sEventName = Convert.ToString(m_htBotEventCodeNameTalbe[sEventCode]);
                 else
-                    bbb=aaa;
+                    sEventName=sEventCode;
                 int szSeq = sNameCutSeqStr.Length;
 				if(szSeq==0)
-                    sNameCutSeqStr=bbb;
+                    sNameCutSeqStr=sEventName;
 				else 
-                  sNameCutSeqStr+=";"+bbb;
+                  sNameCutSeqStr+=";"+sEventName;
 				nIndFrom=nInd+1;
 				nInd=sBaseCutSetStr.IndexOf(';',nIndFrom);
 			}
@@ -64,16 +64,16 @@ namespace pledit.CaseForm
 
             // The piece after the last ';' has no separator after it, so the loop never reaches it
             // and it is handled here.
-            aaa = sBaseCutSetStr.Substring(nIndFrom, nlen - nIndFrom);
-            if (m_htBotEventCodeNameTalbe.ContainsKey(aaa))
-                bbb = Convert.ToString(m_htBotEventCodeNameTalbe[aaa]);
+            sEventCode = sBaseCutSetStr.Substring(nIndFrom, nlen - nIndFrom);
+            if (m_htBotEventCodeNameTalbe.ContainsKey(sEventCode))
+                sEventName = Convert.ToString(m_htBotEventCodeNameTalbe[sEventCode]);
             else
-                bbb = aaa;
+                sEventName = sEventCode;
             int nlenSeq = sNameCutSeqStr.Length;
             if (nlenSeq == 0)
-                sNameCutSeqStr = bbb;
+                sNameCutSeqStr = sEventName;
             else
-                sNameCutSeqStr += ";" + bbb;
+                sNameCutSeqStr += ";" + sEventName;
 			
 
 	       return sNameCutSeqStr;

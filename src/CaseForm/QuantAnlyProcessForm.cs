@@ -1243,7 +1243,7 @@ namespace pledit.CaseForm
             double dSleeFactor = 0;
             int nLen = 0;
             char ch = 'a';
-            string CurSte = "";
+            string sSpareName = "";
             foreach (string strEventName in ltEventList)//对链条进行处理
             {
                 nLen = strEventName.Length;
@@ -1252,25 +1252,25 @@ namespace pledit.CaseForm
                 {
                     if (ch == '@' || ch == '$')
                     {
-                        CurSte = strEventName.Substring(0, nLen - 1);
+                        sSpareName = strEventName.Substring(0, nLen - 1);
                     }
                     else
                     {
-                        CurSte = strEventName;
+                        sSpareName = strEventName;
                     }
-                    yStcSpareData = (SparePartData)htSpareList[CurSte];
+                    yStcSpareData = (SparePartData)htSpareList[sSpareName];
                     htMainState = yStcSpareData.htMainPartList;
                     foreach (string sName in htMainState.Keys)
                     {
                         nState = (int)htMainState[sName];
                         if (nState == 10 || nState == 11)
                         {
-                            htAlpha.Add(CurSte, 0);//表示此元素不在此链上
+                            htAlpha.Add(sSpareName, 0);//表示此元素不在此链上
                         }
                         else
                         {
                             dSleeFactor = yStcSpareData.dSleepFactor;
-                            htAlpha.Add(CurSte, dSleeFactor);
+                            htAlpha.Add(sSpareName, dSleeFactor);
                         }
                         break;
                     }
@@ -1866,7 +1866,7 @@ namespace pledit.CaseForm
         /// <returns></returns>
         private Hashtable GetLambdaList(List<YtProcessNode> lsCutNodeSet)
         {
-            Hashtable lmMalist = new Hashtable();
+            Hashtable htLambdaList = new Hashtable();
             int i = 0;
             int nLen = lsCutNodeSet.Count;
             YtProcessNode yStcYtProNode = new YtProcessNode();
@@ -1991,9 +1991,9 @@ namespace pledit.CaseForm
                 // A triggered event fails at the earlier of its own failure and its FDEP
                 // trigger's, so the trigger's rate adds to its own.
                 dLamda -= Math.Log(1 - FormUtils.GetWorkspaceByTreeName(ProjectInfo.Instance.m_sCurrActivedTreeName).GetFdepTriggerProb(strName)) / m_dTimePoint;
-                lmMalist.Add(strName, dLamda);
+                htLambdaList.Add(strName, dLamda);
             }
-            return lmMalist;
+            return htLambdaList;
         }
 
         /// <summary>

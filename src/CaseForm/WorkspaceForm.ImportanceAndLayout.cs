@@ -27,7 +27,7 @@ namespace pledit.CaseForm
          
             int nUpLimit = 0, nDownLimit = 0;
             int nIndex = 0, nLevel = 0;
-            YtAnlyProLevelNodeSet temslevel;
+            YtAnlyProLevelNodeSet apnsDeepestLevel;
 
             Node ndTemp2;
 
@@ -35,8 +35,8 @@ namespace pledit.CaseForm
 
             // Only the deepest level is read, under key Count - 1, so the table's keys must run
             // from 0 to Count - 1. An empty table gives a null level, and the next line throws.
-            temslevel = (YtAnlyProLevelNodeSet)htMinCurSet[nLevel - 1];
-            lscutset = temslevel.lsProcessCutSetList;
+            apnsDeepestLevel = (YtAnlyProLevelNodeSet)htMinCurSet[nLevel - 1];
+            lscutset = apnsDeepestLevel.lsProcessCutSetList;
 
             for (nIndex = 0, nUpLimit = lscutset.Count; nIndex < nUpLimit; ++nIndex)
             {

@@ -1185,11 +1185,11 @@ namespace pledit.CaseForm
 			Node ndTopEvent = WorkspaceCaseFlow.Nodes[0];
 			Point ndLeftTopPoint = new Point(0, 0);
 			int nGateMargin = 0;
-			List<Node> lstls = new List<Node>();
+			List<Node> ltSelNodes = new List<Node>();
 			int nDeleteEvents = 0;
 			int nCurrPoints = (lNodeIndexList).Count;
 			int nCurrIndex = -1;
-			Node ndlel = null;
+			Node ndSel = null;
 			int nCaseXGap = 0;
 			int nTotalFuncRelGateNodesMargin =
 				2 * (Constants.YT_EVENT_NODE_WIDTH + Constants.YT_BROTHER_EVENT_GAP) +
@@ -1199,8 +1199,8 @@ namespace pledit.CaseForm
 			{
 				// The indices refer to positions in WorkspaceCaseFlow.Nodes.
 				nCurrIndex = lNodeIndexList[nDeleteEvents];
-				ndlel = WorkspaceCaseFlow.Nodes[nCurrIndex];
-				lstls.Add(ndlel);
+				ndSel = WorkspaceCaseFlow.Nodes[nCurrIndex];
+				ltSelNodes.Add(ndSel);
 			}
 			nTotalGates = GetFuncRelGateCount();
 			//目前仅允许创建两个功能相关门
@@ -1221,7 +1221,7 @@ namespace pledit.CaseForm
 				ndLeftTopPoint.X = (int)(rf.X) + nGateMargin;
 				ndLeftTopPoint.Y = 20;
 				pledit.CaseObjects.CaseNodes.CreateLogicDynFuncRelGateNodeWithNewTrig(WorkspaceCaseFlow, ndLeftTopPoint, sNodeName,
-						dProb, lstls);
+						dProb, ltSelNodes);
 			}
 			else
 			{

@@ -68,8 +68,8 @@ namespace pledit.Flow
             {
                 // If either end node's Tag can't be cast to NodeTag, the cast throws and the new
                 // link is undone.
-                Constants.NodeTag nbtRev = (Constants.NodeTag)(e.Link.Org.Tag);
-                Constants.NodeTag nbtSec = (Constants.NodeTag)(e.Link.Dst.Tag);
+                Constants.NodeTag nbtOrg = (Constants.NodeTag)(e.Link.Org.Tag);
+                Constants.NodeTag nbtDst = (Constants.NodeTag)(e.Link.Dst.Tag);
             }
             catch (Exception ex)
             {
