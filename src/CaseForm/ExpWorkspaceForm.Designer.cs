@@ -1475,7 +1475,7 @@ namespace pledit.CaseForm
             }
             if (ndFatherLeft.Index == ndFatherRight.Index && nSaveFatherIndex >= 0)
             {
-                ndResult = (Node)this.WorkspaceCaseFlow.Nodes[nSaveFatherIndex];
+                ndResult = this.WorkspaceCaseFlow.Nodes[nSaveFatherIndex];
             }
             return ndResult;
         }
@@ -2941,7 +2941,7 @@ namespace pledit.CaseForm
             int nNodeCount = this.workspaceCaseFlow.Nodes.Count;
             if (nNodeCount > 0)
             {
-                Node ndTop = (Node)this.workspaceCaseFlow.Nodes[0];
+                Node ndTop = this.workspaceCaseFlow.Nodes[0];
                 sRetStr = this.workspaceCaseFlow.GenExpByDft(ndTop, 0);
             }
             return sRetStr;

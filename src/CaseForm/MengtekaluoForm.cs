@@ -331,7 +331,7 @@ namespace pledit.CaseForm
             // order, earliest first.
             foreach (double dHappenTimeSecond in lstHappenTimeList)
             {
-                dHappenTime = (double)dHappenTimeSecond;
+                dHappenTime = dHappenTimeSecond;
                 if (htHappenTimeList.ContainsKey(dHappenTime))
                 {
                     strEventName = Convert.ToString(htHappenTimeList[dHappenTime]);

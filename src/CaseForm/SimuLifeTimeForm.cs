@@ -391,7 +391,7 @@ namespace pledit.CaseForm
                                 {
                                     dJJTimePoint = dLifeTimePoint * 2;
 
-                                    dUnitTimeSpan = (double)(dJJTimePoint / nListPointCount);
+                                    dUnitTimeSpan = dJJTimePoint / nListPointCount;
 
                                     ltCurveSampleList = GetSampleProbList(ltHappenTimeList, dUnitTimeSpan, nListPointCount);
                                 }

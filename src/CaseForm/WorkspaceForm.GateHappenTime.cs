@@ -953,7 +953,7 @@ namespace pledit.CaseForm
                         }
                         if (bFilled)
                         {
-                            dSelfHappenTime = (double)dHappenTime;
+                            dSelfHappenTime = dHappenTime;
                         }
                         break;
                     // Only the last input decides the output.
@@ -1046,7 +1046,7 @@ namespace pledit.CaseForm
                 // one call.
                 if (bFilled)
                 {
-                    m_htEventHappenTimeList.Add(sSelfNodeName, (double)dSelfHappenTime);
+                    m_htEventHappenTimeList.Add(sSelfNodeName, dSelfHappenTime);
                 }
             }
             dRetHappenTime = dSelfHappenTime;

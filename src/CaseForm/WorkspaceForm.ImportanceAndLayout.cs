@@ -56,7 +56,7 @@ namespace pledit.CaseForm
                         continue;
                     }
 
-                    ndTemp2 = (Node)this.WorkspaceCaseFlow.Nodes[nNodeIndex];
+                    ndTemp2 = this.WorkspaceCaseFlow.Nodes[nNodeIndex];
 
                     // Matching is by Text, so any node with the same name as ndEvent counts, not
                     // just ndEvent itself.
@@ -82,7 +82,7 @@ namespace pledit.CaseForm
             string sNodeName = ndSpeNode.Text;
             Hashtable htNodeRelation = new Hashtable();
 
-            TopEvent = (Node)this.workspaceCaseFlow.Nodes[0];
+            TopEvent = this.workspaceCaseFlow.Nodes[0];
 
             Hashtable htTargetNodeList = new Hashtable();
 
@@ -119,7 +119,7 @@ namespace pledit.CaseForm
 
             foreach (int nNodeIndex in htTargetNodeList.Keys)
             {
-                ndTemp1 = (Node)this.workspaceCaseFlow.Nodes[nNodeIndex];
+                ndTemp1 = this.workspaceCaseFlow.Nodes[nNodeIndex];
 
                 bIsPost = false;
 
@@ -208,7 +208,7 @@ namespace pledit.CaseForm
 
             for (nIndex = 0; nIndex < NodeNum; ++nIndex)
             {
-                EventNode = (Node)this.WorkspaceCaseFlow.Nodes[nIndex];
+                EventNode = this.WorkspaceCaseFlow.Nodes[nIndex];
 
                 if (EventNode.Properties["NodeType"].Value != null)
                 {
@@ -294,7 +294,7 @@ namespace pledit.CaseForm
 
             foreach (int nNodeIndex in htExitBottomEventList.Keys)
             {
-                EventNode = (Node)this.WorkspaceCaseFlow.Nodes[nNodeIndex];
+                EventNode = this.WorkspaceCaseFlow.Nodes[nNodeIndex];
 
 
                 // Results are keyed by event name. Once a name has a stored result, its other
@@ -1269,7 +1269,7 @@ namespace pledit.CaseForm
 
             if (nNodeCount > 1)
             {
-                Node nodeTemp = (Node)WorkspaceCaseFlow.Nodes[0];
+                Node nodeTemp = WorkspaceCaseFlow.Nodes[0];
 
                 lsNodeTemp.Add(nodeTemp);
 
@@ -1333,9 +1333,9 @@ namespace pledit.CaseForm
             Node ndFatherFirst;
             Node ndFatherSec;
 
-            Node ndTemp = (Node)this.WorkspaceCaseFlow.Nodes[nNodeIndexFirst];
+            Node ndTemp = this.WorkspaceCaseFlow.Nodes[nNodeIndexFirst];
 
-            Node ndTemp2 = (Node)this.WorkspaceCaseFlow.Nodes[nNodeIndexSecond];
+            Node ndTemp2 = this.WorkspaceCaseFlow.Nodes[nNodeIndexSecond];
           
             ndFatherFirst = this.GetFatherEventNode(ndTemp);
             ndFatherSec = this.GetFatherEventNode(ndTemp2);

@@ -261,7 +261,7 @@ namespace pledit.CaseForm
 
             foreach ( double dTimeTemp in ltHappenTimeList )
             {
-                dTime = (double)dTimeTemp;
+                dTime = dTimeTemp;
                 if (dSpecSeqTime == 0)
                 {
                     dSpecSeqTime = dTime;
@@ -583,7 +583,7 @@ namespace pledit.CaseForm
                     {
                         // Hashtable.Add throws if sOutput is already present; nested evaluations
                         // reached through the transitive case must not store this output.
-                        m_htEventStateList.Add(sOutput, (int)nGateState);
+                        m_htEventStateList.Add(sOutput, nGateState);
 
                         if (m_bDynTree)
                         {
@@ -1404,7 +1404,7 @@ namespace pledit.CaseForm
                         // Hashtable.Add throws if sOutput is already present. The check at the top
                         // ensured it was absent on entry, so nested evaluations reached through
                         // the transitive case must not store this output.
-                        m_htEventStateList.Add(sOutput, (int)nGateState);
+                        m_htEventStateList.Add(sOutput, nGateState);
 
                         if (m_bDynTree)
                         {

@@ -656,7 +656,7 @@ namespace pledit.CaseForm
 
                     foreach (int nInx1 in ltNodeIndexList)
                     {
-                        ndGMNode = (Node)(workspaceCaseFlow.Nodes[nInx1]);
+                        ndGMNode = workspaceCaseFlow.Nodes[nInx1];
                         ltOutLink = ndGMNode.OutLinks;
                         nOutCount = ltOutLink.Count;
 
@@ -704,7 +704,7 @@ namespace pledit.CaseForm
                                     // gives SAME and ends the scan.
                                     foreach (int nMultiInx in m_htMultiCauseEventList.Keys)
                                     {
-                                        ndFEvent = (Node)WorkspaceCaseFlow.Nodes[nMultiInx];
+                                        ndFEvent = WorkspaceCaseFlow.Nodes[nMultiInx];
                                         bIfParEvent = IfPostOfSpecNode(ndFEvent, ndGMNode);
                                         if (bIfParEvent)
                                         {
@@ -740,7 +740,7 @@ namespace pledit.CaseForm
         private void GetAllMidEventIndeState()
         {
             int nNodeType;
-            Node ndSrcEvent = (Node)WorkspaceCaseFlow.Nodes[0];
+            Node ndSrcEvent = WorkspaceCaseFlow.Nodes[0];
             Node.LinksCollection ltOutLink = ndSrcEvent.OutLinks;
             
             int nCount = ltOutLink.Count;
@@ -785,7 +785,7 @@ namespace pledit.CaseForm
             // are expanded through GetOnePartSonTreeData.
             if (m_ltBaseEventNodeList.Count == 0)
             {
-                Node endMajorGate = (Node)WorkspaceCaseFlow.Nodes[0];
+                Node endMajorGate = WorkspaceCaseFlow.Nodes[0];
                 Node.LinksCollection ltOutLink = endMajorGate.OutLinks;
                 int nCount = ltOutLink.Count;
                 Link firstLink;
@@ -870,7 +870,7 @@ namespace pledit.CaseForm
         {
             int nReCode = 0;
             GetAllPartSonTreeList();
-            Node endMajorGate = (Node)workspaceCaseFlow.Nodes[0];
+            Node endMajorGate = workspaceCaseFlow.Nodes[0];
             Node.LinksCollection ltOutLink = endMajorGate.OutLinks;
             int nCount = ltOutLink.Count;
             if (nCount > 0)
