@@ -2390,7 +2390,7 @@ namespace pledit.CaseForm
                 MenuStripAndToolbarUtils.ConEventWithConNode(emEventType, emLogicGateType, ytData, m_lsLineType, sConNodeName, dConNodeProb);
             }
           }
-          else if (nSelectedNodeGateType == 12 && nChildNodeCount > 0)
+          else if (nSelectedNodeGateType == Constants.YT_GATE_WARMSTANDBY && nChildNodeCount > 0)
           {
             MenuStripAndToolbarUtils.ConstructWspEventNode(ytData, m_lsLineType);
           }

@@ -122,7 +122,7 @@ namespace pledit.CaseForm
 
                         //随后将判断已有的和新增的兄弟结点是温备关系结点，还是备件结点来做相应的处理
 
-                        if (nFatherGateType == 12)
+                        if (nFatherGateType == Constants.YT_GATE_WARMSTANDBY)
                         {
                             Alrerel.Graph.Node.LinksCollection inLinks;
                             inLinks = ndAddEventFather.OutLinks;

@@ -248,7 +248,7 @@ namespace pledit.CaseForm
                             // and that first name and index are appended to the key's lists.
                             // Example: targets A, B, C give B → [A] and C → [A]. A second such
                             // gate with targets D, B then makes B → [A, D].
-                            if (nGateType == 14)
+                            if (nGateType == Constants.YT_GATE_FDEP)
                             {
                                 string sFdepEventName = "";
                                 List<string> lsFdepList = new List<string>();
@@ -457,7 +457,7 @@ namespace pledit.CaseForm
                                 InLink = nd.InLinks[0];
                                 node = InLink.Org;
                                 nGateType = System.Convert.ToInt32(((Alrerel.Graph.Item)node).Properties["GateType"].Value);
-                                if (nGateType == 12)
+                                if (nGateType == Constants.YT_GATE_WARMSTANDBY)
                                 {
                                     OutLink = node.OutLinks[0];
                                     // Links are compared by reference. The event's in-link is its
@@ -1088,7 +1088,7 @@ namespace pledit.CaseForm
                     InLk = node.InLinks[0];
                     srcNode = (Alrerel.Graph.Node)InLk.Org;
                     nSrcNodeGateType = System.Convert.ToInt32(((Alrerel.Graph.Item)srcNode).Properties["GateType"].Value);
-                    if (nSrcNodeGateType != 14)
+                    if (nSrcNodeGateType != Constants.YT_GATE_FDEP)
                     {
                         bContinueTargetCompare = true;
                     }

@@ -1230,7 +1230,7 @@ namespace pledit.CaseForm
 			{
 				lsCutSetXProcessList = GetPriAndGateCutSet(lsCutSetXProcessList,ytPNode,lcGateOut,lsLcAll,lsSitAll,htDepTree);
 			}
-			else if(nGateType==13)
+			else if(nGateType==Constants.YT_GATE_HOTSTANDBY)
 			{
 				lsCutSetXProcessList = GetAndGateCutSet(lsCutSetXProcessList,ytPNode,lcGateOut,lsLcAll,lsSitAll,htDepTree);
 			}

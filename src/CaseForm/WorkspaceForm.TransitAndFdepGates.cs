@@ -831,7 +831,7 @@ namespace pledit.CaseForm
 
                             nGateType = Convert.ToInt32(ndTemp.Properties["GateType"].Value);
 
-                            if (nGateType == 14)
+                            if (nGateType == Constants.YT_GATE_FDEP)
                             {
                                 nRetCount++;
                             }

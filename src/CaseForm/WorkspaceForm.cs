@@ -335,7 +335,7 @@ namespace pledit.CaseForm
                     int nGateType = Convert.ToInt32(ndSiblingGate.Properties["GateType"].Value);
                     // Gates of type 14 are left where they were dropped, and their parent is not
                     // moved either.
-                    if (nGateType == 14)
+                    if (nGateType == Constants.YT_GATE_FDEP)
                     {
                         return;
                     }

@@ -835,7 +835,7 @@ namespace pledit.DialogForm
 
                         // Same condition as the warm-spare branch in EventProp_Load; only there
                         // are the dormant boxes shown.
-                        if (this.m_nParentGateType == 12 && this.m_nOldBrotherCount > 0)
+                        if (this.m_nParentGateType == Constants.YT_GATE_WARMSTANDBY && this.m_nOldBrotherCount > 0)
                         {
                             sdata = this.txDormProb.Text;
                             iLen = sdata.Length;
@@ -919,7 +919,7 @@ namespace pledit.DialogForm
                         this.m_dLifeFangCha = Convert.ToDouble(sdata);
                     }
                     //休眠态寿命均值、寿命方差  
-                    if (this.m_nParentGateType == 12 && this.m_nOldBrotherCount > 0)
+                    if (this.m_nParentGateType == Constants.YT_GATE_WARMSTANDBY && this.m_nOldBrotherCount > 0)
                     {
                         sdata = tbLifeInSleepAverage.Text;
                         iLen = sdata.Length;
@@ -1025,7 +1025,7 @@ namespace pledit.DialogForm
                 tabFunSel.Visible = false;
                 gbDistFun.Visible = false;
             }
-            else if (m_nParentGateType == 11 || m_nParentGateType == 13)
+            else if (m_nParentGateType == Constants.YT_GATE_SPARESPARE || m_nParentGateType == Constants.YT_GATE_HOTSTANDBY)
             {
                 //冷、热备件  
                 cbGateType.SelectedIndex = -1;
@@ -1037,7 +1037,7 @@ namespace pledit.DialogForm
                 rdSonTree.Enabled = true;
                 this.cbGateType.Enabled = false;
             }
-            else if (m_nParentGateType == 12 && m_nOldBrotherCount > 0)
+            else if (m_nParentGateType == Constants.YT_GATE_WARMSTANDBY && m_nOldBrotherCount > 0)
             {
                 //温备件  
                 cbGateType.SelectedIndex = -1;
@@ -1091,7 +1091,7 @@ namespace pledit.DialogForm
                 // CheckedChanged also fires when a radio is unchecked. Setting radioBottomEvent
                 // last makes its handler run last, so the distribution controls end up shown and
                 // the gate hidden.
-                if (m_nParentGateType == 14)
+                if (m_nParentGateType == Constants.YT_GATE_FDEP)
                 {
                     radioBaseEvent.Enabled = false;
                     radioBaseEvent.Checked = false;

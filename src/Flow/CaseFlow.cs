@@ -475,7 +475,7 @@ namespace pledit.Flow
                             {
                                 
                                 nParentGateType = System.Convert.ToInt32(tmpStr);
-                                if (nParentGateType == 12)
+                                if (nParentGateType == Constants.YT_GATE_WARMSTANDBY)
                                 {
                                     parentOutLinks = ndParent.OutLinks;
                                     lnkParent = parentOutLinks[0];
