@@ -1629,14 +1629,14 @@ namespace pledit.CaseForm
                 if (inLinkSelNode != null && inLinkSelNode.Count == 1)
                 {
                     Link lnkParent2Curr = inLinkSelNode[0];
-                    Node ndParent = (Node)lnkParent2Curr.Org;
+                    Node ndParent = lnkParent2Curr.Org;
                     //getsiblingOrder
                     Alrerel.Graph.Node.LinksCollection lnksParentOut = ndParent.OutLinks;
                     int nIndex = 0;
                     Node ndParentCp;
                     foreach (Link lnkParent2Child in lnksParentOut)
                     {
-                        ndParentCp = (Node)lnkParent2Child.Dst;
+                        ndParentCp = lnkParent2Child.Dst;
                         if (ndParentCp.Index == ndSelNode.Index)
                         {
                             break;
@@ -1651,7 +1651,7 @@ namespace pledit.CaseForm
                     if (nIndex != 0)
                     {
                         Link lnkParenet2LeftChild = lnksParentOut[0];
-                        Node ndLeftChild = (Node)lnkParenet2LeftChild.Dst;
+                        Node ndLeftChild = lnkParenet2LeftChild.Dst;
                         String sLeftChildType = wfCurr.GetSpecNodeDataType(ndLeftChild);
                         int nIndexPos = sLeftChildType.IndexOf('.');
                         if (nIndexPos > 0)

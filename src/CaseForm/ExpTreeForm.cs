@@ -165,7 +165,7 @@ namespace pledit.CaseForm
                 // here is added from a parent to a new child.
                 foreach (Alrerel.Graph.Link LinkItem in ltOutLinks)
                 {
-                    ndNext = (Node)(LinkItem.Dst);
+                    ndNext = LinkItem.Dst;
                     this.HorMoveSpecNodeAndSonNode(ndNext, nXGap);
                 }
             }
@@ -248,7 +248,7 @@ namespace pledit.CaseForm
                 if (iCount > 0)
                 {
                     LinkItem = (Link)(ltInLinks[0]);
-                    ndRet = (Node)(LinkItem.Org);
+                    ndRet = LinkItem.Org;
                     ndRet.Tag = 1000;
                 }
             }
@@ -438,7 +438,7 @@ namespace pledit.CaseForm
                 {
                     Alrerel.Graph.Link ltNew = null;
                     ltNew = (Link)(ltOutLinks[0]);
-                    ndNewEvent = (Node)(ltNew.Dst);
+                    ndNewEvent = ltNew.Dst;
                     // This is where the leftmost child will be after the shift below.
                     nLastChildX = (int)ndNewEvent.Location.X - nYGap;
                     if ((int)ndFirst.Tag > 0)
@@ -471,7 +471,7 @@ namespace pledit.CaseForm
                     // right of it.
                     foreach (Alrerel.Graph.Link LinkChildren in ltOutLinks)
                     {
-                        ndNewEvent = (Node)(LinkChildren.Dst);
+                        ndNewEvent = LinkChildren.Dst;
                         this.HorMoveSpecNodeAndSonNode(ndNewEvent, -nYGap);
                     }
                     nNewEventX = (int)ndNewEvent.Location.X + nOffSet;
@@ -604,7 +604,7 @@ namespace pledit.CaseForm
             if (nLst > 0)
             {
                 Alrerel.Graph.Link LinkItem = ltInLinks[nLst - 1];
-                Alrerel.Graph.Node ndLast = (Node)(LinkItem.Dst);
+                Alrerel.Graph.Node ndLast = LinkItem.Dst;
                 nLocY = (int)ndLast.Location.Y;
             }
             else
@@ -649,12 +649,12 @@ namespace pledit.CaseForm
                 {
                     if (nLocalIndex == 0)
                     {
-                        ndTemp = (Node)(LinkItem.Dst);
+                        ndTemp = LinkItem.Dst;
                         ltSonList.Add(ndTemp);
                     }
                     else
                     {
-                        ndTemp = (Node)(LinkItem.Dst);
+                        ndTemp = LinkItem.Dst;
                         ltSonList.Add(ndTemp);
                     }
                     nLocalIndex++;
@@ -682,9 +682,9 @@ namespace pledit.CaseForm
             while (ndLeftFather.Index != ndRightFather.Index)
             {
                 Alrerel.Graph.Link LinkItem = ndLeftFather.InLinks[0];
-                ndLeft = (Node)(LinkItem.Org);
+                ndLeft = LinkItem.Org;
                 LinkItem = ndRightFather.InLinks[0];
-                ndBro = (Node)(LinkItem.Org);
+                ndBro = LinkItem.Org;
                 ndLeftFather = this.GetFatherNode(ndLeft);
                 ndRightFather = this.GetFatherNode(ndBro);
 
@@ -1209,7 +1209,7 @@ namespace pledit.CaseForm
             {
                 foreach (Alrerel.Graph.Link LinkItem in ltOutls)
                 {
-                    ndTem = (Node)(LinkItem.Dst);
+                    ndTem = LinkItem.Dst;
                     DelSubTree(ndTem);
                 }
                 // Children are copied to a list before removal so the collection is not changed

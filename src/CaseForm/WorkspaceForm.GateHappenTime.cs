@@ -26,15 +26,15 @@ namespace pledit.CaseForm
             foreach (Alrerel.Graph.Node nde in workspaceCaseFlow.Nodes)
             {
                 //Item的属性都要用Null来作初始判断，不能没有判断就使用；
-                if (((Alrerel.Graph.Item)nde).Properties["NodeType"].Value != null)
+                if (nde.Properties["NodeType"].Value != null)
                 {
-                    nNodeType = System.Convert.ToInt32(((Alrerel.Graph.Item)nde).Properties["NodeType"].Value);
+                    nNodeType = System.Convert.ToInt32(nde.Properties["NodeType"].Value);
                     if (nNodeType == 0)
                     {
-                        nEventType = System.Convert.ToInt32(((Alrerel.Graph.Item)nde).Properties["EventType"].Value);
+                        nEventType = System.Convert.ToInt32(nde.Properties["EventType"].Value);
                         if (nEventType == 4)
                         {
-                            string sEventName = ((Alrerel.Graph.Item)nde).Text;
+                            string sEventName = nde.Text;
                             bDynTree = pledit.FormToolUtils.MenuStripAndToolbarUtils.CheckSonTreeIfHaveDynGate(sEventName);
                             if (bDynTree)
                             {
@@ -44,7 +44,7 @@ namespace pledit.CaseForm
                     }
                     else if (nNodeType == 1)
                     {
-                        nGateType = System.Convert.ToInt32(((Alrerel.Graph.Item)nde).Properties["GateType"].Value);
+                        nGateType = System.Convert.ToInt32(nde.Properties["GateType"].Value);
                         if (nGateType >= 9)
                         {
                             bDynTree = true;
@@ -56,9 +56,9 @@ namespace pledit.CaseForm
                 {
                     // A node without NodeType is still judged by GateType alone, so such a gate
                     // can still mark the tree dynamic.
-                    if (((Alrerel.Graph.Item)nde).Properties["GateType"].Value != null)
+                    if (nde.Properties["GateType"].Value != null)
                     {
-                        nGateType = System.Convert.ToInt32(((Alrerel.Graph.Item)nde).Properties["GateType"].Value);
+                        nGateType = System.Convert.ToInt32(nde.Properties["GateType"].Value);
                         if (nGateType >= 9)
                         {
                             bDynTree = true;
@@ -111,7 +111,7 @@ namespace pledit.CaseForm
                 {
                     nodProcessNode = GetFirstNodeWithSpecName(sTriggerEventName);
                 }
-                string sSrcNodeName = ((Alrerel.Graph.Item)nodProcessNode).Text;
+                string sSrcNodeName = nodProcessNode.Text;
                 // A node whose name is already a key in htEventNameTable is not appended again.
                 if (!htEventNameTable.ContainsKey(sSrcNodeName))
                 {
@@ -148,7 +148,7 @@ namespace pledit.CaseForm
             string sOneNodeName;
             foreach (Alrerel.Graph.Node nodOne in WorkspaceCaseFlow.Nodes)
             {
-                sOneNodeName = ((Alrerel.Graph.Item)nodOne).Text;
+                sOneNodeName = nodOne.Text;
                 if (sOneNodeName == sNodeName)
                 {
                     nodFun = nodOne;
@@ -216,9 +216,9 @@ namespace pledit.CaseForm
             m_htFdepTable.Clear();
             foreach (Alrerel.Graph.Node nd in WorkspaceCaseFlow.Nodes)
             {
-                if (((Alrerel.Graph.Item)nd).Properties["NodeType"].Value != null)
+                if (nd.Properties["NodeType"].Value != null)
                 {
-                    nNodeType = System.Convert.ToInt32(((Alrerel.Graph.Item)nd).Properties["NodeType"].Value);
+                    nNodeType = System.Convert.ToInt32(nd.Properties["NodeType"].Value);
                     if (nNodeType == 0 || nNodeType == 1)
                     {
                         foreach (Alrerel.Graph.Link link in nd.OutLinks)
@@ -233,7 +233,7 @@ namespace pledit.CaseForm
                         }
                         if (nNodeType == 1)
                         {
-                            nGateType = System.Convert.ToInt32(((Alrerel.Graph.Item)nd).Properties["GateType"].Value);
+                            nGateType = System.Convert.ToInt32(nd.Properties["GateType"].Value);
                             if (nGateType >= 9)
                             {
                                 bDynTree = true;
@@ -267,17 +267,17 @@ namespace pledit.CaseForm
                                     }
                                     if (i == 0)
                                     {
-                                        sFdepEventName = ((Alrerel.Graph.Item)node).Text;
+                                        sFdepEventName = node.Text;
                                         // The property object itself is tested. When it is absent,
                                         // nNameIndex keeps -1 or the value from an earlier target.
-                                        if (((Alrerel.Graph.Item)node).Properties["OriIndex"] != null)
+                                        if (node.Properties["OriIndex"] != null)
                                         {
-                                            nNameIndex = System.Convert.ToInt32(((Alrerel.Graph.Item)node).Properties["OriIndex"].Value);
+                                            nNameIndex = System.Convert.ToInt32(node.Properties["OriIndex"].Value);
                                         }
                                     }
                                     else
                                     {
-                                        sTriggerEvent = ((Alrerel.Graph.Item)node).Text;
+                                        sTriggerEvent = node.Text;
                                         lsFdepList = new List<string>();
                                         lsTriggerEventIndex = new List<Int32>();
                                         if (m_htFdepTable.ContainsKey(sTriggerEvent))
@@ -317,7 +317,7 @@ namespace pledit.CaseForm
                                 InLink = nd.InLinks[0];
                                 node = InLink.Org;
 
-                                sNodeName = ((Alrerel.Graph.Item)node).Text;
+                                sNodeName = node.Text;
                                 htGateInputTable[sNodeName] = 1;
                             }
                             else if (nGroupEvents == 1)
@@ -326,14 +326,14 @@ namespace pledit.CaseForm
                                 {
                                     InLink = nd.InLinks[0];
                                     node = InLink.Org;
-                                    sNodeName = ((Alrerel.Graph.Item)node).Text;
+                                    sNodeName = node.Text;
                                     htGateInputTable[sNodeName] = 1;
                                 }
                                 else if (nGateType >= 9)
                                 {
                                     InLink = nd.InLinks[0];
                                     node = InLink.Org;
-                                    sNodeName = ((Alrerel.Graph.Item)node).Text;
+                                    sNodeName = node.Text;
                                     htGateInputTable[sNodeName] = 1;
                                 }
                             }
@@ -348,7 +348,7 @@ namespace pledit.CaseForm
                                 {
                                     InLink = nd.InLinks[0];
                                     node = InLink.Org;
-                                    sNodeName = ((Alrerel.Graph.Item)node).Text;
+                                    sNodeName = node.Text;
                                     htGateDegreeOneTable[sNodeName] = 1;
                                 }
                                 else if (nGateType == 6)
@@ -362,7 +362,7 @@ namespace pledit.CaseForm
                                     }
                                     else
                                     {
-                                        string sVotGroudNum = System.Convert.ToString(((Alrerel.Graph.Item)nd).Properties["DecConst"].Value);
+                                        string sVotGroudNum = System.Convert.ToString(nd.Properties["DecConst"].Value);
                                         nStrLength = sVotGroudNum.Length;
                                         if (nStrLength == 0)
                                         {
@@ -393,7 +393,7 @@ namespace pledit.CaseForm
                                     if (i > 0)
                                     {
                                         nodeCurr = OutLk.Dst;
-                                        sNodeName = ((Alrerel.Graph.Item)nodeCurr).Text;
+                                        sNodeName = nodeCurr.Text;
                                         if (htSparePartInfo.ContainsKey(sNodeName))
                                         {
                                             wholeSpare = (SparePartData)htSparePartInfo[sNodeName];
@@ -414,7 +414,7 @@ namespace pledit.CaseForm
                         }
                         else if (nNodeType == 0)
                         {
-                            nEventType = System.Convert.ToInt32(((Alrerel.Graph.Item)nd).Properties["EventType"].Value);
+                            nEventType = System.Convert.ToInt32(nd.Properties["EventType"].Value);
                             // EventType 2 and 3 count toward the 24-event limit and need a
                             // non-empty Prob (Lamda outside probability mode, as the main tree's
                             // check). Missing names are joined in 《》 with no separator.
@@ -422,32 +422,32 @@ namespace pledit.CaseForm
                             {
                                 ++nBottomEvents;
                                 string sDataName = (m_nDataMode == Constants.YtDataMode.PROBMODE) ? "Prob" : "Lamda";
-                                if (((Alrerel.Graph.Item)nd).Properties[sDataName].Value == null)
+                                if (nd.Properties[sDataName].Value == null)
                                 {
                                     nStrLength = sLackProbItems.Length;
                                     if (nStrLength == 0)
                                     {
-                                        sLackProbItems = "《" + ((Alrerel.Graph.Item)nd).Text + "》";
+                                        sLackProbItems = "《" + nd.Text + "》";
                                     }
                                     else
                                     {
-                                        sLackProbItems = sLackProbItems + "《" + ((Alrerel.Graph.Item)nd).Text + "》";
+                                        sLackProbItems = sLackProbItems + "《" + nd.Text + "》";
                                     }
                                 }
                                 else
                                 {
-                                    sProb = System.Convert.ToString(((Alrerel.Graph.Item)nd).Properties[sDataName].Value);
+                                    sProb = System.Convert.ToString(nd.Properties[sDataName].Value);
                                     nStrLength = sProb.Length;
                                     if (nStrLength == 0)
                                     {
                                         nStrLength = sLackProbItems.Length;
                                         if (nStrLength == 0)
                                         {
-                                            sLackProbItems = "《" + ((Alrerel.Graph.Item)nd).Text + "》";
+                                            sLackProbItems = "《" + nd.Text + "》";
                                         }
                                         else
                                         {
-                                            sLackProbItems = sLackProbItems + "《" + ((Alrerel.Graph.Item)nd).Text + "》";
+                                            sLackProbItems = sLackProbItems + "《" + nd.Text + "》";
                                         }
                                     }
                                 }
@@ -456,7 +456,7 @@ namespace pledit.CaseForm
                                 // type 12 are checked for DormProb.
                                 InLink = nd.InLinks[0];
                                 node = InLink.Org;
-                                nGateType = System.Convert.ToInt32(((Alrerel.Graph.Item)node).Properties["GateType"].Value);
+                                nGateType = System.Convert.ToInt32(node.Properties["GateType"].Value);
                                 if (nGateType == Constants.YT_GATE_WARMSTANDBY)
                                 {
                                     OutLink = node.OutLinks[0];
@@ -467,18 +467,18 @@ namespace pledit.CaseForm
                                     {
                                         // Convert.ToString returns an empty string for null, so a
                                         // missing DormProb is treated the same as an empty one.
-                                        sProb = System.Convert.ToString(((Alrerel.Graph.Item)nd).Properties["DormProb"].Value);
+                                        sProb = System.Convert.ToString(nd.Properties["DormProb"].Value);
                                         nStrLength = sProb.Length;
                                         if (nStrLength == 0)
                                         {
                                             nStrLength = sGateInputLessItems.Length;
                                             if (nStrLength == 0)
                                             {
-                                                sGateInputLessItems = "《" + ((Alrerel.Graph.Item)nd).Text + "》";
+                                                sGateInputLessItems = "《" + nd.Text + "》";
                                             }
                                             else
                                             {
-                                                sGateInputLessItems = sGateInputLessItems + "《" + ((Alrerel.Graph.Item)nd).Text + "》";
+                                                sGateInputLessItems = sGateInputLessItems + "《" + nd.Text + "》";
                                             }
                                         }
                                     }
@@ -488,7 +488,7 @@ namespace pledit.CaseForm
                             {
                                 // EventType 4 nodes hand the check to the sub-tree named by the
                                 // node text, with the same stage.
-                                pledit.FormToolUtils.MenuStripAndToolbarUtils.GetSonTreeValidCheckStr(((Alrerel.Graph.Item)nd).Text, nStage, ref nResult);
+                                pledit.FormToolUtils.MenuStripAndToolbarUtils.GetSonTreeValidCheckStr(nd.Text, nStage, ref nResult);
                             }
                         }
                     }
@@ -658,15 +658,15 @@ namespace pledit.CaseForm
             foreach (Alrerel.Graph.Node nd in WorkspaceCaseFlow.Nodes)
             {
                 //Item的属性都要用Null来作初始判断，不能没有判断就使用；
-                if (((Alrerel.Graph.Item)nd).Properties["NodeType"].Value != null)
+                if (nd.Properties["NodeType"].Value != null)
                 {
-                    nNodeType = System.Convert.ToInt32(((Alrerel.Graph.Item)nd).Properties["NodeType"].Value);
+                    nNodeType = System.Convert.ToInt32(nd.Properties["NodeType"].Value);
                     if (nNodeType == 0)
                     {
-                        nEventType = System.Convert.ToInt32(((Alrerel.Graph.Item)nd).Properties["EventType"].Value);
+                        nEventType = System.Convert.ToInt32(nd.Properties["EventType"].Value);
                         if (nEventType == 4)
                         {
-                            string sEventName = ((Alrerel.Graph.Item)nd).Text;
+                            string sEventName = nd.Text;
                             pledit.FormToolUtils.MenuStripAndToolbarUtils.LoadSpecTreeByName(sEventName, 0);
                         }
                     }
@@ -687,9 +687,9 @@ namespace pledit.CaseForm
             foreach (Alrerel.Graph.Node nde in workspaceCaseFlow.Nodes)
             {
                 //Item的属性都要用Null来作初始判断，不能没有判断就使用；
-                if (((Alrerel.Graph.Item)nde).Properties["GateType"].Value != null)
+                if (nde.Properties["GateType"].Value != null)
                 {
-                    nGateType = System.Convert.ToInt32(((Alrerel.Graph.Item)nde).Properties["GateType"].Value);
+                    nGateType = System.Convert.ToInt32(nde.Properties["GateType"].Value);
                     if (nGateType >= 9)
                     {
                         bDynTree = true;
@@ -720,7 +720,7 @@ namespace pledit.CaseForm
             Alrerel.Graph.Node nodFun = WorkspaceCaseFlow.Nodes[nNodeIndex];
             Alrerel.Graph.Link OutLk = nodFun.InLinks[0];
             Alrerel.Graph.Node node= OutLk.Org;
-            string sNodeName = ((Alrerel.Graph.Item)node).Text;
+            string sNodeName = node.Text;
             string sSelfNodeName = sNodeName;
             //初始
             Hashtable htEventHappenTime = htOriEventHappenTime;
@@ -736,7 +736,7 @@ namespace pledit.CaseForm
                 int nEventNum = 0;
                 List<int> ltEventStateOrder = new List<int>();
 
-                int nGateType = System.Convert.ToInt32(((Alrerel.Graph.Item)nodFun).Properties["GateType"].Value);
+                int nGateType = System.Convert.ToInt32(nodFun.Properties["GateType"].Value);
                 int nDegree = -1;
 
                 int nInputIndex = 0;
@@ -761,7 +761,7 @@ namespace pledit.CaseForm
                 foreach (Alrerel.Graph.Link OutLink in nodFun.OutLinks)
                 {
                     node = OutLink.Dst;
-                    sNodeName = ((Alrerel.Graph.Item)node).Text;
+                    sNodeName = node.Text;
                     ltFunInputList.Add(sNodeName);
                     // An input listed in m_htFdepEventList whose trigger has a recorded time is
                     // pulled back to that trigger time when it is later, so a dependent event
@@ -885,7 +885,7 @@ namespace pledit.CaseForm
                         dSelfHappenTime = dMixTime;//考虑a ั b多出的时间；
                         break;
                     case 6:
-                        string sVOTNum = System.Convert.ToString(((Alrerel.Graph.Item)nodFun).Properties["DecConst"].Value);
+                        string sVOTNum = System.Convert.ToString(nodFun.Properties["DecConst"].Value);
                         int nVOTNum = 0;
                         int nCurrVOTNum = System.Convert.ToInt32(sVOTNum);
                         List<double> ltTmpTimeList = new List<double>();
@@ -914,12 +914,12 @@ namespace pledit.CaseForm
                     // name. When the source has no m_htEventStateList entry, m_ndTargetNode is
                     // cleared, which changes how PassThroughOneLevelNodeForTime chooses nodes.
                     case 7:
-                        int nTransitSign = System.Convert.ToUInt16(((Alrerel.Graph.Item)nodFun).Properties["TransitSign"].Value);
+                        int nTransitSign = System.Convert.ToUInt16(nodFun.Properties["TransitSign"].Value);
                         if (nTransitSign == 1)
                         {
-                            string sTransitName = ((Alrerel.Graph.Item)nodFun).Text;
+                            string sTransitName = nodFun.Text;
                             Alrerel.Graph.Node nodTmpTransit = GetTransitSrcNode(sTransitName);
-                            string sTransitSrcName = ((Alrerel.Graph.Item)nodTmpTransit).Text;
+                            string sTransitSrcName = nodTmpTransit.Text;
                             if (m_htEventStateList.ContainsKey(sTransitSrcName))
                             {
                                 dSelfHappenTime = System.Convert.ToDouble(m_htEventHappenTimeList[sTransitSrcName]);
@@ -1070,7 +1070,7 @@ namespace pledit.CaseForm
             foreach (int key in htEventNodeList.Keys)
             {
                 node = (Alrerel.Graph.Node)htEventNodeList[key];
-                sSrcNodeName = ((Alrerel.Graph.Item)node).Text;
+                sSrcNodeName = node.Text;
                 bContinueTargetCompare = false;
                 if (m_ndTargetNode != null)
                 {
@@ -1086,8 +1086,8 @@ namespace pledit.CaseForm
                 else
                 {
                     InLk = node.InLinks[0];
-                    srcNode = (Alrerel.Graph.Node)InLk.Org;
-                    nSrcNodeGateType = System.Convert.ToInt32(((Alrerel.Graph.Item)srcNode).Properties["GateType"].Value);
+                    srcNode = InLk.Org;
+                    nSrcNodeGateType = System.Convert.ToInt32(srcNode.Properties["GateType"].Value);
                     if (nSrcNodeGateType != Constants.YT_GATE_FDEP)
                     {
                         bContinueTargetCompare = true;
@@ -1100,7 +1100,7 @@ namespace pledit.CaseForm
                     if (nNum > 0)
                     {
                         InLk = inlinks[0];
-                        srcNode = (Alrerel.Graph.Node)InLk.Org;
+                        srcNode = InLk.Org;
                         nNextGateIndex = srcNode.Index;
                         dTmpResultHappenTime = GetSpeGateNodeHappenTime(nNextGateIndex, htEventHappenTime, htSharedPartList);
                         // A negative result means the gate's time is not resolved yet, so the node
@@ -1169,7 +1169,7 @@ namespace pledit.CaseForm
             {
                 sTriggerEvent = System.Convert.ToString(m_htFdepTriggerEventList[key]);
                 nodTriggerEvent = (Alrerel.Graph.Node)GetSpecTriggerNodeInMainTree(sTriggerEvent);
-                nNodeType = System.Convert.ToInt32(((Alrerel.Graph.Item)nodTriggerEvent).Properties["EventType"].Value);
+                nNodeType = System.Convert.ToInt32(nodTriggerEvent.Properties["EventType"].Value);
                 if (nNodeType == 1)
                 {
                     dTriggerHappenTime = GetSpecEventHappenTime(htEventHappenTime, sTriggerEvent);

@@ -142,7 +142,7 @@ namespace pledit.CaseForm
                 {
                     ltLink = ndTemp1.InLinks;
 
-                    ndTemp2 = (Node)ltLink[0].Org;
+                    ndTemp2 = ltLink[0].Org;
                     sCutName = ndTemp2.Text;
 
                     if (!this.m_htProbImpoCondensedList.ContainsKey(sCutName))
@@ -335,7 +335,7 @@ namespace pledit.CaseForm
                         // A middle event's first out-link goes to its gate, so the event must have
                         // at least one out-link. Gate types from YTDYNPRIANDGATE, the first dynamic
                         // gate, upward count as dynamic.
-                        Node ndTemp0 = (Node)ltOutLink[0].Dst;
+                        Node ndTemp0 = ltOutLink[0].Dst;
 
                         int nGateType = Convert.ToInt32(ndTemp0.Properties["GateType"].Value);
 
@@ -430,7 +430,7 @@ namespace pledit.CaseForm
                     Node ndDst = null;
                     foreach (Link link in ltOutLink)
                     {
-                        ndDst = (Node)link.Dst;
+                        ndDst = link.Dst;
 
                         // Out-link destinations already moved as children are skipped so they are
                         // not shifted twice.
@@ -692,7 +692,7 @@ namespace pledit.CaseForm
 
                 foreach (Link link in ltOutLink)
                 {
-                    ndSibling = (Node)link.Dst;
+                    ndSibling = link.Dst;
 
                     // Only siblings strictly left of ndCurr qualify, so this returns null when
                     // ndCurr is itself leftmost or has no parent.
@@ -722,7 +722,7 @@ namespace pledit.CaseForm
                 {
                     Link link = ltOutLink[0];
 
-                    Node ndGate = (Node)link.Dst;
+                    Node ndGate = link.Dst;
 
 
                     // Only the gate and its direct children move, plus the first child of an
@@ -1229,7 +1229,7 @@ namespace pledit.CaseForm
 
                     foreach (Link linkTemp in ltSonLink)
                     {
-                        ndFlLeft = (Node)linkTemp.Dst;
+                        ndFlLeft = linkTemp.Dst;
 
                         if (ndFlLeft.Location.X < ndReturn.Location.X)
                         {

@@ -748,7 +748,7 @@ namespace pledit.CaseForm
 
             if (nCount > 0)
             {
-                Node ndMajorGate = (Node)ltOutLink[0].Dst;
+                Node ndMajorGate = ltOutLink[0].Dst;
                 foreach (Link l in ndMajorGate.OutLinks)
                 {
                     Node ndCurrGMNode = l.Dst;
