@@ -1542,7 +1542,7 @@ namespace pledit.CaseForm
             this.Close();
         }
 
-        private void toolStro(object sender, MouseEventArgs e)
+        private void toolStrip1_MouseMove(object sender, MouseEventArgs e)
         {
             var sss = this.toolStrip1.Bounds;
         }
@@ -2069,7 +2069,7 @@ namespace pledit.CaseForm
             this.toolStrip1.Size = new System.Drawing.Size(784, 50);
             this.toolStrip1.TabIndex = 21;
             this.toolStrip1.Text = "toolStrip1";
-            this.toolStrip1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.toolStro);
+            this.toolStrip1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.toolStrip1_MouseMove);
             // 
             // toolStripSeparator4
             // 

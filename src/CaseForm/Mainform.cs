@@ -1086,7 +1086,7 @@ namespace pledit.CaseForm
       this.toolStrip1.TabIndex = 21;
       this.toolStrip1.Text = "toolStrip1";
 
-      this.toolStrip1.MouseMove += new MouseEventHandler(this.toolStro);
+      this.toolStrip1.MouseMove += new MouseEventHandler(this.toolStrip1_MouseMove);
       //
       // toolStripButtonNew
       //
@@ -3434,7 +3434,7 @@ namespace pledit.CaseForm
     }
 
     //add::2013-1-5 for not active double type combo box disapper
-    private void toolStro(object sender, MouseEventArgs e)
+    private void toolStrip1_MouseMove(object sender, MouseEventArgs e)
     {
     }
 
