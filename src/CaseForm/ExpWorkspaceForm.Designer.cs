@@ -1098,7 +1098,7 @@ namespace pledit.CaseForm
             return nResult;
         }
 
-        private double ngtIndex(double lam)
+        private double GetARandVal(double lam)
         {
             Random rnd = new Random(Guid.NewGuid().GetHashCode());
             double fResult = rnd.NextDouble();

@@ -121,7 +121,7 @@ namespace pledit.CaseForm
         //1.线程不用在意是哪个线程调用获取的随机数
         //2.Guid.NewGuid()的运行速度不会产生相同的值，所以这个随机数是平均分布的
         //3.到了ms级别，就是相同的ms级别的随机，可以模拟到很多地方的随机
-        public double ngtIndex(double lam)
+        public double GetARandVal(double lam)
 
         {
 
@@ -151,7 +151,7 @@ namespace pledit.CaseForm
 
             for (i = 0; i < nCount; i++)
             {
-                double dRandVal = ngtIndex(0.0);
+                double dRandVal = GetARandVal(0.0);
                 ltRandValList.Add(dRandVal);
             }
 
@@ -1464,7 +1464,7 @@ namespace pledit.CaseForm
             for (i = 0; i < nCount; i++)
             {
                 pe = (BaseEvenData)alEvntList[i];
-                dRand = ngtIndex(0.0);
+                dRand = GetARandVal(0.0);
                 string sEventName = pe.sWholeName;
                 // Keyed by full name, so two events with the same sWholeName make Hashtable.Add
                 // throw.

@@ -44,7 +44,7 @@ namespace pledit.CaseForm
         /// <summary>
         /// lam is not read. The result is a uniform draw in (0, 1).
         /// </summary>
-        public double ngtIndex(double lam)
+        public double GetARandVal(double lam)
         {
             // Each call gets a fresh Random seeded from a new Guid, so calls within one clock tick
             // do not repeat the same value as tick-count seeding would.
@@ -68,7 +68,7 @@ namespace pledit.CaseForm
             SCG.List<double> m_randList = new SCG.List<double>();
             for (int i = 0; i < nCount; ++i)
             {
-                double randV = ngtIndex(0);
+                double randV = GetARandVal(0);
                 m_randList.Add(randV);
             }
             return m_randList;
@@ -210,8 +210,8 @@ namespace pledit.CaseForm
             double dHappenTime = 0;
             while (dHappenTime <= 0)
             {
-                dHappenTime = eventdata.dLifeAverage + Math.Sqrt(Math.Max(eventdata.dLifeFangCha, 0.0) * -2.0 * Math.Log(dprob)) * Math.Cos(2.0 * Math.PI * ngtIndex(0));
-                dprob = ngtIndex(0);
+                dHappenTime = eventdata.dLifeAverage + Math.Sqrt(Math.Max(eventdata.dLifeFangCha, 0.0) * -2.0 * Math.Log(dprob)) * Math.Cos(2.0 * Math.PI * GetARandVal(0));
+                dprob = GetARandVal(0);
             }
             return dHappenTime;
         }

@@ -818,7 +818,7 @@ namespace pledit.CaseForm
 			return bIfShared;
 		}
 
-		double ngtIndex(double lam)
+		double GetARandVal(double lam)
 		{
 			// Each call builds a new generator seeded from a fresh Guid hash. Generators created
 			// back to back with the default time-based seed can give the same sequence.
@@ -847,7 +847,7 @@ namespace pledit.CaseForm
 		{
 			double dDueHappenTime = 0;
 			double dBaseLamda = dProb;
-			double dRand = ngtIndex(dProb);
+			double dRand = GetARandVal(dProb);
 			// Inverse-transform sample of an exponential time, with dProb used as the rate. For
 			// example, u = 0.5 and rate 0.01 give t ≈ 69.3.
 			dDueHappenTime = Convert.ToDouble(-Math.Log(1 - dRand) / dBaseLamda);

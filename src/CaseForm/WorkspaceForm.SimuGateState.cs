@@ -308,10 +308,10 @@ namespace pledit.CaseForm
         //For Standard Fault Tree and Markov Tree
         private int GenAuxEventStateForStaTree(double dProb)
         {
-            // The state is 1 when the value from ngtIndex(0) is below dProb, else 0.
+            // The state is 1 when the value from GetARandVal(0) is below dProb, else 0.
             int nState = 0;
             double dRand;
-            dRand = ngtIndex(0);
+            dRand = GetARandVal(0);
             if (dRand < dProb)
             {
                 nState = 1;
@@ -768,10 +768,10 @@ namespace pledit.CaseForm
                             {
                                 dProb = Convert.ToDouble(SrcNode.Properties["Prob"].Value);
                                 // With no stored trigger time, the first input gets time 0 when
-                                // ngtIndex(dProb) is below dProb, otherwise m_dTimePoint + 1. The
+                                // GetARandVal(dProb) is below dProb, otherwise m_dTimePoint + 1. The
                                 // latter always fails the check below. Time 0 passes it only when
                                 // m_dTimePoint is positive.
-                                double dTempRand = ngtIndex(dProb);
+                                double dTempRand = GetARandVal(dProb);
                                 if (dTempRand < dProb)
                                 {
                                     dConTriggerEventHappenTime = 0;
