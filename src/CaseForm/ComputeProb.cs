@@ -558,7 +558,6 @@ namespace pledit.CaseForm
             int i;
             double dAlpha = 0;
             double dPrevFactor = 0;
-            double dEventProb = 0;
             string sEvent = "";
 
             double dCurrMarkovFactor = 0;
@@ -823,7 +822,6 @@ namespace pledit.CaseForm
 
             Hashtable htAlphaList = null;
 
-            Hashtable htLamdaList = null;
             Hashtable htSSEventList = new Hashtable();
 
             bool bHaveRepeat = false;
@@ -832,7 +830,6 @@ namespace pledit.CaseForm
             int nSetIndex = 0;
             #region 考虑到mcs计算的效率，所以备件部分参与计算，故而要展开二进制割集
 
-            int nCutItemCutSetIndex = 0;
 
             List<string> ltSparePartMainPareList = new List<string>();
             ltSparePartMainPareList = GetSparePartMainPartList();

@@ -1544,7 +1544,6 @@ namespace pledit.CaseForm
 
         private void toolStrip1_MouseMove(object sender, MouseEventArgs e)
         {
-            var sss = this.toolStrip1.Bounds;
         }
 
         #endregion

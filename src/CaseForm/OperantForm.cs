@@ -159,7 +159,6 @@ namespace pledit.CaseForm
 		private string GetOperantDataTypeByName(string sOperand)
 		{
 			string sDataType = "";
-			int iCount;
 
 			if (m_htWholeVarList.ContainsKey(sOperand))
 			{
@@ -205,7 +204,6 @@ namespace pledit.CaseForm
 
 			dtRetData = new YtDataTypeData();
 
-			bool bExist = false;
 
 			List<YtDataTypeData> lstData = ProjectInfo.Instance.m_lSelfDefTypeList;
 			dtRetData.sName = "";

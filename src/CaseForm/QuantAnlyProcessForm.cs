@@ -1364,10 +1364,8 @@ namespace pledit.CaseForm
             string sName = "";
             double dVal1=0;
             double dVal2 = 0;
-            double dLamda1 = 0;
             
             int nPreLevel1 = 0;
-            string strPreName1 = "";
 
             string strCur = "";
             int n;
@@ -1876,7 +1874,6 @@ namespace pledit.CaseForm
             string strName = "";
             int nType = -1;
 
-            int nDistType = 0;
             double dLamda=0;
             
 
@@ -2393,7 +2390,6 @@ namespace pledit.CaseForm
                 List<string> ltStrList;
 
                 double dProbImpoVal,dRelProb;
-                string strElCombin;//元素组合
                 int[] anValue = new int[nResult];
                 //list按照索引的方式进行读取，那么需要将list与事件相关联
                 string sName;

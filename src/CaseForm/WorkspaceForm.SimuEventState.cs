@@ -408,8 +408,6 @@ namespace pledit.CaseForm
 			Node ndNewNode = new Node();
 			bool bHaveSameName = false;
 			
-			Link lksCurrNodeOutLinks=null;
-			int nGateNodeType=-1;
 			int nCurrNodeType=-1;
 			foreach(Node nd in workspaceCaseFlow.Nodes)
 			{
@@ -448,7 +446,6 @@ namespace pledit.CaseForm
 				}
 
 				int nFuncRelGateCount = 0;
-				int nCurrGateType=-1;
 				if(ndCurrNode.Properties["NodeType"].Value != null)
 				{
 					nCurrNodeType=Convert.ToInt32(ndCurrNode.Properties["NodeType"].Value);
@@ -475,8 +472,6 @@ namespace pledit.CaseForm
 				int nFirstBroCenterLocY = Convert.ToInt32(ptFirstBroCenterLoc.Y);
 				RectangleF nFirsBroArea = ndCurrNode.Rect;
 				int nFirstBroCenterH = Convert.ToInt32(nFirsBroArea.Height);
-				int nGateH = (Constants.YT_GATE_NODE_HEIGHT);
-				int nGateSepH = (Constants.YT_EVENT_GATE_SEP);
 								
 				ptLocation.X= AutoOrgnizeSonEventsForAppend(ndCurrNode, Constants.YtEventType.BOTTOMEVENT);
 				
@@ -569,7 +564,6 @@ namespace pledit.CaseForm
 			int nGateType=-1;
 			Link lk, lkPre;
 			Node ndAnce;
-			int nNodeQty=-1;
 			string sPartName;
 			Node.LinksCollection lkCol;
 			SparePartData spd;
@@ -1054,7 +1048,6 @@ namespace pledit.CaseForm
 			Hashtable htFuncRelGateEvents = new Hashtable();
 			Hashtable htGateNodeList = new Hashtable();
 			int nSingleChildTransitionCount = 0;
-			string sCurrName = "";
 			int nIndex = -1;
 			m_ndTargetNode = ndSpecNode;
 			bool bShouldCalc = false;
@@ -1107,7 +1100,6 @@ namespace pledit.CaseForm
 			Hashtable htFuncRelGateEvents = new Hashtable();
 			string sKey;
 			Node nd;
-			int nTriggerIndex;
 			double dTargetTime = 0.0;
 			int nStateIndex;
 			int nEventType = -1;

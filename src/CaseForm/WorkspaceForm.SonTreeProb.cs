@@ -401,7 +401,6 @@ namespace pledit.CaseForm
             List<short> ltTempCombin = new List<short>();
             List<short> ltTempEvents = new List<short>();
             int j;
-            double dTempRes = 0;
             int nEventCount = 0;
             double x = 0;
             int m;
@@ -487,7 +486,6 @@ namespace pledit.CaseForm
             int nGateType;
             string sEventName = ((Node)ndCurrSonTop).Text;
             int nNodeType, nFlagState;
-            Node ndChild;
             Node ndSonTempTop;
             Hashtable htDownEventList = new Hashtable();
             Hashtable htBotEvenyList = new Hashtable();
@@ -1119,8 +1117,6 @@ namespace pledit.CaseForm
             int nReCode = 0;
             QuantAnlyProcessForm qtComForm = new QuantAnlyProcessForm();
             bool bApprove = false;
-            Hashtable htProbImpoList;
-            Hashtable htRelProbImpoList;
 
             if (bIfDynTree)
             {

@@ -634,12 +634,9 @@ namespace pledit.CaseForm
             int nTempCount;
             bool bCanDelare = false;
             int nIndex = -1;
-            int nTreeTopNodeStructType = 0;
-            bool bHaveRepeatNode = false;
             YtStepProbCompAuxData stepAuxData = new YtStepProbCompAuxData();
             List<Node> ltNodeListWithSameName = new List<Node>();
             GetNodeListWithSameName(sGateNodeName);
-            Node ndGateNodeTemp;
             int nAuxDataCount = m_ltStepAuxDataList.Count;
             stepAuxData = m_ltStepAuxDataList[nAuxDataCount - 1];
             Hashtable htMiddleList = stepAuxData.htSimuNodeList;

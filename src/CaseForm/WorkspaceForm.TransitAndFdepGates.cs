@@ -452,8 +452,6 @@ namespace pledit.CaseForm
                 double nXOfSrcNode = ndSrcNode.Location.X;
                 double nYOfSrcNode = ndSrcNode.Location.Y;
                 double nHeightOfSrcNode = ndSrcNode.Rect.Height;
-                int nVSeparate = (int)Constants.YT_EVENT_GATE_SEP;
-                int nGateNodeHeight = (int)Constants.YT_GATE_NODE_HEIGHT;
                 pLoc.X = AutoOrgnizeSonEventsForAppend(ndSrcNode, emEventType);
                 pLoc.Y = GetLocYForNewNode(ndSrcNode);
                 Node ndGateNode = GetGateNodeForSpecNode(ndSrcNode, ref nGateNodeIndex);
@@ -548,7 +546,6 @@ namespace pledit.CaseForm
             List<Node> lnAllAlike = null;
 
             Node ndTransitDst = null;
-            Node ndWillDraw = null;
 
             string sTransitSignName = "";
             string sAliasWholeStr = "";

@@ -512,7 +512,6 @@ namespace pledit.DialogForm
             string sTemp = "";
             bool bRet = false;
             bool bRT = false;
-            double dRet;
 
             // Both break and return leave the dialog open with nothing confirmed. Only reaching
             // the end of this block sets the result flags and closes the form.

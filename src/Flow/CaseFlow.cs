@@ -568,7 +568,6 @@ namespace pledit.Flow
                         int nLevel = -1;
                         Node nSingle = null;
                         int nDec = -1;
-                        string strSingleName = "";
                         int nDst = -1;
                         Node ndDst = null;
                         string strParentName = "";

@@ -167,7 +167,6 @@ namespace pledit.FormToolUtils
                         childNode = ExpTreeNodeUtils.CreateFileNode(rootNode, Path.GetFileNameWithoutExtension(childname), -1, m_sPrjFolder);
                         if (bSetActiveTree == false)
                         {
-                            string sfstName = childNode.Name;
                             bSetActiveTree = true;
                         }
                     }

@@ -113,7 +113,6 @@ namespace pledit.FormToolUtils
 				File.GetAttributes(path);
 				string sName = "";
 				string sNdPath = "";
-				string sGetType = "";
 				if (Path.GetExtension(path).Equals(Constants.MODEL_FILE_SUFFIX))
 				{
 					sName = Path.GetFileNameWithoutExtension(path);
@@ -1890,7 +1889,6 @@ namespace pledit.FormToolUtils
 			bool bTreeIfHaveDynGate = false;
 			string sWfName;
 			int nDataMode = ProjectInfo.Instance.m_nDataMode;
-			int nComputeMode = 1;
 			foreach (WorkspaceForm wsSel in ProjectInfo.Instance.workspaceList)
 			{
 				sWfName = wsSel.Text;
