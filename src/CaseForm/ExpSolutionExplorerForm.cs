@@ -1004,16 +1004,16 @@ namespace pledit.CaseForm
 
             XmlDocument doc = new XmlDocument();
             doc.Load(sPrjPath);
-            string scc = "";
+            string sIndex = "";
 
             XmlNode xmln = doc.SelectSingleNode("project");
-            int vv = -1;
+            int nIndex = -1;
             XmlElement xmle1;
 
             
             XmlElement xmleFile = (XmlElement)xmln;
 
-            xmleFile.SetAttribute("Index", scc);
+            xmleFile.SetAttribute("Index", sIndex);
 
             // Every child of project is cast to XmlElement. Children without an Index are skipped,
             // and the first child with a matching Index wins. An empty string comes back when none
@@ -1022,11 +1022,11 @@ namespace pledit.CaseForm
             foreach (XmlNode n in al)
             {
                 xmle1 = (XmlElement)n;
-                scc = xmle1.GetAttribute("Index");
-                if (scc != null && scc != "")
+                sIndex = xmle1.GetAttribute("Index");
+                if (sIndex != null && sIndex != "")
                 {
-                    vv = Convert.ToInt16(scc);
-                    if (vv == nNodeFileIndex)
+                    nIndex = Convert.ToInt16(sIndex);
+                    if (nIndex == nNodeFileIndex)
                     {
                         sName = xmle1.GetAttribute("Name");
                         break;
