@@ -58,10 +58,6 @@ namespace pledit.CaseForm
             {
                 n_Class = -n_Class;  //降序
             }
-            else
-            {
-                n_Class = n_Class;
-            }
             return n_Class;
         }
     }
