@@ -18,8 +18,6 @@ namespace pledit.CaseObjects
                 sNodeName);
 
             
-            Link keplink = new Link();
-            keplink.ArrowDst.Style = ArrowStyle.None;
 
             // Type 0 draws a circle and any other value draws a rectangle. The Tag is always
             // BASICEVENT either way.
@@ -32,7 +30,6 @@ namespace pledit.CaseObjects
                 ndNode.Shape.Style = ShapeStyle.Rectangle;
             }
 
-            keplink.Selectable = false;
             ndNode.Tag = Constants.YtEventType.BASICEVENT;
             ndNode.Tooltip = sNote;
             // Level, Type and EnumIndex are stored as strings in the node properties and must be
