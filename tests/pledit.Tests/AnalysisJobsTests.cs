@@ -557,15 +557,21 @@ namespace pledit.Tests
                     Add(main, null, "T", 0);
                     Add(main, "T", "A", -1, "0.1");
                     Add(main, "T", "B", -1);
-                    bool opened = false;
-                    Ui.Answer<QuantityAnlyForm>(f => { opened = true; f.Close(); });
-                    Ui.Messages.Clear();
-                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
-                    Assert.False(opened);
-                    Assert.Contains(Ui.Messages, m => m.Contains("存在缺少概率数据的底事件") && m.Contains("B"));
+                    TopProbRefused(main, m => m.Contains("存在缺少概率数据的底事件") && m.Contains("B"));
                 }
                 finally { main.Close(); }
             });
+        }
+
+        // 定量计算 is refused: its dialog does not open, and a message says why.
+        private static void TopProbRefused(Mainform main, Predicate<string> message)
+        {
+            bool opened = false;
+            Ui.Answer<QuantityAnlyForm>(f => { opened = true; f.Close(); });
+            Ui.Messages.Clear();
+            Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
+            Assert.False(opened);
+            Assert.Contains(Ui.Messages, message);
         }
 
         // A middle event whose gate has no input, pasted under another event: the check names it once.
@@ -586,12 +592,7 @@ namespace pledit.Tests
                     Select("N");
                     Ui.Call(main, "toolStripButtonPaste_Click", null, EventArgs.Empty);
                     Tree().SetPrdState(1);
-                    bool opened = false;
-                    Ui.Answer<QuantityAnlyForm>(f => { opened = true; f.Close(); });
-                    Ui.Messages.Clear();
-                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
-                    Assert.False(opened);
-                    Assert.Contains(Ui.Messages, m => m.EndsWith("存在缺少底事件的基本事件：《M》"));
+                    TopProbRefused(main, m => m.EndsWith("存在缺少底事件的基本事件：《M》"));
                 }
                 finally { main.Close(); }
             });
@@ -608,12 +609,7 @@ namespace pledit.Tests
                 {
                     Add(main, null, "T", 6);
                     foreach (string ev in new[] { "A", "B", "C" }) Add(main, "T", ev, -1, "0.1");
-                    bool opened = false;
-                    Ui.Answer<QuantityAnlyForm>(f => { opened = true; f.Close(); });
-                    Ui.Messages.Clear();
-                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
-                    Assert.False(opened);
-                    Assert.Contains(Ui.Messages, m => m.Contains("存在表决常数不正确的表决门：《T》"));
+                    TopProbRefused(main, m => m.Contains("存在表决常数不正确的表决门：《T》"));
                 }
                 finally { main.Close(); }
             });
@@ -637,12 +633,7 @@ namespace pledit.Tests
                     Select("G");
                     Ui.Call(main, "PastEvent");
                     Tree().SetPrdState(1);
-                    bool opened = false;
-                    Ui.Answer<QuantityAnlyForm>(f => { opened = true; f.Close(); });
-                    Ui.Messages.Clear();
-                    Ui.Call(main, "menuItemTopProb_Click", null, EventArgs.Empty);
-                    Assert.False(opened);
-                    Assert.Contains(Ui.Messages, m => m.Contains("存在缺少概率数据的底事件：《D》"));
+                    TopProbRefused(main, m => m.Contains("存在缺少概率数据的底事件：《D》"));
                 }
                 finally { main.Close(); }
             });
