@@ -1020,10 +1020,11 @@ namespace pledit.CaseForm
                             if (m_dTimePoint == 0 || dConTriggerEventHappenTime < m_dTimePoint)
                             {
                                 nGateState = 1;
-                                // The loop starts at 1 because the first input is covered by the
-                                // trigger-time check above. The state is 1 when every later input
-                                // happened, and the time is the latest of their times.
-                                for (I = 1; I < nTotalOutLinkNum; I++)
+                                // The state is 1 when every input happened, the first one too:
+                                // it may be an event drawn in the state tables, which the
+                                // trigger-time check above does not see. The time is the latest
+                                // of their times.
+                                for (I = 0; I < nTotalOutLinkNum; I++)
                                 {
                                     nState = ltOutLinkState[I];
                                     if (nState == (int)EventStateTypeCode.evNGT)
