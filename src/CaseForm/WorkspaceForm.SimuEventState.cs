@@ -270,7 +270,6 @@ namespace pledit.CaseForm
 			ArrayList arlResults = new ArrayList();
 			int nNodeType=-1;
 			int nEventType=-1;
-			BaseEvenData baseEvent = new BaseEvenData();
 			string sDormProb = "";
 			int nLength = 0;
 			Hashtable htCollections = new Hashtable();
@@ -282,6 +281,7 @@ namespace pledit.CaseForm
 			int nTriggType = 0;
 			foreach(Node nd in WorkspaceCaseFlow.Nodes)
 			{
+				BaseEvenData baseEvent = new BaseEvenData();
 				if(nd.Properties["NodeType"].Value != null)
 				{
 					nNodeType=Convert.ToInt32(nd.Properties["NodeType"].Value);
