@@ -596,5 +596,91 @@ namespace pledit.Tests
 
         private static System.Drawing.RectangleF RectangleF(System.Collections.Generic.IEnumerable<Node> nodes) =>
             nodes.Select(n => n.Rect).Aggregate(System.Drawing.RectangleF.Union);
+
+        // T = OR(S, P): S = 顺序与门(condition K 0.2, A 0.5), P = priority AND(C 0.01, D 0.01). The
+        // simulation refuses the 顺序与门 beside a dynamic gate; once P is made an AND gate it runs
+        // with the tree still taken as dynamic: S needs K as well as A, T = 0.1 + 0.0001 (0.5 with
+        // K's state passed over).
+        [Fact]
+        public void MonteCarloOfASequentialAndLeftFromADynamicTreeNeedsItsCondition()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    Add(main, null, "T", 1);
+                    Add(main, "T", "S", 5, con: "K", conProb: "0.2");
+                    Add(main, "S", "A", -1, "0.5");
+                    Add(main, "T", "P", 9);
+                    Add(main, "P", "C", -1, "0.01");
+                    Add(main, "P", "D", -1, "0.01");
+                    Tree().SetPrdState(1);
+                    Ui.Messages.Clear();
+                    Ui.Call(main, "mnuSimulation_Click", null, EventArgs.Empty);
+                    Assert.Contains(Ui.Messages, m => m.Contains("《顺序与门》"));
+                    Select(null);
+                    Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "P").OutLinks[0].Dst.Selected = true;
+                    Ui.Answer<GateNodeProp>(f => { Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 0; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                    Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                    // σ ≈ 0.0021 for 20000 runs.
+                    Assert.InRange(SimulateBehindCheck(main, 20000), 0.092, 0.108);
+                }
+                finally { main.Close(); }
+            });
+        }
+
+        // Exponential or normal lives: T = AND(A, S), A of normal life (mean 100, variance 100)
+        // before S, a 子树 event for tree S = OR(B 0.0005, C 0.0005): S keeps its tree's life (mean
+        // 1000), not A's, so T's mean life is about 1000 (σ of the mean ≈ 22 for 2000 runs; 105
+        // with S drawn as A).
+        [Fact]
+        public void LifeTimeOfASonTreeEventAfterANormalLifeIsItsTreesLife()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(2);
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Select("T");
+                    Ui.Answer<EventProp>(f =>
+                    {
+                        Ui.Field<TextBox>(f, "tbName").Text = "A";
+                        Ui.Field<RadioButton>(f, "radioBottomEvent").Checked = true;
+                        Ui.Field<RadioButton>(f, "rbNormalFun").Checked = true;
+                        f.tbLifeAverage.Text = "100";
+                        f.tbLifeFangCha.Text = "100";
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(main, "AddEvent");
+                    Ui.Pump();
+                    Ui.Answer<NewFtaDlg>(f =>
+                    {
+                        Ui.Field<TextBox>(f, "txName").Text = "S";
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
+                    Ui.Pump();
+                    Add(main, null, "S", 1);
+                    Add(main, "S", "B", -1, "0.0005");
+                    Add(main, "S", "C", -1, "0.0005");
+                    Tree().Activate();
+                    Ui.Pump();
+                    Select("T");
+                    Ui.Answer<EventProp>(f =>
+                    {
+                        Ui.Field<TextBox>(f, "tbName").Text = "S";
+                        Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(main, "AddEvent");
+                    Ui.Pump();
+                    Ui.Messages.Clear();
+                    Assert.InRange(Convert.ToDouble(LifeTime(main, 2000, out _, out _)), 900, 1100);
+                }
+                finally { main.Close(); }
+            });
+        }
     }
 }
