@@ -785,6 +785,7 @@ namespace pledit.CaseForm
                     nLogicGateType = Convert.ToInt32(ndLink.Tag);
                     if (nLogicGateType != -1)
                     {
+                        nInputCount = ndParentNode.InLinks.Count;
                         continue;
                     }
                     //找到别名转移门： 要取得这个门结点的别名描述字符串（字母转换字典）
