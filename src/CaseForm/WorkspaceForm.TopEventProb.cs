@@ -159,11 +159,11 @@ namespace pledit.CaseForm
                         dProb = 1;
                         OutLinks = ndCurrGate.OutLinks;
                         // Only the first out link is used. The result is 1 minus that child's
-                        // value.
+                        // value; an unresolved child (-1) leaves -1.
                         Link ndOutLink = OutLinks[0];
                         ndTemp = ndOutLink.Dst;
                         dTemp = GetNodeProb(ndTemp, bStructureAux);
-                        dProb = 1 - dTemp;
+                        dProb = dTemp >= 0 ? 1 - dTemp : -1;
                         break;
                     }
                 case (int)Constants.YtLogicGateType.YTXORGATE:
