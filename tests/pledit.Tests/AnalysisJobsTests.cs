@@ -1112,5 +1112,49 @@ namespace pledit.Tests
                 finally { main.Close(); }
             });
         }
+
+        [Fact]
+        public void NotGateOverAnUnresolvedSonTreeGivesNoProbability()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // T = AND(A 0.5, N), N = 非门(S), S a 子树 event for tree S = OR of 13 inputs,
+                    // which is not combined (more than 12): S has no probability (-1), so
+                    // neither has N, not 1 - (-1) = 2, and the analysis fails instead of giving
+                    // T = 0.5 * 2 = 1.
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "A", -1, "0.5");
+                    Add(main, "T", "N", 2);
+                    Ui.Answer<NewFtaDlg>(f =>
+                    {
+                        Ui.Field<TextBox>(f, "txName").Text = "S";
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
+                    Ui.Pump();
+                    Add(main, null, "S", 1);
+                    for (int i = 1; i <= 13; i++) Add(main, "S", "B" + i, -1, "0.01");
+                    Tree().Activate();
+                    Ui.Pump();
+                    Select("N");
+                    Ui.Answer<EventProp>(f =>
+                    {
+                        Ui.Field<TextBox>(f, "tbName").Text = "S";
+                        Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(main, "AddEvent");
+                    Ui.Pump();
+                    Ui.Messages.Clear();
+                    List<string> rows = TopAndImportances(main);
+                    Assert.Equal("", rows?[0]);
+                    Assert.Contains("定量计算失败！", Ui.Messages);
+                }
+                finally { main.Close(); }
+            });
+        }
     }
 }
