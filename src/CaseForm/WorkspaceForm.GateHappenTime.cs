@@ -785,6 +785,8 @@ namespace pledit.CaseForm
                             }
                         }
                     }
+                    // An input counts as happened (1) once it has a time in either table.
+                    ltEventStateOrder.Add(htEventHappenTime.ContainsKey(sNodeName) || m_htEventHappenTimeList.ContainsKey(sNodeName) ? 1 : 0);
                     ++nEventNum;
                 }
 
@@ -884,6 +886,8 @@ namespace pledit.CaseForm
                         }
                         dSelfHappenTime = dMixTime;//考虑a ั b多出的时间；
                         break;
+                    // The output is the DecConst-th earliest time among the inputs that have
+                    // happened; an input without a time yet is left out.
                     case 6:
                         string sVOTNum = System.Convert.ToString(nodFun.Properties["DecConst"].Value);
                         int nVOTNum = 0;
