@@ -270,9 +270,6 @@ namespace pledit.CaseForm
 		private void btnSelNode_Click(object sender, System.EventArgs e)
 		{
 			frmNodeTree frm = new frmNodeTree();
-			// Picking a trigger from the tree marks it as a leaf. btnNew_Click sets this back to
-			// false for a newly created trigger.
-			this.m_bLeafTrigerNode = true;
 			frm.m_nSelType = 1;
 			frm.ShowDialog();
 			if(frm.m_bSelNode == true)
@@ -286,6 +283,9 @@ namespace pledit.CaseForm
 				bRepeatedNode = IfRepeatedNode(sNodeName);
 				if(bRepeatedNode==false)
 				{
+					// Picking a trigger from the tree marks it as a leaf. btnNew_Click sets this
+					// back to false for a newly created trigger.
+					this.m_bLeafTrigerNode = true;
 					txConNodeName.Text = frm.m_sSelNodeName;
 					m_nTriggerNodeIndex = frm.m_nSelNodeIndex;
 				}
