@@ -1119,8 +1119,11 @@ namespace pledit.DialogForm
             lbDecConst.Visible = false;
             btnSelNode.Visible = false;
 
-            // Re-enabled on every change because the transfer gates disable it below.
+            // Re-enabled and shown on every change because the transfer gates disable it and the
+            // same-transfer gate hides the name below.
             this.txConNodeName.Enabled = true;
+            labelEventName.Visible = true;
+            tbName.Visible = true;
             //顶事件  
             if (this.radioTopEvent.Checked)
             {
