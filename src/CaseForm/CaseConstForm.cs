@@ -160,9 +160,14 @@ namespace pledit.CaseForm
 
             if (rbEnum.Checked)
             {
-                // Both a type and a member must be selected. With either index at -1 the Items
-                // lookup throws.
+                // Both a type and a member must be selected. With either index at -1 the dialog
+                // stays open after the prompt.
                 int selectIndex = cbEnumType.SelectedIndex;
+                if (selectIndex < 0 || lbEnumItemList.SelectedIndex < 0)
+                {
+                    MessageBox.Show("请设置选项内容！");
+                    return;
+                }
                 string enumTypeStr = cbEnumType.GetItemText(cbEnumType.Items[selectIndex]);
 
                 selectIndex = lbEnumItemList.SelectedIndex;
