@@ -409,5 +409,56 @@ namespace pledit.Tests
                 Assert.Empty(Nodes());
             });
         }
+
+        [Fact]
+        public void ANewTriggerStaysNewWhenTheTreePickerIsCancelledOrRefused()
+        {
+            Run(main =>
+            {
+                // 新建 gives the trigger E; 选择 then cancelled, and 选择 of C (already in the list)
+                // refused: the gate is built with the new trigger E over C.
+                DrawTree(main);
+                Ui.Answer<TriggerEventForm>(f => { f.tbName.Text = "E"; f.tbProb.Text = "0.4"; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                Ui.Answer<frmNodeTree>(p => Ui.Field<Button>(p, "buttonCancel").PerformClick());
+                for (int i = 0; i < 2; i++)
+                    Ui.Answer<frmNodeTree>(p =>
+                    {
+                        Ui.Field<ListView>(p, "lvNodeList").Items.Cast<ListViewItem>().First(it => it.SubItems[1].Text == "C").Selected = true;
+                        Ui.Field<Button>(p, "btnConfirm").PerformClick();
+                    });
+                Ui.Answer<FuncRelGateForm>(f => f.BeginInvoke(new System.Action(() =>
+                {
+                    foreach (string button in new[] { "btnNew", "btnSelNode", "buttonAddNode", "btnSelNode", "buttonOK" })
+                        Ui.Field<Button>(f, button).PerformClick();
+                })));
+                Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+                Node fdep = Nodes().Single(n => Prop(n, "GateType") == "14");
+                Assert.Equal(new[] { "E", "C" }, fdep.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
+                Assert.Equal("0.4", Prop(fdep.OutLinks[0].Dst, "Prob"));
+                Assert.Equal("同被触发事件相同，选择无效！", Ui.Messages.Single());
+            });
+        }
+
+        [Fact]
+        public void TheEventNameComesBackWhenTheSameTransferGateIsLeft()
+        {
+            Run(main =>
+            {
+                // 相同转移门 hides the name; another gate picked after it shows the name again.
+                Add(main, null, "TOP", 1);
+                Select("TOP");
+                bool shown = false;
+                Ui.Answer<EventProp>(f => f.BeginInvoke(new System.Action(() =>
+                {
+                    ComboBox gate = Ui.Field<ComboBox>(f, "cbGateType");
+                    gate.SelectedIndex = 7;
+                    gate.SelectedIndex = 1;
+                    shown = Ui.Field<TextBox>(f, "tbName").Visible && Ui.Field<Label>(f, "labelEventName").Visible;
+                    Ui.Field<Button>(f, "btnCancel").PerformClick();
+                })));
+                Ui.Call(main, "AddEvent");
+                Assert.True(shown);
+            });
+        }
     }
 }
