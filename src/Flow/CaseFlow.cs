@@ -618,9 +618,11 @@ namespace pledit.Flow
                             // below it by the event height plus the separation. For instance, with
                             // event width 120 and gate width 40, a parent at x=100 gives x = 100 +
                             // 60 - 20 = 140. This assumes the gate has at least one in-link and
-                            // takes the first one's origin as the parent.
+                            // takes the first one's origin as the parent, whose Level the gate
+                            // takes.
                             Size sz = new Size(Constants.YT_GATE_NODE_WIDTH, Constants.YT_GATE_NODE_HEIGHT);
                             nPara = node.InLinks[0].Org;
+                            nLevel = System.Convert.ToInt32(nPara.Properties["Level"].Value);
                             Point pt = new Point((int)(nPara.Location.X) + Constants.YT_EVENT_NODE_WIDTH / 2 - Constants.YT_GATE_NODE_WIDTH / 2,
                                 (int)(nPara.Location.Y) + Constants.YT_EVENT_NODE_HEIGHT + Constants.YT_EVENT_GATE_SEP);
                             Rectangle nRect = new Rectangle(pt, sz);
