@@ -460,5 +460,29 @@ namespace pledit.Tests
                 Assert.True(shown);
             });
         }
+
+        [Fact]
+        public void ChangingAGateTypeKeepsTheLevelOfItsEvent()
+        {
+            Run(main =>
+            {
+                // M1's AND gate made a 顺序与门, 表决门, 优先与门 and 顺序相关门 in turn: the gate keeps M1's level.
+                DrawTree(main);
+                foreach (int type in new[] { 5, 6, 9, 10 })
+                {
+                    Select(null);
+                    Gate("M1").Selected = true;
+                    Ui.Answer<GateNodeProp>(f =>
+                    {
+                        Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = type;
+                        if (type == 5) { Ui.Field<TextBox>(f, "txConNodeName").Text = "K"; Ui.Field<TextBox>(f, "txConNodeProb").Text = "0.5"; }
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                    Assert.Equal(type.ToString(), Prop(Gate("M1"), "GateType"));
+                    Assert.Equal(Prop(Find("M1"), "Level"), Prop(Gate("M1"), "Level"));
+                }
+            });
+        }
     }
 }
