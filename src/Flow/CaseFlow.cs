@@ -1688,8 +1688,8 @@ namespace pledit.Flow
                 frm.ShowDialog();
                 // When the form returns state 1, all out-link destinations and the gate are
                 // removed, as one undo step with the rebuild. Each removal takes its link out of
-                // parentOutLinks, so the first link is read each time. The gate is found by the
-                // index taken at entry, and the gate is rebuilt as 添加功能相关门 builds it.
+                // parentOutLinks, so the first link is read each time. The gate taken at entry is
+                // then removed, and the gate is rebuilt as 添加功能相关门 builds it.
                 if (1 == frm.m_nState)
                 {
                     Node ndTmp = null;
@@ -1700,7 +1700,7 @@ namespace pledit.Flow
                         ndTmp = parentOutLinks[0].Dst;
                         this.Nodes.Remove(ndTmp);
                     }
-                    this.Nodes[nSel].Remove();
+                    ndSel.Remove();
                     List<int> lstTriggeredIndexs = frm.m_lTriggeredNodeIndexList;
                     int nTriggerIndex = frm.m_nTriggerNodeIndex;
                     if (frm.m_bLeafTrigerNode)
