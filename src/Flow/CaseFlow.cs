@@ -1689,10 +1689,13 @@ namespace pledit.Flow
                 // When the form returns state 1, all out-link destinations and the gate are
                 // removed, as one undo step with the rebuild. Each removal takes its link out of
                 // parentOutLinks, so the first link is read each time. The gate taken at entry is
-                // then removed, and the gate is rebuilt as 添加功能相关门 builds it.
+                // then removed, and the gate is rebuilt as 添加功能相关门 builds it. The picked
+                // events are held as nodes meanwhile: the removals move the index of later nodes.
                 if (1 == frm.m_nState)
                 {
                     Node ndTmp = null;
+                    List<Node> lstPickedNodes = frm.m_lTriggeredNodeIndexList.ConvertAll(n => this.Nodes[n]);
+                    Node ndPickedTrigger = frm.m_bLeafTrigerNode ? this.Nodes[frm.m_nTriggerNodeIndex] : null;
                     this.BeginAction(1005);
                     i = 0;
                     for (; i < nCount; i++)
@@ -1701,8 +1704,8 @@ namespace pledit.Flow
                         this.Nodes.Remove(ndTmp);
                     }
                     ndSel.Remove();
-                    List<int> lstTriggeredIndexs = frm.m_lTriggeredNodeIndexList;
-                    int nTriggerIndex = frm.m_nTriggerNodeIndex;
+                    List<int> lstTriggeredIndexs = lstPickedNodes.ConvertAll(nd => nd.Index);
+                    int nTriggerIndex = ndPickedTrigger != null ? ndPickedTrigger.Index : frm.m_nTriggerNodeIndex;
                     if (frm.m_bLeafTrigerNode)
                     {
                         pledit.FormToolUtils.MenuStripAndToolbarUtils.CreateFuncRelGate(nTriggerIndex, lstTriggeredIndexs);

@@ -484,5 +484,29 @@ namespace pledit.Tests
                 }
             });
         }
+
+        [Fact]
+        public void ModifyingAFunctionalDependencyGateTakesAnEventAddedAfterIt()
+        {
+            Run(main =>
+            {
+                // X, drawn after the FDEP gate, is picked as a second triggered event.
+                DrawTree(main);
+                AddFdep(main);
+                Add(main, "M1", "X", -1, "0.4");
+                Select("FDEP");
+                Ui.Answer<FuncRelGateForm>(f =>
+                {
+                    ListViewItem row = new ListViewItem("2");
+                    row.SubItems.Add("X");
+                    row.Tag = Find("X").Index;
+                    Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                    Ui.Field<Button>(f, "buttonOK").PerformClick();
+                });
+                Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                Node fdep = Nodes().Single(n => Prop(n, "GateType") == "14");
+                Assert.Equal(new[] { "A", "C", "X" }, fdep.OutLinks.Cast<Link>().Select(l => l.Dst.Text).ToArray());
+            });
+        }
     }
 }
