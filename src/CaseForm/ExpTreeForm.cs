@@ -186,7 +186,8 @@ namespace pledit.CaseForm
             int nTempX = 0;
             int nHaveAnce = -1;
             // Level is read from the string property set when the node was created. nType 0
-            // selects the same-level nodes left of ndCurrNode, and 1 those right of it. They are
+            // selects the same-level nodes left of ndCurrNode, and 1 those right of it, among
+            // those that share an ancestor with it (GetNodePart gives -1 for the others). They are
             // compared with the X taken here, before any move. Returns the number of nodes moved.
             nLevel = Convert.ToInt32(ndCurrNode.Properties["Level"].Value);
             nCurrNodeX = Convert.ToInt32(ndCurrNode.Location.X);
@@ -199,6 +200,7 @@ namespace pledit.CaseForm
                     nLocalLevel = Convert.ToInt32(ndItem.Properties["Level"].Value);
                     if (nLocalLevel == nLevel)
                     {
+                        nHaveAnce = this.GetNodePart(ndCurrNode, ndItem).nPart;
                         if (nHaveAnce >= 0)
                         {
                             nTempX = Convert.ToInt32(ndItem.Location.X);
