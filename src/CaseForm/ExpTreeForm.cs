@@ -1311,9 +1311,10 @@ namespace pledit.CaseForm
             // Level 0 marks a root, and each child gets its parent's level plus one.
             ndBaseEvent.Properties["Level"].Value = "0";
             AddFlowExp.Nodes.Add(ndBaseEvent);
-            // GetNewExpName does not advance m_nMaxExpSeq. While it is unchanged, a second click
-            // gets the same name, and Hashtable.Add below throws ArgumentException.
+            // GetNewExpName does not advance m_nMaxExpSeq, so it is advanced here and the next click
+            // gets the next name.
             string sNewExpName = GetNewExpName();
+            m_nMaxExpSeq++;
             this.ltExp.Items.Add(sNewExpName);
             // The first list entry is always selected.
             this.ltExp.SelectedIndex = 0;
