@@ -1273,9 +1273,8 @@ namespace pledit.CaseForm
             if (sNewName != sOldName)
             {
                 // Renaming moves the entry to the new key. Only an entry found under the old name
-                // is renamed. Hashtable.Add throws ArgumentException if another expression already
-                // uses sNewName.
-                if (this.m_htExpList.ContainsKey(sOldName))
+                // is renamed, and only to a name no other expression uses.
+                if (this.m_htExpList.ContainsKey(sOldName) && !this.m_htExpList.ContainsKey(sNewName))
                 {
                     YtExpData ytTempExp = (YtExpData)m_htExpList[sOldName];
                     ytTempExp.sName = sNewName;
