@@ -377,9 +377,9 @@ namespace pledit.FormToolUtils
                 nodeCurrent = nodeCurrent.Parent;
             }
 
-            // The new node gets the current index, and the project counter is then advanced to
-            // nCurrFileIndex + 1.
-            TreeNode fileNode = ExpTreeNodeUtils.CreateFileNode(nodeCurrent, null, nCurrFileIndex,m_sPrjFolder);
+            // The new node gets nCurrFileIndex + 1, the same value the project counter is then
+            // advanced to.
+            TreeNode fileNode = ExpTreeNodeUtils.CreateFileNode(nodeCurrent, null, nCurrFileIndex + 1,m_sPrjFolder);
             string flowName = fileNode.Name;
 
             CEFile.CreateFile(flowName);

@@ -288,9 +288,9 @@ namespace pledit.FormToolUtils
 			{
 				selNode = selNode.Parent;
 			}
-			TreeNode fileNode = TreeNodeUtils.CreateFileNode(selNode,null,nFileIndex); // Create file treeNode.
+			TreeNode fileNode = TreeNodeUtils.CreateFileNode(selNode,null,nFileIndex+1); // Create file treeNode.
 			CEFile.CreateFile(fileNode.Name);
-			// Advances the project's file counter past the index just used.
+			// Advances the project's file counter to the index just used.
 			ProjectInfo.Instance.solutionExplorer.UpdatePrjCurrFileIndex(nFileIndex+1,fileNode.Name);
 			// create new form.
 			WorkspaceForm form = new WorkspaceForm();
