@@ -421,7 +421,12 @@ namespace pledit.CaseForm
                                     }
                                 }
                             }
-                            htNodesList.Add(strNodeName,dProb);
+                            // A negated event counts with its probability of not failing.
+                            if (yStcYtProNode.nState == 1)
+                            {
+                                dProb = 1 - dProb;
+                            }
+                            htNodesList.Add(strNodeName, yStcYtProNode.nState);
                             //累计
                             if ((i == 0) && (j == 0))
                             {
@@ -432,6 +437,12 @@ namespace pledit.CaseForm
                                 dVal *= dProb;
                             }
 
+                        }
+                        else if (Convert.ToInt32(htNodesList[strNodeName]) != yStcYtProNode.nState)
+                        {
+                            // The event is wanted failed in one set and not failed in another,
+                            // so these sets never occur together.
+                            dVal = 0;
                         }
                     }
                     else//虚事件
