@@ -2300,6 +2300,9 @@ namespace pledit.CaseForm
                         }
                         else//找到虚节点
                         {
+                            ynVirData = GetVirtualNodeData(yStcYtProNode.nNodeIndex - 10000); //虚事件基本信息
+                            strName = ynVirData.sName;
+                            dProb = ynVirData.dProb;
                             if (!m_htNameSet.ContainsKey(strName))
                             {
                                 strSimpName = "C" + m_htNameSet.Count;
@@ -2307,39 +2310,23 @@ namespace pledit.CaseForm
                                 ltEventList.Add(strName);
                                 bedData.sWholeName = strName;
                                 bedData.sSimpleName = strSimpName;
+                                bedData.dProb = dProb;
+
+                                bedData.nConIndex = htEventTable.Count;
+                                bedData.dDormProb = 0;
+                                bedData.dLamda = -1;
+                                bedData.dDormLifeAverage = -1;
+                                bedData.dDormLifeFangCha = -1;
+
+                                bedData.dLifeAverage = -1;
+                                bedData.dLifeFangCha = -1;
+                                bedData.nDistributeFun = 0;
+                                bedData.dDormLamda = -1;
+                                htEventTable.Add(strName, bedData);
                             }
                             else
                             {
-                                ynVirData = GetVirtualNodeData(yStcYtProNode.nNodeIndex - 10000); //虚事件基本信息
-                                strName = ynVirData.sName;
-                                dProb = ynVirData.dProb;
-
-                                if (!m_htNameSet.ContainsKey(strName))
-                                {
-                                    strSimpName = "C" + m_htNameSet.Count;
-                                    m_htNameSet.Add(strName, strSimpName);
-                                    ltEventList.Add(strName);
-                                    bedData.sWholeName = strName;
-                                    bedData.sSimpleName = strSimpName;
-                                    bedData.dProb = dProb;
-
-                                    bedData.nConIndex = htEventTable.Count;
-                                    bedData.dDormProb = 0;
-                                    bedData.dLamda = -1;
-                                    bedData.dDormLifeAverage = -1;
-                                    bedData.dDormLifeFangCha = -1;
-
-                                    bedData.dLifeAverage = -1;
-                                    bedData.dLifeFangCha = -1;
-                                    bedData.nDistributeFun = 0;
-                                    bedData.dDormLamda = -1;
-                                    htEventTable.Add(strName, bedData);
-                                }
-                                else
-                                {
-                                    strSimpName = Convert.ToString(m_htNameSet[strName]);
-                                }
-
+                                strSimpName = Convert.ToString(m_htNameSet[strName]);
                             }
                         }
                         if (nState == 1)
