@@ -329,7 +329,8 @@ namespace pledit.CaseForm
                 else
                 {
                     WorkspaceForm wsf = new WorkspaceForm();
-                    wsf.Text = sPath;
+                    wsf.Text = tn.Text;
+                    wsf.Name = sPath;
                     wsf.m_nDataMode = ProjectInfo.Instance.m_nDataMode;
                     ProjectInfo.Instance.workspaceList.Add(wsf);
                     wsf.Show(ProjectInfo.Instance.mainForm.getDockPanel(), DockState.Document);
