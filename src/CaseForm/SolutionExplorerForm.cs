@@ -463,6 +463,14 @@ namespace pledit.CaseForm
             {
                 sNewLabel = e.Label;
 
+                // An empty label cancels the edit without reopening the editor.
+                if (sNewLabel.Length == 0)
+                {
+                    MessageBox.Show("名称不能为空!");
+                    e.CancelEdit = true;
+                    return;
+                }
+
                 // Any space rejects the name. This check comes before the invalid-character test.
                 endIndex = sNewLabel.IndexOf(' ');
                 if (endIndex < 0)
