@@ -979,8 +979,8 @@ namespace pledit.CaseForm
         {
             int nCount = 0;
 
-            // Counts top-level nodes minus one: 0 with only the root, and -1 for an empty tree.
-            nCount = solutionExplorerTreeView.Nodes.Count - 1;
+            // Counts the nodes below the root: 0 with only the root, and -1 for an empty tree.
+            nCount = solutionExplorerTreeView.GetNodeCount(true) - 1;
             return nCount;
         }
 

@@ -933,7 +933,8 @@ namespace pledit.CaseForm
         public int GetTreeCount()
         {
             int nTreeCount = 0;
-            nTreeCount = solutionExplorerTreeView.Nodes.Count - 1;
+            // Every node below the project root is a tree.
+            nTreeCount = solutionExplorerTreeView.GetNodeCount(true) - 1;
           
 
             return nTreeCount;
