@@ -1156,5 +1156,49 @@ namespace pledit.Tests
                 finally { main.Close(); }
             });
         }
+
+        // T = OR(M1, M2), M1 = AND(A 0.3, N), N = 非门(B 0.4), and M2 = AND(C 0.5, X) with B pasted
+        // under X.
+        private static void NotGateAndRepeatedB(Mainform main, int xGate)
+        {
+            Add(main, null, "T", 1);
+            Add(main, "T", "M1", 0);
+            Add(main, "M1", "A", -1, "0.3");
+            Add(main, "M1", "N", 2);
+            Add(main, "N", "B", -1, "0.4");
+            Add(main, "T", "M2", 0);
+            Add(main, "M2", "C", -1, "0.5");
+            if (xGate >= 0) Add(main, "M2", "N2", xGate);
+            Select("B");
+            Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+            Select(xGate >= 0 ? "N2" : "M2");
+            Ui.Call(main, "PastEvent");
+        }
+
+        [Fact]
+        public void RepeatedEventUnderANotGateCountsAsNotFailed()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                try
+                {
+                    // X = 非门 N2: A;(B) and C;(B), T = 0.6 (1 - 0.7 * 0.5) = 0.39.
+                    NotGateAndRepeatedB(main, 2);
+                    Assert.Equal(new[] { "A;(B)=0.18", "C;(B)=0.3" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal("0.39", TopAndImportances(main)[0]);
+                }
+                finally { main.Close(); }
+                main = NewProject(0);
+                try
+                {
+                    // X = M2 itself: A;(B) and C;B never occur together, T = 0.18 + 0.2 = 0.38.
+                    NotGateAndRepeatedB(main, -1);
+                    Assert.Equal(new[] { "A;(B)=0.18", "C;B=0.2" }, CutSetsOfTheRegisteredTree(main).ToArray());
+                    Assert.Equal("0.38", TopAndImportances(main)[0]);
+                }
+                finally { main.Close(); }
+            });
+        }
     }
 }

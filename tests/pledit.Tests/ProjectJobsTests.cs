@@ -294,5 +294,51 @@ namespace pledit.Tests
                 finally { main.Close(); }
             });
         }
+
+        [Fact]
+        public void EmptyTreeOpenedFromTheMenuAndAnEmptyProjectName()
+        {
+            string dir = NewFolder();
+            Ui.Run(() =>
+            {
+                Mainform main = Start();
+                try
+                {
+                    NewProject(main, dir, "pump");
+                    TreeView tv = ProjectInfo.Instance.solutionExplorer.getSolutionExplorerTreeView();
+                    tv.SelectedNode = tv.Nodes[0];
+                    Ui.Answer<NewFtaDlg>(f =>
+                    {
+                        Ui.Field<TextBox>(f, "txName").Text = "motor";
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(ProjectInfo.Instance.solutionExplorer, "AddNewFile_Click", null, EventArgs.Empty);
+
+                    // Explorer > 打开 on the new tree, its file empty: the window takes the tree's
+                    // name, so a double click on it finds that window instead of opening another.
+                    tv.SelectedNode = ExplorerNode("motor");
+                    Ui.Call(ProjectInfo.Instance.solutionExplorer, "OpenFile_Click", null, EventArgs.Empty);
+                    Ui.Pump();
+                    System.Drawing.Rectangle b = ExplorerNode("motor").Bounds;
+                    Ui.Call(ProjectInfo.Instance.solutionExplorer, "solutionExplorerTreeView_MouseDoubleClick", tv,
+                        new MouseEventArgs(MouseButtons.Left, 2, b.X + b.Width / 2, b.Y + b.Height / 2, 0));
+                    Ui.Pump();
+                    Assert.Equal(new[] { "pump", "motor" }, ProjectInfo.Instance.workspaceList.Select(w => w.Text).ToArray());
+
+                    // Rename the project to nothing: refused, its file and name stay.
+                    int seen = Ui.Messages.Count;
+                    tv.SelectedNode = tv.Nodes[0];
+                    Ui.Call(main, "menuItemFileChangeName_Click", null, EventArgs.Empty);
+                    Ui.Field<TextBox>(tv, "edit_text_box").Text = "";
+                    tv.Nodes[0].EndEdit(false);
+                    Ui.Pump();
+                    tv.Nodes[0].EndEdit(true);
+                    Assert.Equal(new[] { "名称不能为空!" }, Ui.Messages.Skip(seen).ToArray());
+                    Assert.True(File.Exists(Path.Combine(dir, "pump", "pump.pl")));
+                    Assert.Equal("pump", ProjectInfo.Instance.solutionName);
+                }
+                finally { main.Close(); }
+            });
+        }
     }
 }
