@@ -212,8 +212,10 @@ namespace pledit.CaseForm
             int nMainPartNum = 0;
 
             string sSpareGateItems = "";
-            // Cleared first so that the FDEP table holds only this tree's gates.
+            // Cleared first so that the FDEP table holds only this tree's gates, and m_bDynTree
+            // so that it is set below only by this tree's dynamic gates.
             m_htFdepTable.Clear();
+            m_bDynTree = false;
             foreach (Alrerel.Graph.Node nd in WorkspaceCaseFlow.Nodes)
             {
                 if (nd.Properties["NodeType"].Value != null)
@@ -237,9 +239,7 @@ namespace pledit.CaseForm
                             if (nGateType >= 9)
                             {
                                 bDynTree = true;
-                                // This method only ever sets m_bDynTree to true, so the flag stays
-                                // set across calls. m_bHaveDynGate is assigned at the end from
-                                // this tree alone.
+                                // m_bHaveDynGate is assigned at the end from this tree alone.
                                 m_bDynTree = true;
                             }
                             Alrerel.Graph.Node.LinksCollection outlkCollection = nd.OutLinks;

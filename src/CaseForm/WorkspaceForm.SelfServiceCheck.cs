@@ -214,6 +214,8 @@ namespace pledit.CaseForm
             {
                 m_htFdepTable.Clear();
             }
+            // Cleared as well, and set again below by a dynamic gate.
+            m_bDynTree = false;
 
             // m_bHaveMultiCauseEvent and the count are only ever set here, never reset. A tree
             // with no repeated events keeps whatever an earlier call stored.

@@ -99,9 +99,11 @@ namespace pledit.CaseForm {
 				m_bHaveMultiCauseEvent = true;
 			}
 
-			// Rebuilt on every check, so entries from an earlier run never survive. m_bDynTree,
-			// m_bHaveMultiCauseEvent and m_bIfStaticDynTree are only ever moved one way in this
-			// method and must be reset before it runs.
+			// Rebuilt on every check, so entries from an earlier run never survive. m_bDynTree is
+			// cleared too and set again below by a dynamic gate. m_bHaveMultiCauseEvent and
+			// m_bIfStaticDynTree are only ever moved one way in this method and must be reset
+			// before it runs.
+			m_bDynTree = false;
 			if(m_htFdepTable!=null)
 			{
 				m_htFdepTable.Clear();
