@@ -219,9 +219,10 @@ namespace pledit.CaseForm
         /// <summary>
         /// The draws take each event's rate from dProb and its dormant rate from dDormProb. In rate
         /// mode these are the failure rates; in probability mode, the rates that give the
-        /// probabilities at the probability time point; a normal life distribution takes 1 / life
-        /// mean (its own time is drawn by GetOwnHappenTime). An event with no rate (sub-tree events)
-        /// is left at 0 or below and goes to SimuSpecTreeHapStateAndOccTime.
+        /// probabilities at the probability time point, as in every mode for the condition event of
+        /// a 禁门 or 顺序与门 (dLamda -100, its 触发概率 in dProb); a normal life distribution takes
+        /// 1 / life mean (its own time is drawn by GetOwnHappenTime). An event with no rate
+        /// (sub-tree events) is left at 0 or below and goes to SimuSpecTreeHapStateAndOccTime.
         /// </summary>
         private void SetEventRates(ArrayList alEvent, int nDataMode)
         {
@@ -229,7 +230,7 @@ namespace pledit.CaseForm
             for (int i = 0; i < alEvent.Count; ++i)
             {
                 BaseEvenData eventdata = (BaseEvenData)alEvent[i];
-                if (nDataMode == 0)
+                if (nDataMode == 0 || eventdata.dLamda == -100)
                 {
                     eventdata.dProb = -Math.Log(1 - eventdata.dProb) / dProbTimePoint;
                     eventdata.dDormProb = -Math.Log(1 - eventdata.dDormProb) / dProbTimePoint;

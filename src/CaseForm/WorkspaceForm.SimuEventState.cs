@@ -347,10 +347,12 @@ namespace pledit.CaseForm
 								{
 								    lk1 = ndCurr.OutLinks[0];
 									// The event is the first output of a LOG4/LOG5 gate, and it is
-									// flagged by the marker value -100 in dLamda.
+									// flagged by the marker value -100 in dLamda. It carries its
+									// 触发概率 in dProb in every data mode (SetEventRates).
 									if(lk1 == lk2)
 									{
 										baseEvent.dLamda = -100;
+										baseEvent.dProb = Convert.ToDouble((nd.Properties["Prob"]).Value);
 									}
 								}
 
