@@ -1200,5 +1200,46 @@ namespace pledit.Tests
                 finally { main.Close(); }
             });
         }
+
+        // T = OR(A 0.2, B 0.3, M), M = priority AND(A, C 0.4), A pasted under M, checked by 结构重要度
+        // (refused) or 综合分析; then M's gate is made an AND gate: the tree is static again, and
+        // 定量分析 and 综合分析 give T = A or B = 0.44 (taken as dynamic: the cut sets' plain sum 0.5).
+        [Fact]
+        public void GateMadeStaticAfterACheckLeavesTheTreeStatic()
+        {
+            foreach (bool synthesis in new[] { false, true })
+            {
+                Ui.Run(() =>
+                {
+                    Mainform main = NewProject(0);
+                    try
+                    {
+                        Add(main, null, "T", 1);
+                        Add(main, "T", "A", -1, "0.2");
+                        Add(main, "T", "B", -1, "0.3");
+                        Add(main, "T", "M", 9);
+                        Select("A");
+                        Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                        Select("M");
+                        Ui.Call(main, "PastEvent");
+                        Add(main, "M", "C", -1, "0.4");
+                        Tree().SetPrdState(1);
+                        if (synthesis) SimulationJobsTests.SynthesisReport(main, f => Ui.Field<CheckBox>(f, "cbTopProbSimn").Checked = false);
+                        else Ui.Call(main, "menuItemStructImpo_Click_1", null, EventArgs.Empty);
+                        Select(null);
+                        Tree().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "M").OutLinks[0].Dst.Selected = true;
+                        Ui.Answer<GateNodeProp>(f => { Ui.Field<ComboBox>(f, "cbGateType").SelectedIndex = 0; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                        Ui.Call(main, "menuItemModifyNode_Click", null, EventArgs.Empty);
+                        if (synthesis) Assert.Contains("发生概率：0.44", SimulationJobsTests.SynthesisReport(main, f =>
+                        {
+                            Ui.Field<CheckBox>(f, "cbTopProbSimn").Checked = false;
+                            Ui.Field<CheckBox>(f, "cbTopProb").Checked = true;
+                        }));
+                        else Assert.Equal("0.44", TopAndImportances(main)?[0]);
+                    }
+                    finally { main.Close(); }
+                });
+            }
+        }
     }
 }

@@ -599,8 +599,8 @@ namespace pledit.Tests
 
         // T = OR(S, P): S = 顺序与门(condition K 0.2, A 0.5), P = priority AND(C 0.01, D 0.01). The
         // simulation refuses the 顺序与门 beside a dynamic gate; once P is made an AND gate it runs
-        // with the tree still taken as dynamic: S needs K as well as A, T = 0.1 + 0.0001 (0.5 with
-        // K's state passed over).
+        // with the tree taken as static: S needs K as well as A, T = 0.1 + 0.0001 (0.5 with K's
+        // state passed over).
         [Fact]
         public void MonteCarloOfASequentialAndLeftFromADynamicTreeNeedsItsCondition()
         {
