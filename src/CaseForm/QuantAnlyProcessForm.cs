@@ -121,6 +121,10 @@ namespace pledit.CaseForm
 
         public int m_nFileIndex;
         /// <summary>
+        /// The tree whose cut sets are computed: their node indexes are looked up in it.
+        /// </summary>
+        public WorkspaceForm m_wfCurrSpace;
+        /// <summary>
         /// The cut sets used are in the entry at key Count-1.
         /// </summary>
         public Hashtable m_htMinCurSet;
@@ -319,10 +323,9 @@ namespace pledit.CaseForm
         {
             YtSimuNodeData ynVirData = new YtSimuNodeData(); //虚事件基本信息
             ynVirData.sName = "";
-            string sName = ProjectInfo.Instance.m_sCurrActivedTreeName;
             foreach (WorkspaceForm w in ProjectInfo.Instance.workspaceList)
             {
-                if (w.IsActivated||sName==w.Text)
+                if (w == m_wfCurrSpace)
                 {
                     ynVirData = w.GetVirualNodeDataByIndex(nNodeIndex);
                     break;
@@ -2115,10 +2118,9 @@ namespace pledit.CaseForm
         {
             Node pNode=null;
 
-            string sName = ProjectInfo.Instance.m_sCurrActivedTreeName;
             foreach (WorkspaceForm w in ProjectInfo.Instance.workspaceList)
             {
-                if (w.IsActivated||sName==w.Text)
+                if (w == m_wfCurrSpace)
                 {
                     pNode = w.WorkspaceCaseFlow.Nodes[nNodeIndex];
                     break;

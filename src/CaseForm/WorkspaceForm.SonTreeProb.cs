@@ -1125,6 +1125,7 @@ namespace pledit.CaseForm
             qtComForm.m_htMinCurSet = htMinCurSet;
             qtComForm.m_nDataMode = m_nDataMode;
             qtComForm.m_nFileIndex = m_nFileIndex;
+            qtComForm.m_wfCurrSpace = this;
             qtComForm.m_htSpareList = m_htSparePartList;
             qtComForm.m_dTopEventProb = dTopEventProb;
             qtComForm.m_htMiddleEventProbList = m_htMiddleEventProbList;

@@ -28,6 +28,7 @@ namespace pledit.CaseForm
             quantAnylyPro.m_nCutSetType = 1;
             quantAnylyPro.m_nDataMode = m_nDataMode;
             quantAnylyPro.m_nFileIndex = m_nFileIndex;
+            quantAnylyPro.m_wfCurrSpace = this;
             quantAnylyPro.m_htSimuNodeList = m_htSimuNodeList;
             quantAnylyPro.m_htSpareList = htSpareList;
             quantAnylyPro.m_dTimePoint = m_dTimePoint;
@@ -506,6 +507,7 @@ namespace pledit.CaseForm
             quantAnylyPro.m_htMinCurSet = htMinCurSet;
             quantAnylyPro.m_nDataMode = m_nDataMode;
             quantAnylyPro.m_nFileIndex = m_nFileIndex;
+            quantAnylyPro.m_wfCurrSpace = this;
             quantAnylyPro.m_htSimuNodeList = htSimuNodeList;
             quantAnylyPro.m_htMiddleEventProbList = m_htMiddleEventProbList;
             quantAnylyPro.m_htSpareList = m_htSparePartList;
