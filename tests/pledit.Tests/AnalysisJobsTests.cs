@@ -1241,5 +1241,54 @@ namespace pledit.Tests
                 });
             }
         }
+
+        // T = AND(E 0.5, S), S a 子树 event for tree S = OR(A 0.2, B 0.3, M), M = AND(A, C 0.4) with
+        // A pasted under M: S = A or B = 0.44 and T = 0.5 * 0.44 = 0.22. A progress dialog still
+        // open after 30 s (its worker stopped) is closed, so the test fails instead of hanging.
+        [Fact]
+        public void SonTreeWithARepeatedEventTakesItsTreesTopProbability()
+        {
+            Ui.Run(() =>
+            {
+                Mainform main = NewProject(0);
+                System.Windows.Forms.Timer stop = new System.Windows.Forms.Timer { Interval = 30000 };
+                stop.Tick += (s, e) => { stop.Stop(); foreach (Form f in Application.OpenForms.OfType<QuantAnlyProcessForm>().ToList()) f.Close(); };
+                try
+                {
+                    Add(main, null, "T", 0);
+                    Add(main, "T", "E", -1, "0.5");
+                    Ui.Answer<NewFtaDlg>(f =>
+                    {
+                        Ui.Field<TextBox>(f, "txName").Text = "S";
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
+                    Ui.Pump();
+                    Add(main, null, "S", 1);
+                    Add(main, "S", "A", -1, "0.2");
+                    Add(main, "S", "B", -1, "0.3");
+                    Add(main, "S", "M", 0);
+                    Select("A");
+                    Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                    Select("M");
+                    Ui.Call(main, "PastEvent");
+                    Add(main, "M", "C", -1, "0.4");
+                    Tree().Activate();
+                    Ui.Pump();
+                    Select("T");
+                    Ui.Answer<EventProp>(f =>
+                    {
+                        Ui.Field<TextBox>(f, "tbName").Text = "S";
+                        Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
+                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                    });
+                    Ui.Call(main, "AddEvent");
+                    Ui.Pump();
+                    stop.Start();
+                    Assert.Equal("0.22", TopAndImportances(main)?[0]);
+                }
+                finally { stop.Dispose(); main.Close(); }
+            });
+        }
     }
 }
