@@ -1597,6 +1597,7 @@ namespace pledit.CaseForm
             string strName = "";
 
             TreeAnlyUtil yssTreeAnlyUtil = new TreeAnlyUtil();
+            yssTreeAnlyUtil.m_wfCurrSpace = m_wfCurrSpace;
             lsProcessCutSetList = yAnlyProLevelNodeSet.lsProcessCutSetList;
             nLen = lsProcessCutSetList.Count;
 
@@ -1676,7 +1677,7 @@ namespace pledit.CaseForm
                     // in a loop.
                     SimplizeWholeSetBySpecList(cslData, 0);
                     nSeqCount = m_ltAllCutSetEventList.Count;
-                    WorkspaceForm wfCurrSpace = FormUtils.GetWorkspaceByTreeName(ProjectInfo.Instance.m_sCurrActivedTreeName);
+                    WorkspaceForm wfCurrSpace = m_wfCurrSpace;
                     HashSet<string> hsCountedChainList = new HashSet<string>();
                     for (nNum = 0; nNum < nSeqCount; nNum++)
                     {
@@ -2001,7 +2002,7 @@ namespace pledit.CaseForm
                 }
                 // A triggered event fails at the earlier of its own failure and its FDEP
                 // trigger's, so the trigger's rate adds to its own.
-                dLamda -= Math.Log(1 - FormUtils.GetWorkspaceByTreeName(ProjectInfo.Instance.m_sCurrActivedTreeName).GetFdepTriggerProb(strName)) / m_dTimePoint;
+                dLamda -= Math.Log(1 - m_wfCurrSpace.GetFdepTriggerProb(strName)) / m_dTimePoint;
                 htLambdaList.Add(strName, dLamda);
             }
             return htLambdaList;

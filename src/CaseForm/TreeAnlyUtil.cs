@@ -18,6 +18,11 @@ namespace pledit.CaseForm
     public class TreeAnlyUtil
     {
         public static Alrerel.Graph.TalGraph.NodesCollection m_ltNodeList = null;
+        /// <summary>
+        /// The tree whose cut sets are read: their node indexes are looked up in it; without it,
+        /// in the active tree.
+        /// </summary>
+        public WorkspaceForm m_wfCurrSpace;
         //临时变量
         private Hashtable m_htBotEventNameCodeTalbe = new Hashtable();    //基本事件名称到代码的散列表
         private Hashtable m_htBotEventCodeNameTalbe = new Hashtable();    //基本事件代码到名称的散列表
@@ -69,8 +74,9 @@ namespace pledit.CaseForm
             for (i = 0; i < nNodeCount; i++)
             {
                 oneNode = lsCutNodeSet[i];
-                // Indexes below 10000 are flow nodes of the active tree. From 10000 up, the index
-                // minus 10000 addresses a virtual node, so 10003 reads virtual node 3.
+                // Indexes below 10000 are flow nodes of m_wfCurrSpace, or of the active tree without
+                // it. From 10000 up, the index minus 10000 addresses a virtual node, so 10003 reads
+                // virtual node 3.
                 if (oneNode.nNodeIndex < 10000)
                 {
                     oneFlowNode = GetFlowNodeByIndex(oneNode.nNodeIndex);
@@ -904,10 +910,10 @@ namespace pledit.CaseForm
         /// </summary>
         /// <param name="nNodeIndex"></param>
         /// <returns></returns>
-        private static Node GetFlowNodeByIndex(int nNodeIndex)
+        private Node GetFlowNodeByIndex(int nNodeIndex)
         {
-            // Uses the first workspace that is activated or whose title matches the active tree
-            // name. Returns null if none matches.
+            // Uses m_wfCurrSpace when set, else the first workspace that is activated or whose
+            // title matches the active tree name. Returns null if none matches.
             Node oneWorkSpcaeNode = null;
 
             //在所有打开的流程图中查找与当前已经激活的文件窗口对应的M文件
@@ -916,7 +922,7 @@ namespace pledit.CaseForm
             var lsWorkspcaeList = ProjectInfo.Instance.workspaceList;
             foreach (WorkspaceForm oneWorkspaceForm in lsWorkspcaeList)
             {
-                if (oneWorkspaceForm.IsActivated || sActivedTreeName == oneWorkspaceForm.Text)
+                if (m_wfCurrSpace != null ? oneWorkspaceForm == m_wfCurrSpace : oneWorkspaceForm.IsActivated || sActivedTreeName == oneWorkspaceForm.Text)
                 {
                     oneWorkSpcaeNode = oneWorkspaceForm.WorkspaceCaseFlow.Nodes[nNodeIndex];
                     break;
@@ -931,8 +937,8 @@ namespace pledit.CaseForm
         /// <returns></returns>
         private YtSimuNodeData GetVirtualNodeData(int nNodeIndex)
         {
-            // This loop has no break, so the last matching workspace wins. With no match the
-            // caller gets an object whose sName is empty.
+            // m_wfCurrSpace when set, else the active tree. This loop has no break, so the last
+            // matching workspace wins. With no match the caller gets an object whose sName is empty.
             YtSimuNodeData oneWorkSpcaeVNode = new YtSimuNodeData();
             oneWorkSpcaeVNode.sName = "";
             //在所有打开的流程图中查找与当前已经激活的文件窗口对应的Tree文件
@@ -941,7 +947,7 @@ namespace pledit.CaseForm
             var lsWorkspcaeList = ProjectInfo.Instance.workspaceList;
             foreach (WorkspaceForm oneWorkspaceForm in lsWorkspcaeList)
             {
-                if (oneWorkspaceForm.IsActivated || sActivedTreeName == oneWorkspaceForm.Text)
+                if (m_wfCurrSpace != null ? oneWorkspaceForm == m_wfCurrSpace : oneWorkspaceForm.IsActivated || sActivedTreeName == oneWorkspaceForm.Text)
                 {
                     oneWorkSpcaeVNode = oneWorkspaceForm.GetVirualNodeDataByIndex(nNodeIndex);
                 }
