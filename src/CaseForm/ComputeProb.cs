@@ -804,6 +804,7 @@ namespace pledit.CaseForm
 
             string sSetItemStr;
             TreeAnlyUtil treeAnlyTool = new TreeAnlyUtil();
+            treeAnlyTool.m_wfCurrSpace = FormUtils.GetWorkspaceByTreeName(m_sCurrTreeName);
 
             tAnlyProLittSet = (YtAnlyProLevelNodeSet)m_htMinCurSet[1];
             lsProcessSet = tAnlyProLittSet.lsProcessCutSetList;
