@@ -1290,5 +1290,67 @@ namespace pledit.Tests
                 finally { stop.Dispose(); main.Close(); }
             });
         }
+
+        // Rate mode, t = 1000: T = OR(E 0.001, S), S a 子树 event for tree S = 优先与门(A 0.001,
+        // B 0.002), alone or with an FDEP gate whose new trigger F (0.0005) forces B: S takes its
+        // own tree's chain and trigger, T = 1 - e^-1 (1 - S). A progress dialog left open is closed
+        // after 30 s, as above.
+        [Fact]
+        public void SonTreeWithAPriorityAndGateTakesItsTreesTopProbability()
+        {
+            foreach (bool fdep in new[] { false, true })
+            {
+                Ui.Run(() =>
+                {
+                    Mainform main = NewProject(1);
+                    System.Windows.Forms.Timer stop = new System.Windows.Forms.Timer { Interval = 30000 };
+                    stop.Tick += (s, e) => { stop.Stop(); foreach (Form f in Application.OpenForms.OfType<QuantAnlyProcessForm>().ToList()) f.Close(); };
+                    try
+                    {
+                        Add(main, null, "T", 1);
+                        Add(main, "T", "E", -1, "0.001");
+                        Ui.Answer<NewFtaDlg>(f =>
+                        {
+                            Ui.Field<TextBox>(f, "txName").Text = "S";
+                            Ui.Field<Button>(f, "btnOK").PerformClick();
+                        });
+                        Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
+                        Ui.Pump();
+                        Add(main, null, "S", 9);
+                        Add(main, "S", "A", -1, "0.001");
+                        Add(main, "S", "B", -1, "0.002");
+                        if (fdep)
+                        {
+                            Ui.Answer<TriggerEventForm>(f => { f.tbName.Text = "F"; f.tbProb.Text = "0.0005"; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                            Ui.Answer<FuncRelGateForm>(f => f.BeginInvoke((MethodInvoker)delegate
+                            {
+                                Ui.Field<Button>(f, "btnNew").PerformClick();
+                                ListViewItem row = new ListViewItem("1");
+                                row.SubItems.Add("B");
+                                row.Tag = ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().Last().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "B").Index;
+                                Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                                Ui.Field<Button>(f, "buttonOK").PerformClick();
+                            }));
+                            Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+                        }
+                        Tree().Activate();
+                        Ui.Pump();
+                        Select("T");
+                        Ui.Answer<EventProp>(f =>
+                        {
+                            Ui.Field<TextBox>(f, "tbName").Text = "S";
+                            Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
+                            Ui.Field<Button>(f, "btnOK").PerformClick();
+                        });
+                        Ui.Call(main, "AddEvent");
+                        Ui.Pump();
+                        stop.Start();
+                        string top = TopAndImportances(main, "1000")?[0];
+                        Assert.InRange(double.Parse(top) - (1 - Math.Exp(-1) * (1 - PriorityAnd(0.001, fdep ? 0.0025 : 0.002, 1000))), -2e-6, 2e-6);
+                    }
+                    finally { stop.Dispose(); main.Close(); }
+                });
+            }
+        }
     }
 }
