@@ -1056,29 +1056,14 @@ namespace pledit.Tests
         {
             Add(main, null, "T", 1);
             Add(main, "T", "A", -1, a);
-            Ui.Answer<NewFtaDlg>(f =>
+            AddTreeS(main, 1, () =>
             {
-                Ui.Field<TextBox>(f, "txName").Text = "S";
-                Ui.Field<Button>(f, "btnOK").PerformClick();
+                Add(main, "S", "B", -1, b);
+                Add(main, "S", "M", 0);
+                Add(main, "M", "C", -1, c);
+                Add(main, "M", "D", -1, d);
             });
-            Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
-            Ui.Pump();
-            Add(main, null, "S", 1);
-            Add(main, "S", "B", -1, b);
-            Add(main, "S", "M", 0);
-            Add(main, "M", "C", -1, c);
-            Add(main, "M", "D", -1, d);
-            Tree().Activate();
-            Ui.Pump();
-            Select("T");
-            Ui.Answer<EventProp>(f =>
-            {
-                Ui.Field<TextBox>(f, "tbName").Text = "S";
-                Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
-                Ui.Field<Button>(f, "btnOK").PerformClick();
-            });
-            Ui.Call(main, "AddEvent");
-            Ui.Pump();
+            AddSonTreeEvent(main, "T");
         }
 
         [Fact]
@@ -1128,26 +1113,11 @@ namespace pledit.Tests
                     Add(main, null, "T", 0);
                     Add(main, "T", "A", -1, "0.5");
                     Add(main, "T", "N", 2);
-                    Ui.Answer<NewFtaDlg>(f =>
+                    AddTreeS(main, 1, () =>
                     {
-                        Ui.Field<TextBox>(f, "txName").Text = "S";
-                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                        for (int i = 1; i <= 13; i++) Add(main, "S", "B" + i, -1, "0.01");
                     });
-                    Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
-                    Ui.Pump();
-                    Add(main, null, "S", 1);
-                    for (int i = 1; i <= 13; i++) Add(main, "S", "B" + i, -1, "0.01");
-                    Tree().Activate();
-                    Ui.Pump();
-                    Select("N");
-                    Ui.Answer<EventProp>(f =>
-                    {
-                        Ui.Field<TextBox>(f, "tbName").Text = "S";
-                        Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
-                        Ui.Field<Button>(f, "btnOK").PerformClick();
-                    });
-                    Ui.Call(main, "AddEvent");
-                    Ui.Pump();
+                    AddSonTreeEvent(main, "N");
                     Ui.Messages.Clear();
                     List<string> rows = TopAndImportances(main);
                     Assert.Equal("", rows?[0]);
@@ -1242,6 +1212,16 @@ namespace pledit.Tests
             }
         }
 
+        // Closes a progress dialog still open after 30 s (its worker stopped), so that the test
+        // fails instead of hanging; disposing it stops it.
+        private static System.Windows.Forms.Timer CloseStuckProgress()
+        {
+            System.Windows.Forms.Timer stop = new System.Windows.Forms.Timer { Interval = 30000 };
+            stop.Tick += (s, e) => { stop.Stop(); foreach (Form f in Application.OpenForms.OfType<QuantAnlyProcessForm>().ToList()) f.Close(); };
+            stop.Start();
+            return stop;
+        }
+
         // T = AND(E 0.5, S), S a 子树 event for tree S = OR(A 0.2, B 0.3, M), M = AND(A, C 0.4) with
         // A pasted under M: S = A or B = 0.44 and T = 0.5 * 0.44 = 0.22. A progress dialog still
         // open after 30 s (its worker stopped) is closed, so the test fails instead of hanging.
@@ -1251,43 +1231,26 @@ namespace pledit.Tests
             Ui.Run(() =>
             {
                 Mainform main = NewProject(0);
-                System.Windows.Forms.Timer stop = new System.Windows.Forms.Timer { Interval = 30000 };
-                stop.Tick += (s, e) => { stop.Stop(); foreach (Form f in Application.OpenForms.OfType<QuantAnlyProcessForm>().ToList()) f.Close(); };
                 try
                 {
                     Add(main, null, "T", 0);
                     Add(main, "T", "E", -1, "0.5");
-                    Ui.Answer<NewFtaDlg>(f =>
+                    AddTreeS(main, 1, () =>
                     {
-                        Ui.Field<TextBox>(f, "txName").Text = "S";
-                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                        Add(main, "S", "A", -1, "0.2");
+                        Add(main, "S", "B", -1, "0.3");
+                        Add(main, "S", "M", 0);
+                        Select("A");
+                        Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
+                        Select("M");
+                        Ui.Call(main, "PastEvent");
+                        Add(main, "M", "C", -1, "0.4");
                     });
-                    Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
-                    Ui.Pump();
-                    Add(main, null, "S", 1);
-                    Add(main, "S", "A", -1, "0.2");
-                    Add(main, "S", "B", -1, "0.3");
-                    Add(main, "S", "M", 0);
-                    Select("A");
-                    Ui.Call(main, "toolStripButtonCopy_Click", null, EventArgs.Empty);
-                    Select("M");
-                    Ui.Call(main, "PastEvent");
-                    Add(main, "M", "C", -1, "0.4");
-                    Tree().Activate();
-                    Ui.Pump();
-                    Select("T");
-                    Ui.Answer<EventProp>(f =>
-                    {
-                        Ui.Field<TextBox>(f, "tbName").Text = "S";
-                        Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
-                        Ui.Field<Button>(f, "btnOK").PerformClick();
-                    });
-                    Ui.Call(main, "AddEvent");
-                    Ui.Pump();
-                    stop.Start();
-                    Assert.Equal("0.22", TopAndImportances(main)?[0]);
+                    AddSonTreeEvent(main, "T");
+                    using (CloseStuckProgress())
+                        Assert.Equal("0.22", TopAndImportances(main)?[0]);
                 }
-                finally { stop.Dispose(); main.Close(); }
+                finally { main.Close(); }
             });
         }
 
@@ -1303,52 +1266,36 @@ namespace pledit.Tests
                 Ui.Run(() =>
                 {
                     Mainform main = NewProject(1);
-                    System.Windows.Forms.Timer stop = new System.Windows.Forms.Timer { Interval = 30000 };
-                    stop.Tick += (s, e) => { stop.Stop(); foreach (Form f in Application.OpenForms.OfType<QuantAnlyProcessForm>().ToList()) f.Close(); };
                     try
                     {
                         Add(main, null, "T", 1);
                         Add(main, "T", "E", -1, "0.001");
-                        Ui.Answer<NewFtaDlg>(f =>
+                        AddTreeS(main, 9, () =>
                         {
-                            Ui.Field<TextBox>(f, "txName").Text = "S";
-                            Ui.Field<Button>(f, "btnOK").PerformClick();
-                        });
-                        Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
-                        Ui.Pump();
-                        Add(main, null, "S", 9);
-                        Add(main, "S", "A", -1, "0.001");
-                        Add(main, "S", "B", -1, "0.002");
-                        if (fdep)
-                        {
-                            Ui.Answer<TriggerEventForm>(f => { f.tbName.Text = "F"; f.tbProb.Text = "0.0005"; Ui.Field<Button>(f, "btnOK").PerformClick(); });
-                            Ui.Answer<FuncRelGateForm>(f => f.BeginInvoke((MethodInvoker)delegate
+                            Add(main, "S", "A", -1, "0.001");
+                            Add(main, "S", "B", -1, "0.002");
+                            if (fdep)
                             {
-                                Ui.Field<Button>(f, "btnNew").PerformClick();
-                                ListViewItem row = new ListViewItem("1");
-                                row.SubItems.Add("B");
-                                row.Tag = ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().Last().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "B").Index;
-                                Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
-                                Ui.Field<Button>(f, "buttonOK").PerformClick();
-                            }));
-                            Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
-                        }
-                        Tree().Activate();
-                        Ui.Pump();
-                        Select("T");
-                        Ui.Answer<EventProp>(f =>
-                        {
-                            Ui.Field<TextBox>(f, "tbName").Text = "S";
-                            Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
-                            Ui.Field<Button>(f, "btnOK").PerformClick();
+                                Ui.Answer<TriggerEventForm>(f => { f.tbName.Text = "F"; f.tbProb.Text = "0.0005"; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+                                Ui.Answer<FuncRelGateForm>(f => f.BeginInvoke((MethodInvoker)delegate
+                                {
+                                    Ui.Field<Button>(f, "btnNew").PerformClick();
+                                    ListViewItem row = new ListViewItem("1");
+                                    row.SubItems.Add("B");
+                                    row.Tag = ProjectInfo.Instance.workspaceList.Cast<WorkspaceForm>().Last().WorkspaceCaseFlow.Nodes.Cast<Node>().First(n => n.Text == "B").Index;
+                                    Ui.Field<ListView>(f, "lvEventList").Items.Add(row);
+                                    Ui.Field<Button>(f, "buttonOK").PerformClick();
+                                }));
+                                Ui.Call(main, "menuItemAddFdep_Click", null, EventArgs.Empty);
+                            }
                         });
-                        Ui.Call(main, "AddEvent");
-                        Ui.Pump();
-                        stop.Start();
-                        string top = TopAndImportances(main, "1000")?[0];
+                        AddSonTreeEvent(main, "T");
+                        string top;
+                        using (CloseStuckProgress())
+                            top = TopAndImportances(main, "1000")?[0];
                         Assert.InRange(double.Parse(top) - (1 - Math.Exp(-1) * (1 - PriorityAnd(0.001, fdep ? 0.0025 : 0.002, 1000))), -2e-6, 2e-6);
                     }
-                    finally { stop.Dispose(); main.Close(); }
+                    finally { main.Close(); }
                 });
             }
         }

@@ -655,27 +655,12 @@ namespace pledit.Tests
                     });
                     Ui.Call(main, "AddEvent");
                     Ui.Pump();
-                    Ui.Answer<NewFtaDlg>(f =>
+                    AddTreeS(main, 1, () =>
                     {
-                        Ui.Field<TextBox>(f, "txName").Text = "S";
-                        Ui.Field<Button>(f, "btnOK").PerformClick();
+                        Add(main, "S", "B", -1, "0.0005");
+                        Add(main, "S", "C", -1, "0.0005");
                     });
-                    Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
-                    Ui.Pump();
-                    Add(main, null, "S", 1);
-                    Add(main, "S", "B", -1, "0.0005");
-                    Add(main, "S", "C", -1, "0.0005");
-                    Tree().Activate();
-                    Ui.Pump();
-                    Select("T");
-                    Ui.Answer<EventProp>(f =>
-                    {
-                        Ui.Field<TextBox>(f, "tbName").Text = "S";
-                        Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
-                        Ui.Field<Button>(f, "btnOK").PerformClick();
-                    });
-                    Ui.Call(main, "AddEvent");
-                    Ui.Pump();
+                    AddSonTreeEvent(main, "T");
                     Ui.Messages.Clear();
                     Assert.InRange(Convert.ToDouble(LifeTime(main, 2000, out _, out _)), 900, 1100);
                 }

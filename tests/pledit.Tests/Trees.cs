@@ -73,6 +73,37 @@ namespace pledit.Tests
             Ui.Pump();
         }
 
+        // Adds tree S beside the open one (添加故障树), with its top event S under gate and the rest
+        // drawn by draw, then makes the first tree active again.
+        internal static void AddTreeS(Mainform main, int gate, System.Action draw)
+        {
+            Ui.Answer<NewFtaDlg>(f =>
+            {
+                Ui.Field<TextBox>(f, "txName").Text = "S";
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "menuItemAddTree_Click", null, EventArgs.Empty);
+            Ui.Pump();
+            Add(main, null, "S", gate);
+            draw();
+            Tree().Activate();
+            Ui.Pump();
+        }
+
+        // Adds under the event named parent a 子树 event S, standing for the top event of tree S.
+        internal static void AddSonTreeEvent(Mainform main, string parent)
+        {
+            Select(parent);
+            Ui.Answer<EventProp>(f =>
+            {
+                Ui.Field<TextBox>(f, "tbName").Text = "S";
+                Ui.Field<RadioButton>(f, "rdSonTree").Checked = true;
+                Ui.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Ui.Call(main, "AddEvent");
+            Ui.Pump();
+        }
+
         // Selects the events named name in every open tree (the active one is the one acted on).
         internal static void Select(string name)
         {
