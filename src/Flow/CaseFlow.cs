@@ -1633,7 +1633,6 @@ namespace pledit.Flow
         private void ModifySelFunRelNode()
         {
             Node ndSel = (Alrerel.Graph.Node)this.SelectedItem;
-            int nSel = ndSel.Index;
             pledit.CaseForm.FuncRelGateForm frm = new pledit.CaseForm.FuncRelGateForm();
             Node.LinksCollection parentOutLinks = ndSel.OutLinks;
 
